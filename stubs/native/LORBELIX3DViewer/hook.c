@@ -1,0 +1,1 @@
+int HOOK_Stub(void){return 0;}
