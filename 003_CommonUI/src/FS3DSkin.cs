@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using Resources = Common.Resources;
 
 namespace CommonUI
 {

@@ -234,6 +234,9 @@ namespace PluginRotaryMoons
             try
             {
                 port.Open();
+                // Mono never raises DataReceived: there a thread polls the open port for the same handler
+                if (System.Type.GetType("Mono.Runtime") != null)
+                    new System.Threading.Thread(() => { try { while (port.IsOpen) { if (port.BytesToRead > 0) Port_DataReceived(port, null); System.Threading.Thread.Sleep(10); } } catch { } }) { IsBackground = true }.Start();
                 // try to communicate with the stage
                 port.Write("MV\r");
                 port.Write("MR" + Properties.Settings.Default.Rotary_Moons_Microstep_Resolution.ToString() + "\r");

@@ -1,9 +1,6 @@
-using ICP_NP;
-using Open3dFilteringAPI_NP;
-using RegLib_NP;
 using System;
 using System.Collections.Generic;
-using LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

@@ -1,4 +1,4 @@
-using LORBELIX.Common;
+using Common;
 using System.Collections.Generic;
 
 namespace LORBELIX
@@ -40,7 +40,7 @@ namespace LORBELIX
                         {
                             // After decimation, the file type is read again from the rewritten
                             // mesh.
-                            scan.type3D3File = Utility.Type3D3(scan.MeshFileFullName);
+                            scan.type3D3File = Common.Utility.Type3D3(scan.MeshFileFullName);
                         }
                     }
                 }

@@ -1,4 +1,4 @@
-using LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

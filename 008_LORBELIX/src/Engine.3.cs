@@ -12,9 +12,6 @@ namespace LORBELIX
   using PluggableScannerBase;
   using PluggableScannerBaseUI;
   using PluginRotaryInterface;
-  using PolyGAUI;
-  using PUL;
-  using StepWise;
 
   [Obfuscation(
       ApplyToMembers = true, Exclude = true, StripAfterObfuscation = true)]

@@ -557,7 +557,7 @@ namespace LORBELIX
 
                     if (plugin != null && plugin.SupportReprojectUVTexture())
                     {
-                        var textureSize = Utility.resolution(Settings.Default.Processing_Reproject_Texture_Size);
+                        var textureSize = Common.Utility.resolution(Settings.Default.Processing_Reproject_Texture_Size);
                         if (!ReprojectUVTexture(sourceIDs, targetID, textureSize.Width, textureSize.Height))
                             Report.Error(Errors.ReprojectionFailed);
                     }
@@ -576,7 +576,7 @@ namespace LORBELIX
 
                             if (meshParam)
                             {
-                                var textureSize = Utility.resolution(Settings.Default.Processing_Reproject_Texture_Size);
+                                var textureSize = Common.Utility.resolution(Settings.Default.Processing_Reproject_Texture_Size);
                                 textureGenerated = Meshing.CC_Color2Texture(grp.FirstScan().MeshFileFullName,
                                     textureSize.Width, textureSize.Height, grp.FirstScan().textureImageFullName);
                             }

@@ -4,13 +4,11 @@ using System.IO;
 using System.Linq;
 
 using SevenZip;
-using SevenZip.Sdk.Compression.Lzma;
 
 using Common;
 
 using PluggableScannerBase;
 
-using MainUI = CommonUI.Resources.Strings;
 using CommonUI;
 using Resources = Common.Resources;
 
@@ -28,7 +26,6 @@ namespace LORBELIX
 		//	Interface
 
 		//	IProcessingProgress - a basic progress interface with support for progress bars
-		public static IProcessingProgress processingProgress {get; set; }
 
 		//	End Interface
 

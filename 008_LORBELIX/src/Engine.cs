@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using PluggableScannerBase;
 using Common;
 using Common.Resources;
-using Common.Utility;
+using static Common.Utility;
 using LuaInterface;
 using LORBELIX.Properties;
 

@@ -95,7 +95,7 @@ namespace LORBELIX
                     ImportMeshTexture(scan, file);
 
                     // set type3d3 file in group
-                    scan.type3D3File = Utility.Type3D3(scan.MeshFileFullName);
+                    scan.type3D3File = Common.Utility.Type3D3(scan.MeshFileFullName);
                 }
             }
 

@@ -14,9 +14,6 @@ namespace LORBELIX
   using PluggableScannerBase;
   using PluggableScannerBaseUI;
   using PluginRotaryInterface;
-  using PolyGAUI;
-  using PUL;
-  using StepWise;
 
   [Obfuscation(
       ApplyToMembers = true,
@@ -26,13 +23,13 @@ namespace LORBELIX
   {
     public static IProcessingProgress processingProgress
     {
-      get { return Utility.ProcessingProgress; }
-      set { Utility.ProcessingProgress = value; }
+      get { return Common.Utility.ProcessingProgress; }
+      set { Common.Utility.ProcessingProgress = value; }
     }
 
     public static bool uiExists()
     {
-      return Utility.AppMonitor.UIExists();
+      return Common.Utility.AppMonitor.UIExists();
     }
 
     public static bool init(Form appForm)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using LORBELIX.Common;
-using Common = LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

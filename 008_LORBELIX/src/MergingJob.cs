@@ -80,7 +80,7 @@ namespace LORBELIX
                 // scan inside temp group
                 Scan s = g.Add();
                 s.source = Scan.SourceType.Merged;
-                s.type3D3File = Utility.Type3D3Files.IFS;
+                s.type3D3File = Common.Utility.Type3D3Files.IFS;
                 g.Save();
 
                 List<string> sourceMeshIFSfiles = new List<string>();
@@ -102,7 +102,7 @@ namespace LORBELIX
                     foreach (Scan scan in srcG.listScans)
                     {
                         // Scans that have no 3D file yet are left out of the point cloud export.
-                        if (scan.type3D3File != Utility.Type3D3Files.NONE) // no 3d yet
+                        if (scan.type3D3File != Common.Utility.Type3D3Files.NONE) // no 3d yet
                         {
                             sourceMeshIFSfiles.Add(scan.MeshFileFullName);
                             sourceTransformFiles.Add(scan.TransformFileFullName);
@@ -194,7 +194,7 @@ namespace LORBELIX
                 // merge input
                 Scan s = g.Add();
                 s.source = Scan.SourceType.Merged;
-                s.type3D3File = Utility.Type3D3Files.IFS;
+                s.type3D3File = Common.Utility.Type3D3Files.IFS;
 
                 g.Save();
 

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

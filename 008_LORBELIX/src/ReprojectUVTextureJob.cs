@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
-using LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

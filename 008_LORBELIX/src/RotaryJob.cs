@@ -25,7 +25,10 @@ namespace LORBELIX
             CALIB,
             CAPTURE,
             CALIBAXIS,
-            CALIB_WITH_SCANS
+            CALIB_WITH_SCANS,
+            // The names Engine.RotaryAlignScanner uses: with the calibration board, or by the geometry of scans.
+            ALIGNWITHTARGET = CALIB,
+            ALIGNWITHTAPE = CALIB_WITH_SCANS
         }
 
         #region Fields
@@ -533,7 +536,7 @@ namespace LORBELIX
                         // Each scan is exported and given its 3D file type so ICP alignment can
                         // use the mesh.
                         newScan.Process(Scan.GenerateType.Export, true);
-                        newScan.type3D3File = Utility.Type3D3(newScan.MeshFileFullName);
+                        newScan.type3D3File = Common.Utility.Type3D3(newScan.MeshFileFullName);
                         newScan.Save();
                     }
                 }

@@ -37,7 +37,7 @@ namespace LORBELIX
         /// Stored in config as an integer, so reordering or inserting members changes the meaning
         /// of saved files.
         /// </summary>
-        public enum CombineType { Intersecting = 0, Overlapping, PointCloud};
+        public enum CombineType { Intersecting = 0, Overlapping, PointCloud, Normal = Intersecting };
 
         public bool isReferenceMarker;
         [InfoField("CombineType")]
@@ -170,7 +170,7 @@ namespace LORBELIX
             if (IsImportMarkers())
             {
                 var imageImportedMarkers = Properties.Resources._100x100_imported_markers;
-                imageImportedMarkers.Save(thumb, Utility.GetImageFormat(thumb));
+                imageImportedMarkers.Save(thumb, Common.Utility.GetImageFormat(thumb));
 
                 return thumb;
             }
@@ -178,7 +178,7 @@ namespace LORBELIX
             bool existsThumb = File.Exists(thumb);
             // A mesh thumbnail that exists but cannot be loaded counts as missing and is
             // regenerated.
-            bool existsMeshThumb = File.Exists(thumbmesh) && Utility.loadImage(thumbmesh) != null;
+            bool existsMeshThumb = File.Exists(thumbmesh) && Common.Utility.loadImage(thumbmesh) != null;
             
             if(!existsMeshThumb) existsMeshThumb = CreateMeshThumbNail(); 
 
@@ -187,7 +187,7 @@ namespace LORBELIX
             {
                 Scan scanFirst = FirstScan();
                 string presentImageFirst = scanFirst.PresentImageFile;
-                Image img = Utility.loadImage(presentImageFirst, false);
+                Image img = Common.Utility.loadImage(presentImageFirst, false);
                 if (img != null)
                 {
                     int width = img.Width;
@@ -305,7 +305,7 @@ namespace LORBELIX
         {
             foreach (var scan in listScans)
             {
-                scan.type3D3File = Utility.Type3D3(scan.MeshFileFullName);
+                scan.type3D3File = Common.Utility.Type3D3(scan.MeshFileFullName);
                 scan.Save();
             }
         }

@@ -1,6 +1,6 @@
 using LuaInterface;
 using PluggableScannerBase;
-using LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

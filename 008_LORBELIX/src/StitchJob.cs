@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using LORBELIX.Common;
+using Common;
 
 namespace LORBELIX
 {

@@ -529,6 +529,28 @@ namespace SBSDKNet
 				return sBImage;
 			}
 		}
+
+		/// <summary>
+		/// 8 bpp gives a grey-scale indexed bitmap, 24 bpp an RGB one; rows are copied from data.
+		/// </summary>
+		public System.Drawing.Bitmap toBitmap()
+		{
+			System.Drawing.Imaging.PixelFormat format = bpp == 24 ? System.Drawing.Imaging.PixelFormat.Format24bppRgb : System.Drawing.Imaging.PixelFormat.Format8bppIndexed;
+			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height, format);
+			if (bpp != 24)
+			{
+				System.Drawing.Imaging.ColorPalette palette = bitmap.Palette;
+				for (int i = 0; i < 256; i++)
+					palette.Entries[i] = System.Drawing.Color.FromArgb(i, i, i);
+				bitmap.Palette = palette;
+			}
+			System.Drawing.Imaging.BitmapData bits = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, format);
+			int row = width * (bpp == 24 ? 3 : 1);
+			for (int y = 0; y < height; y++)
+				Marshal.Copy(data, y * row, bits.Scan0 + y * bits.Stride, row);
+			bitmap.UnlockBits(bits);
+			return bitmap;
+		}
 	}
 
 	public class SBMesh : IDisposable

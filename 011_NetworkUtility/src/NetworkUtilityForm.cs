@@ -102,6 +102,16 @@ namespace NetworkUtility
             }));
         }
 
+        /// <summary>
+        /// Mono on Linux does not implement PrefixOrigin (and reports IsDhcpEnabled as false): there every IPv4
+        /// address counts as manually set.
+        /// </summary>
+        private static bool IsManual(UnicastIPAddressInformation ip)
+        {
+            try { return ip.PrefixOrigin == PrefixOrigin.Manual; }
+            catch (NotImplementedException) { return true; }
+        }
+
         private void UpdateDefaultIP()
         {
             // Collects only manually set IPv4 addresses on wired adapters that are not using DHCP,
@@ -116,13 +126,13 @@ namespace NetworkUtility
                 foreach (var ip in unicastAddresses)
                 {
                     if (ip.Address.AddressFamily != AddressFamily.InterNetwork
-                        || ip.PrefixOrigin != PrefixOrigin.Manual)
+                        || !IsManual(ip))
                         continue;
 
                     usedIPs.Add(ip.Address.ToString());
                 }
             }
-            usedIPs.Sort();
+            usedIPs.Sort((a, b) => Version.Parse(a).CompareTo(Version.Parse(b)));
             defaultIpLastDigit = 5;
             foreach (var usedIP in usedIPs)
             {
@@ -229,7 +239,7 @@ namespace NetworkUtility
                         foreach (var ip in unicastAddresses)
                         {
                             if (ip.Address.AddressFamily != AddressFamily.InterNetwork
-                                || ip.PrefixOrigin != PrefixOrigin.Manual)
+                                || !IsManual(ip))
                                 continue;
 
                             var gatewayAddresses = iface.GetIPProperties().GatewayAddresses;
@@ -362,7 +372,7 @@ namespace NetworkUtility
         private void buttonTest_Click(object sender, EventArgs e)
         {
             toolStripStatusLabel1.Text = "Try to reach to the device";
-            Process.Start("http://11.12.13.1");
+            Process.Start("http://" + Settings.Default.TestAddress);
         }
 
         public bool SetIpAddress(string nicName, string ipAddress, string subnetMask,

@@ -264,7 +264,7 @@ namespace PluggableScannerBase
 		private bool ParseXml(Xml xml)
 		{
 			CultureInfo culture = CultureInfo.InvariantCulture;
-			XmlElement root = xml.LoadHeader(ref this.infVersionParsed, ref culture);
+			XmlElement root = xml.LoadHeader(out this.infVersionParsed, out culture);
 
 			if(root == null)
 			{
@@ -505,7 +505,7 @@ namespace PluggableScannerBase
 				}
 				int parsedVersion = 0;
                 CultureInfo culture = CultureInfo.InvariantCulture;
-				XmlElement common = xml.LoadHeader(ref parsedVersion, ref culture);
+				XmlElement common = xml.LoadHeader(out parsedVersion, out culture);
 
 				if(common == null)
 				{

@@ -13,7 +13,9 @@ namespace PluggableScannerBase
         RELAXED,
         STANDARD,
         HIGH,
-        EXTREME
+        EXTREME,
+        // the names the G3 plug-in uses for the levels above
+        None = NONE, LowCleanup = RELAXED, MediumCleanup = STANDARD, HighCleanup = HIGH, MaxCleanup = EXTREME
     }
 
     /// <summary>

@@ -13,8 +13,14 @@ namespace PluggableScannerBase
     /// </summary>
     public abstract class Scan : InfoBase
     {
-        public enum GenerateType { MESH, POINTS, CAPTURE };
-        public enum SourceType   { Scan, Import, Final, ImportMarkers };
+        // The host converts its own MESH/POINTS/CAPTURE (0, 1, 2) to these; the other names are
+        // the ones the engines test for.
+        public enum GenerateType { MESH, POINTS, CAPTURE,
+            Mesh = MESH, Generate = MESH, Range = POINTS, WithColor = POINTS, Print = POINTS, None = CAPTURE,
+            Export = 3, ExportPoints, ImagesLeftRight, DualCameraPhase, Video };
+        public enum SourceType   { Scan, Import, Final, ImportMarkers,
+            Scanner = Scan, SURFACE = Scan, LoadedMesh = Import, Merged = Final, LoadedMarkers = ImportMarkers,
+            STITCH = 4, HANDHELD };
 
         [InfoField("ZNear")]
         protected float zNear;
@@ -143,7 +149,8 @@ namespace PluggableScannerBase
             Files.DeleteDirectory(Dir);
         }
 
-        virtual public bool  Process(GenerateType type, bool ignoreCutPlane) { return false; }
+        virtual public bool  Process(GenerateType type, bool ignoreCutPlane) { return Process(type, ignoreCutPlane, true); }
+        virtual public bool  Process(GenerateType type, bool ignoreCutPlane, bool buildMesh) { return false; }
         virtual public int GenerateMarkers()                                 { return 0; }
 
         /// <summary>

@@ -1090,12 +1090,14 @@ namespace PluggableScannerBase
             {
                 string type = Scanner.GetScannerType(scannerDir);
                 if (string.IsNullOrEmpty(type)) continue;
-                Scanner scanner = AddScanner(type, scannerDir);
+                // Not AddScanner: its updateIndices would overwrite the indices already loaded.
+                Scanner scanner = PluginManager.CreateScanner(type, scannerDir);
                 if (scanner == null)
                 {
                     Report.Warning(Errors.Scanner_CreateFail, type);
                     continue;
                 }
+                scannerList.Add(scanner);
                 // A scanner that fails to load stops the whole load, and the scanners added so far
                 // stay in the list.
                 if (!scanner.Load()) return false;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
-using Common.Utility;
+using static Common.Utility;
 using PluggableScannerBase.Properties;
 
 namespace PluggableScannerBase

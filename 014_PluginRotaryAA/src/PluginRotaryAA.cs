@@ -12,7 +12,7 @@ namespace PluginRotaryAA
         //This exposes the settings class from Properties/Settings.Designer.cs. DO NOT CHANGE
         public override System.Configuration.ApplicationSettingsBase settings
         {
-            get { return PluginRotaryAA.Properties.Settings.Default; }
+            get { return global::PluginRotaryAA.Properties.Settings.Default; }
         }
 
         //Dictionary of PluginRotaryTemplate support only one motor, so rotaries only have one motor

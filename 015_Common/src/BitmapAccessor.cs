@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 
-using Util;
 
 namespace Common {
   public static class BitmapExtensions {

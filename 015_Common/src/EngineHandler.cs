@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-using PointCloud;
 
 
 namespace Common
@@ -124,6 +123,8 @@ namespace Common
 
         #region Project 
 
+        // Names in capitals and NEW, eUpdateScanSelection, Thumbnail are the names other parts
+        // use for the same events.
         public enum ProjectEventState
         {
             Closed,
@@ -136,6 +137,11 @@ namespace Common
             NewScanAligned,
             MeshLoaded,
             MeshUnloaded,
+            Modified, LOAD, UPDATED_THUMBNAIL, AlignmentInvalidated, AllGroupsDisplayed, DeleteMarkGroup,
+            FILTER_MESH, FINALIZE, Group, InvertNormal, NewMark, RebuildGroups, Scanning, TRANSFORM,
+            UI_UPDATE, Vertices,
+            CLOSED = Closed, NEW = Created, DELETED = Deleted, LOADED = Loaded, SAVED = Saved,
+            eUpdateScanSelection = Selection, Thumbnail = UPDATED_THUMBNAIL,
         }
 
         public delegate void ProjectEventHandler(ProjectEventState state, bool fullUpdate);
@@ -166,17 +172,27 @@ namespace Common
 
         #region Scanner Calibration Events
 
-        public enum CalibrationEventState
+        // Flags: callers combine states, e.g. Updated | Scanner. Delete, Calibrated and
+        // CalibrationComplete/CalibrationFinished are the names other parts use for the same events.
+        [Flags]
+        public enum CalibrationEventState : long
         {
-            AddedScanner,
-            RemovedScanner,
-            RenamedScanner,
-            CalibratedScanner,
-            RotaryChanged,
-            ModifiedAll,
-            ModifiedStatus,
-            ToggleTexture,
-            SelectedScannerChanged,
+            AddedScanner = 1L << 0, RemovedScanner = 1L << 1, RenamedScanner = 1L << 2,
+            CalibratedScanner = 1L << 3, RotaryChanged = 1L << 4, ModifiedAll = 1L << 5,
+            ModifiedStatus = 1L << 6, ToggleTexture = 1L << 7, SelectedScannerChanged = 1L << 8,
+            Aborted = 1L << 9, ApplyingNetworkSettings = 1L << 10, BEFORE = 1L << 11,
+            CALIBRATION_ROTARY_COMPLETE = 1L << 12, CALIBRATION_STATE_CHANGED = 1L << 13,
+            CalibrationTabChanged = 1L << 14, Cancelled = 1L << 15, ChecksComplete = 1L << 16,
+            Completed = 1L << 17, Connected = 1L << 18, DATA_CONNECT = 1L << 19, Deleted = 1L << 20,
+            Disconnected = 1L << 21, EXPORTED = 1L << 22, End = 1L << 23, Failed = 1L << 24,
+            Finished = 1L << 25, GeomteryUpdated = 1L << 26, ImagesUpdated = 1L << 27, Imported = 1L << 28,
+            LensImagesDeleted = 1L << 29, Modified = 1L << 30, NEW_CALIB_DATA = 1L << 31,
+            PluginHotSwap = 1L << 32, PointsStateChanged = 1L << 33, PostRemove = 1L << 34,
+            ROW_UPDATE = 1L << 35, RefreshHealthInfo = 1L << 36, RefreshNetworkInfo = 1L << 37,
+            Removed = 1L << 38, Renamed = 1L << 39, Scanner = 1L << 40, ScannerIncompatible = 1L << 41,
+            ScannersRemoved = 1L << 42, Started = 1L << 43, Updated = 1L << 44, Upgrading = 1L << 45,
+            eUpdateScannerCalibration = 1L << 46,
+            Delete = Deleted, Calibrated = CalibratedScanner, CalibrationComplete = CalibratedScanner, CalibrationFinished = CalibratedScanner,
         }
 
         public delegate void CalibrationEventHandler(CalibrationEventState state, string scannerID);

@@ -6,13 +6,10 @@ using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using Drawing = System.Drawing;
 using System.Reflection;
-using IxMilia.Iges;
-using IxMilia.Iges.Entities;
 using System.Runtime.Remoting;
 using System.Threading.Tasks;
 using Common.Resources;
 using Basler.Pylon;
-using SLInterop;
 
 namespace Common
 {
@@ -1076,7 +1073,15 @@ namespace Common
                 /// that if pixel value is more than 249 (saturated) it will not be added.
                 /// </summary>
                 LimitedAdd,
-                ExposureAdd
+                ExposureAdd,
+                /// <summary>
+                /// Each pixel keeps its lowest value.
+                /// </summary>
+                MIN,
+                /// <summary>
+                /// Each pixel keeps the value of the last image added.
+                /// </summary>
+                OVERWRITE
             }
 
             /// <summary>
@@ -1091,7 +1096,12 @@ namespace Common
                 /// <summary>
                 /// Compressed logarithmic way to normalize output - nothing will be saturated
                 /// </summary>
-                Log
+                Log,
+                /// <summary>
+                /// The combined 8-bit values as they are (MIN, OVERWRITE and LimitedAdd keep single readings).
+                /// </summary>
+                AVERAGE,
+                BIT_MAP
             }
 
             /// <summary>
@@ -1374,6 +1384,13 @@ namespace Common
                                 }
                             }
                         }
+                        break;
+                    case HDRCombineMode.MIN:
+                        if (ImageCount == 0 || value < Pixels[idx])
+                            Pixels[idx] = value;
+                        break;
+                    case HDRCombineMode.OVERWRITE:
+                        Pixels[idx] = value;
                         break;
                     default:
                         {

@@ -1,4 +1,3 @@
-using PUL;
 using System;
 using System.IO;
 using System.Reflection;
@@ -61,6 +60,62 @@ namespace Common
             {
                 Common.Properties.Settings.Default.Paths_ScannerData = value;
             }
+        }
+
+        // Folder of the scan projects, setting Paths_ProjectData (empty: Documents\<app name>\Projects)
+        public static string ProjectDataPath
+        {
+            get { return SettingOrDefault(Settings.Default.Paths_ProjectData, "Projects"); }
+            set { Settings.Default.Paths_ProjectData = value; }
+        }
+
+        // Folder of the scripts, setting Paths_ScriptData (empty: Documents\<app name>\Scripts)
+        public static string ScriptDataPath
+        {
+            get { return SettingOrDefault(Settings.Default.Paths_ScriptData, "Scripts"); }
+            set { Settings.Default.Paths_ScriptData = value; }
+        }
+
+        // Last folder a scanner was exported to
+        public static string ExportScanner
+        {
+            get { return SettingOrDefault(Settings.Default.Paths_ExportScanner, "Export"); }
+            set { Settings.Default.Paths_ExportScanner = value; }
+        }
+
+        // Last folder scans were exported to
+        public static string ExportScans
+        {
+            get { return SettingOrDefault(Settings.Default.Paths_ExportScans, "Export"); }
+            set { Settings.Default.Paths_ExportScans = value; }
+        }
+
+        // Scanner plug-ins: one sub-folder per plug-in in Plugins\Scanner beside the executable
+        public static string ScannerPluginPath
+        {
+            get { return Path.Combine(ExecutablePath(), "Plugins", "Scanner"); }
+        }
+
+        // Rotary plug-ins: one sub-folder per driver (Rotary<driver>) in Plugins\Rotary beside the executable
+        public static string RotaryPluginPath
+        {
+            get { return Path.Combine(ExecutablePath(), "Plugins", "Rotary"); }
+        }
+
+        /// <summary>
+        /// Whether a project folder lies inside the scan project area, ProjectDataPath.
+        /// </summary>
+        public static bool IsScanProjectPath(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+                return false;
+            string root = Path.GetFullPath(ProjectDataPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
+        }
+
+        static string SettingOrDefault(string setting, string subFolder)
+        {
+            return string.IsNullOrEmpty(setting) ? Path.Combine(ApplicationDataPath(), subFolder) : setting;
         }
     }
 }

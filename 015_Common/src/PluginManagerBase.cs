@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.IO;
 using Common.Properties;
-using PluginRotary;
 
 namespace Common
 {

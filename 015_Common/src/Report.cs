@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using UIHook;
+using static Common.UIHook;
 
 namespace Common
 {

@@ -28,7 +28,11 @@ namespace Common
             IFS_INVALID = 0,
             IFS_POINTS = 1,
             IFS_MESH = 2,
-            IFS_FRAME_SEQUENCE = 4
+            IFS_FRAME_SEQUENCE = 4,
+            // Names other parts use: a mesh (IFS) has points and triangles; RAW is a point cloud;
+            // a hand-held file is a frame sequence.
+            NONE = IFS_INVALID, POINT = IFS_POINTS, TRIANGLE = IFS_MESH, IFS = IFS_POINTS | IFS_MESH,
+            RAW = IFS_POINTS, fileTypePointCloud = IFS_POINTS, fileTypeMesh = IFS, fileTypeHumanHeadFile = IFS_FRAME_SEQUENCE
         }
 
         /// <summary>

@@ -38,85 +38,6 @@ namespace SBSDKNet
         public int height;
     }
 
-    public enum SBDeviceStatus
-    {
-        OK = 0,
-        DISCONNECTED = 1,
-        CAMERA_NOT_FOUND = 10,
-        PROJECTOR_NOT_FOUND = 20,
-        UNKNOWN = 99,
-    }
-
-    public enum SBScannerModel
-    {
-        MELRARIA_SCANNER = -1,
-        L6 = 0,
-        S1 = 1,
-        S5 = 2,
-        H3 = 3,
-        Carbon = 4,
-        EVM = 5,
-        V1 = 6,
-        C210 = 10,
-        C506 = 11,
-        C504 = 12,
-    }
-
-    public enum SBScannerType
-    {
-        GigE = 0x1,
-        GigE_CSeries = 0x2,
-        USB = 0x4
-    }
-
-    public enum SBProjectorPatterns
-    {
-        WHITE = 0,
-        BLACK = 1,
-        PHASE = 3,
-        FOCUS = 4,
-        LOGO = 5
-    }
-
-    public enum SBProjectorColors
-    {
-        Blue,
-        Green,
-        RED,
-        White,
-    }
-
-    public enum SBScanTypes
-    {
-        MESH,
-        POINTCLOUD
-    }
-
-    public enum SBHandheldButtons
-    {
-        INVALID_INPUT = -1,
-        PAUSE_AND_RESUME_BUTTON = 0,
-        START_AND_STOP_BUTTON = 1,
-    }
-
-    public enum SBScannerEventTypes
-    {
-        EVENT_CAPTURE_END,
-        EVENT_TRANSFER_END,
-        EVENT_MESH_GENERATION_END,
-        EVENT_BUTTON,
-        EVENT_TRIGGER,
-    }
-
-    public enum SBPixelFormat
-    {
-        PIXELFORMAT_MONO8,
-        PIXELFORMAT_BAYERRG8,
-        PIXELFORMAT_BAYERGR8,
-        PIXELFORMAT_BAYERBG8,
-        PIXELFORMAT_UNKNOWN
-    }
-
     public class SBImage
     {
         /// <summary>
@@ -177,8 +98,6 @@ namespace SBSDKNet
         }
     }
 
-    public delegate void SBCallback(SBCallbackMessage msg);
-
     public class SBCallbackMessage
     {
         public SB device;
@@ -189,32 +108,6 @@ namespace SBSDKNet
             device = pDevice;
             this.type = type;
         }
-    }
-
-    public partial class SBImageCallbackMessage : SBCallbackMessage
-    {
-        public System.Collections.Generic.List<SBImage> images;
-    }
-
-    public partial class SBErrorCallbackMessage : SBCallbackMessage
-    {
-        public String error;
-    }
-
-    public partial class SBEventCallbackMessage : SBCallbackMessage
-    {
-        public SBScannerEventTypes eventType;
-
-        //event params
-        public SBHandheldButtons button;
-    }
-
-    public enum SBMessageTypes
-    {
-        MESSAGE_ERROR,
-        MESSAGE_EVENT,
-        MESSAGE_IMAGE,
-        MESSAGE_SCANDATA
     }
 
     public partial class SB : IDisposable

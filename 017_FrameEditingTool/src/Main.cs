@@ -14,7 +14,6 @@ using System.IO;
 using Aga.Controls;
 
 using FrameEditingTool.UI;
-using FrameEditingTool.Scripts;
 
 namespace FrameEditingTool
 {
@@ -108,6 +107,7 @@ namespace FrameEditingTool
         public void Main_Load(object sender, EventArgs e)
         {
             AppEventHandler.Init();
+            AppEventHandler.ProjectUpdate += AppEventHandler_ProjectUpdate;
 
             // Center of the window in screen coordinates. For example, location (0, 0) and size
             // 988x634 give (494, 317).
@@ -1665,7 +1665,7 @@ namespace FrameEditingTool
             if (projectTree.SelectedNodes.Count == 0)
                 return list;
 
-            for (TreeNodeAdv itr = projectTree.SelectedNodes[0]; itr.NextNode != null; itr = itr.NextNode)
+            for (TreeNodeAdv itr = projectTree.SelectedNodes[0]; itr != null; itr = itr.NextNode)
             {
                 Node nodeItr = mTreeModel.FindNode(projectTree.GetPath(itr));
                 ScanFrame frameItr = Project.getFrame(nodeItr.Text);

@@ -369,6 +369,14 @@ namespace FrameEditingTool
     }
     
     /// <summary>
+    /// Whether any group of the native viewer's project was edited.
+    /// </summary>
+    internal static bool isAnyEdited()
+    {
+      return PROJ_IsAnyEdited();
+    }
+
+    /// <summary>
     /// Forwards to the native viewer; no frame state in this class changes.
     /// </summary>
     internal static void recenter()

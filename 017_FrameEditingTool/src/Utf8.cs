@@ -53,6 +53,15 @@ namespace FrameEditingTool
         }
 
         /// <summary>
+        /// True when the string holds a character that the ANSI code page cannot carry, so it has to
+        /// travel as Utf-8.
+        /// </summary>
+        public static bool NeedsEncoding(string str)
+        {
+            return Encoding.Default.GetString(Encoding.Default.GetBytes(str)) != str;
+        }
+
+        /// <summary>
         /// Encodes a string value if needed to be read as Utf-8
         /// </summary>
         /// <returns>Utf-8 encoded string or original</returns>

@@ -13,7 +13,6 @@ using SevenZip;
 using Common;
 using Common.Resources;
 using PluggableScannerBase;
-using PluggableScannerBase.ExtensionMethods;
 
 namespace AdvanceEngine
 {

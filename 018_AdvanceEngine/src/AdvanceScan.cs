@@ -9,7 +9,6 @@ using System.Xml;
 using Common;
 using Common.Resources;
 using PluggableScannerBase;
-using PluggableScannerBase.ExtensionMethods;
 
 namespace AdvanceEngine
 {

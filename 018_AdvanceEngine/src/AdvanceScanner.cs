@@ -1979,7 +1979,7 @@ namespace AdvanceEngine
 			{
 				return Common.Report.Error(Common.Resources.Errors.OutOfMemory);
 			}
-			catch (Exception ex)
+			catch (Exception ex) when (Console.Out.WriteLineAsync("DBG " + ex) != null)
 			{
 				return Common.Report.Error(Common.Resources.Errors.Exception, ex.Message);
 			}

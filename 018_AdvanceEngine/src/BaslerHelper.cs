@@ -16,9 +16,9 @@ namespace AdvanceEngine
     {
 
 
-        internal static Camera GetCamera(string cameraID)
+        internal static Basler.Pylon.Camera GetCamera(string cameraID)
         {
-            Camera camera = new Camera(cameraID);
+            Basler.Pylon.Camera camera = new Basler.Pylon.Camera(cameraID);
             return camera;
         }
 
@@ -43,7 +43,7 @@ namespace AdvanceEngine
                     CameraInformation cameraInfo = new CameraInformation();
                     string cameraId = "Basler::" + cameraSerial;
                     cameraInfo.id = cameraId;
-                    cameraInfo.status = CameraFactory.IsCameraBusy(cameraId) ? CameraInformation.Status.BUSY : CameraInformation.Status.AVAILABLE;
+                    cameraInfo.status = CameraFactory.IsCameraBusy(cameraId) ? CameraInformation.Status.BUSY : CameraInformation.Status.FREE;
                     cameraInfo.description = device[CameraInfoKey.ModelName];
                     cameraList.Add(cameraInfo);
                 }
@@ -52,7 +52,7 @@ namespace AdvanceEngine
             return cameraList;
         }
 
-        internal static string GetInterfaceType(Camera camera)
+        internal static string GetInterfaceType(Basler.Pylon.Camera camera)
         {
             if (camera == null) return "";
             ICameraInfo info = camera.CameraInfo;
@@ -60,7 +60,7 @@ namespace AdvanceEngine
             return deviceType;
         }
 
-        internal static bool IsColorSupport(Camera camera)
+        internal static bool IsColorSupport(Basler.Pylon.Camera camera)
         {
             if (camera == null) return false;
             string[] clrModes = camera.Parameters[PLCamera.PixelFormat].ToArray();
@@ -68,7 +68,7 @@ namespace AdvanceEngine
             return (clrBayerImage);
         }
 
-        internal static bool GetExposureInfo(Camera camera, out double a_Min, out double a_Max, out double a_CurrentValue)
+        internal static bool GetExposureInfo(Basler.Pylon.Camera camera, out double a_Min, out double a_Max, out double a_CurrentValue)
         {
             a_Min = 0;
             a_Max = 0;
@@ -99,7 +99,7 @@ namespace AdvanceEngine
 
         }
 
-        internal static bool SetExposure(Camera camera, double a_Value)
+        internal static bool SetExposure(Basler.Pylon.Camera camera, double a_Value)
         {
             try 
             {
@@ -121,7 +121,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetOffsetXY(Camera camera, int offsetX, int offsetY)
+        internal static bool SetOffsetXY(Basler.Pylon.Camera camera, int offsetX, int offsetY)
         {
             try
             {
@@ -140,7 +140,7 @@ namespace AdvanceEngine
             return true;
         }
 
-        internal static bool GetWidth(Camera camera, out int min, out int current, out int max)
+        internal static bool GetWidth(Basler.Pylon.Camera camera, out int min, out int current, out int max)
         {
             current = 0;
             min = 0;
@@ -159,7 +159,7 @@ namespace AdvanceEngine
             return true;
         }
 
-        internal static bool SetWidth(Camera camera, int value)
+        internal static bool SetWidth(Basler.Pylon.Camera camera, int value)
         {
             try
             {
@@ -185,7 +185,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool GetHeight(Camera camera, out int min, out int current, out int max)
+        internal static bool GetHeight(Basler.Pylon.Camera camera, out int min, out int current, out int max)
         {
             current = 0;
             min = 0;
@@ -204,7 +204,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetHeight(Camera camera, int value)
+        internal static bool SetHeight(Basler.Pylon.Camera camera, int value)
         {
             try
             {
@@ -227,7 +227,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool GetGamma(Camera camera, out double min, out double current, out double max)
+        internal static bool GetGamma(Basler.Pylon.Camera camera, out double min, out double current, out double max)
         {
             min = current = max = 0;
             try
@@ -244,7 +244,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetGamma(Camera camera, double value)
+        internal static bool SetGamma(Basler.Pylon.Camera camera, double value)
         {
             try
             {
@@ -267,7 +267,7 @@ namespace AdvanceEngine
         /// <summary>
         /// Brightness is mapped onto the camera's BlackLevel parameter.
         /// </summary>
-        internal static bool GetBrightness(Camera camera, out double min, out double current, out double max)
+        internal static bool GetBrightness(Basler.Pylon.Camera camera, out double min, out double current, out double max)
         {
             min = current = max = 0;
             try
@@ -284,7 +284,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetBrightness(Camera camera, double value)
+        internal static bool SetBrightness(Basler.Pylon.Camera camera, double value)
         {
             try
             {
@@ -304,7 +304,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetGain(Camera camera, double value)
+        internal static bool SetGain(Basler.Pylon.Camera camera, double value)
         {
             try
             {
@@ -332,7 +332,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetGainAuto(Camera camera, string enable)
+        internal static bool SetGainAuto(Basler.Pylon.Camera camera, string enable)
         {
             if (camera == null)
                 return false;
@@ -353,7 +353,7 @@ namespace AdvanceEngine
             return true;
         }
 
-        internal static bool SetLightSource(Camera camera, string lightSource)
+        internal static bool SetLightSource(Basler.Pylon.Camera camera, string lightSource)
         {
             // Only writability of LightSourcePreset is checked. For GigE, LightSourceSelector is
             // written instead.
@@ -378,7 +378,7 @@ namespace AdvanceEngine
         /// Balance ratios are per channel. The selector picks the channel and the following write
         /// applies to that channel only, so each selector call must stay directly before its write.
         /// </summary>
-        internal static bool SetWhiteBalance(Camera camera, double red, double green, double blue)
+        internal static bool SetWhiteBalance(Basler.Pylon.Camera camera, double red, double green, double blue)
         {
             if (!camera.Parameters[PLCamera.BalanceRatio].IsWritable)
             {
@@ -408,7 +408,7 @@ namespace AdvanceEngine
             return true;
         }
 
-        internal static bool GetWhiteBalance(Camera camera, out double red, out double green, out double blue)
+        internal static bool GetWhiteBalance(Basler.Pylon.Camera camera, out double red, out double green, out double blue)
         {
             red = blue = green = 0;
             if (!camera.Parameters[PLCamera.BalanceRatioSelector].IsWritable)
@@ -447,7 +447,7 @@ namespace AdvanceEngine
             return true;
         }
 
-        internal static bool SetAutoWhiteBalance(Camera camera, string value)
+        internal static bool SetAutoWhiteBalance(Basler.Pylon.Camera camera, string value)
         {
             if (camera == null)
                 return false;
@@ -464,7 +464,7 @@ namespace AdvanceEngine
             return true;
         }
 
-        internal static void AutoCalculateWhiteBalance(Camera camera)
+        internal static void AutoCalculateWhiteBalance(Basler.Pylon.Camera camera)
         {
             if (camera == null)
                 return;
@@ -484,7 +484,7 @@ namespace AdvanceEngine
             sw.Stop();
         }
 
-        internal static bool SetAcquisitionMode(Camera camera, string mode)
+        internal static bool SetAcquisitionMode(Basler.Pylon.Camera camera, string mode)
         {
             try
             {
@@ -498,7 +498,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetAcquisitionFrameCount(Camera camera, int value)
+        internal static bool SetAcquisitionFrameCount(Basler.Pylon.Camera camera, int value)
         {
             try
             {
@@ -520,7 +520,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetExposureAuto(Camera camera, string value)
+        internal static bool SetExposureAuto(Basler.Pylon.Camera camera, string value)
         {
             try
             {
@@ -534,7 +534,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetTriggerMode(Camera camera, string source, string mode)
+        internal static bool SetTriggerMode(Basler.Pylon.Camera camera, string source, string mode)
         {
             try
             {
@@ -551,7 +551,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool GetResolution(Camera camera, out Size resolution)
+        internal static bool GetResolution(Basler.Pylon.Camera camera, out Size resolution)
         {
             resolution = Size.Empty;
             if (camera == null)
@@ -575,7 +575,7 @@ namespace AdvanceEngine
         /// The list holds one entry per binning factor from 1 up to the horizontal maximum. It is
         /// built from the current width and height, not the sensor maximum.
         /// </summary>
-        internal static List<Size> GetResolutionList(Camera camera)
+        internal static List<Size> GetResolutionList(Basler.Pylon.Camera camera)
         {
             List<Size> resolutionList = new List<Size>();
             if (camera == null)
@@ -602,7 +602,7 @@ namespace AdvanceEngine
             return resolutionList;
         }
 
-        internal static bool GetBinning(Camera camera, out int value)
+        internal static bool GetBinning(Basler.Pylon.Camera camera, out int value)
         {
             value = 0;
             if (camera == null)
@@ -628,7 +628,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetBinning(Camera camera, int value)
+        internal static bool SetBinning(Basler.Pylon.Camera camera, int value)
         {
             if (camera == null)
                 return false;
@@ -648,7 +648,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetPixelFormat(Camera camera, string format)
+        internal static bool SetPixelFormat(Basler.Pylon.Camera camera, string format)
         {
             if (camera == null)
                 return false;
@@ -664,7 +664,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool GetFrameRate(Camera camera, out double frameRate)
+        internal static bool GetFrameRate(Basler.Pylon.Camera camera, out double frameRate)
         {
             frameRate = 0.0;
             if (camera == null)
@@ -683,7 +683,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SaveCameraSettings(Camera camera)
+        internal static bool SaveCameraSettings(Basler.Pylon.Camera camera)
         {
             if (camera == null)
                 return false;
@@ -702,7 +702,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool LoadCameraSettings(Camera camera)
+        internal static bool LoadCameraSettings(Basler.Pylon.Camera camera)
         {
             if (camera == null)
                 return false;
@@ -719,7 +719,7 @@ namespace AdvanceEngine
             }
         }
 
-        internal static bool SetMonochromeMode(Camera camera)
+        internal static bool SetMonochromeMode(Basler.Pylon.Camera camera)
         {
             // Entries are in order of preference. Mono8 is used when available, and BayerRG8 is
             // the fallback.
@@ -728,7 +728,7 @@ namespace AdvanceEngine
             return SetBestMode(camera, modes);
         }
 
-        internal static bool SetColorMode(Camera camera)
+        internal static bool SetColorMode(Basler.Pylon.Camera camera)
         {
             // Colour mode is refused outright when the camera does not list BayerRG8.
             if (!IsColorSupport(camera))
@@ -744,7 +744,7 @@ namespace AdvanceEngine
         /// Sets the first entry of the preference list that the camera supports. Returns false when
         /// none match or when a parameter access throws.
         /// </summary>
-        private static bool SetBestMode(Camera camera, string[] modes)
+        private static bool SetBestMode(Basler.Pylon.Camera camera, string[] modes)
         {
             if (camera == null)
                 return false;

@@ -4,8 +4,6 @@ using Common;
 using System.IO;
 using AdvanceEngine.Properties;
 using Common.Resources;
-using Common.Settings;
-using Common.Structures;
 using SBSDKNet;
 using System.Drawing;
 

@@ -225,7 +225,7 @@ namespace AdvanceEngine
                     item.id = str;
                     // Status is looked up by the same "PTGrey::serial" id that is stored in
                     // item.id.
-                    CameraInformation.Status status = CameraFactory.IsCameraBusy(str) ? CameraInformation.Status.kBusy : CameraInformation.Status.kIdle;
+                    CameraInformation.Status status = CameraFactory.IsCameraBusy(str) ? CameraInformation.Status.BUSY : CameraInformation.Status.FREE;
                     item.status = status;
                     item.description = cameraInfo.modelName;
                     list.Add(item);
@@ -394,7 +394,7 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception)
             {
-                Report.Error(Resources.Errors.Cameras_PTGrey_DataReadError, new object[] { exception.Message });
+                Report.Error(Common.Resources.Errors.Cameras_PTGrey_DataReadError, new object[] { exception.Message });
                 return 0;
             }
             // Bits 12 to 23 hold log2 of the page size in bytes. A field value of 9 gives 512
@@ -416,7 +416,7 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception)
             {
-                Report.Error(Resources.Errors.Cameras_PTGrey_DataReadError + exception.Message, new object[0]);
+                Report.Error(Common.Resources.Errors.Cameras_PTGrey_DataReadError + exception.Message, new object[0]);
                 return 0;
             }
             // Bits 0 to 11 hold log2 of the page count.
@@ -437,7 +437,7 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception)
             {
-                Report.Error(Resources.Errors.Cameras_PTGrey_RegisterReadError, new object[] { exception.Message });
+                Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterReadError, new object[] { exception.Message });
                 return false;
             }
             uint num2 = 0xf0000000 + (num * 4);
@@ -461,7 +461,7 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception2)
             {
-                Report.Error(Resources.Errors.Cameras_PTGrey_RegisterWriteError, new object[] { exception2.Message });
+                Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterWriteError, new object[] { exception2.Message });
                 return false;
             }
             return true;
@@ -481,7 +481,7 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception)
             {
-                return Report.Error(Resources.Errors.Cameras_PTGrey_RegisterReadError + exception.Message, new object[0]);
+                return Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterReadError + exception.Message, new object[0]);
             }
             uint num2 = (uint)(0xf0000000 + (num * 4));
             uint[] registerValue = new uint[2];
@@ -501,7 +501,7 @@ namespace AdvanceEngine
             // cannot cause an oversized read.
             if ((size = registerValue[1]) > (GetDataFlashSize(cam) - 2))
             {
-                return Report.Error(Resources.Errors.Cameras_PTGrey_DataCorrupted, new object[0]);
+                return Report.Error(Common.Resources.Errors.Cameras_PTGrey_DataCorrupted, new object[0]);
             }
             // The length is rounded up to whole 32-bit words. For example, 10 bytes gives 3 words,
             // and only the first 10 bytes are copied out below.
@@ -515,7 +515,7 @@ namespace AdvanceEngine
             }
             catch (Exception exception2)
             {
-                return Report.Error(Resources.Errors.Cameras_PTGrey_DataCalibrationReadError + exception2.Message, new object[0]);
+                return Report.Error(Common.Resources.Errors.Cameras_PTGrey_DataCalibrationReadError + exception2.Message, new object[0]);
             }
             byte[] sourceArray = new byte[size];
             Buffer.BlockCopy(buffer, 0, sourceArray, 0, (int)size);
@@ -538,14 +538,14 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception)
             {
-                return Report.Error(Resources.Errors.Cameras_PTGrey_RegisterReadError + exception.Message, new object[0]);
+                return Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterReadError + exception.Message, new object[0]);
             }
             // The 8-byte header is added before the capacity check. A 100-byte stream needs 108
             // bytes, which is 27 words.
             uint num2 = (uint)(ms.Length + 8);
             if (num2 > GetDataFlashSize(cam))
             {
-                return Report.Error(Resources.Errors.Cameras_PTGrey_InsufficientMemory, new object[0]);
+                return Report.Error(Common.Resources.Errors.Cameras_PTGrey_InsufficientMemory, new object[0]);
             }
             uint num3 = (num2 + 3) / 4;
             uint address = (uint)(0xf0000000 + (num * 4));
@@ -562,7 +562,7 @@ namespace AdvanceEngine
             }
             catch (FC2Exception exception2)
             {
-                return Report.Error(Resources.Errors.Cameras_PTGrey_RegisterWriteError + exception2.Message, new object[0]);
+                return Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterWriteError + exception2.Message, new object[0]);
             }
             // This step comes after the block write succeeds, and sets bit 0x2000000 in the data
             // flash control register.

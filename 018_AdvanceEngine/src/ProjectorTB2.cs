@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using Common;
 using Common.Resources;
-using Common.Structures;
 using System.ComponentModel;
 using SBSDKNet;
 

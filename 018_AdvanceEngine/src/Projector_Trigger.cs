@@ -379,7 +379,7 @@ namespace AdvanceEngine {
 		/// Must pair with saveState; only the call that brings the counter back to zero applies the
 		/// state. Gamma is skipped when only the pattern was saved.
 		/// </summary>
-		internal override void restoreState(Common.ProjectorState s) {
+		internal override void restoreState(ProjectorState s) {
 			stateCounter--;
 			if (stateCounter != 0) return;
 			ProjectorTriggerState tstate = s as ProjectorTriggerState;

@@ -86,7 +86,7 @@ namespace AdvanceEngine
                     string id = "Spinnaker::" + serialNumber;
                     info.id = id;
                     info.status = (CameraFactory.IsCameraBusy(id) ?
-                        CameraInformation.Status.Busy : CameraInformation.Status.Available);
+                        CameraInformation.Status.BUSY : CameraInformation.Status.FREE);
                     info.description = nodeMap.GetNode<IValue>("DeviceModelName").ToString();
 
                     list.Add(info);

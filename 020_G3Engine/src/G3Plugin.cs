@@ -6,6 +6,7 @@ using System.Configuration;
 using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
+using ScanCleanupType = PluggableScannerBase.CleanUpType;
 
 namespace G3Engine
 {

@@ -612,5 +612,78 @@ namespace Common.Properties {
                 this["Processing_Merging_SamplesPerPoint"] = value;
             }
         }
+    
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool Global_EyePrintPro {
+            get {
+                return ((bool)(this["Global_EyePrintPro"]));
+            }
+            set {
+                this["Global_EyePrintPro"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool Global_ValviNoPro {
+            get {
+                return ((bool)(this["Global_ValviNoPro"]));
+            }
+            set {
+                this["Global_ValviNoPro"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Paths_ProjectData {
+            get {
+                return ((string)(this["Paths_ProjectData"]));
+            }
+            set {
+                this["Paths_ProjectData"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Paths_ScriptData {
+            get {
+                return ((string)(this["Paths_ScriptData"]));
+            }
+            set {
+                this["Paths_ScriptData"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Paths_ExportScanner {
+            get {
+                return ((string)(this["Paths_ExportScanner"]));
+            }
+            set {
+                this["Paths_ExportScanner"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Paths_ExportScans {
+            get {
+                return ((string)(this["Paths_ExportScans"]));
+            }
+            set {
+                this["Paths_ExportScans"] = value;
+            }
+        }
     }
 }

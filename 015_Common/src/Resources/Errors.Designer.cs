@@ -2231,5 +2231,11 @@ namespace Common.Resources {
                 return ResourceManager.GetString("Xml_AddElementFail", resourceCulture);
             }
         }
+        
+        public static string AlignmentPLGMarkerFailed {
+            get {
+                return ResourceManager.GetString("AlignmentPLGMarkerFailed", resourceCulture);
+            }
+        }
     }
 }

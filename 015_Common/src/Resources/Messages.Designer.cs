@@ -1931,5 +1931,23 @@ namespace Common.Resources {
                 return ResourceManager.GetString("XCompletedInYMS", resourceCulture);
             }
         }
+        
+        public static string AlignmentPLGMarkerSuccessful {
+            get {
+                return ResourceManager.GetString("AlignmentPLGMarkerSuccessful", resourceCulture);
+            }
+        }
+        
+        public static string UI_HandheldGenerate_Details_Maximum {
+            get {
+                return ResourceManager.GetString("UI_HandheldGenerate_Details_Maximum", resourceCulture);
+            }
+        }
+        
+        public static string UI_HandheldGenerate_Details_Standard {
+            get {
+                return ResourceManager.GetString("UI_HandheldGenerate_Details_Standard", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,54 @@
+using System;
+using System.Drawing;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace FrameEditingTool.UI
+{
+    /// <summary>
+    /// Runs a piece of work on a worker thread behind a modal dialog that says what is being done,
+    /// and closes itself when the work ends. An exception from the work is thrown again to the caller.
+    /// </summary>
+    public class ProgressDialog : Form
+    {
+        private readonly Action mWork;
+        private Exception mError;
+
+        private ProgressDialog(string title, string text, Action work)
+        {
+            mWork = work;
+            Text = title;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            ControlBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterScreen;
+            ClientSize = new Size(320, 76);
+            Controls.Add(new Label { Text = text, Location = new Point(12, 12), AutoSize = true });
+            Controls.Add(new ProgressBar { Style = ProgressBarStyle.Marquee, Location = new Point(12, 40), Size = new Size(296, 20) });
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            new Thread(() =>
+            {
+                try { mWork(); }
+                catch (Exception ex) { mError = ex; }
+                BeginInvoke((MethodInvoker)Close);
+            }) { IsBackground = true }.Start();
+        }
+
+        public static void Show(string title, string text, Action work)
+        {
+            Exception error;
+            using (var dialog = new ProgressDialog(title, text, work))
+            {
+                dialog.ShowDialog();
+                error = dialog.mError;
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+    }
+}

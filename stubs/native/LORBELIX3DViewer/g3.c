@@ -1,0 +1,35 @@
+/* Stand-in for the entry points of the program's native viewer library (LORBELIX3DViewer.dll) that the G3
+ * plug-in (G3Engine's G3Core) calls. Plain: CC_CreateRawIFS does its file work, writing the sensor's height map as
+ * a binary PLY point cloud (x = xOffset + column * xResolution, y likewise by row, z = zOffset + value * zResolution;
+ * values of -32768 carry no point; no texture coordinates); the rotary axis calibration computes nothing and
+ * reports failure. (CC_RotaryAxisAlignTransformation is in advance.c.) */
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+
+int CC_CreateRawIFS(const char *rawIFS, int width, int height, double xOffset, double xResolution, double yOffset,
+                    double yResolution, double zOffset, double zResolution, const short *zValues, int generateUvs,
+                    int rawPointCloud)
+{
+  if (!rawIFS || !zValues || width < 0 || height < 0) return 0;
+  char *p = strdup(rawIFS), *s;
+  for (s = p; *s; s++) if (*s == '\\') *s = '/';
+  FILE *f = fopen(p, "wb");
+  free(p);
+  if (!f) return 0;
+  long n = 0, i, count = (long)width * height;
+  for (i = 0; i < count; i++) if (zValues[i] != -32768) n++;
+  fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\n"
+             "property float z\nend_header\n", n);
+  for (i = 0; i < count; i++) {
+    if (zValues[i] == -32768) continue;
+    float v[3] = { (float)(xOffset + (i % width) * xResolution), (float)(yOffset + (i / width) * yResolution),
+                   (float)(zOffset + zValues[i] * zResolution) };
+    fwrite(v, sizeof v, 1, f);
+  }
+  fclose(f);
+  return 1;
+}
+
+int CC_RotaryAxisG3(const char *calib, const char *calibRotaryFile, int axis, int boardWidth, int boardHeight, float sx,
+                    float sy, float sz, const char **calFiles1, const char **calFiles2, int nFiles) { return 0; }

@@ -1,1 +1,0 @@
-int HOOK_Stub(void){return 0;}

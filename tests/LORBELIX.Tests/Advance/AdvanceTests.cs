@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Common;
+using Microsoft.Win32;
+using PluggableScannerBase;
+using Xunit;
+
+namespace LORBELIX.Tests.Advance
+{
+    // The Advance plug-in as the program loads it: AdvanceEngine.dll from its plug-in folder (bin/Plugins/Scanner/Advance),
+    // its types resolved from there. Licensing.AllowAdvance refuses, so the tests begin behind the gate: they create the
+    // plug-in as PluginManagerBase.Init does and build scanners directly. The cameras and the projector are the stand-ins.
+    public sealed class AdvanceFixture : IDisposable
+    {
+        public static readonly string PluginFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdvanceFixture).Assembly.Location), "..", "..", "..", "bin", "Plugins", "Scanner", "Advance"));
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "advance-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly Plugin Plugin;
+        public readonly Assembly Engine;
+        // The SDK installs the engine checks for before it uses a Spinnaker, FlyCapture2 or pylon camera
+        static readonly string[] SdkKeys = { @"SOFTWARE\Point Grey Research, Inc.\Spinnaker", @"SOFTWARE\Point Grey Research, Inc.\FlyCapture2", @"SOFTWARE\Basler\pylon" };
+        readonly List<string> addedKeys = new List<string>();
+
+        public AdvanceFixture()
+        {
+            if (EngineHandler.SyncContext == null)
+            {
+                EngineHandler.SyncContext = new SynchronizationContext();
+                EngineHandler.MainThread = Thread.CurrentThread;
+            }
+            foreach (string key in SdkKeys)
+                if (Registry.LocalMachine.OpenSubKey(key) == null)
+                {
+                    using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key))
+                        k.SetValue("InstallDir", PluginFolder);
+                    addedKeys.Add(key);
+                }
+            Engine = Assembly.LoadFrom(Path.Combine(PluginFolder, "AdvanceEngine.dll"));
+            Plugin = (Plugin)Engine.CreateInstance(Engine.GetExportedTypes().Single(t => typeof(Plugin).IsAssignableFrom(t)).FullName);
+            Directory.CreateDirectory(Root);
+        }
+
+        // A static member of one of the engine's classes, public or internal
+        public object Call(string type, string method, params object[] args)
+        {
+            return Engine.GetType("AdvanceEngine." + type).GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+        }
+
+        public string NewDir(string name) { return Path.Combine(Root, name + "-" + Guid.NewGuid().ToString("N").Substring(0, 6)); }
+
+        public void Dispose()
+        {
+            Plugin.Exit();
+            foreach (string key in addedKeys)
+                Registry.LocalMachine.DeleteSubKeyTree(key, false);
+            try { Directory.Delete(Root, true); } catch { }
+        }
+    }
+
+    [Collection("Advance")]
+    public class AdvanceTests : IClassFixture<AdvanceFixture>
+    {
+        const string Spinnaker = "Spinnaker::17000001";
+        readonly AdvanceFixture fx;
+        public AdvanceTests(AdvanceFixture fx) { this.fx = fx; Report.OnErrorEvent += (o, e) => Console.WriteLine("DBG ERR " + e.Message); Report.OnInfoEvent += (o, e) => Console.WriteLine("DBG INFO " + e.Message); Report.OnWarningEvent += (o, e) => Console.WriteLine("DBG WARN " + e.Message); }
+
+        object CameraFactoryGet(string id) { return fx.Call("CameraFactory", "Get", id); }
+
+        // An AdvanceScanner with the Spinnaker stand-in camera and the screen's projector, connected
+        dynamic ConnectedScanner(string dir)
+        {
+            dynamic scanner = Activator.CreateInstance(fx.Engine.GetType("AdvanceEngine.AdvanceScanner"), fx.Plugin.pluginID + "::" + Path.GetFileName(dir), dir);
+            Console.WriteLine("DBG A"); Assert.True(scanner.SetCameraID(0, Spinnaker)); Console.WriteLine("DBG B");
+            Assert.True(scanner.SetProjectorID(Screen.PrimaryScreen.DeviceName));
+            Console.WriteLine("DBG C"); Assert.True(scanner.OnConnect()); Console.WriteLine("DBG D");
+            return scanner;
+        }
+
+        [Fact]
+        public void PluginFolder_HoldsOnlyItsOwnDlls_AndThePluginListsTheStandInCameras()
+        {
+            var dlls = Directory.GetFiles(AdvanceFixture.PluginFolder, "*.dll").Select(Path.GetFileNameWithoutExtension).ToList();
+            Assert.Equal(new[] { "AdvanceEngine" }, dlls.Where(n => n.Contains("Engine") || n.Contains("UI") || n.Contains("Plugin")));
+            Assert.DoesNotContain("Common", dlls);
+            Assert.DoesNotContain("PluggableScannerBase", dlls);
+
+            Assert.Equal("AdvancePlugin", fx.Plugin.pluginID);
+            Assert.Null(fx.Plugin.CreateScanner("AdvancePlugin::1", fx.NewDir("unlicensed")));
+            var ids = new[] { "PTGrey", "Spinnaker", "Basler", "DShow", "Canon", "Nikon" }
+                .SelectMany(t => (IEnumerable<dynamic>)fx.Call("AdvancePlugin", "GetCameraList", t)).Select(c => (string)c.id).Select(id => id.Substring(0, id.IndexOf("::"))).ToList();
+            Assert.Equal(new[] { "PTGrey", "Spinnaker", "Basler", "DShow", "Canon", "Nikon" }, ids);
+            using (new Report.Quiet())
+                Assert.Empty((IEnumerable<dynamic>)fx.Call("AdvancePlugin", "GetCameraList", "NoSuchMake"));
+        }
+
+        [Fact]
+        public void CameraFactory_PicksTheClassForEachKindOfId_AndKeepsOneInstancePerId()
+        {
+            var kinds = new Dictionary<string, string>
+            {
+                { "PTGrey::14000001", "CameraPTGrey" }, { Spinnaker, "CameraSpinnaker" }, { "Basler::21000001", "CameraBasler" },
+                { "DShow::path", "CameraDShow" }, { "TB2::1_0", "CameraTB2" }, { "Canon::083012345678", "CameraCanon" }, { "Nikon::x", "CameraNikon" }
+            };
+            foreach (var kind in kinds)
+            { Console.WriteLine("DBG " + kind.Key + " " + CameraFactoryGet(kind.Key)); }
+            foreach (var kind in kinds)
+                Assert.Equal(kind.Value, CameraFactoryGet(kind.Key).GetType().Name);
+            Assert.Same(CameraFactoryGet(Spinnaker), CameraFactoryGet(Spinnaker));
+            using (new Report.Quiet())
+            {
+                Assert.Null(CameraFactoryGet("Sony::1"));
+                Assert.Null(CameraFactoryGet("Spinnaker"));
+                Assert.Null(CameraFactoryGet(" "));
+            }
+        }
+
+        [Fact]
+        public void AdvanceScanner_CapturesAScanThroughTheCaptureWorker_AndTheScanProcessesThroughTheNativeStandIn()
+        {
+            string dir = fx.NewDir("Scanner");
+            dynamic scanner = ConnectedScanner(dir);
+            try
+            {
+                Assert.True(scanner.IsConnected());
+                dynamic scan = fx.Plugin.CreateScan(fx.NewDir("scan"));
+                Assert.True(scanner.PreScan()); Console.WriteLine("DBG E"); AppDomain.CurrentDomain.FirstChanceException += (o, e) => { if (e.Exception is NullReferenceException) Console.WriteLine("DBG FCE " + e.Exception.StackTrace); };
+                Assert.True(scanner.Scan(scan));
+                scanner.PostScan();
+
+                // one camera: two extra frames, then the binary and phase patterns, each saved at the camera's resolution
+                List<string> images = scan.ScanImageNamesFullPath[0];
+                Assert.Equal(1, scan.ScanImageNamesFullPath.Count);
+                Assert.Equal(2 + scan.numBinaryImages + scan.numPhaseImages, images.Count);
+                using (var image = Image.FromFile(images[images.Count - 1]))
+                    Assert.Equal(new Size(1280, 1024), image.Size);
+
+                Assert.False(scan.Process(Scan.GenerateType.MESH, true, true));   // not calibrated yet
+                File.WriteAllText(scan.calibrationFileFullName, "<calibration/>");
+                bool processed = scan.Process(Scan.GenerateType.MESH, true, true);
+                Assert.Equal(File.Exists((string)scan.MeshFileFullName), processed);
+            }
+            finally { scanner.Disconnect(); }
+        }
+
+        [Fact]
+        public void EngineScriptFunctions_ActOnTheNamedAdvanceScanner()
+        {
+            var names = fx.Plugin.GetMethods().Where(m => m.GetCustomAttributes(false).Any(a => a is RegisterScriptMethod)).Select(m => m.Name);
+            Assert.Equal(new[] { "CalculateDelayTiming", "CalculateWhiteBalance", "Calibrate", "CaptureCalibrationImage", "DeleteCalibration", "DeleteCalibrationImage", "SetProjectorBrightness", "ShowImage" }, names.OrderBy(n => n));
+
+            string dir = fx.NewDir("Script");
+            dynamic scanner = ConnectedScanner(dir);
+            ScannerManager.scannerList.Add((Scanner)scanner);
+            try
+            {
+                string name = scanner.ScannerName;
+                Func<string, object[], bool> script = (method, args) => (bool)fx.Plugin.GetMethods().Single(m => m.Name == method).Invoke(null, args);
+                Assert.True(script("SetProjectorBrightness", new object[] { name, 1.7f }));
+                Assert.Equal(1.0, scanner.gamma);
+                using (new Report.Quiet())
+                {
+                    Assert.False(script("SetProjectorBrightness", new object[] { "NoSuchScanner", 0.5f }));
+                    Assert.False(script("ShowImage", new object[] { name, Path.Combine(dir, "missing.png") }));
+                }
+
+                string picture = Path.Combine(fx.Root, "pattern.png");
+                using (var bmp = new Bitmap(64, 48)) bmp.Save(picture);
+                Assert.True(script("ShowImage", new object[] { name, picture }));
+
+                string calibration = scanner.calibrationFullName;
+                File.WriteAllText(calibration, "<calibration/>");
+                Assert.True(script("DeleteCalibration", new object[] { name }));
+                Assert.False(File.Exists(calibration));
+            }
+            finally
+            {
+                ScannerManager.scannerList.Remove((Scanner)scanner);
+                scanner.Disconnect();
+            }
+        }
+    }
+}
