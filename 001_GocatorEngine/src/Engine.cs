@@ -1,4 +1,5 @@
 using Common;
+using Resources = Common.Resources;
 
 namespace GocatorEngine
 {

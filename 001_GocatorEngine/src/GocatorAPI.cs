@@ -368,9 +368,13 @@ namespace GocatorEngine
         /// <summary> The path to the Gocator API library. </summary>
         private const string HDILibName = "HdiApi.dll";
         /// <summary> OK </summary>
-        internal const Int32 OK = 1;
+        internal const Int32 API_OK = 1;
+        /// <summary> OK, as GocatorCore.dll reports it. </summary>
+        internal const UInt32 GC_OK = 1;
         /// <summary> The desired number of cameras in the array used in Snapshot. </summary>
-        internal const Int32 HDI_CAMERA_COUNT = 2;
+        internal const Int32 NUMCAM = 2;
+        /// <summary> Camera indices of the two cameras. </summary>
+        internal const UInt32 scanHead = 0, scanTail = 1;
         /// <summary> Invalid Temperature. </summary>
         internal const double HDI_TEMPERATURE_INVALID = -273.15;
         #endregion
@@ -490,13 +494,13 @@ namespace GocatorEngine
             internal Double uptime;                                 //!< Current sensor up time in ms.
             internal UInt32 currentState;                           //!< Current sensor state of type HdiState.
             /// <summary>
-            /// The camera arrays are inline in the native struct with exactly HDI_CAMERA_COUNT
+            /// The camera arrays are inline in the native struct with exactly NUMCAM
             /// entries, so that constant fixes the struct size; changing it without the native
             /// header changing misreads every field after it.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = HDI_CAMERA_COUNT)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = NUMCAM)]
             internal UInt32[] cameraErrorCount;                     //!< Accumulated camera error count.
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = HDI_CAMERA_COUNT)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = NUMCAM)]
             internal UInt32[] cameraDropCount;                      //!< Accumulated camera frame drop count.
             internal UInt32 messageInDrops;                         //!< Accumulated dropped incoming messages.
             internal UInt32 messageOutDrops;                        //!< Accumulated dropped outgoing messages.

@@ -2,8 +2,8 @@
   using System.Runtime.InteropServices;
   using System.ComponentModel;
   using Common;
-  using GocatorAPI;
-  using Common.UIHook;
+  using static GocatorEngine.GocatorAPI;
+  using static Common.UIHook;
 
   namespace GocatorEngine
   {

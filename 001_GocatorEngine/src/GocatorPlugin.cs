@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using Common;
 using PluggableScannerBase;
+using CleanupOption = PluggableScannerBase.CleanUpType;
 
 namespace GocatorEngine
 {

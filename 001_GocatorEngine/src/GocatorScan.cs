@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using PluggableScannerBase;
 using Common;
+using Resources = Common.Resources;
 using Settings = PluggableScannerBase.Properties.Settings;
 
 namespace GocatorEngine

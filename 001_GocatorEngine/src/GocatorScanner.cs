@@ -315,8 +315,8 @@ namespace GocatorEngine
             if (ret != GocatorAPI.API_OK)
                 return false;
 
-            Version lib = new Version(libraryVersion.major, libraryVersion.minor, libraryVersion.release, libraryVersion.build);
-            Version fw = new Version(firmwareVersion.major, firmwareVersion.minor, firmwareVersion.release, firmwareVersion.build);
+            Version lib = new Version((int)libraryVersion.major, (int)libraryVersion.minor, (int)libraryVersion.release, (int)libraryVersion.build);
+            Version fw = new Version((int)firmwareVersion.major, (int)firmwareVersion.minor, (int)firmwareVersion.release, (int)firmwareVersion.build);
             
             return fw.CompareTo(lib) >= 0 ;
         }
@@ -884,7 +884,7 @@ namespace GocatorEngine
                                                                       gocatorScan.scaleFXYZ[1],
                                                                       gocatorScan.scaleFXYZ[2],
                                                                       PluggableScannerBase.Properties.Settings.Default.Processing_Decimate_On_Scan,
-                                                                      gocatorScan.generateType == PluggableScannerBase.Scan.GenerateType.Mesh,
+                                                                      gocatorScan.generateType == PluggableScannerBase.Scan.GenerateType.Range,
                                                                       PluggableScannerBase.Properties.Settings.Default.Processing_Export_PointsFiltered);
                         }
 
@@ -1475,7 +1475,7 @@ namespace GocatorEngine
                         return null;
                     }
 
-                    if (!ImageProcessing.LORBELIXImageToBitmap(ref inputImage, ref canny)) return null;
+                    if (!ImageProcessing.LORBELIXImageToBitmap(ref inputImage, out canny)) return null;
                 }
                 finally
                 {
@@ -1790,8 +1790,8 @@ namespace GocatorEngine
                     // before the centre weighting is applied.
                     if (!CC_BlurImage2(ref outputImage1, ref outputImage1, 15)) return false;
                     if (!CC_BlurImage2(ref outputImage2, ref outputImage2, 15)) return false;
-                    if (!ImageProcessing.LORBELIXImageToBitmap(ref outputImage1, ref cam1Blur)) return false;
-                    if (!ImageProcessing.LORBELIXImageToBitmap(ref outputImage2, ref cam2Blur)) return false;
+                    if (!ImageProcessing.LORBELIXImageToBitmap(ref outputImage1, out cam1Blur)) return false;
+                    if (!ImageProcessing.LORBELIXImageToBitmap(ref outputImage2, out cam2Blur)) return false;
                 }
                 finally
                 {

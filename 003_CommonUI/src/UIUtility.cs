@@ -16,10 +16,10 @@ namespace CommonUI
         /// <summary>The main window; progress dialogs and message boxes open over it.</summary>
         public static Form AppForm { get; set; }
 
-        public static Color AlertColor { get { return Color.Red; } }
-        public static Font AlertFont { get { return new Font(Control.DefaultFont, FontStyle.Bold); } }
-        public static Color WarningColor { get { return Color.DarkOrange; } }
-        public static Font WarningFont { get { return new Font(Control.DefaultFont, FontStyle.Bold); } }
+        public static readonly Color AlertColor = Color.Red;
+        public static readonly Font AlertFont = new Font(Control.DefaultFont, FontStyle.Bold);
+        public static readonly Color WarningColor = Color.DarkOrange;
+        public static readonly Font WarningFont = new Font(Control.DefaultFont, FontStyle.Bold);
 
         /// <summary>
         /// Forms keep AutoScaleMode None, so their layout does not grow with the screen DPI while a font in

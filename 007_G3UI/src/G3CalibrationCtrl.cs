@@ -9,7 +9,7 @@ using System.IO;
 using DevExpress.XtraEditors;
 
 using Common;
-using Common.Utility;
+using static Common.Utility;
 using CommonUI;
 
 using G3Engine;

@@ -5,7 +5,6 @@ using PluggableScannerBaseUI;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using utils;
 
 namespace G3UI {
     

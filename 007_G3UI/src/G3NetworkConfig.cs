@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Security.Policy;
 using System.Windows.Forms;
-using Common.Utility;
+using static Common.Utility;
 using Common.Resources;
 using CommonUI;
 
@@ -44,7 +44,7 @@ namespace G3UI
 			scanner = _scanner;
 			// netInfo is passed by ref and may stay null; then the editors keep their designer
 			// defaults.
-			scanner.GetNetworkInfo(ref netInfo);
+			scanner.GetNetworkInfo(out netInfo);
 			if (netInfo != null)
 			{
 				string[] ipSeg = netInfo.IPAddress.Split('.');

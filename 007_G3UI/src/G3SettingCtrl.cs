@@ -190,7 +190,7 @@ namespace G3UI
             double min = 0;
             double current = 0;
             double max = 0;
-            if (scanner.GetFrameRateInfo(ref min, ref current, ref max))
+            if (scanner.GetFrameRateInfo(out min, out current, out max))
             {
                 // All three values are scaled before they are cast to int. Any rate finer than
                 // 0.001 Hz is truncated.
@@ -339,7 +339,7 @@ namespace G3UI
             double min = 0;
             double current = 0;
             double max = 0;
-            if (scanner.GetFrameRateInfo(ref min, ref current, ref max))
+            if (scanner.GetFrameRateInfo(out min, out current, out max))
             {
                 current *= framerateScale;
                 max *= framerateScale;

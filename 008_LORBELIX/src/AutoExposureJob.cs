@@ -32,7 +32,7 @@ namespace LORBELIX
 				bool hdrIsRecommended = false;
 				// Each scanner must succeed for the job to succeed, but HDR counts as recommended
 				// when any one of them recommends it.
-				ret &= s.AutoSetExposure( ref hdrIsRecommended );
+				ret &= s.AutoSetExposure( out hdrIsRecommended );
 				HDRIsRecommended |= hdrIsRecommended;
 				EngineHandler.CallScannerSettingChanged( s.scannerID );
 			}

@@ -463,13 +463,14 @@ namespace LORBELIX
                                            () =>
                                            Meshing.CC_MeshFromPointCloud(
                                                scan.MeshFileFullName,
-                                               passes: PluggableScannerBase.Properties.Settings.Default.Processing_Generation_Smooth_Passes,
-                                               withErosion:
+                                               nSmooth: PluggableScannerBase.Properties.Settings.Default.Processing_Generation_Smooth_Passes,
+                                               nErode:
                                                    PluggableScannerBase.Properties.Settings.Default.Processing_Generation_Erosion,
-                                               withSCT:
+                                               smallCompTol:
                                                    PluggableScannerBase.Properties.Settings.Default.Processing_Generation_SmallComponentTolerance,
-                                               withDegenTol:
-                                                   PluggableScannerBase.Properties.Settings.Default.Processing_Generation_DegenerateTriTol));
+                                               degTriTol:
+                                                   PluggableScannerBase.Properties.Settings.Default.Processing_Generation_DegenerateTriTol,
+                                               decimation: PluggableScannerBase.Properties.Settings.Default.Processing_Decimate_On_Scan));
             processingProgress.perform(job, Common.Resources.Messages.UI_Processing, Common.Resources.Messages.UI_ProcessingScan);
           }
         }

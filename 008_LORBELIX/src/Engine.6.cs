@@ -2,6 +2,7 @@ using System.IO;
 using System.Collections.Generic;
 using Common;
 using Common.Resources;
+using Resources = Common.Resources;
 using PluggableScannerBase;
 using System;
 using System.Linq;

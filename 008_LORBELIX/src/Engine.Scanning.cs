@@ -141,7 +141,7 @@ namespace LORBELIX
 				if (plugin == null)
 					return Report.Error(Resources.Errors.ScannerFailedAdd, scannerID);
 
-				PluginScannerDisplayInfo pluginScannerInfo = new PluginScannerDisplayInfo(scannerID);
+				PluginScannerDisplayInfo pluginScannerInfo = new PluginScannerDisplayInfo(scannerID, null);
 
 				string friendlyID = pluginScannerInfo.FriendlyID;
 
@@ -393,7 +393,7 @@ namespace LORBELIX
 				//	Extract files
 				string[] fileNames = extractor.ArchiveFileNames.ToArray();
 
-				PluginScannerDisplayInfo pluginScannerInfo = new PluginScannerDisplayInfo(scannerID);
+				PluginScannerDisplayInfo pluginScannerInfo = new PluginScannerDisplayInfo(scannerID, null);
 				// The folder name is derived from the plugin's friendly ID and made unique in the
 				// scanner data folder, so an import never lands in an existing scanner's folder.
 				scannerDir = Common.Utility.NewItemNameOmitFirst(Paths.ScannerDataPath, pluginScannerInfo.FriendlyID);

@@ -281,7 +281,7 @@ namespace LORBELIX
             return (group != null ? group.alias : gid).Trim() + " " + ext;
         }
 
-        internal static ScanGroup addGroup() { return addGroup(getNewGroupID()); }
+        internal static ScanGroup addGroup() { return projectID == null ? addGroup(null, null) : addGroup(getNewGroupID()); }
         internal static ScanGroup addGroup(string gid) { return addGroup(gid, gid); }
 
         /// <summary>Creates the group's folder and config and adds it to the project; an existing group is returned as it is.</summary>
@@ -289,6 +289,7 @@ namespace LORBELIX
         {
             var group = getGroup(gid);
             if (group != null) return group;
+            if (projectID == null) { Report.Error(Common.Resources.Errors.ProjectIsInvalid); return null; }
             group = new ScanGroup(Path.Combine(projectID, gid), alias);
             if (!group.Save()) return null;
             addGroup(group);
@@ -468,7 +469,7 @@ namespace LORBELIX
             float[] tp1 = new float[3], tp2 = new float[3];
             group.GetTuningPoints(ref tp1, ref tp2);
             return ProjectManager.PROJ_LoadGroup(gid, group.TransformFileFullName, group.MarkerFileFullName,
-                Properties.Settings.Default.Global_Marker_UseImportedMarkerAsOnlyTarget, group.isReferenceMarker,
+                File.Exists(group.MarkerFileFullName), group.isReferenceMarker,
                 scans.Select(s => s.Name).ToArray(), scans.Select(s => s.MeshFileFullName).ToArray(),
                 scans.Select(s => s.TransformFileFullName).ToArray(), scans.Select(s => s.IsTexture() ? s.textureImageFullName : string.Empty).ToArray(),
                 scans.Count, first != null ? first.cutPlaneNormal : new float[3], first != null ? first.cutPlaneOffset : 0f,

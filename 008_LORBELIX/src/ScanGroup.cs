@@ -110,7 +110,7 @@ namespace LORBELIX
             foreach (var d in Files.SortDirectoriesByName(Files.GetDirectoriesPattern(Dir, "*")))
             {
                 var scan = Scan.newScanFromDir(d);
-                if (scan != null) Add(scan);
+                if (scan != null) Add(scan, false);
             }
             return true;
         }
@@ -360,7 +360,7 @@ namespace LORBELIX
             foreach (var d in Files.SortDirectoriesByName(Files.GetDirectoriesPattern(Dir, "*")))
             {
                 var scan = PluginManager.UpconvertScan(d);
-                if (scan != null) Add(scan);
+                if (scan != null) Add(scan, false);
             }
             return true;
         }

@@ -15,7 +15,9 @@ namespace PluggableScannerBase
         HIGH,
         EXTREME,
         // the names the G3 plug-in uses for the levels above
-        None = NONE, LowCleanup = RELAXED, MediumCleanup = STANDARD, HighCleanup = HIGH, MaxCleanup = EXTREME
+        None = NONE, LowCleanup = RELAXED, MediumCleanup = STANDARD, HighCleanup = HIGH, MaxCleanup = EXTREME,
+        // and those the Gocator plug-in uses (CameraLaser, a level of its own, is not offered by the host)
+        Moderate = RELAXED, Aggressive = STANDARD, Rugged = HIGH, Flat = EXTREME, CameraLaser
     }
 
     /// <summary>

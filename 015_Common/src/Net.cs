@@ -42,25 +42,26 @@ namespace Common
             return list;
         }
 
-        static uint ToUInt(IPAddress ip)
+        public static uint ToUInt(IPAddress ip)
         {
             byte[] b = ip.GetAddressBytes();
             return (uint)(b[0] << 24 | b[1] << 16 | b[2] << 8 | b[3]);
         }
 
-        static IPAddress FromUInt(uint v)
+        // The address whose first octet is the high byte of v (the order ToUInt gives)
+        public static IPAddress ConvertToIP(uint v)
         {
             return new IPAddress(new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v });
         }
 
         public static IPAddress GetNetworkAddress(IPAddress ip, IPAddress mask)
         {
-            return FromUInt(ToUInt(ip) & ToUInt(mask));
+            return ConvertToIP(ToUInt(ip) & ToUInt(mask));
         }
 
         public static IPAddress GetBroadcastAddress(IPAddress ip, IPAddress mask)
         {
-            return FromUInt(ToUInt(ip) | ~ToUInt(mask));
+            return ConvertToIP(ToUInt(ip) | ~ToUInt(mask));
         }
 
         public static bool IsInSameSubnet(IPAddress a, IPAddress b, IPAddress mask)
@@ -71,13 +72,13 @@ namespace Common
         // The next address
         public static IPAddress IncrementHostIP(IPAddress ip)
         {
-            return FromUInt(ToUInt(ip) + 1);
+            return ConvertToIP(ToUInt(ip) + 1);
         }
 
         // The first address of the next subnet of the mask's size
         public static IPAddress IncrementNetworkIP(IPAddress ip, IPAddress mask)
         {
-            return FromUInt((ToUInt(ip) & ToUInt(mask)) + ~ToUInt(mask) + 1);
+            return ConvertToIP((ToUInt(ip) & ToUInt(mask)) + ~ToUInt(mask) + 1);
         }
 
         // Orders addresses numerically: negative, zero or positive

@@ -90,16 +90,16 @@ namespace Common
             set { Settings.Default.Paths_ExportScans = value; }
         }
 
-        // Scanner plug-ins: one sub-folder per plug-in in Plugins\Scanner beside the executable
+        // Scanner plug-ins: one sub-folder per plug-in in "Scanner Modules" beside the executable (020 Engine names "Scanner Modules\G3")
         public static string ScannerPluginPath
         {
-            get { return Path.Combine(ExecutablePath(), "Plugins", "Scanner"); }
+            get { return Path.Combine(ExecutablePath(), "Scanner Modules"); }
         }
 
-        // Rotary plug-ins: one sub-folder per driver (Rotary<driver>) in Plugins\Rotary beside the executable
+        // Rotary plug-ins: one sub-folder per driver (Rotary<driver>) in "Rotary Modules" beside the executable
         public static string RotaryPluginPath
         {
-            get { return Path.Combine(ExecutablePath(), "Plugins", "Rotary"); }
+            get { return Path.Combine(ExecutablePath(), "Rotary Modules"); }
         }
 
         /// <summary>

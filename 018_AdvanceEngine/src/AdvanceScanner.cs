@@ -1979,7 +1979,7 @@ namespace AdvanceEngine
 			{
 				return Common.Report.Error(Common.Resources.Errors.OutOfMemory);
 			}
-			catch (Exception ex) when (Console.Out.WriteLineAsync("DBG " + ex) != null)
+			catch (Exception ex)
 			{
 				return Common.Report.Error(Common.Resources.Errors.Exception, ex.Message);
 			}

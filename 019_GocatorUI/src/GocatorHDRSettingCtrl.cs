@@ -194,7 +194,7 @@ namespace GocatorUI
             finally { ignoreEvents = false; }
 
             double exposure = 0;
-            if (scanner.GetExposureInfo(ref min, ref exposure, ref max))
+            if (scanner.GetExposureInfo(out min, out exposure, out max))
             {
                 // min and max are kept in the scaled unit the slider conversions expect.
                 min *= trackScale;

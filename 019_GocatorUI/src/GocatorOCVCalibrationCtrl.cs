@@ -130,7 +130,7 @@ namespace GocatorUI
       private void buttonCalibrate_Click(object sender, EventArgs e)
       {
          Calibrator calibrator = null;
-         bool success = Engine.Calibrate(scanner.ScannerName, ref calibrator);
+         bool success = Engine.Calibrate(scanner.ScannerName, out calibrator);
          // A failed calibration shows no results and raises no event.
          if (!success) return;
 

@@ -6,10 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 
 using Common;
-using Common.Helper;
-using Common.Panels;
-using Common.Settings;
-using DevExpress.XtraSplashScreen;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Common.Resources;
@@ -210,7 +206,7 @@ namespace GocatorUI
          }
 
          double value = 0;
-         if (scanner.GetExposureInfo(ref min, ref value, ref max))
+         if (scanner.GetExposureInfo(out min, out value, out max))
          {
             // The device reports exposure in units 1000 times larger than the values used here.
             // Scaling by trackScale keeps min, value and max in the same units as TrackToValue.

@@ -38,7 +38,7 @@ namespace G3Engine
             var backupDir = Environment.CurrentDirectory;
             // Environment.CurrentDirectory is process-wide, so other threads see the changed
             // directory until the finally block restores it.
-            Environment.CurrentDirectory = System.IO.Path.GetDirectoryName(typeof(Engine).Assembly.Location); // the plug-in folder
+            Environment.CurrentDirectory = System.IO.Path.Combine(Environment.CurrentDirectory, "Scanner Modules\\G3");
             try
             {
                 // GoSystem and GoAccelerator are created while the working directory points at the

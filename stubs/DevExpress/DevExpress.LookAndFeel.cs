@@ -21,12 +21,9 @@ namespace DevExpress.LookAndFeel
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel { UseDefaultLookAndFeel = false };
         public string SkinName { get; set; } = "Plain";
         public bool UseDefaultLookAndFeel { get; set; } = true;
-        public bool UseWindowsXPTheme { get; set; }
         public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
         public UserLookAndFeel ActiveLookAndFeel { get { return UseDefaultLookAndFeel && this != Default ? Default : this; } }
-        public string ActiveSkinName { get { return ActiveLookAndFeel.SkinName; } }
         public BaseLookAndFeelPainters Painter { get; } = new BaseLookAndFeelPainters();
-        public void SetSkinStyle(string skinName) { SkinName = skinName; UseDefaultLookAndFeel = false; Style = LookAndFeelStyle.Skin; }
         public void SetDefaultStyle() { UseDefaultLookAndFeel = true; }
         public void SetFlatStyle() { Style = LookAndFeelStyle.Flat; UseDefaultLookAndFeel = false; }
     }

@@ -33,7 +33,6 @@ namespace DevExpress.Skins
     public partial class SkinProperties : Dictionary<string, object>
     {
         public int GetInteger(string name) { object v; return TryGetValue(name, out v) ? Convert.ToInt32(v) : 0; }
-        public bool GetBoolean(string name) { object v; return TryGetValue(name, out v) && Convert.ToBoolean(v); }
     }
 
     public partial class Skin
@@ -84,7 +83,6 @@ namespace DevExpress.Skins
             if (!RegisteredAssemblies.Contains(assembly)) RegisteredAssemblies.Add(assembly);
         }
 
-        public static void EnableFormSkins() { }
     }
 
     public static partial class EditorsSkins

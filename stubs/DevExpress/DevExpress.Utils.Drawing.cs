@@ -35,7 +35,6 @@ namespace DevExpress.Utils.Drawing
     public partial class GraphicsCache : IDisposable
     {
         public GraphicsCache(Graphics g) { Graphics = g; ClipInfo = new GraphicsClipInfo(this); }
-        public GraphicsCache(PaintEventArgs e) : this(e.Graphics) { }
         public Graphics Graphics { get; }
         public GraphicsClipInfo ClipInfo { get; }
         public void FillRectangle(Color color, Rectangle r) { using (var b = new SolidBrush(color)) Graphics.FillRectangle(b, r); }
@@ -65,19 +64,12 @@ namespace DevExpress.Utils.Drawing
     {
         public virtual void DrawObject(ObjectInfoArgs e) { }
         public virtual Rectangle CalcBoundsByClientRectangle(ObjectInfoArgs e) { return e.Bounds; }
-        public virtual Rectangle GetObjectClientRectangle(ObjectInfoArgs e) { return e.Bounds; }
     }
 
     /// <summary>A one-pixel border.</summary>
     public partial class BorderPainter : ObjectPainter
     {
         public override Rectangle CalcBoundsByClientRectangle(ObjectInfoArgs e) { return Rectangle.Inflate(e.Bounds, 1, 1); }
-        public override Rectangle GetObjectClientRectangle(ObjectInfoArgs e) { return Rectangle.Inflate(e.Bounds, -1, -1); }
-        public override void DrawObject(ObjectInfoArgs e)
-        {
-            Rectangle r = e.Bounds; r.Width--; r.Height--;
-            e.Cache.DrawRectangle(SystemColors.ControlDark, r);
-        }
     }
 
     /// <summary>Draws a skin element turned by the given angle about the centre of its bounds.</summary>

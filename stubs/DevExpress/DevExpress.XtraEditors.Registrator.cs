@@ -20,14 +20,13 @@ namespace DevExpress.XtraEditors.Registrator
     {
         public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, BaseEditPainter painter, bool designTimeVisible, Image image)
         {
-            Name = name; EditorType = editorType; PropertiesType = propertiesType; ViewInfoType = viewInfoType; Painter = painter; DesignTimeVisible = designTimeVisible; Image = image;
+            Name = name; EditorType = editorType; PropertiesType = propertiesType; ViewInfoType = viewInfoType; Painter = painter; Image = image;
         }
         public string Name { get; }
         public Type EditorType { get; }
         public Type PropertiesType { get; }
         public Type ViewInfoType { get; }
         public BaseEditPainter Painter { get; }
-        public bool DesignTimeVisible { get; }
         public Image Image { get; }
         public RepositoryItem CreateRepositoryItem() { return (RepositoryItem)Activator.CreateInstance(PropertiesType, true); }
         public BaseEditViewInfo CreateViewInfo(RepositoryItem item) { return (BaseEditViewInfo)Activator.CreateInstance(ViewInfoType, item); }

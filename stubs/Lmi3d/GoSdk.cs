@@ -111,8 +111,10 @@ namespace Lmi3d.GoSdk
             if (!connected) throw new KException("Sensor " + Id + " is not connected");
         }
 
+        // Starting again restarts the sensor with its current settings.
         public void Start()
         {
+            if (running) Stop();
             CheckConnected();
             running = true;
             if (Setup.ScanMode == GoMode.GoModePreview && Setup.TriggerSource == GoTrigger.GoTriggerAuto)

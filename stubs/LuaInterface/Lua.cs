@@ -64,6 +64,8 @@ namespace LuaInterface
         public Lua()
         {
             script = new Script(CoreModules.Preset_Complete);
+            // A job thread may call a Lua function while the thread that started the job waits inside a script.
+            script.Options.CheckThreadAccess = false;
         }
 
         public event EventHandler<DebugHookEventArgs> DebugHook;

@@ -68,8 +68,8 @@ namespace SlimDX.Direct3D9
 
     public class VertexDeclaration : IDisposable
     {
-        public VertexDeclaration(Device device, VertexElement[] elements) { Elements = elements; }
-        public VertexElement[] Elements { get; }
+        readonly VertexElement[] elements;
+        public VertexDeclaration(Device device, VertexElement[] elements) { this.elements = elements; }
         public void Dispose() { }
     }
 
@@ -109,24 +109,21 @@ namespace SlimDX.Direct3D9
     public class Device : IDisposable
     {
         bool inScene;
-        readonly Texture[] textures = new Texture[8];
+        Texture texture;
         public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, PresentParameters presentParameters)
         {
             if (direct3D == null || presentParameters == null) throw new ArgumentNullException();
-            PresentParameters = presentParameters;
         }
-        public PresentParameters PresentParameters { get; }
         public Viewport Viewport { get; set; }
         public Material Material { get; set; }
         public VertexDeclaration VertexDeclaration { get; set; }
         public VertexFormat VertexFormat { get; set; }
-        public void SetTexture(int sampler, Texture texture) { textures[sampler] = texture; }
-        public Texture GetTexture(int sampler) => textures[sampler];
+        public void SetTexture(int sampler, Texture texture) { this.texture = texture; }
         public void BeginScene() { inScene = true; }
         public void EndScene() { inScene = false; }
         public void DrawUserPrimitives<T>(PrimitiveType primitiveType, int primitiveCount, T[] data) where T : struct
         {
-            if (!inScene || data == null) throw new Direct3D9Exception(ResultCode.Success - 1);
+            if (!inScene || data == null) throw new InvalidOperationException("DrawUserPrimitives outside a scene");
         }
         public void Present() { }
         public void Dispose() { }

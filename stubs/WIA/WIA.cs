@@ -19,7 +19,6 @@ namespace WIA
     {
         readonly List<object> items;
         public Vector(IEnumerable<object> items) { this.items = new List<object>(items); }
-        public int Count => items.Count;
         public object get_BinaryData() => items.ConvertAll(o => (byte)o).ToArray();
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
@@ -43,8 +42,6 @@ namespace WIA
     public class Properties : IEnumerable
     {
         internal readonly List<Property> list = new List<Property>();
-        public int Count => list.Count;
-        public Property this[int index] => list[index - 1];
         public IEnumerator GetEnumerator() => list.GetEnumerator();
     }
 
@@ -102,8 +99,6 @@ namespace WIA
     public class DeviceInfos : IEnumerable
     {
         internal readonly List<DeviceInfo> list = new List<DeviceInfo>();
-        public int Count => list.Count;
-        public DeviceInfo this[int index] => list[index - 1];
         public IEnumerator GetEnumerator() => list.GetEnumerator();
     }
 
@@ -128,6 +123,5 @@ namespace WIA
         public DeviceInfos DeviceInfos { get; } = new DeviceInfos { list = { camera } };
         public event _IDeviceManagerEvents_OnEventEventHandler OnEvent;
         public void RegisterEvent(string eventID, string deviceID = "*") { }
-        public void UnregisterEvent(string eventID, string deviceID = "*") { }
     }
 }

@@ -2,7 +2,6 @@
 // members FrameEditingTool uses. A model change tells the views that show it.
 using System;
 using System.Collections.ObjectModel;
-using System.Collections.Generic;
 
 namespace Aga.Controls.Tree
 {

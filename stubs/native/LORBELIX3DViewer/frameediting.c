@@ -1,7 +1,9 @@
-/* Stand-in for the LORBELIX3DViewer.dll entry points that 017 FrameEditingTool calls (D3D_*, PROJ_*, HH_*).
+/* Stand-in for the LORBELIX3DViewer.dll entry points that 017 FrameEditingTool calls (D3D_*, HH_*; the
+ * PROJ_* ones it calls, PROJ_AddGroup, PROJ_Recenter and PROJ_IsAnyEdited, are those of lorbelix.c).
  * A plain stand-in: it keeps the state its callers set and read back and does the file work of a load,
  * save or snapshot call; it computes no geometry and renders nothing.
- * A mesh (MPAIFS) is the raw bytes of a frame's binary, read as float x,y,z triples (12 bytes a vertex);
+ * A mesh (MPAIFS) is the raw bytes of a frame's binary, read as float x,y,z triples (12 bytes a vertex, as
+ * common.c reads mesh files);
  * an alignment controller holds the bytes of the meshes added to it. A ".ply" save (format 2) writes a
  * little-endian PLY header before those bytes; other formats write the bytes as they are.
  * Every function is weak, so that a definition of the same name in another file of this folder wins
@@ -23,8 +25,6 @@ static float fe_pointSize = 1.0f;
 static int fe_width, fe_height, fe_previewShown, fe_zEnabled = 1;
 static FE_IFS *fe_preview;
 static long fe_latestVertices;
-static char **fe_groups;
-static int fe_nGroups;
 
 static void fe_changed(void) { fe_updated = 0; }
 
@@ -193,18 +193,6 @@ FE_API void HH_UpdateOnlyLatestMesh(void *ifs, double *trMat, int resetCamera, i
   fe_changed();
 }
 
-/* ---- project groups ---- */
-FE_API int PROJ_AddGroup(const char *groupID)
-{
-  int i;
-  for (i = 0; i < fe_nGroups; i++) if (!strcmp(fe_groups[i], groupID)) return 0;
-  fe_groups = realloc(fe_groups, (fe_nGroups + 1) * sizeof(char *));
-  fe_groups[fe_nGroups++] = strdup(groupID);
-  fe_changed();
-  return 1;
-}
-FE_API void PROJ_Recenter(void) { fe_changed(); }
-
 /* ---- 3D view ---- */
 FE_API int D3D_NewController(void *win, int softwareProcessing) { fe_changed(); return 0; }
 FE_API int D3D_RemController(void *win) { return 0; }
@@ -233,5 +221,3 @@ FE_API void D3D_SetUseSpecular(void *win, int use) { fe_useSpecular = use; fe_ch
 FE_API void D3D_SetPointSize(void *win, float size) { fe_pointSize = size; fe_changed(); }
 FE_API int D3D_IsDemoMode(void *win) { return fe_demoMode; }
 FE_API int D3D_RecenterSelected(void *win) { fe_changed(); return 0; }
-/* no call of this tool edits a group */
-FE_API int PROJ_IsAnyEdited(void) { return 0; }

@@ -13,26 +13,31 @@ using Xunit;
 
 namespace LORBELIX.Tests.Advance
 {
-    // The Advance plug-in as the program loads it: AdvanceEngine.dll from its plug-in folder (bin/Plugins/Scanner/Advance),
+    // The Advance plug-in as the program loads it: AdvanceEngine.dll from its plug-in folder (bin/Scanner Modules/Advance),
     // its types resolved from there. Licensing.AllowAdvance refuses, so the tests begin behind the gate: they create the
     // plug-in as PluginManagerBase.Init does and build scanners directly. The cameras and the projector are the stand-ins.
     public sealed class AdvanceFixture : IDisposable
     {
-        public static readonly string PluginFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdvanceFixture).Assembly.Location), "..", "..", "..", "bin", "Plugins", "Scanner", "Advance"));
+        public static readonly string PluginFolder = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AdvanceFixture).Assembly.Location), "..", "..", "..", "bin", "Scanner Modules", "Advance"));
         public readonly string Root = Path.Combine(Path.GetTempPath(), "advance-tests-" + Guid.NewGuid().ToString("N"));
         public readonly Plugin Plugin;
         public readonly Assembly Engine;
         // The SDK installs the engine checks for before it uses a Spinnaker, FlyCapture2 or pylon camera
         static readonly string[] SdkKeys = { @"SOFTWARE\Point Grey Research, Inc.\Spinnaker", @"SOFTWARE\Point Grey Research, Inc.\FlyCapture2", @"SOFTWARE\Basler\pylon" };
         readonly List<string> addedKeys = new List<string>();
+        const string HostName = "LORBELIX.Tests.Host";
+        string hostData = "";
+        readonly SynchronizationContext savedContext;
+        readonly Thread savedThread;
 
         public AdvanceFixture()
         {
-            if (EngineHandler.SyncContext == null)
-            {
-                EngineHandler.SyncContext = new SynchronizationContext();
-                EngineHandler.MainThread = Thread.CurrentThread;
-            }
+            // The program's UI thread: the engine's calls run inline (other tests may have left their own context)
+            savedContext = EngineHandler.SyncContext;
+            savedThread = EngineHandler.MainThread;
+            EngineHandler.SyncContext = new SynchronizationContext();
+            EngineHandler.MainThread = Thread.CurrentThread;
+            Directory.CreateDirectory(Root);
             foreach (string key in SdkKeys)
                 if (Registry.LocalMachine.OpenSubKey(key) == null)
                 {
@@ -40,9 +45,18 @@ namespace LORBELIX.Tests.Advance
                         k.SetValue("InstallDir", PluginFolder);
                     addedKeys.Add(key);
                 }
+            // The program's executable is the entry assembly that Paths names the application data folder after; the test
+            // domain has none, so a stand-in host with an empty Main is run once in it.
+            if (Assembly.GetEntryAssembly() == null)
+            {
+                string host = Path.Combine(Root, HostName + ".exe");
+                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = host };
+                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
+                AppDomain.CurrentDomain.ExecuteAssembly(host);
+                hostData = Paths.ApplicationDataPath();
+            }
             Engine = Assembly.LoadFrom(Path.Combine(PluginFolder, "AdvanceEngine.dll"));
             Plugin = (Plugin)Engine.CreateInstance(Engine.GetExportedTypes().Single(t => typeof(Plugin).IsAssignableFrom(t)).FullName);
-            Directory.CreateDirectory(Root);
         }
 
         // A static member of one of the engine's classes, public or internal
@@ -56,9 +70,12 @@ namespace LORBELIX.Tests.Advance
         public void Dispose()
         {
             Plugin.Exit();
+            EngineHandler.SyncContext = savedContext;
+            EngineHandler.MainThread = savedThread;
             foreach (string key in addedKeys)
                 Registry.LocalMachine.DeleteSubKeyTree(key, false);
-            try { Directory.Delete(Root, true); } catch { }
+            foreach (string dir in new[] { Root, hostData })
+                try { Directory.Delete(dir, true); } catch { }
         }
     }
 
@@ -67,7 +84,7 @@ namespace LORBELIX.Tests.Advance
     {
         const string Spinnaker = "Spinnaker::17000001";
         readonly AdvanceFixture fx;
-        public AdvanceTests(AdvanceFixture fx) { this.fx = fx; Report.OnErrorEvent += (o, e) => Console.WriteLine("DBG ERR " + e.Message); Report.OnInfoEvent += (o, e) => Console.WriteLine("DBG INFO " + e.Message); Report.OnWarningEvent += (o, e) => Console.WriteLine("DBG WARN " + e.Message); }
+        public AdvanceTests(AdvanceFixture fx) { this.fx = fx; }
 
         object CameraFactoryGet(string id) { return fx.Call("CameraFactory", "Get", id); }
 
@@ -75,9 +92,9 @@ namespace LORBELIX.Tests.Advance
         dynamic ConnectedScanner(string dir)
         {
             dynamic scanner = Activator.CreateInstance(fx.Engine.GetType("AdvanceEngine.AdvanceScanner"), fx.Plugin.pluginID + "::" + Path.GetFileName(dir), dir);
-            Console.WriteLine("DBG A"); Assert.True(scanner.SetCameraID(0, Spinnaker)); Console.WriteLine("DBG B");
+            Assert.True(scanner.SetCameraID(0, Spinnaker));
             Assert.True(scanner.SetProjectorID(Screen.PrimaryScreen.DeviceName));
-            Console.WriteLine("DBG C"); Assert.True(scanner.OnConnect()); Console.WriteLine("DBG D");
+            Assert.True(scanner.OnConnect());
             return scanner;
         }
 
@@ -107,8 +124,6 @@ namespace LORBELIX.Tests.Advance
                 { "DShow::path", "CameraDShow" }, { "TB2::1_0", "CameraTB2" }, { "Canon::083012345678", "CameraCanon" }, { "Nikon::x", "CameraNikon" }
             };
             foreach (var kind in kinds)
-            { Console.WriteLine("DBG " + kind.Key + " " + CameraFactoryGet(kind.Key)); }
-            foreach (var kind in kinds)
                 Assert.Equal(kind.Value, CameraFactoryGet(kind.Key).GetType().Name);
             Assert.Same(CameraFactoryGet(Spinnaker), CameraFactoryGet(Spinnaker));
             using (new Report.Quiet())
@@ -128,7 +143,7 @@ namespace LORBELIX.Tests.Advance
             {
                 Assert.True(scanner.IsConnected());
                 dynamic scan = fx.Plugin.CreateScan(fx.NewDir("scan"));
-                Assert.True(scanner.PreScan()); Console.WriteLine("DBG E"); AppDomain.CurrentDomain.FirstChanceException += (o, e) => { if (e.Exception is NullReferenceException) Console.WriteLine("DBG FCE " + e.Exception.StackTrace); };
+                Assert.True(scanner.PreScan());
                 Assert.True(scanner.Scan(scan));
                 scanner.PostScan();
 
@@ -160,6 +175,7 @@ namespace LORBELIX.Tests.Advance
             {
                 string name = scanner.ScannerName;
                 Func<string, object[], bool> script = (method, args) => (bool)fx.Plugin.GetMethods().Single(m => m.Name == method).Invoke(null, args);
+                Assert.True(script("CalculateDelayTiming", new object[] { name }));
                 Assert.True(script("SetProjectorBrightness", new object[] { name, 1.7f }));
                 Assert.Equal(1.0, scanner.gamma);
                 using (new Report.Quiet())

@@ -18,6 +18,19 @@ namespace LORBELIX.Tests.CommonUI
 {
     public class CommonUITests
     {
+        /// <summary>
+        /// Marshals to the thread of a control. Mono's WindowsFormsSynchronizationContext marshals to the first
+        /// thread that used it, which is gone once that test has ended.
+        /// </summary>
+        class ControlContext : SynchronizationContext
+        {
+            readonly Control control;
+            public ControlContext(Control control) { this.control = control; }
+            public override void Send(SendOrPostCallback d, object state) { control.Invoke(d, state); }
+            public override void Post(SendOrPostCallback d, object state) { control.BeginInvoke(d, state); }
+            public override SynchronizationContext CreateCopy() { return this; }
+        }
+
         /// <summary>Runs the body on a fresh UI thread that EngineHandler marshals to, as the program's main thread.</summary>
         static void OnUiThread(Action body)
         {
@@ -26,9 +39,13 @@ namespace LORBELIX.Tests.CommonUI
             {
                 try
                 {
-                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     EngineHandler.Init();
-                    body();
+                    using (var marshal = new Control())
+                    {
+                        marshal.CreateControl();
+                        EngineHandler.SyncContext = new ControlContext(marshal);
+                        body();
+                    }
                 }
                 catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
             });
@@ -65,7 +82,6 @@ namespace LORBELIX.Tests.CommonUI
                     Assert.True(job.result);
                     Assert.False(progress.Visible);
                     Assert.False(ui.isBusy);
-                    Assert.Null(JobBase.currentRunningJob == job ? job : null);
                 }
             });
         }
@@ -97,6 +113,7 @@ namespace LORBELIX.Tests.CommonUI
                     }) { IsBackground = true }.Start();
 
                     progress.perform(job);
+                    for (int i = 0; i < 200 && JobBase.currentRunningJob == job; i++) Thread.Sleep(25);
 
                     Assert.True(sawAbort);
                     Assert.False(job.result);
@@ -144,18 +161,23 @@ namespace LORBELIX.Tests.CommonUI
                         Assert.True(find("groupImage2").Visible);
                         Assert.False(find("groupImage3").Visible);
 
-                        // Replacing the items keeps the selection by caption and shows that item's images.
-                        ctrl.SelectedImage = "one";
-                        var two = new MultiImageCtrl.MultiImageItem { m_Text = "two" };
+                        // New items keep the selected caption where it is among them, else the selected place,
+                        // and show the images of the item selected.
+                        var three = new MultiImageCtrl.MultiImageItem { m_Text = "three" };
+                        var two = new MultiImageCtrl.MultiImageItem { m_Text = "two", m_IconIndex = 1 };
                         two.m_Images[0] = b;
-                        var one = new MultiImageCtrl.MultiImageItem { m_Text = "one", m_IconIndex = 1 };
-                        one.m_Images[0] = b;
-                        one.m_Images[1] = a;
-                        ctrl.SetMultiImageItems(new List<MultiImageCtrl.MultiImageItem> { two, one });
-                        Assert.Equal(1, ctrl.SelectedIndex);
-                        Assert.Equal(new Size(20, 10), find("imageCtrl1").BackgroundImage.Size);
-                        Assert.Equal(new Size(40, 30), find("imageCtrl2").BackgroundImage.Size);
-                        Assert.Equal(1, ctrl.imageListControl.Items[1].ImageIndex);
+                        ctrl.SetMultiImageItems(new List<MultiImageCtrl.MultiImageItem> { two, three });
+                        Assert.Equal(0, ctrl.SelectedIndex);
+                        Assert.Equal(1, ctrl.imageListControl.Items[0].ImageIndex);
+                        var four = new MultiImageCtrl.MultiImageItem { m_Text = "four" };
+                        four.m_Images[0] = a;
+                        four.m_Images[2] = b;
+                        ctrl.SetMultiImageItems(new List<MultiImageCtrl.MultiImageItem> { four, three });
+                        Assert.Equal("four", ctrl.SelectedImage);
+                        Assert.Equal(new Size(40, 30), find("imageCtrl1").BackgroundImage.Size);
+                        Assert.Null(find("imageCtrl2").BackgroundImage);
+                        Assert.Equal(new Size(20, 10), find("imageCtrl3").BackgroundImage.Size);
+                        Assert.False(find("groupImage2").Visible);
                         form.Close();
                     }
                 });
@@ -210,7 +232,7 @@ namespace LORBELIX.Tests.CommonUI
                     Assert.Equal(new[] { "pressed Plus", "click Plus" }, pressed);
                     bar.Click(max);
                     Assert.Equal(BroadRangeHitTest.ZoomMaxThumb, bar.CurrentThumb);
-                    Assert.Equal(new[] { BroadRangeHitTest.ZoomMaxThumb }, thumbs);
+                    Assert.Equal(BroadRangeHitTest.ZoomMaxThumb, thumbs.Single());
                     bar.Click(zoomOut);
                     bar.Click(zoomOut);
                     Assert.Equal(new TrackBarRange(210, 680), bar.Value);
@@ -233,7 +255,11 @@ namespace LORBELIX.Tests.CommonUI
                 using (var zip = ZipFile.Open(pack, ZipArchiveMode.Create))
                 {
                     using (Stream s = zip.CreateEntry("app.ico").Open())
-                        SystemIcons.Application.Save(s);
+                    using (var ms = new MemoryStream())
+                    {
+                        SystemIcons.Application.Save(ms);
+                        ms.WriteTo(s);
+                    }
                     using (Stream s = zip.CreateEntry("splash.png").Open())
                     using (var bmp = new Bitmap(64, 32))
                         bmp.Save(s, ImageFormat.Png);

@@ -242,6 +242,23 @@ namespace LORBELIX.Tests.FrameEditing
         }
 
         [Fact]
+        public void PlayLoadsTheFollowingFramesUntilTheLast()
+        {
+            using (var t = new FrameTool(4))
+            {
+                FrameTool.Frame("frame_3").isDeleted = true;
+                t.Select(1);
+                t.Click("buttonPlay_Click");
+                for (int i = 0; i < 300 && t.Get<Thread>("mPlayThread") != null; i++)
+                    FrameTool.Pump();
+                Assert.Null(t.Get<Thread>("mPlayThread"));
+                Assert.Equal(new[] { "frame_1", "frame_2", "frame_4" }, FrameTool.Loaded(t));
+                Assert.Equal("Play", t.Get<Button>("buttonPlay").Text);
+                Assert.True(t.Get<Button>("buttonLoadAll").Enabled);
+            }
+        }
+
+        [Fact]
         public void DeleteThenSaveRemovesMarkedFrameFolders()
         {
             using (var t = new FrameTool(3))

@@ -1,7 +1,7 @@
 using System; using System.IO; using System.Reflection; using Xunit; using Xunit.Abstractions; using Common; using Common.Resources;
 namespace LORBELIX.Tests.Rotary { [Collection("Rotary")] public class Dbg { readonly ITestOutputHelper o; public Dbg(ITestOutputHelper o){this.o=o;}
  [Fact] public void D() { try { 
-  var path = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Dbg).Assembly.Location), "..", "..", "..", "bin", "Plugins", "Rotary")); o.WriteLine(path);
+  var path = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Dbg).Assembly.Location), "..", "..", "..", "bin", "Rotary Modules")); o.WriteLine(path);
   global::Common.Properties.Settings.Default.Global_RotaryDriver = Messages.RotaryDriver_CX;
   o.WriteLine(global::Common.Properties.Settings.Default.Global_RotaryDriver + "|" + Messages.RotaryDriver_AutoDetect);
   foreach (string dir in Directory.GetDirectories(path)) { o.WriteLine(dir); 

@@ -12,12 +12,12 @@ using Reply = System.Nullable<System.ValueTuple<string, int>>;
 namespace LORBELIX.Tests.Rotary
 {
     // The rotary plug-ins as the program drives them: PluginManagerRotary.Init on the plug-in folders that the build
-    // writes (bin/Plugins/Rotary, which is Paths.RotaryPluginPath for bin/LORBELIX.exe), a rotary chosen as the
+    // writes (bin/Rotary Modules, which is Paths.RotaryPluginPath for bin/LORBELIX.exe), a rotary chosen as the
     // RotarySet script does, and each device a fake on a pseudo-terminal answering the plug-in's serial protocol.
     [Collection("Rotary")]
     public class RotaryTests
     {
-        static readonly string PluginPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RotaryTests).Assembly.Location), "..", "..", "..", "bin", "Plugins", "Rotary"));
+        static readonly string PluginPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RotaryTests).Assembly.Location), "..", "..", "..", "bin", "Rotary Modules"));
 
         static void Select(string driver, FakeDevice device, string plugin)
         {
