@@ -9,7 +9,6 @@ using System.IO;
 using DevExpress.XtraEditors;
 
 using Common;
-using static Common.Utility;
 using CommonUI;
 
 using G3Engine;
@@ -325,7 +324,7 @@ namespace G3UI
                     gScanner.StartVideo();
                 }
             });
-            ProcessingProgress.perform(job, Common.Resources.Messages.ScannerConnectCaption, Common.Resources.Messages.ScannerConnectText);
+            Utility.ProcessingProgress.perform(job, Common.Resources.Messages.ScannerConnectCaption, Common.Resources.Messages.ScannerConnectText);
 
             UpdateUIAsynch();
         }

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Security.Policy;
 using System.Windows.Forms;
-using static Common.Utility;
+using Common;
 using Common.Resources;
 using CommonUI;
 
@@ -134,7 +134,7 @@ namespace G3UI
 					});
 
 					// Runs SetNetworkInfo under a progress display that cannot be cancelled.
-					ProcessingProgress.perform(job, Common.Resources.Messages.UI_Processing, Common.Resources.Messages.UI_ApplyingNetworkConfiguration);
+					Utility.ProcessingProgress.perform(job, Common.Resources.Messages.UI_Processing, Common.Resources.Messages.UI_ApplyingNetworkConfiguration);
 				}
 			}
 			catch (Exception)

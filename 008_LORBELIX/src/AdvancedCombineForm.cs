@@ -5,9 +5,7 @@ using System.Drawing;
 using System.ComponentModel;
 using Common;
 using Common.Resources;
-using Common.PointCloudFilters;
 using CommonUI;
-using CommonUI.EngineTools;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace LORBELIX

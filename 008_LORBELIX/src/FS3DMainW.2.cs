@@ -12,7 +12,6 @@ using DevExpress.XtraBars.Ribbon;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Common.Resources;
 using LORBELIX.Properties;
-using UI;
 using Application = System.Windows.Forms.Application;
 
 namespace LORBELIX
@@ -58,7 +57,7 @@ namespace LORBELIX
 
             // The Spinnaker import stays enabled only when Utility.CheckSpinnakerInstall reports
             // an install.
-            barButtonItemImportScannerSpinnaker.Enabled = Utility.CheckSpinnakerInstall();
+            barButtonItemImportScannerSpinnaker.Enabled = Common.Utility.CheckSpinnakerInstall();
 
 
             initGeomagic();
@@ -255,7 +254,7 @@ namespace LORBELIX
             // Scan mode needs at least one scanner and either an OK status or the calibration
             // override setting.
             barButtonItemModeScan.Enabled = PluggableScannerBase.ScannerManager.NumScanners > 0 &&
-                                           (Status.status == Status.StatusLevel.ok || Settings.Default.Calibrating_Status_CheckOverride);
+                                           (Status.status == Status.StatusInfo.OK || Settings.Default.Calibrating_Status_CheckOverride);
             // This only acts when the scan mode's enabled state flips. When scan mode becomes
             // available it is pressed down. When it becomes unavailable while down, the mesh
             // editor is pressed instead, so an unusable mode never stays active.
@@ -376,7 +375,7 @@ namespace LORBELIX
                     // If the new project control cannot be set, the previously active mode button
                     // is pressed down again so the ribbon matches the control actually shown. When
                     // no control was active yet, the else branch records the new one anyway.
-                    if (!UI.UI.SetProjectControl(kv.Key, kv.Value.Item2) && currentProjectControl != null)
+                    if (!UI.SetProjectControl(kv.Key, kv.Value.Item2) && currentProjectControl != null)
                     {
                         processControlLookup[currentProjectControl].Item1.Down = true;                        
                     }
@@ -397,30 +396,30 @@ namespace LORBELIX
         
         private void barButtonNewProject_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (UI.UI.NewProject())
+            if (UI.NewProject())
                 ribbon.SelectedPage = rpPostProcess.Visible ? rpPostProcess : rpGettingStarted;
         }
 
         private void barButtonOpenProject_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (UI.UI.LoadProject())
+            if (UI.LoadProject())
                 ribbon.SelectedPage = rpPostProcess.Visible ? rpPostProcess : rpGettingStarted;
         }
 
         private void barButtonDeleteProject_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (UI.UI.DeleteProject())
+            if (UI.DeleteProject())
                 ribbon.SelectedPage = rpPostProcess.Visible ? rpPostProcess : rpGettingStarted;
         }
 
         private void barButtonExportProject_ItemClick(object sender, ItemClickEventArgs e)
         {
-            UI.UI.ExportProject();
+            UI.ExportProject();
         }
 
         private void barButtonImportProject_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (UI.UI.ImportProject())
+            if (UI.ImportProject())
                 ribbon.SelectedPage = rpPostProcess.Visible ? rpPostProcess : rpGettingStarted;
         }
 
@@ -508,7 +507,7 @@ namespace LORBELIX
             // dialog opens.
             if (!Settings.Default._ScanTreeAllowMultiSelect)
             {
-                if (UI.UI.CheckGroupsModified(Project.getLoadedGroups()))
+                if (UI.CheckGroupsModified(Project.getLoadedGroups()))
                     Engine.UnloadAll();
                 else
                     return;
@@ -568,7 +567,7 @@ namespace LORBELIX
 
         private void barButtonCombine_ItemClick(object sender, ItemClickEventArgs e)
         {
-            UI.UI.Combine();
+            UI.Combine();
         }
 
         private void barCheckItemEnableAdvancedCombine_ItemClick(object sender, ItemClickEventArgs e)
@@ -586,7 +585,7 @@ namespace LORBELIX
 
         private void buttonFinalizeAddMerge_ItemClick(object sender, ItemClickEventArgs e)
         {
-            UI.UI.FinalizeSelected();
+            UI.FinalizeSelected();
         }
 
 
@@ -605,7 +604,7 @@ namespace LORBELIX
             else
             {
                 SuperToolTip toolTip = new SuperToolTip();
-                if (Status.status == Status.StatusLevel.ok)
+                if (Status.status == Status.StatusInfo.OK)
                 {
                     StatusIndicatorButton.Glyph = Resources._16x16_status_OK;
                     toolTip.Items.Add(Messages.UI_ScannerOK);
@@ -645,7 +644,7 @@ namespace LORBELIX
 
         private void barButtonDebug_ItemClick(object sender, ItemClickEventArgs e)
         {
-            UI.UI.ViewScanImages();
+            UI.ViewScanImages();
         }
 
         private void setBarItemVisibility(BarItem item, bool visible)
@@ -657,7 +656,7 @@ namespace LORBELIX
         {
             // A false result from CheckProjectModified cancels the close. The scanner shutdown
             // below then runs only when the close goes ahead.
-            if (!UI.UI.CheckProjectModified())
+            if (!UI.CheckProjectModified())
             {
                 e.Cancel = true;
             }

@@ -14,7 +14,6 @@ using Common;
 using CommonUI;
 using PluggableScannerBase;
 using Point = System.Drawing.Point;
-using Version = Common.Version;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraBars.Ribbon.ViewInfo;
 using LORBELIX.Properties;

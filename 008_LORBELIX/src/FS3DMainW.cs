@@ -6,9 +6,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CommonUI;
-using CommonUI.IO;
-using Common.EngineHandler;
-using Common.SettingsManager;
+using static Common.EngineHandler;
 using Common.Resources;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -61,7 +59,6 @@ namespace LORBELIX
 
         private bool isUpdatingExportTypes;
 
-        private IContainer components;
         private RibbonControl ribbon;
         private RibbonStatusBar ribbonStatusBar;
         private BarAndDockingController barAndDockingController1;
@@ -298,7 +295,7 @@ namespace LORBELIX
             }
 
             // Default values
-            Properties.Settings.Default._ScanTreeAllowFlags = (int)EngineUtility.ScanTreeFlags.None;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
             // These assignments run on every start and replace whatever value was saved last
             // session. A user setting stored for these keys does not survive a restart.
             Properties.Settings.Default._ScanTreeAllowMultiSelect = true;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using CommonUI;
 using Common;
-using Common.Utility;
 using PluggableScannerBase;
 using LORBELIX.Properties;
 using Common.Resources;
@@ -328,15 +327,15 @@ namespace LORBELIX
                     // uses the new groups' selection state.
                     if (res == DialogResult.Yes)
                     {
-                        ProcessingProgress.setText(Messages.UI_FrameSequence_Regenerating_PointCloud_Title);
-                        ProcessingProgress.setCaption(Messages.UI_FrameSequence_Regenerating_PointCloud_Text);
+                        Common.Utility.ProcessingProgress.setText(Messages.UI_FrameSequence_Regenerating_PointCloud_Title);
+                        Common.Utility.ProcessingProgress.setCaption(Messages.UI_FrameSequence_Regenerating_PointCloud_Text);
                         regeneratePreview();
                     }
                     return;
                 });
                 EngineHandler.InvokeIfRequired(() =>
                 {
-                    ProcessingProgress.perform(loadJob, "Load", "Loading exported data...");
+                    Common.Utility.ProcessingProgress.perform(loadJob, "Load", "Loading exported data...");
                     return;
                 });
             }

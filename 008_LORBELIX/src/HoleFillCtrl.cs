@@ -5,11 +5,6 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 
 using Common;
-using UI = CommonUI.UI;
-using Operation = CommonUI.OperationValue;
-using Utility = Common.UIUtility;
-using TransformHelper = CommonUI.TransformHelper;
-using Transform = Common.Transform;
 using CommonUI;
 
 namespace LORBELIX

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Engine;
+using static LORBELIX.Engine;
 using CommonUI;
 using CommonUI.Properties;
 using Common;
@@ -91,7 +91,7 @@ namespace LORBELIX
 
         internal override bool OnLeaveState(Type nextType)
         {
-            Properties.Settings.Default._ScanTreeAllowFlags = CommonUI.ScanListCtrl.ScanTreeFlags.NONE;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
             // Going back to scan setup skips the unsaved-changes check; any other state asks
             // UI.CheckProjectModified and stays here if it returns false.
             if (nextType == typeof(ScanSetupCtrl))
@@ -144,12 +144,12 @@ namespace LORBELIX
 
         private void smoothButton_Click(object sender, EventArgs e)
         {
-            Engine.Engine.SmoothSelected();
+            Engine.SmoothSelected();
         }
 
         private void erodeButton_Click(object sender, EventArgs e)
         {
-            Engine.Engine.ErodeSelected();
+            Engine.ErodeSelected();
         }
 
         private void simpleButtonDecimate_Click(object sender, EventArgs e)
@@ -225,7 +225,7 @@ namespace LORBELIX
             var groups = Project.getSelectedGroups();
 
             if (UI.CheckGroupsModified(groups))
-                Engine.Engine.ProcessGroups(groups, selected.Item1);
+                Engine.ProcessGroups(groups, selected.Item1);
         }
 
         private void comboBoxCleanUp_SelectedIndexChanged(object sender, EventArgs e)
@@ -233,12 +233,12 @@ namespace LORBELIX
             // Same index mapping as the generate combo; the enum is passed to the engine as its
             // int value.
             var selected = cleanupLookup[comboBoxCleanUp.SelectedIndex];
-            Engine.Engine.SetCleanUpType((int)selected.Item1);
+            Engine.SetCleanUpType((int)selected.Item1);
         }
 
         private void ResetCutPlaneButton_Click(object sender, EventArgs e)
         {
-            Engine.Engine.ResetScansCutPlanes();
+            Engine.ResetScansCutPlanes();
         }
 
         private void trackBarControlMeshDensity_ValueChanged(object sender, EventArgs e)

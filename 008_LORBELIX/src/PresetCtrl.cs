@@ -7,7 +7,6 @@ using CommonUI.Properties;
 
 using Common;
 using Common.Resources;
-using Common.Attributes;
 
 namespace LORBELIX {
     public class PresetCtrl : IProjectState {
@@ -125,7 +124,7 @@ namespace LORBELIX {
 
         private void simpleButtonPresetAlignment_Click(object sender, EventArgs e) {
             Engine.SetPresetTransform();
-            List<string> scanGroupKeys = Project.getGroups(GroupType.All);
+            List<string> scanGroupKeys = Project.getGroups(Project.SelectionFlags.None);
             // Groups are unlocked after the transform is set so they can take the new alignment.
             foreach (string groupKey in scanGroupKeys) {
                 Engine.UnlockGroup(groupKey);
@@ -162,7 +161,7 @@ namespace LORBELIX {
             // The preset scan must see raw data, so cut planes and the rotary transform are
             // ignored and the scanner's own generation is forced.
             Properties.Settings.Default.Processing_IgnoreCutPlanes = true;
-            Properties.Settings.Default.Scanning_Generation_Type = (int)GenerationType.UseScannerGeneration;
+            Properties.Settings.Default.Scanning_Generation_Type = (int)Engine.GenerateType.MESH;
             Properties.Settings.Default._IgnoreRotaryTransform = true;
         }
 
@@ -177,7 +176,7 @@ namespace LORBELIX {
 		private void scanButtonCtrl_Click(object sender, EventArgs e) {
 			// Earlier preset groups are deleted first, so each preset scan starts from an empty
 			// project.
-			Project.deleteGroups(Project.getGroups(GroupType.All));
+			Project.deleteGroups(Project.getGroups(Project.SelectionFlags.None));
 			try {
 				overrideScanSettings();
 				Engine.ScanWithSettings();
@@ -189,7 +188,7 @@ namespace LORBELIX {
 
 		private void spinEditCutPlaneOffset_EditValueChanged(object sender, EventArgs e) {
 			float newCutPlaneOffset = (float)spinEditCutPlaneOffset.Value;
-			List<string> scanGroupKeys = Project.getGroups(GroupType.All);
+			List<string> scanGroupKeys = Project.getGroups(Project.SelectionFlags.None);
 			// With no scan groups there is nothing to shift; the new value still reaches the
 			// setting through the data binding.
 			if (scanGroupKeys == null || scanGroupKeys.Count == 0) {

@@ -20,7 +20,6 @@ using LORBELIX.Properties;
 using LuaInterface;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using PluggableScannerBase;
-using XYZ;
 
 #endregion
 
@@ -898,13 +897,13 @@ namespace LORBELIX
 
 			if (isAscending)
 			{
-				nodes.Sort((TreeListNode n1, TreeListNode n2) => Utility.CompareNumericStrings(((NodeData)n1.Tag).alias, ((NodeData)n2.Tag).alias));
+				nodes.Sort((TreeListNode n1, TreeListNode n2) => Common.Utility.CompareNumericStrings(((NodeData)n1.Tag).alias, ((NodeData)n2.Tag).alias));
 			}
 			else
 			{
 				// Swapped parameter names reverse the comparison, so this sort is descending
 				// without a separate comparer.
-				nodes.Sort((TreeListNode n2, TreeListNode n1) => Utility.CompareNumericStrings(((NodeData)n1.Tag).alias, ((NodeData)n2.Tag).alias));
+				nodes.Sort((TreeListNode n2, TreeListNode n1) => Common.Utility.CompareNumericStrings(((NodeData)n1.Tag).alias, ((NodeData)n2.Tag).alias));
 			}
 
 			for (int i = 0; i < nodes.Count; i++)
@@ -1135,14 +1134,14 @@ namespace LORBELIX
                     }
 
                     //process
-                    Utility.ProcessingProgress.setText(Common.Resources.Messages.UI_ProcessingScan);
+                    Common.Utility.ProcessingProgress.setText(Common.Resources.Messages.UI_ProcessingScan);
                     jobResult = newScan.Process(
                             (PluggableScannerBase.Scan.GenerateType)Properties.Settings.Default.Scanning_Generation_Type,
                             Properties.Settings.Default.Processing_IgnoreCutPlanes);
                 });
                
                 // show progress dialog
-                Utility.ProcessingProgress.perform(gj, Messages.UI_Import, Messages.UI_ImportingImages);
+                Common.Utility.ProcessingProgress.perform(gj, Messages.UI_Import, Messages.UI_ImportingImages);
                 if (jobResult)
                 {
                     // The group is loaded only when processing succeeds; a failed import leaves

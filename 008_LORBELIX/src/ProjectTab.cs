@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
 using Common;
-using Common.MathTools;
 using Common.Resources;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

@@ -59,7 +59,7 @@ namespace LORBELIX
 		{
             // The colour settings are sent again on resize, followed by the colour bar, so the
             // text is laid out for the new size.
-            Common.Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp, stepSize, step);
+            Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp, stepSize, step);
 			showColorMap(_DeviationLoaded);
 		}
 
@@ -75,7 +75,7 @@ namespace LORBELIX
 			resetButtonClicked = true;
 			updateStats();
 			resetButtonClicked = false;
-            Common.Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp, stepSize, step);
+            Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp, stepSize, step);
 			showColorMap(true);
 			Common.EngineHandler.CallProjectUpdate(Common.EngineHandler.ProjectEventState.Modified);
 		}
@@ -212,8 +212,8 @@ namespace LORBELIX
 		internal void OnNUDChange()
 		{
 			 // Any existing callouts are cleared before the new colours are sent.
-			 Common.Registrator.REG_ClearCallOut();			
-			Common.Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp,stepSize, step);
+			 Registrator.REG_ClearCallOut();			
+			Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp,stepSize, step);
 		}
 
 		internal float norminalPositive
@@ -318,10 +318,10 @@ namespace LORBELIX
 			devMax = 0;
 			devStd = 0;
 
-			Common.Registrator.REG_DeviationMinMax(ref devMin, ref devMax, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
-			Common.Registrator.REG_DeviationMinMaxAverage(ref avgMin, ref avgMax, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
-			Common.Registrator.REG_DeviationAbsoluteAverage(ref avgAbs, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
-			Common.Registrator.REG_DeviationStandard(ref devStd, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
+			Registrator.REG_DeviationMinMax(ref devMin, ref devMax, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
+			Registrator.REG_DeviationMinMaxAverage(ref avgMin, ref avgMax, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
+			Registrator.REG_DeviationAbsoluteAverage(ref avgAbs, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
+			Registrator.REG_DeviationStandard(ref devStd, LORBELIX.Properties.Settings.Default.Processing_Deviation_Clamping);
 
 			if (!resetButtonClicked && LORBELIX.Properties.Settings.Default.Processing_Deviation_SaveLimits)
 			{
@@ -372,7 +372,7 @@ namespace LORBELIX
 		{
 			updateStats();
 
-			Common.Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp, stepSize, step);
+			Registrator.REG_DeviationColorsSet(norminalPositive, norminalNegative, clamp, stepSize, step);
 
 			showColorMap( true);
 
@@ -413,8 +413,8 @@ namespace LORBELIX
 				if (_DeviationLoaded)
 				{
 					showColorMap(false);
-					Common.Registrator.REG_ClearCallOut();
-					Common.Registrator.REG_DeviationClear();
+					Registrator.REG_ClearCallOut();
+					Registrator.REG_DeviationClear();
 					Engine.UnloadAll();
 					changeDetailDisplay(false);
 					_DeviationLoaded = false;
@@ -479,8 +479,8 @@ namespace LORBELIX
 		#region PublicFunctions
 		internal void reset()
 		{
-			Common.Registrator.REG_ClearCallOut();
-			Common.Registrator.REG_DeviationClear();
+			Registrator.REG_ClearCallOut();
+			Registrator.REG_DeviationClear();
 			Engine.UnloadAll();
 
 			_ReferenceScan = null;
@@ -540,7 +540,7 @@ namespace LORBELIX
 			remTempFileInProject();
 			// clean up
 			showColorMap(false);
-			Common.Registrator.REG_ClearCallOut();
+			Registrator.REG_ClearCallOut();
 			return true;
 		}
 
@@ -605,9 +605,9 @@ namespace LORBELIX
 
 			if (_DeviationLoaded)
 			{
-				Common.Registrator.REG_DeviationClear();
+				Registrator.REG_DeviationClear();
 				showColorMap(false);
-				Common.Registrator.REG_ClearCallOut();
+				Registrator.REG_ClearCallOut();
 				_DeviationLoaded = false;
 			}
 
@@ -857,7 +857,7 @@ namespace LORBELIX
 
 		private void simpleButtonClearCallOut_Click(object sender, EventArgs e)
 		{
-			Common.Registrator.REG_ClearCallOut();
+			Registrator.REG_ClearCallOut();
 		}
 
 
@@ -869,7 +869,7 @@ namespace LORBELIX
 			// the next click does nothing until the button is pressed again.
 			ctrl.measureID = -1; // stop callouts
 			ctrl.ClearCoOrdinateEvent();
-			Common.Registrator.REG_MakeCallOutFromPointSelect(x, y);
+			Registrator.REG_MakeCallOutFromPointSelect(x, y);
 		}
 
 
@@ -897,10 +897,10 @@ namespace LORBELIX
 
 		private void showColorMap(bool show)
 		{
-			Common.Registrator.REG_ShowDeviationColorMapBar(show);
+			Registrator.REG_ShowDeviationColorMapBar(show);
 			// Individual text is turned on every time the bar is shown or hidden, not only when
 			// showing.
-			Common.Registrator.REG_DeviationColorMapShowIndividualText(true); // always hijack every time
+			Registrator.REG_DeviationColorMapShowIndividualText(true); // always hijack every time
 		}
 
 		private void checkEditNorminalControl_CheckedChanged(object sender, EventArgs e)

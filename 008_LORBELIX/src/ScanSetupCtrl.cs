@@ -14,7 +14,6 @@ using DevExpress.XtraEditors.Controls;
 using CommonUI;
 using PluggableScannerBase;
 using Common;
-using FlexScan3DMain.Utils;
 
 namespace LORBELIX {
 

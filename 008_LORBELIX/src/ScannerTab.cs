@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Common;
-using Common.MathTools;
 using Common.Resources;
 using CommonUI;
 using DevExpress.Utils;
@@ -13,7 +12,6 @@ using DevExpress.XtraTab;
 using PluggableScannerBase;
 using PluggableScannerBaseUI;
 using System.Linq;
-using PluggableScannerBase.Geometry;
 
 namespace LORBELIX
 {

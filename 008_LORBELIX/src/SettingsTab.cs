@@ -21,7 +21,7 @@ using PluggableScannerBase;
 
 namespace LORBELIX
 {
-	public class SettingsTab : BaseTab
+	public partial class SettingsTab : BaseTab
 	{
 		/// <summary>
 		/// Export scale factors relative to millimetres: 1 mm is 0.1 cm, 0.001 m, 0.0393701 in and

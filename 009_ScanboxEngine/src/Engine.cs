@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
+using Resources = Common.Resources;
 using System.Xml.XPath;
 using PluggableScannerBase;
 using SBSDKNet;

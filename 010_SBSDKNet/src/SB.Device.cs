@@ -18,6 +18,10 @@ namespace SBSDKNet
 
 		public unsafe bool getIPAddress(ref string ip) => Module1.getIPAddress(sb, ref ip);
 
+		public unsafe bool setIPAddress(string ip) => Module1.setIPAddress(sb, ip);
+
+		public unsafe bool getFirmwareVersion(ref string version) => Module1.getFirmwareVersion(sb, ref version);
+
 		/// <summary>Null stops delivery; otherwise the native side calls back through unmanagedCallback.</summary>
 		public unsafe bool registerCallback(SBCallback callback)
 		{

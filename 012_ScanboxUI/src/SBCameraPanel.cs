@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Common;
 using Common.Resources;
-using Common.Utility;
+using static Common.Utility;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Repository;
 using ScanboxEngine;

@@ -1,6 +1,5 @@
 using Common;
 using Common.Properties;
-using CommonUI.UserControls;
 using ScanboxUI.Properties;
 using PluggableScannerBase;
 using ScanboxEngine.Properties;

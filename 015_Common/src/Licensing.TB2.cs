@@ -5,12 +5,11 @@ namespace Common
     // Trigger-box (TB2) part of Licensing, through LicenseTB2 and SBSDKNet
     public static partial class Licensing
     {
-        static partial void TB2LicenseBlock(ref string block)
+        private static string TB2LicenseBlock()
         {
+            string block;
             int devIndex;
-            string tb2Block;
-            if (new LicenseTB2().CheckTB2Licensed(out devIndex, out tb2Block))
-                block = tb2Block;
+            return new LicenseTB2().CheckTB2Licensed(out devIndex, out block) ? block : null;
         }
 
         public static bool ActivateTB2(string activationCode)

@@ -55,12 +55,8 @@ namespace Common
                 return block;
             if (new LicenseCam_PTGrey().CheckCameraLicensed(out camIndex, out block))
                 return block;
-            block = null;
-            TB2LicenseBlock(ref block);
-            return block;
+            return TB2LicenseBlock();
         }
-
-        static partial void TB2LicenseBlock(ref string block);
 
         // Command line "createLicenseKey <id>": activates this computer
         public static bool ActivateInstallationID(string installationID)

@@ -12,7 +12,6 @@ using Common.Resources;
 using System.Linq;
 using System.Collections.Generic;
 using PluggableScannerBaseUI;
-using PluggableScannerBaseUI.Helper;
 using GocatorEngine;
 
 namespace GocatorUI

@@ -44,7 +44,7 @@ namespace DevExpress.XtraBars
 
     public partial class BarItemLink
     {
-        internal BarItemLink(BarItem item) { Item = item; }
+        internal BarItemLink(BarItem item) { Item = item; item.links.Add(this); }
         public BarItem Item { get; }
         public bool BeginGroup { get; set; }
     }
@@ -52,13 +52,13 @@ namespace DevExpress.XtraBars
     public partial class BarItem : Component
     {
         static readonly object itemClick = new object();
-        public string Caption { get; set; }
+        public string Caption { get { return caption; } set { caption = value; OnChanged(); } }
         public string Hint { get; set; }
-        public Image Glyph { get; set; }
+        public Image Glyph { get { return glyph; } set { glyph = value; OnChanged(); } }
         public int Id { get; set; }
         public string Name { get; set; }
         public object Tag { get; set; }
-        public bool Enabled { get; set; } = true;
+        public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
         public SuperToolTip SuperTip { get; set; }
         public BarManager Manager { get; set; }
         public event ItemClickEventHandler ItemClick { add { Events.AddHandler(itemClick, value); } remove { Events.RemoveHandler(itemClick, value); } }
@@ -90,6 +90,7 @@ namespace DevExpress.XtraBars
                 if (value && GroupIndex > 0 && Owner != null)
                     foreach (BarCheckItem other in Owner.ItemLinks.Select(l => l.Item).OfType<BarCheckItem>())
                         if (other != this && other.GroupIndex == GroupIndex) other.Checked = false;
+                OnChanged();
                 ((ItemClickEventHandler)Events[checkedChanged])?.Invoke(this, new ItemClickEventArgs(this, null));
             }
         }
@@ -111,16 +112,14 @@ namespace DevExpress.XtraBars
         public PopupMenu(BarManager manager) { Manager = manager; }
         public BarManager Manager { get; set; }
         public string Name { get; set; }
-        public List<BarItemLink> ItemLinks { get; } = new List<BarItemLink>();
+        BarItemLinkCollection links;
+        public BarItemLinkCollection ItemLinks { get { return links ?? (links = new BarItemLinkCollection { Inserted = l => { if (l.Item is BarCheckItem) ((BarCheckItem)l.Item).Owner = this; } }); } }
         public bool Visible { get { return strip != null && strip.Visible; } }
         public event CancelEventHandler BeforePopup;
 
         public BarItemLink AddItem(BarItem item)
         {
-            var link = new BarItemLink(item);
-            ItemLinks.Add(link);
-            if (item is BarCheckItem) ((BarCheckItem)item).Owner = this;
-            return link;
+            return ItemLinks.Add(item);
         }
 
         public void ClearLinks() { ItemLinks.Clear(); }
@@ -128,20 +127,15 @@ namespace DevExpress.XtraBars
         public void ShowPopup(Point screenPoint)
         {
             var e = new CancelEventArgs();
-            BeforePopup?.Invoke(this, e);
+            OnBeforePopup(e);
             if (e.Cancel) return;
             HidePopup();
             strip = new ContextMenuStrip();
-            foreach (BarItemLink link in ItemLinks)
-            {
-                if (link.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
-                BarItemLink l = link;
-                var mi = new ToolStripMenuItem(l.Item.Caption, l.Item.Glyph) { Enabled = l.Item.Enabled, Checked = (l.Item as BarCheckItem)?.Checked ?? false };
-                mi.Click += (s, a) => l.Item.OnClick(l);
-                strip.Items.Add(mi);
-            }
+            ItemLinks.ShowIn(strip.Items, true);
             strip.Show(screenPoint);
         }
+
+        internal void OnBeforePopup(CancelEventArgs e) { BeforePopup?.Invoke(this, e); }
 
         public void HidePopup()
         {

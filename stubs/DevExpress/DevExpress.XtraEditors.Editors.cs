@@ -1,4 +1,4 @@
-// Stand-in for the DevExpress.XtraEditors text, check, combo box, progress bar and zoom track bar editors and the
+// Stand-in for the DevExpress.XtraEditors label auto-size mode and the text, check, combo box, progress bar and zoom track bar editors and the
 // split container (DevExpress WinForms), with their repository items and masks. Each editor hosts the WinForms
 // control that does the work (a TextBox edits, a CheckBox checks, a ComboBox picks, a ProgressBar shows progress)
 // and keeps EditValue in step with it; masks are kept, not enforced.
@@ -91,6 +91,14 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors
 {
+    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+
+    public partial class LabelControl
+    {
+        /// <summary>None keeps the label at the size it is given.</summary>
+        public LabelAutoSizeMode AutoSizeMode { get { return AutoSize ? LabelAutoSizeMode.Default : LabelAutoSizeMode.None; } set { AutoSize = value != LabelAutoSizeMode.None; } }
+    }
+
     /// <summary>An editor made of one WinForms control that fills it.</summary>
     public abstract class HostEdit<T> : BaseEdit where T : Control, new()
     {

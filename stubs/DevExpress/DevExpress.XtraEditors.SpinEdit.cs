@@ -27,7 +27,7 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.XtraEditors
 {
-    public partial class SpinEdit : HostEdit<NumericUpDown>
+    public partial class SpinEdit : HostEdit<SpinBox>
     {
         static SpinEdit() { Register("SpinEdit", typeof(SpinEdit), typeof(RepositoryItemSpinEdit)); }
         public SpinEdit()

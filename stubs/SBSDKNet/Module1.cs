@@ -14,7 +14,7 @@ namespace SBSDKNet
 		private class Device
 		{
 			public int serial = 10001;
-			public string ip = "127.0.0.1";
+			public string ip = "127.0.0.1", firmware = "4.3.0";
 			public SBScannerType type = SBScannerType.BlueIndiDrone70;
 			public bool color, multichannel, handheldAvailable = true, handheldEnable, fullTexture, flicker;
 			public double exposure = 10, minExposure = 1, maxExposure = 100, gain, brightness = 1, red = 1, green = 1, blue = 1;
@@ -93,6 +93,16 @@ namespace SBSDKNet
 		{
 			if (On(sb))
 				ip = dev.ip;
+			return On(sb);
+		}
+
+		/// <summary>The device takes a new address of IPv4 form and keeps it.</summary>
+		public static bool setIPAddress(SBSDK.SB* sb, string ip) => On(sb) && System.Net.IPAddress.TryParse(ip ?? "", out var a) && a.GetAddressBytes().Length == 4 && Set(ref dev.ip, ip);
+
+		public static bool getFirmwareVersion(SBSDK.SB* sb, ref string version)
+		{
+			if (On(sb))
+				version = dev.firmware;
 			return On(sb);
 		}
 

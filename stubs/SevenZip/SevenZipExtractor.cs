@@ -17,6 +17,9 @@ namespace SevenZip
 
         public SevenZipExtractor(Stream archiveStream, string password)
         {
+            // An archive is read from its start, wherever the stream stands.
+            if (archiveStream.CanSeek)
+                archiveStream.Position = 0;
             archive = ArchiveFactory.Open(archiveStream, new ReaderOptions { Password = password, LeaveStreamOpen = true });
         }
 

@@ -569,3 +569,45 @@ int IPC_CaptureCompletedCallback(const char *scannerName) { return lx_ipcRunning
 int IPC_DimTriggeredCallback(void) { return lx_ipcRunning; }
 int IPC_MotionDetectedCallback(const char *scannerName) { return lx_ipcRunning; }
 int IPC_MotionStoppedCallback(const char *scannerName, int motionDetected) { return lx_ipcRunning; }
+
+/* ==================== CO: coordinate tool (TransformCtrl) ====================
+ * Each call changes the transforms of the selected groups: translation is the matrix's last column, rotation
+ * its upper 3x3 block. Calls that need the mesh itself (centres, picked points, regions) change nothing. */
+static void lx_co_apply(void (*fn)(double *tr, const double *arg), const double *arg)
+{
+  LxGroup *g;
+  for (g = lx_groups; g; g = g->next) if (g->selected && !g->locked) { fn(g->tr, arg); g->edited = 1; }
+}
+static void lx_co_translate(double *m, const double *a) { m[3] += a[0]; m[7] += a[1]; m[11] += a[2]; }
+static void lx_co_move_to(double *m, const double *a) { m[3] = a[0]; m[7] = a[1]; m[11] = a[2]; }
+static void lx_co_rotate(double *m, const double *a)
+{
+  double r[9] = { 1,0,0, 0,1,0, 0,0,1 }, c = cos(a[1]), s = sin(a[1]), t[12];
+  int i = ((int)a[0] + 1) % 3, j = ((int)a[0] + 2) % 3, row, col;
+  r[4 * i] = c; r[3 * i + j] = -s; r[3 * j + i] = s; r[4 * j] = c;
+  for (row = 0; row < 3; row++)
+    for (col = 0; col < 4; col++)
+      t[4 * row + col] = r[3 * row] * m[col] + r[3 * row + 1] * m[4 + col] + r[3 * row + 2] * m[8 + col];
+  memcpy(m, t, sizeof t);
+}
+static void lx_co_reset_rotation(double *m, const double *a) { int i; for (i = 0; i < 11; i++) if (i % 4 != 3) m[i] = (i % 5 == 0); }
+
+void CO_TranslateGroupMatrix(float x, float y, float z) { double a[3] = { x, y, z }; lx_co_apply(lx_co_translate, a); }
+void CO_RotateGroupMatrix(int axis, float radian) { double a[2] = { axis, radian }; lx_co_apply(lx_co_rotate, a); }
+void CO_TranslateMesh(float x, float y, float z, int moveCenter) { double a[3] = { x, y, z }; lx_co_apply(lx_co_move_to, a); }
+void CO_ResetTranslation(void) { double a[3] = { 0, 0, 0 }; lx_co_apply(lx_co_move_to, a); }
+void CO_ResetRotation(void) { lx_co_apply(lx_co_reset_rotation, NULL); }
+void CO_GetCurrentMeshCenterPoint(float *point)
+{
+  LxGroup *g;
+  point[0] = point[1] = point[2] = 0;
+  for (g = lx_groups; g; g = g->next)
+    if (g->selected) { point[0] = (float)g->tr[3]; point[1] = (float)g->tr[7]; point[2] = (float)g->tr[11]; return; }
+}
+void CO_LocalSpacCenterMatcheMeshCenter(void) { }
+void CO_LocalSpaceCenterMatchBoundingBoxCenter(void) { }
+void CO_LocalSpaceCenterMatchWorldCenter(void) { }
+void CO_SelectedPointToMeshCenter(int x, int y) { }
+void CO_SelectedPointToMakeAxis(int axis, int x, int y) { }
+int D3D_isSelectionRegionPerformed(void *win);
+int CO_SelectedRegionToMakeAxis(int axis, const char *groupID) { return lx_find(groupID) && D3D_isSelectionRegionPerformed(NULL); }

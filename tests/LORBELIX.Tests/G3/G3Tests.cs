@@ -5,8 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Common;
+using DevExpress.XtraEditors;
 using PluggableScannerBase;
+using PluggableScannerBaseUI;
 using Xunit;
 
 namespace LORBELIX.Tests.G3
@@ -19,6 +22,7 @@ namespace LORBELIX.Tests.G3
         public static readonly string Bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(G3Fixture).Assembly.Location), "..", "..", "..", "bin"));
         public static readonly string Folder = Path.Combine(Bin, "Scanner Modules", "G3");
         readonly string cwd = Environment.CurrentDirectory;
+        string hostData;
         public readonly string Root = Path.Combine(Path.GetTempPath(), "g3-tests-" + Guid.NewGuid().ToString("N"));
         public readonly Assembly Engine = Assembly.LoadFrom(Path.Combine(Folder, "G3Engine.dll"));
         public readonly Plugin Plugin;
@@ -31,6 +35,16 @@ namespace LORBELIX.Tests.G3
                 EngineHandler.MainThread = Thread.CurrentThread;
             }
             Environment.CurrentDirectory = Bin;
+            // The log is named after the program, the entry assembly; the test domain has none, so a host with an
+            // empty Main is run once in it.
+            if (Assembly.GetEntryAssembly() == null)
+            {
+                Directory.CreateDirectory(Root);
+                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(Root, "LORBELIX.Tests.Host.exe") };
+                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
+                AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
+                hostData = Paths.ApplicationDataPath();
+            }
             ApplicationTracker.Start();
             Plugin = (Plugin)Engine.CreateInstance(Engine.GetExportedTypes().Single(typeof(Plugin).IsAssignableFrom).FullName);
         }
@@ -47,8 +61,16 @@ namespace LORBELIX.Tests.G3
             string dir = Path.Combine(Root, "G3 " + Guid.NewGuid().ToString("N").Substring(0, 6));
             Directory.CreateDirectory(dir);
             var scanner = (Scanner)Activator.CreateInstance(Engine.GetType("G3Engine.G3Scanner"), Plugin.pluginID + "::" + deviceID, dir);
+            Disconnect(ScannerManager.GetScannerByID(scanner.scannerID));
             ScannerManager.scannerList.Add(scanner);
             return scanner;
+        }
+
+        static void Disconnect(Scanner s)
+        {
+            if (s == null) return;
+            if (s.IsConnected()) s.Disconnect();
+            ScannerManager.scannerList.Remove(s);
         }
 
         public Scan NewScan()
@@ -60,10 +82,10 @@ namespace LORBELIX.Tests.G3
 
         public void Dispose()
         {
-            foreach (var s in ScannerManager.scannerList) if (s.IsConnected()) s.Disconnect();
-            ScannerManager.scannerList.Clear();
+            foreach (var s in ScannerManager.scannerList.ToList()) Disconnect(s);
             Environment.CurrentDirectory = cwd;
-            try { Directory.Delete(Root, true); } catch { }
+            foreach (string dir in new[] { Root, hostData })
+                try { if (dir != null) Directory.Delete(dir, true); } catch { }
         }
     }
 
@@ -184,6 +206,64 @@ namespace LORBELIX.Tests.G3
             while (!scanning.Wait(50)) scanner.AbortScanExternal();
             Assert.True(scanning.Result);
             Assert.False(File.Exists(scan.MeshFileFullName));
+        }
+
+        [Fact]
+        public void UiPlugin_CreatesTheLiveAndCalibrationControlsOfTheScanner()
+        {
+            Assembly uiAssembly = Assembly.LoadFrom(Path.Combine(G3Fixture.Folder, "G3UI.dll"));
+            var ui = (PluginUI)uiAssembly.CreateInstance(uiAssembly.GetExportedTypes().Single(typeof(PluginUI).IsAssignableFrom).FullName);
+            Assert.Equal(fx.Plugin.pluginID, PluginUtils.pluginID(ui.GetType()));
+            Scanner scanner = fx.NewScanner("1");
+            Assert.True(scanner.Connect());
+            Assert.True(scanner.StopVideo());
+
+            // The program's UI thread: the controls post their updates to it.
+            var context = EngineHandler.SyncContext;
+            var thread = EngineHandler.MainThread;
+            EngineHandler.SyncContext = new WindowsFormsSynchronizationContext();
+            EngineHandler.MainThread = Thread.CurrentThread;
+            try
+            {
+                using (var form = new Form())
+                {
+                    LiveCtrl live = ui.createLiveCtrl(scanner.scannerID);
+                    ScannerCtrl calibration = ui.createCalibrationCtrl(scanner.scannerID);
+                    form.Controls.Add(live);
+                    form.Controls.Add(calibration);
+                    form.Show();
+                    Func<string, Control> find = name => form.Controls.Find(name, true).Single();
+                    for (int i = 0; i < 50 && find("scannerStatusValue").Text != "Connected"; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+
+                    Assert.Same(scanner, live.scanner);
+                    Assert.Equal(new[] { 0, 1 }, Descendants(live).OfType<CameraPanel>().Select(p => p.cameraID).OrderBy(i => i));
+                    var patterns = (ComboBoxEdit)find("comboPattern");
+                    Assert.Equal(scanner.GetPatternNames(), patterns.Properties.Items.Cast<string>());
+                    var exposure = (ComboBoxEdit)find("comboBoxExposure");
+                    Assert.Equal("30.00", exposure.EditValue);
+                    exposure.EditValue = "25.00";
+                    Assert.Equal(25, scanner.GetScanExposure());
+                    exposure.EditValue = "fast";
+                    Assert.Equal(25, scanner.GetScanExposure());
+                    Assert.Equal("Connected", find("scannerStatusValue").Text);
+                    Assert.Equal("G3 stand-in", find("modelValue").Text);
+                    Assert.Equal("1", find("serialValue").Text);
+                }
+            }
+            finally
+            {
+                EngineHandler.SyncContext = context;
+                EngineHandler.MainThread = thread;
+            }
+        }
+
+        static IEnumerable<Control> Descendants(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
         }
     }
 }

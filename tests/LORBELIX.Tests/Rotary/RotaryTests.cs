@@ -191,18 +191,36 @@ namespace LORBELIX.Tests.Rotary
             using (FakeDevice aa = AA("000"))
             {
                 Select(Messages.RotaryDriver_AA, aa, "PluginRotaryAA");
-                // The plug-in tells the user in a message box; nobody is there to close it, so the test does.
-                Thread closer = new Thread(() => Wait(() =>
+                // The plug-in tells the user in a message box at each try; nobody is there to close it, so the test does.
+                int boxes = 0;
+                bool done = false;
+                Thread closer = new Thread(() =>
                 {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault();
-                    box?.Invoke((Action)box.Close);
-                    return box != null;
-                }, 10000)) { IsBackground = true };
+                    while (!done)
+                    {
+                        try
+                        {
+                            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                            if (box != null && (bool)box.Invoke((Func<bool>)(() => { box.Close(); return true; })))
+                                boxes++;
+                        }
+                        catch (Exception) { } // the box went away meanwhile
+                        Thread.Sleep(50);
+                    }
+                }) { IsBackground = true };
                 closer.Start();
-                Assert.False(PluginManagerRotary.IsConnected());
-                Assert.True(closer.Join(10000));
-                Assert.Equal(new[] { "@0$", "@0VT2" }, aa.Commands);
-                Assert.False(PluginManagerRotary.GetCurrStep(1, out _));
+                try
+                {
+                    Assert.False(PluginManagerRotary.IsConnected());
+                    Assert.False(PluginManagerRotary.GetCurrStep(1, out _));
+                }
+                finally
+                {
+                    done = true;
+                    closer.Join();
+                }
+                Assert.Equal(2, boxes);
+                Assert.Equal(new[] { "@0$", "@0VT2", "@0$", "@0VT2" }, aa.Commands);
             }
         }
 
