@@ -186,12 +186,12 @@ namespace AdvanceUI
       // scanner.
       if (images.Count != points.Count || images.Count != 3) return false;
 
-      var result = Calibration.FindPoints(scanner, images[0], points[0]);
+      var result = Calibration.FindPoints(scanner, images[0], points[0], PluggableScannerBase.Properties.Settings.Default.Calibrating_CalibrationBoard_SaveRainbowLinesResult);
       // Every FindPoints call runs even after an earlier one fails; the result is false if any
       // fails.
-      result &= Calibration.FindPoints(scanner, images[1], points[1]);
+      result &= Calibration.FindPoints(scanner, images[1], points[1], PluggableScannerBase.Properties.Settings.Default.Calibrating_CalibrationBoard_SaveRainbowLinesResult);
       if(scanner.IsTexture())
-      result &= Calibration.FindPoints(scanner, images[2], points[2]);
+      result &= Calibration.FindPoints(scanner, images[2], points[2], PluggableScannerBase.Properties.Settings.Default.Calibrating_CalibrationBoard_SaveRainbowLinesResult);
 
       return result;
     }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using AdvanceEngine;
 
 using Common;
-using Common.Utility;
 using Common.Resources;
 using CommonUI;
 
@@ -387,7 +386,7 @@ namespace AdvanceUI
             // Runs the capture as a job behind the progress dialog; PerformScreenshot may
             // therefore run off the UI thread.
             GenericJob job = new GenericJob(PerformScreenshot);
-            ProcessingProgress.perform(job, Common.Resources.Messages.UI_Screenshot, Common.Resources.Messages.TakingScreenshot, 1);
+            Common.Utility.ProcessingProgress.perform(job, Common.Resources.Messages.UI_Screenshot, Common.Resources.Messages.TakingScreenshot, 1);
         }
 
         private void PerformScreenshot()

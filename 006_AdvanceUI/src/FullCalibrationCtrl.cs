@@ -14,7 +14,7 @@ using DevExpress.XtraEditors.Repository;
 using Common;
 using AdvanceUI.Properties;
 using PluggableScannerBaseUI;
-using PluggableScannerBase.Calibration;
+using static PluggableScannerBase.Calibration;
 using DevExpress.XtraEditors.Mask;
 
 namespace AdvanceUI
@@ -701,12 +701,12 @@ namespace AdvanceUI
             {
                 // Realignment needs only camera alignment, but it replaces the alignment of an
                 // existing calibration, so the user must confirm first.
-                if (scanner.IsCalibrated() && Common.Report.ShowYesNo(Common.Resources.Messages.Calibration_RealignCameras) !=
+                if (scanner.IsCalibrated() && CommonUI.LORBELIXMsg.ShowYesNo(Common.Resources.Messages.Calibration_RealignCameras) !=
                     System.Windows.Forms.DialogResult.Yes)
                 {
                     return;
                 }
-                var success = AdvanceEngine.Engine.CalibrateCameraAlignment(scanner.ScannerName, ref results);
+                var success = AdvanceEngine.Engine.CalibrateCameraAlignment(scanner.ScannerName, out results);
                 if (success == false)
                     return;
 
@@ -716,20 +716,20 @@ namespace AdvanceUI
             }
             else
             {
-                if (scanner.IsCalibrated() && Common.Report.ShowYesNo(Common.Resources.Messages.Calibration_OverwriteCalibration) !=
+                if (scanner.IsCalibrated() && CommonUI.LORBELIXMsg.ShowYesNo(Common.Resources.Messages.Calibration_OverwriteCalibration) !=
                     System.Windows.Forms.DialogResult.Yes)
                 {
                     return;
                 }
 
-                if (!AdvanceEngine.Engine.Calibrate(scanner.ScannerName, ref results))
+                if (!AdvanceEngine.Engine.Calibrate(scanner.ScannerName, out results))
                     return;
 
                 Calibrator textureResults = null;
                 // With a texture camera, that camera is calibrated as well, and the results form
                 // is skipped if this fails.
                 if (scanner.IsTexture() && 
-                    !AdvanceEngine.Engine.CalibrateTexture(scanner.ScannerName, ref textureResults))
+                    !AdvanceEngine.Engine.CalibrateTexture(scanner.ScannerName, out textureResults))
                 {
                     return;
                 }

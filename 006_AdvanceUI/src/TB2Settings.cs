@@ -150,7 +150,7 @@ namespace AdvanceUI
             // int.Parse throws on a serial that is not a whole number; the guard above only rules
             // out null or blank text.
             int serial = int.Parse(camera.serial);
-            if (!TB2Manager.GetCameraResolution(serial, ref currentResolution))
+            if (!TB2Manager.GetCameraResolution(serial, out currentResolution))
                 return;
             if (currentResolution.Height != 0 && currentResolution.Width != 0)
             {
@@ -344,7 +344,7 @@ namespace AdvanceUI
 
             int serial = int.Parse(camera.serial);
             double R=0.0, G=0.0, B=0.0;
-            AdvanceEngine.TB2Manager.GetWhiteBalance(serial,ref R,ref G,ref B);
+            AdvanceEngine.TB2Manager.GetWhiteBalance(serial, out R, out G, out B);
             // The spin edits are filled with the flag raised so that showing the camera values
             // does not send them back through setWhiteBalance.
             ignoreEvents = true;

@@ -62,10 +62,7 @@ namespace ScanboxEngine
                 handler(camID);
         }
 
-        public SBScanner(string _scannerID, string _scannerDir) : base(_scannerID, _scannerDir)
-        {
-            Load();
-        }
+        public SBScanner(string _scannerID, string _scannerDir) : base(_scannerID, _scannerDir) { }
 
         public override Caps caps { get { return Caps.Texture | Caps.Markers; } }
 
@@ -85,7 +82,7 @@ namespace ScanboxEngine
                 bool connected = (!string.IsNullOrEmpty(ipAddr) && sb.connectDevice(ipAddr))
                     || (int.TryParse(scannerLocalID, out id) && sb.connectDevice(new SBDeviceInfo { serial = id }));
                 if (!connected)
-                    return Report.Error(Errors.UI_ScannerNotConnected);
+                    return Report.Error(Errors.UI_ScannerNotConnected, ScannerName);
 
                 int sn = -1;
                 string ip = ipAddr, fw = version;
@@ -545,7 +542,7 @@ namespace ScanboxEngine
 
             bool texture = BaseSettings.Default.Scanning_Texture_EnableTextureCapture;
             if (!scan.Init(this, rotaryAngles, texture))
-                return Report.Error(Errors.Capture_CaptureFail, ScannerName);
+                return Report.Error(Errors.ScannerNotCalibrated);
 
             int color = 0, binary = 0, phase = 0;
             if (sb.getNumScanPatterns(ref color, ref binary, ref phase))

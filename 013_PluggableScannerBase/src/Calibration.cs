@@ -21,7 +21,10 @@ namespace PluggableScannerBase
         {
             CALIB_CHESSBOARD = 1,
             CALIB_CIRCLES_GRID = 2,
-            CALIB_ASYMMETRIC_CIRCLES_GRID = 4
+            CALIB_ASYMMETRIC_CIRCLES_GRID = 4,
+            // The two boards the Advance calibration offers (006 FullCalibrationCtrl)
+            CRCIC_1394_6 = 8,
+            CRCIC_USB_4 = 16
         }
 
         /// <summary>

@@ -49,6 +49,19 @@ namespace DevExpress.Utils
         public void SetAllowHtmlText(Control control, DefaultBoolean allow) { }
     }
 
+    public partial class AppearanceObject
+    {
+        /// <summary>A string format that follows the text options.</summary>
+        public StringFormat GetStringFormat()
+        {
+            var f = new StringFormat();
+            f.Alignment = TextOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center : TextOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+            f.LineAlignment = TextOptions.VAlignment == VertAlignment.Top ? StringAlignment.Near : TextOptions.VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
+            if (TextOptions.WordWrap != WordWrap.Wrap) f.FormatFlags |= StringFormatFlags.NoWrap;
+            return f;
+        }
+    }
+
     /// <summary>The tool tip settings of a whole form.</summary>
     public partial class DefaultToolTipController : Component
     {

@@ -28,7 +28,7 @@ namespace DevExpress.Utils.Menu
             {
                 DXMenuItem i = item;
                 if (i.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
-                strip.Items.Add(new ToolStripMenuItem(i.Caption, null, (s, e) => i.OnClick()) { Enabled = i.Enabled });
+                strip.Items.Add(i is DXEditMenuItem ? ((DXEditMenuItem)i).CreateStripItem(strip) : new ToolStripMenuItem(i.Caption, null, (s, e) => i.OnClick()) { Enabled = i.Enabled });
             }
             strip.Show(control, p);
         }

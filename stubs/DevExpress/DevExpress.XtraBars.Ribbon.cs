@@ -69,7 +69,7 @@ namespace DevExpress.XtraBars.Ribbon
         public string Name { get; set; }
         public object Tag { get; set; }
         [Localizable(true)] public string Text { get { return text; } set { text = value ?? ""; Ribbon?.Rebuild(); } }
-        public bool Visible { get { return visible; } set { visible = value; Ribbon?.Rebuild(); } }
+        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; Ribbon?.Rebuild(); } }
     }
 
     public partial class RibbonPageGroup : Component
@@ -86,8 +86,8 @@ namespace DevExpress.XtraBars.Ribbon
         public bool ShowCaptionButton { get; set; } = true;
         public bool AllowTextClipping { get; set; } = true;
         public Image Glyph { get; set; }
-        [Localizable(true)] public string Text { get { return text; } set { text = value ?? ""; Page?.Ribbon?.Rebuild(); } }
-        public bool Visible { get { return visible; } set { visible = value; Page?.Ribbon?.Rebuild(); } }
+        [Localizable(true)] public string Text { get { return text; } set { text = value ?? ""; Page?.Ribbon?.ShowGroup(this); } }
+        public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; Page?.Ribbon?.ShowGroup(this); } }
     }
 
     public partial class RibbonControl : Control, ISupportInitialize
@@ -191,6 +191,13 @@ namespace DevExpress.XtraBars.Ribbon
                     body.Controls.Add(box);
                 }
             body.ResumeLayout();
+            body.Invalidate();
+        }
+
+        /// <summary>Shows a group's caption and visibility where it is shown.</summary>
+        internal void ShowGroup(RibbonPageGroup group)
+        {
+            foreach (GroupBox b in boxes.Where(b => b.Tag == group)) { b.Text = group.Text; b.Visible = group.Visible; }
             body.Invalidate();
         }
 

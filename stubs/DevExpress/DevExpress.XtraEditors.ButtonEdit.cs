@@ -96,10 +96,13 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName { get { return "ButtonEdit"; } }
         public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
         public event ButtonPressedEventHandler ButtonClick;
+        bool buttonsShown;
 
         protected override void OnCreateControl()
         {
             Inner.ReadOnly = Properties.ReadOnly;
+            if (buttonsShown) { base.OnCreateControl(); return; }
+            buttonsShown = true;
             foreach (EditorButton b in Properties.Buttons.Where(b => b.Visible).Reverse())
             {
                 EditorButton eb = b;

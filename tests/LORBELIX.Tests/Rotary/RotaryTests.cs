@@ -15,8 +15,18 @@ namespace LORBELIX.Tests.Rotary
     // writes (bin/Rotary Modules, which is Paths.RotaryPluginPath for bin/LORBELIX.exe), a rotary chosen as the
     // RotarySet script does, and each device a fake on a pseudo-terminal answering the plug-in's serial protocol.
     [Collection("Rotary")]
-    public class RotaryTests
+    public class RotaryTests : IDisposable
     {
+        readonly string driverSetting = global::Common.Properties.Settings.Default.Global_RotaryDriver;
+
+        // Leaves no rotary selected or loaded for the tests that follow.
+        public void Dispose()
+        {
+            PluginManagerRotary.rotaryIDSet = null;
+            PluginManagerRotary.Init(null);
+            global::Common.Properties.Settings.Default.Global_RotaryDriver = driverSetting;
+        }
+
         static readonly string PluginPath = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RotaryTests).Assembly.Location), "..", "..", "..", "bin", "Rotary Modules"));
 
         static void Select(string driver, FakeDevice device, string plugin)

@@ -1,0 +1,106 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Common;
+using Xunit;
+using CommandLineParser = global::LORBELIX.CommandLineParser;
+using Engine = global::LORBELIX.Engine;
+using FS3DMainW = global::LORBELIX.FS3DMainW;
+using ScriptManager = global::LORBELIX.ScriptManager;
+
+namespace LORBELIX.Tests.LORBELIX
+{
+    // The main program behind its licence check: the licence stand-in refuses, so the tests begin where Engine.init goes on
+    // after a granted licence. The script engine is set up as Program.Main does (ScriptManager.Init) and the Engine's
+    // script functions are registered as Engine.init registers them (Engine.RegisterScripts).
+    public sealed class MainFixture : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "lorbelix-tests-" + Guid.NewGuid().ToString("N"));
+        string hostData = "";
+
+        public MainFixture()
+        {
+            EngineHandler.SyncContext = new SynchronizationContext();
+            EngineHandler.MainThread = Thread.CurrentThread;
+            Directory.CreateDirectory(Root);
+            // Paths name the application data folder after the program, the entry assembly; the test domain has none, so a
+            // host with an empty Main is run once in it.
+            if (Assembly.GetEntryAssembly() == null)
+            {
+                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(Root, "LORBELIX.Tests.Host.exe") };
+                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
+                AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
+                hostData = Paths.ApplicationDataPath();
+            }
+            ScriptManager.Init();
+            typeof(Engine).GetMethod("RegisterScripts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        }
+
+        // A command as the command line and IPC clients hand it in
+        public string Command(string command)
+        {
+            return (string)typeof(CommandLineParser).GetMethod("HandleCommand", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { command });
+        }
+
+        public void Dispose()
+        {
+            foreach (string dir in new[] { Root, hostData })
+                try { Directory.Delete(dir, true); } catch { }
+        }
+    }
+
+    public class LORBELIXTests : IClassFixture<MainFixture>
+    {
+        readonly MainFixture fx;
+        public LORBELIXTests(MainFixture fx) { this.fx = fx; }
+
+        [Fact]
+        public void ScriptLineScriptFileAndQueryRunThroughTheCommandLine()
+        {
+            Assert.Equal(":done scriptline x = 1 + 2", fx.Command("scriptline \"x = 1 + 2\""));
+            string file = Path.Combine(fx.Root, "double.lua");
+            File.WriteAllText(file, "y = x * 2");
+            Assert.Equal(":done script " + file, fx.Command("script " + file));
+            Assert.Equal(":result=\"6\"", fx.Command("scriptquery y"));
+            // an Engine function, registered under its own name
+            Assert.Equal(":result=\"0\"", fx.Command("scriptquery 'NewListString().Count'"));
+        }
+
+        [Fact]
+        public void FailingScriptsAndUnknownCommandsAreAnsweredAsSuch()
+        {
+            Assert.Equal(":error scriptline x = = 1", fx.Command("scriptline 'x = = 1'"));
+            Assert.Equal(":error scriptquery NoSuchFunction()", fx.Command("scriptquery NoSuchFunction()"));
+            Assert.Equal(":error script " + Path.Combine(fx.Root, "none.lua"), fx.Command("script " + Path.Combine(fx.Root, "none.lua")));
+            Assert.Equal(":unknown scan now", fx.Command("scan now"));
+            // arguments that start with '#' are skipped on the way to the parameter
+            Assert.Equal(":result=\"3\"", fx.Command("scriptquery #tag 1+2"));
+        }
+
+        [Fact]
+        public void ProjectIsMadeSavedClosedAndLoadedAgainThroughScriptFunctions()
+        {
+            string dir = Path.Combine(fx.Root, "project");
+            Assert.Equal(":result=\"true\"", fx.Command("scriptquery 'NewProjectPath([[" + dir + "]])'"));
+            Assert.Equal(":result=\"true\"", fx.Command("scriptquery SaveProject()"));
+            Assert.True(Directory.Exists(dir));
+            Assert.Equal(":result=\"true\"", fx.Command("scriptquery CloseProject()"));
+            Assert.Equal(":result=\"true\"", fx.Command("scriptquery 'LoadProjectPath([[" + dir + "]])'"));
+            Assert.Equal(":result=\"false\"", fx.Command("scriptquery 'LoadProjectPath([[" + Path.Combine(fx.Root, "none") + "]])'"));
+        }
+
+        [Fact]
+        public void MainWindowIsCreatedShownAndClosed()
+        {
+            var window = new FS3DMainW();
+            window.Show();
+            Application.DoEvents();
+            Assert.True(window.Visible);
+            window.Close();
+            Application.DoEvents();
+            Assert.True(window.IsDisposed);
+        }
+    }
+}
