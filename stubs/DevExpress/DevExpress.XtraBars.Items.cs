@@ -52,7 +52,16 @@ namespace DevExpress.XtraBars
         readonly Func<BarItem, BarItemLink> add;
         internal LinksInfo(Func<BarItem, BarItemLink> add) { this.add = add; }
         public void AddRange(LinkPersistInfo[] infos) { foreach (var i in infos) Add(i); }
-        protected override void InsertItem(int index, LinkPersistInfo info) { base.InsertItem(index, info); add(info.Item).BeginGroup = info.BeginGroup; }
+        protected override void InsertItem(int index, LinkPersistInfo info)
+        {
+            base.InsertItem(index, info);
+            BarItemLink link = add(info.Item);
+            link.BeginGroup = info.BeginGroup;
+            // A bar shows its links at once: the group's separator goes in before the item.
+            ToolStripItemCollection items = info.BeginGroup ? link.Shown?.Owner?.Items : null;
+            int i = items?.IndexOf(link.Shown) ?? 0;
+            if (i > 0) items.Insert(i, new ToolStripSeparator());
+        }
     }
 
     /// <summary>The links of a menu, ribbon group or status bar; a change is shown at once.</summary>

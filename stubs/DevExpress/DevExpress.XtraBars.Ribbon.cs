@@ -22,6 +22,15 @@ namespace DevExpress.XtraBars.Ribbon
     {
         public RibbonControl Ribbon { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
+
+        /// <summary>A key that is an enabled ribbon item's shortcut clicks the item.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            BarItem item = Ribbon?.Manager.Items.FirstOrDefault(i => i.ItemShortcut != null && i.ItemShortcut.Key == keyData && i.Enabled && i.Visibility != BarItemVisibility.Never);
+            if (item == null) return base.ProcessCmdKey(ref msg, keyData);
+            item.PerformClick();
+            return true;
+        }
     }
 
     public partial class RibbonQuickAccessToolbar { public bool ShowCustomizeItem { get; set; } = true; }
