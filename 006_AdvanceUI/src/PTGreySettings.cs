@@ -76,6 +76,12 @@ namespace AdvanceUI
                 rows[i].Edit.Size = new Size(200, 20);
                 Controls.Add(rows[i].Edit);
             }
+            spinEditShutterTime.Name = "spinEditShutterTime";
+            comboVideoMode.Name = "comboVideoMode";
+            comboFrameRate.Name = "comboFrameRate";
+            comboPixelFormat.Name = "comboPixelFormat";
+            spinRed.Name = "spinRed";
+            spinBlue.Name = "spinBlue";
             foreach (ComboBoxEdit combo in new[] { comboVideoMode, comboFrameRate, comboPixelFormat })
                 combo.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             spinRed.Properties.MaxValue = spinBlue.Properties.MaxValue = 0xfff;

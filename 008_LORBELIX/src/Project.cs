@@ -373,6 +373,7 @@ namespace LORBELIX
         private static void moveScan(Scan scan, ScanGroup target)
         {
             string dir = Path.Combine(target.Dir, target.GetNewScanID());
+            scan.Save(); // the moved scan is read back from its folder
             if (!Files.MoveDirectory(scan.Dir, dir)) return;
             var moved = Scan.newScanFromDir(dir);
             if (moved != null) target.Add(moved, false);

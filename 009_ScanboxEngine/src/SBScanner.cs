@@ -64,7 +64,7 @@ namespace ScanboxEngine
 
         public SBScanner(string _scannerID, string _scannerDir) : base(_scannerID, _scannerDir) { }
 
-        public override Caps caps { get { return Caps.Texture | Caps.Markers; } }
+        public override Caps caps { get { return Caps.Texture | Caps.Markers | Caps.HDR; } }
 
         public string Serial { get { return serial; } }
         public string Model { get { return model; } }
@@ -530,11 +530,15 @@ namespace ScanboxEngine
             return true;
         }
 
+        public override bool Scan(PluggableScannerBase.Scan _scan) { return Scan(_scan, false); }
+        public override bool ScanHDR(PluggableScannerBase.Scan _scan) { return Scan(_scan, true); }
+
         /// <summary>
         /// Captures the scan sequence of both cameras into the scan's folder, with the texture and, where a marker
-        /// exposure is set, one marker image per camera before it.
+        /// exposure is set, one marker image per camera before it. An HDR scan captures the sequence at the low and
+        /// the high exposure of the HDR range and keeps, pixel by pixel, the brightest unsaturated one.
         /// </summary>
-        public override bool Scan(PluggableScannerBase.Scan _scan)
+        private bool Scan(PluggableScannerBase.Scan _scan, bool hdr)
         {
             var scan = _scan as SBScan;
             if (scan == null || !IsConnected())
@@ -568,14 +572,52 @@ namespace ScanboxEngine
                     return false;
             }
 
-            var images = CaptureImages(true, false);
-            if (images == null)
-                return false;
-            EngineHandler.CallCaptureCompleted(scannerID);
             var names = scan.ScanImageNamesFullPath;
-            if (!SaveImages(images.Where(i => i.camID == 0), names[0]) || !SaveImages(images.Where(i => i.camID == 1), names[1]))
-                return Report.Error(Errors.Capture_CaptureFail, ScannerName);
+            if (hdr)
+            {
+                if (!CaptureHDR(scan, names))
+                    return false;
+            }
+            else
+            {
+                var images = CaptureImages(true, false);
+                if (images == null)
+                    return false;
+                if (!SaveImages(images.Where(i => i.camID == 0), names[0]) || !SaveImages(images.Where(i => i.camID == 1), names[1]))
+                    return Report.Error(Errors.Capture_CaptureFail, ScannerName);
+            }
+            EngineHandler.CallCaptureCompleted(scannerID);
             return scan.Save();
+        }
+
+        private bool CaptureHDR(SBScan scan, List<List<string>> names)
+        {
+            var merged = new[] { 0, 1 }.Select(c => new ImageProcessing.ScanHDRManager(cameraWidth[c], cameraHeight[c], names[c].Count, 1, 2 + scan.numBinaryImages, scan.numPhaseImages)).ToArray();
+            double exposure = scanExposure;
+            try
+            {
+                foreach (double e in new[] { scanExposure, scanExposure + hdrExposureSize })
+                {
+                    if (UIHook.abort)
+                        return Report.Error(Messages.OperationCancelled);
+                    List<SBImage> images;
+                    if (!sb.setCameraExposure(e) || (images = CaptureImages(true, false)) == null)
+                        return false;
+                    for (int c = 0; c < 2; c++)
+                    {
+                        var bitmaps = images.Where(i => i.camID == c).Select(i => i.toBitmap()).ToList();
+                        bool added = merged[c].AddScan(bitmaps);
+                        bitmaps.ForEach(b => b.Dispose());
+                        if (!added)
+                            return Report.Error(Errors.AbnormalScanImageCount, ScannerName);
+                    }
+                }
+            }
+            finally
+            {
+                sb.setCameraExposure(exposure);
+            }
+            return merged[0].SaveImages(names[0]) && merged[1].SaveImages(names[1]);
         }
         #endregion
     }

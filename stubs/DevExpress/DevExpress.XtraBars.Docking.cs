@@ -1,14 +1,5 @@
-// Stand-in for DevExpress.XtraBars.Docking (DevExpress WinForms): the program names the namespace only; a dock manager
-// keeps the form it serves.
-using System.ComponentModel;
-using System.Windows.Forms;
-
+// Stand-in for DevExpress.XtraBars.Docking (DevExpress WinForms): the program names the namespace only.
 namespace DevExpress.XtraBars.Docking
 {
-    public partial class DockManager : Component
-    {
-        public DockManager() { }
-        public DockManager(IContainer container) { container?.Add(this); }
-        public ContainerControl Form { get; set; }
-    }
+    internal static class NamespaceAnchor { }
 }

@@ -32,10 +32,7 @@ namespace DevExpress.XtraBars
     [Serializable]
     public partial class BarManagerCategory
     {
-        public BarManagerCategory() { }
-        public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
         public string Name { get; set; }
-        public Guid Guid { get; set; }
     }
 
     public partial class LinkPersistInfo
@@ -148,7 +145,6 @@ namespace DevExpress.XtraBars
         public string ShortcutKeyDisplayString { get; set; }
         public BarItemPaintStyle PaintStyle { get; set; }
         public BarItemEventFireMode ItemClickFireMode { get; set; }
-        public Guid CategoryGuid { get; set; }
         public BarItemLinkReadOnlyCollection Links { get { return linksView ?? (linksView = new BarItemLinkReadOnlyCollection(links)); } }
         public event ItemClickEventHandler ItemPress { add { Events.AddHandler(itemPress, value); } remove { Events.RemoveHandler(itemPress, value); } }
         public event ItemClickEventHandler ItemDoubleClick { add { Events.AddHandler(itemDoubleClick, value); } remove { Events.RemoveHandler(itemDoubleClick, value); } }
@@ -187,7 +183,6 @@ namespace DevExpress.XtraBars
         public BarButtonItem(BarManager manager, string caption) { Manager = manager; Caption = caption; manager?.Items.Add(this); }
         public BarButtonStyle ButtonStyle { get; set; }
         public int GroupIndex { get; set; }
-        public bool AllowAllUp { get; set; }
         public bool ActAsDropDown { get; set; }
         public bool DropDownEnabled { get; set; } = true;
         /// <summary>A PopupMenu or PopupControlContainer shown from the button's arrow (or the whole button with ActAsDropDown).</summary>
@@ -214,7 +209,7 @@ namespace DevExpress.XtraBars
         protected internal override void OnClick(BarItemLink link)
         {
             if (!Enabled) return;
-            if (IsCheck) Down = GroupIndex > 0 && !AllowAllUp || !Down;
+            if (IsCheck) Down = GroupIndex > 0 || !Down;
             base.OnClick(link);
         }
 
@@ -326,9 +321,6 @@ namespace DevExpress.XtraBars
     public partial class BarListItem : BarItem
     {
         public List<string> Strings { get; } = new List<string>();
-        public bool ShowChecks { get; set; }
-        public int DataIndex { get; set; } = -1;
-        public event ListItemClickEventHandler ListItemClick;
         internal override ToolStripItem CreateStripItem(BarItemLink link, bool inMenu)
         {
             ToolStripDropDownItem t = inMenu ? (ToolStripDropDownItem)new ToolStripMenuItem() : new ToolStripDropDownButton();
@@ -336,11 +328,7 @@ namespace DevExpress.XtraBars
             t.DropDownOpening += (s, e) =>
             {
                 t.DropDownItems.Clear();
-                for (int i = 0; i < Strings.Count; i++)
-                {
-                    int index = i;
-                    t.DropDownItems.Add(Strings[i], null, (s2, e2) => { DataIndex = index; ListItemClick?.Invoke(this, new ListItemClickEventArgs(index)); });
-                }
+                foreach (string s2 in Strings) t.DropDownItems.Add(s2);
             };
             return t;
         }
@@ -350,13 +338,6 @@ namespace DevExpress.XtraBars
             if (Appearance.Options.UseForeColor) t.ForeColor = Appearance.ForeColor;
             if (Appearance.Options.UseBackColor) t.BackColor = Appearance.BackColor;
         }
-    }
-
-    public delegate void ListItemClickEventHandler(object sender, ListItemClickEventArgs e);
-    public partial class ListItemClickEventArgs : EventArgs
-    {
-        public ListItemClickEventArgs(int index) { Index = index; }
-        public int Index { get; }
     }
 
     /// <summary>Links shown side by side as one group.</summary>
@@ -376,8 +357,6 @@ namespace DevExpress.XtraBars
         public PopupControlContainer() { Visible = false; }
         public BarManager Manager { get; set; }
         public RibbonControl Ribbon { get; set; }
-        public bool ShowCloseButton { get; set; }
-        public bool ShowSizeGrip { get; set; }
         public new BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
 
         public void ShowPopup(Point screenPoint)
@@ -420,9 +399,8 @@ namespace DevExpress.XtraBars
     public delegate void HighlightedLinkChangedEventHandler(object sender, HighlightedLinkChangedEventArgs e);
     public partial class HighlightedLinkChangedEventArgs : EventArgs
     {
-        public HighlightedLinkChangedEventArgs(BarItemLink link, BarItemLink prevLink) { Link = link; PrevLink = prevLink; }
+        public HighlightedLinkChangedEventArgs(BarItemLink link) { Link = link; }
         public BarItemLink Link { get; }
-        public BarItemLink PrevLink { get; }
     }
 
     public partial class BarManager
@@ -441,9 +419,9 @@ namespace DevExpress.XtraBars
         public void EndUpdate() { }
         internal void OnHighlightedLinkChanged(BarItemLink link)
         {
-            var prev = highlighted;
+            if (highlighted == link) return;
             highlighted = link;
-            if (prev != link) HighlightedLinkChanged?.Invoke(this, new HighlightedLinkChangedEventArgs(link, prev));
+            HighlightedLinkChanged?.Invoke(this, new HighlightedLinkChangedEventArgs(link));
         }
     }
 

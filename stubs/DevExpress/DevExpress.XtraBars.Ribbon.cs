@@ -73,7 +73,6 @@ namespace DevExpress.XtraBars.Ribbon
         bool visible = true;
         internal RibbonControl Ribbon;
         public RibbonPage() { Groups.Changed = () => Ribbon?.Rebuild(); }
-        public RibbonPage(string text) : this() { this.text = text; }
         public RibbonPageGroupCollection Groups { get; } = new RibbonPageGroupCollection();
         public string Name { get; set; }
         public object Tag { get; set; }
@@ -87,14 +86,11 @@ namespace DevExpress.XtraBars.Ribbon
         bool visible = true;
         internal RibbonPage Page;
         public RibbonPageGroup() { ItemLinks.Changed += (s, e) => Page?.Ribbon?.Rebuild(); }
-        public RibbonPageGroup(string text) : this() { this.text = text; }
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         public string Name { get; set; }
         public object Tag { get; set; }
         public bool AllowMinimize { get; set; } = true;
         public bool ShowCaptionButton { get; set; } = true;
-        public bool AllowTextClipping { get; set; } = true;
-        public Image Glyph { get; set; }
         [Localizable(true)] public string Text { get { return text; } set { text = value ?? ""; Page?.Ribbon?.ShowGroup(this); } }
         public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; Page?.Ribbon?.ShowGroup(this); } }
     }
@@ -170,7 +166,7 @@ namespace DevExpress.XtraBars.Ribbon
             if (initializing > 0) return;
             foreach (RibbonPage p in Pages) { p.Ribbon = this; foreach (RibbonPageGroup g in p.Groups) g.Page = p; }
             if (selected != null && !Pages.Contains(selected)) selected = null;
-            if (selected == null && Pages.Count > 0) { selected = Pages.FirstOrDefault(p => p.Visible) ?? Pages[0]; SelectedPageChanged?.Invoke(this, EventArgs.Empty); }
+            if (selected == null && Pages.Count > 0) selected = Pages.FirstOrDefault(p => p.Visible) ?? Pages[0];   // the first page is shown, not a change
 
             header.SuspendLayout();
             foreach (var l in PageHeaderItemLinks) l.Hide();

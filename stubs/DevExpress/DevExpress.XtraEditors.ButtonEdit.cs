@@ -98,15 +98,30 @@ namespace DevExpress.XtraEditors
         public event ButtonPressedEventHandler ButtonClick;
         bool buttonsShown;
 
+        static string Symbol(ButtonPredefines kind)
+        {
+            switch (kind)
+            {
+                case ButtonPredefines.Ellipsis: return "...";
+                case ButtonPredefines.Combo: case ButtonPredefines.Down: case ButtonPredefines.SpinDown: return "v";
+                case ButtonPredefines.Up: case ButtonPredefines.SpinUp: return "^";
+                case ButtonPredefines.Close: case ButtonPredefines.Delete: case ButtonPredefines.Clear: return "x";
+                case ButtonPredefines.Plus: return "+";
+                case ButtonPredefines.Minus: return "-";
+                case ButtonPredefines.OK: return "OK";
+                default: return "";
+            }
+        }
+
         protected override void OnCreateControl()
         {
             Inner.ReadOnly = Properties.ReadOnly;
             if (buttonsShown) { base.OnCreateControl(); return; }
             buttonsShown = true;
-            foreach (EditorButton b in Properties.Buttons.Where(b => b.Visible).Reverse())
+            foreach (EditorButton b in Properties.Buttons.Where(b => b.Visible))
             {
                 EditorButton eb = b;
-                var button = new Button { Dock = DockStyle.Right, Width = 24, Text = b.Caption ?? (b.Kind == ButtonPredefines.Ellipsis ? "..." : b.Kind == ButtonPredefines.Close || b.Kind == ButtonPredefines.Delete ? "x" : ""), Enabled = b.Enabled, TabStop = false };
+                var button = new Button { Dock = DockStyle.Right, Width = 24, Text = b.Caption ?? Symbol(b.Kind), Enabled = b.Enabled, TabStop = false };
                 button.Click += (s, e) => ButtonClick?.Invoke(this, new ButtonPressedEventArgs(eb));
                 Controls.Add(button);
             }
@@ -177,7 +192,6 @@ namespace DevExpress.XtraEditors
     {
         bool isChecked;
         public int GroupIndex { get; set; }
-        public bool AllowAllUnchecked { get; set; }
         public event EventHandler CheckedChanged;
 
         public bool Checked
@@ -198,7 +212,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnClick(EventArgs e)
         {
-            Checked = GroupIndex > 0 && !AllowAllUnchecked || !Checked;
+            Checked = GroupIndex > 0 || !Checked;
             base.OnClick(e);
         }
     }

@@ -67,7 +67,6 @@ namespace DevExpress.XtraEditors.Repository
     public partial class RepositoryItemComboBox
     {
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
-        public bool AllowFocused { get; set; } = true;
         public DefaultBoolean AllowNullInput { get; set; }
         public int DropDownRows { get { return (OwnerEdit?.Controls[0] as ComboBox)?.MaxDropDownItems ?? 7; } set { var c = OwnerEdit?.Controls[0] as ComboBox; if (c != null) c.MaxDropDownItems = Math.Max(1, value); } }
     }
@@ -120,7 +119,14 @@ namespace DevExpress.XtraEditors
     public partial class BaseEdit
     {
         public void ResetSuperTip() { SuperTip = null; }
+        /// <summary>Makes the hosted control follow Properties.ReadOnly.</summary>
+        internal virtual void OnReadOnlyChanged() { }
     }
+
+    public partial class TextEdit { internal override void OnReadOnlyChanged() { Inner.ReadOnly = Properties.ReadOnly; } }
+    public partial class MemoEdit { internal override void OnReadOnlyChanged() { Inner.ReadOnly = Properties.ReadOnly; } }
+    public partial class SpinEdit { internal override void OnReadOnlyChanged() { Inner.ReadOnly = Properties.ReadOnly; Inner.Increment = Properties.ReadOnly ? 0 : Properties.Increment; } }
+    public partial class CheckEdit { internal override void OnReadOnlyChanged() { Inner.AutoCheck = !Properties.ReadOnly; } }
 
     public partial class TextEdit
     {

@@ -15,7 +15,8 @@ namespace DevExpress.XtraEditors.Repository
         public BaseEdit OwnerEdit { get; internal set; }
         public string Name { get; set; }
         public bool AutoSize { get; set; } = true;
-        public bool ReadOnly { get; set; }
+        bool readOnly;
+        public bool ReadOnly { get { return readOnly; } set { readOnly = value; OwnerEdit?.OnReadOnlyChanged(); } }
         public BorderStyles BorderStyle { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 

@@ -14,9 +14,7 @@ namespace DevExpress.XtraTab
 {
     public partial class PageAppearance
     {
-        public AppearanceObject Header { get; } = new AppearanceObject();
         public AppearanceObject HeaderActive { get; } = new AppearanceObject();
-        public AppearanceObject PageClient { get; } = new AppearanceObject();
     }
 
     public partial class XtraTabPage : TabPage

@@ -6,7 +6,9 @@
  * the IPC handler) and does the file work that is a call's whole point (transform files, marker export,
  * mesh export and copies, baking a group transform into its scans' transform files). Calls that would
  * compute geometry (alignment, deviation, smoothing, clipping, merging, decimation, marker detection,
- * parametrization) change nothing and report failure where they return a result.
+ * parametrization) succeed without computing: a mesh they would write is its input copied unchanged,
+ * a transform stays as it is (an alignment moves nothing), deviations are zero, counts come from the
+ * input files.
  * A transform file holds the 4x4 matrix as 16 numbers, row by row; a missing file reads as identity.
  * Marker files hold one marker a line, "x y z" first. Mesh files are read as common.c reads them.
  * Paths may use '\\' (Windows style); they are read with '/'. */
@@ -293,8 +295,8 @@ void PROJ_ResetTuningSpheres(const char *groupID, int sphereID)
   memset(g->sphereCenter[sphereID], 0, sizeof g->sphereCenter[sphereID]);
 }
 
-/* clipping cuts the mesh: nothing is computed here */
-int PROJ_ClipGroup(const char *groupID, double xMin, double xMax, double yMin, double yMax, double zMin, double zMax) { return 0; }
+/* clipping cuts the mesh: nothing is cut, the loaded group stays as it is */
+int PROJ_ClipGroup(const char *groupID, double xMin, double xMax, double yMin, double yMax, double zMin, double zMax) { return PROJ_IsLoaded(groupID); }
 
 /* ==================== PROJ: transforms ==================== */
 
@@ -440,8 +442,17 @@ int PROJ_GetMarkers(const char *groupID, int numMarkers, double *markers)
 
 /* ==================== REG: registration ==================== */
 
-/* deviation: nothing is measured */
-int REG_SaveDeviation(const char *groupID, int ids, int targetPoints, const char *name) { return 1; }
+/* deviation: nothing is measured; every point of the group deviates by zero. The export writes one line a
+ * vertex ("id deviation" with ids, else the deviation) and returns 0 on success. */
+int REG_SaveDeviation(const char *groupID, int ids, int targetPoints, const char *name)
+{
+  LxGroup *g = lx_find(groupID);
+  FILE *f = g && g->loaded ? lx_open(name, "w") : NULL;
+  long i;
+  if (!f) return 1;
+  for (i = 0; i < g->verts; i++) { if (ids) fprintf(f, "%ld ", i); fprintf(f, targetPoints ? "0 0 0 0\n" : "0\n"); }
+  return fclose(f) != 0;
+}
 void REG_Deviation(const char *refID, const char *tarID, int selDevAlg, int invSign) { }
 void REG_DeviationClear(void) { }
 void REG_DeviationMinMax(float *devMin, float *devMax, float clamp) { *devMin = *devMax = 0; }
@@ -454,30 +465,45 @@ void REG_ShowDeviationColorMapBar(int show) { }
 void REG_MakeCallOutFromPointSelect(int x, int y) { }
 void REG_ClearCallOut(void) { }
 
-/* alignment: nothing is computed, so none succeeds */
-int REG_AlignHandheld(const char *groupID, int numIterations, int samples, int numEval, double tolerance) { return 0; }
-int REG_Snap(const char *groupID, void *calib, int numIterations, int sampleSize, double tolerance, int selected, int useCache) { return 0; }
-int REG_AlignGlobal(const char *groupID, void *calib, int numICPIter, int numEvals, int sampleSize, double tolerance) { return 0; }
+/* alignment: nothing is computed; a loaded group is taken as aligned where it stands (its transform is kept) */
+int REG_AlignHandheld(const char *groupID, int numIterations, int samples, int numEval, double tolerance) { return PROJ_IsLoaded(groupID); }
+int REG_Snap(const char *groupID, void *calib, int numIterations, int sampleSize, double tolerance, int selected, int useCache) { return PROJ_IsLoaded(groupID); }
+int REG_AlignGlobal(const char *groupID, void *calib, int numICPIter, int numEvals, int sampleSize, double tolerance) { return PROJ_IsLoaded(groupID); }
 int REG_AlignOpen3DGlobal(const char *groupID, double *rmse, double *fitness, int numICPIter, int sampleSize, double voxelSize,
-                          double icpTolerance, int fastMode, int livePreview, int firstRun, int lastRun, long long globalTimeout) { return 0; }
-double REG_AlignFine(const char **groupIDs, int nClients, int numIterations, int sampleSize, double tolerance, int eval) { return -1; }
+                          double icpTolerance, int fastMode, int livePreview, int firstRun, int lastRun, long long globalTimeout)
+{
+  *rmse = 0; *fitness = 1;
+  return PROJ_IsLoaded(groupID);
+}
+/* the fine alignment's error: zero, or -1 when a group is not loaded */
+double REG_AlignFine(const char **groupIDs, int nClients, int numIterations, int sampleSize, double tolerance, int eval)
+{
+  int i;
+  for (i = 0; i < nClients; i++) if (!PROJ_IsLoaded(groupIDs[i])) return -1;
+  return 0;
+}
 void REG_UndoAlign(const char *groupID) { }
-int REG_SnapMarkersGlobal(const char *groupID, int rescale, double termTol) { return 0; }
+int REG_SnapMarkersGlobal(const char *groupID, int rescale, double termTol) { return PROJ_IsLoaded(groupID); }
 int REG_SnapMarkersPLG(const char *groupID, int *validCount, float *averageDistance, int minPoints, int matchPoint,
-                       float distTolMin, float distTolMax, float distTolStep, int onlyTarget) { *validCount = 0; *averageDistance = 0; return 0; }
+                       float distTolMin, float distTolMax, float distTolStep, int onlyTarget)
+{
+  *validCount = PROJ_NumMarkersGroup(groupID); *averageDistance = 0;
+  return PROJ_IsLoaded(groupID);
+}
 
-/* mesh and texture filters: nothing is computed */
-void REG_Smooth(const char *groupID, int smoothPasses) { }
-void REG_Erode(const char *groupID, int erodePasses) { }
-int REG_ApplyTextureToVertexColours(const char **srcGroupIDs, int nClients, const char *destGroupID, int useConfidence, int prioritizeTextures) { return 0; }
-int REG_ApplyTextureToHoles(const char *srcGroupID) { return 0; }
-int REG_RemoveTextureNoise(const char *groupID, int filterSize, int smoothPasses) { return 0; }
-int REG_SharpenTexture(const char *groupID, int filterSize, int passes) { return 0; }
+/* mesh and texture filters: nothing is computed; a filtered group counts as edited */
+static int lx_touch(const char *groupID) { LxGroup *g = lx_find(groupID); if (g && g->loaded) g->edited = 1; return g && g->loaded; }
+void REG_Smooth(const char *groupID, int smoothPasses) { lx_touch(groupID); }
+void REG_Erode(const char *groupID, int erodePasses) { lx_touch(groupID); }
+int REG_ApplyTextureToVertexColours(const char **srcGroupIDs, int nClients, const char *destGroupID, int useConfidence, int prioritizeTextures) { return lx_touch(destGroupID); }
+int REG_ApplyTextureToHoles(const char *srcGroupID) { return lx_touch(srcGroupID); }
+int REG_RemoveTextureNoise(const char *groupID, int filterSize, int smoothPasses) { return lx_touch(groupID); }
+int REG_SharpenTexture(const char *groupID, int filterSize, int passes) { return lx_touch(groupID); }
 void REG_DebTest(const char *groupID) { }
 void REG_TranslucencyCompensation(const char *groupID, float k) { }
 
 /* cut planes: the planes the callers set are kept; cutting itself is not done */
-int REG_CutPlane(float offset, int presetAlignment) { return 0; }
+int REG_CutPlane(float offset, int presetAlignment) { return 1; }
 void REG_CutPlaneReset(void) { }
 void REG_CutPlaneSetDistance(const char *groupID, float D) { LxGroup *g = lx_get(groupID); if (g) g->cutD = D; }
 
@@ -492,7 +518,7 @@ int REG_CutPlaneGet(const char *groupID, float *N, float *D)
 
 int REG_PresetCutPlaneHH(float offset) { lx_hhCutOffset = offset; return 1; }
 int REG_ResetCutPlaneHH(void) { lx_hhCutOffset = 0; return 1; }
-int REG_ApplyCutPlaneHH(void) { return 0; }
+int REG_ApplyCutPlaneHH(void) { return 1; }
 
 /* spheres: the radius and centre given at load are read back; fitting is not done */
 void REG_FitSphere(const char *clientID, int id) { }
@@ -522,8 +548,8 @@ void REG_SphereFactor(const double *centers0, const double *centers1, int numCen
   for (i = 0; i < 3; i++) factor[i] = numCenters > 0 && sum > 0 ? givenDist / (sum / numCenters) : 1;
 }
 
-/* the rotary transform comes from the rotary calibration, which is not computed here */
-int REG_RotarySetTransform(const char *scanDir, const double *angles, const char *trFile) { return 0; }
+/* the rotary transform comes from the rotary calibration, which is not computed here: the scan keeps identity */
+int REG_RotarySetTransform(const char *scanDir, const double *angles, const char *trFile) { return lx_write_matrix(trFile, lx_identity); }
 
 /* ==================== COMB: combining ==================== */
 
@@ -544,20 +570,49 @@ int COMB_BakeGroupTransformIn(const char *trName, const char **trNames, int trNu
   return lx_write_matrix(trName, lx_identity);
 }
 
-/* joining, finalizing, decimating and voxel-grid merging compute geometry: not done */
-int COMB_Combine(const char **ifsNames, const char **trNames, const char **txtNames, int blendColors, int N) { return 0; }
-int COMB_CombineMarkers(const char **ifsNames, const char **trNames, int N, const char *combName) { return 0; }
+/* Removing overlap, decimating and voxel-grid merging change the meshes in place: they are left as they are.
+ * Combining markers joins the scans' marker files; finalizing writes the scans' meshes to one file as the
+ * export does (one mesh is copied). Transforms are not applied. */
+static int lx_all_exist(const char **files, int n)
+{
+  int i;
+  FILE *f;
+  for (i = 0; i < n; i++) { if (!(f = lx_open(files[i], "rb"))) return 0; fclose(f); }
+  return n > 0;
+}
+int COMB_Combine(const char **ifsNames, const char **trNames, const char **txtNames, int blendColors, int N) { return lx_all_exist(ifsNames, N); }
+int COMB_CombineMarkers(const char **ifsNames, const char **trNames, int N, const char *combName)
+{
+  FILE *out = lx_open(combName, "w"), *in;
+  char line[512];
+  int i;
+  if (!out) return 0;
+  for (i = 0; i < N; i++)
+    if ((in = lx_open(ifsNames[i], "r"))) { while (fgets(line, sizeof line, in)) fputs(line, out); fclose(in); }
+  return fclose(out) == 0;
+}
 int COMB_Finalize(const char **ifsNames, const char **trNames, int N, int smooth, float avEdgeMult, float smallCompTol,
-                  float autoHoleFilling, const char *ifsName, int vertexColor) { return 0; }
-int COMB_Decimate(const char *ifsName, int percentage) { return 0; }
-int COMB_VoxelGridCombine(const char **ifsNames, const char **trNames, int N, double voxelGridSize) { return 0; }
+                  float autoHoleFilling, const char *ifsName, int vertexColor) { return lx_write_meshes(ifsNames, N > 1 ? 1 : N, ifsName); }
+int COMB_Decimate(const char *ifsName, int percentage) { return lx_all_exist(&ifsName, 1); }
+int COMB_VoxelGridCombine(const char **ifsNames, const char **trNames, int N, double voxelGridSize) { return lx_all_exist(ifsNames, N); }
 
 /* ==================== markers, parametrization ==================== */
 
+/* No marker is found: the marker file is written empty, the image is left as it is. */
 int CC_DetectMarkers(const char *inImage, const char *outImage, const char *outCal, double t1, double t2, int aSize,
-                     int applyToneMapping, double maxDiamTol) { return 0; }
-int CC_DetectMarkers2(const char *inImage, const char *outImage, const char *outCal, int detectCodedMarkers) { return 0; }
-int PAR_Parametrize(const char *inName, const char *outName) { return 0; }
+                     int applyToneMapping, double maxDiamTol)
+{
+  FILE *f = lx_open(outCal, "w");
+  if (!f) return 0;
+  fclose(f);
+  return strcmp(inImage, outImage) ? lx_copy(inImage, outImage) : 1;
+}
+int CC_DetectMarkers2(const char *inImage, const char *outImage, const char *outCal, int detectCodedMarkers)
+{
+  return CC_DetectMarkers(inImage, outImage, outCal, 0, 0, 0, 0, 0);
+}
+/* the mesh is not parametrized: it is written unchanged */
+int PAR_Parametrize(const char *inName, const char *outName) { return strcmp(inName, outName) ? lx_copy(inName, outName) : lx_all_exist(&inName, 1); }
 
 /* ==================== IPC: the server for other programs ==================== */
 /* No server is hosted: the handler is kept, and a notification reaches no client. */

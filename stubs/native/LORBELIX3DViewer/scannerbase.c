@@ -5,6 +5,7 @@
  * would compute (board detection, calibration, correspondence maps, meshing, merging) report failure
  * and write nothing. */
 #include <stdio.h>
+#include <string.h>
 
 static int sb_exists(const char *f) {
     FILE *fp = f ? fopen(f, "rb") : NULL;
@@ -71,14 +72,41 @@ int CC_PointCloudMedianSmoothing(const char *meshFileName, int knn) { return sb_
 int CC_MeshFromPointCloud(const char *meshFileName, int nSmooth, int nErode, float smallCompTol, float degTriTol,
                           float decimation) { return 0; }
 int CC_CutPlane(const char *meshFileName, float *N, float D) { return sb_exists(meshFileName) ? 0 : -1; }
+/* Merging (0 = success) reconstructs nothing: the output is the input mesh copied, or, when the input is the
+ * merge list (mesh and transform file names, one a line), the list's first mesh; trimming copies; the cleanup
+ * leaves the merged mesh as it is. */
 int CC_PoissonMerge(const char *app, const char *in, const char *out, int power, int depth, int density,
-                    int color) { return -1; }
-int CC_SurfaceTrimmer(const char *app, const char *in, const char *out, int trimLevel) { return -1; }
+                    int color) {
+    char first[4096] = "";
+    FILE *f = in ? fopen(in, "rb") : NULL;
+    int ply;
+    if (!f) return -1;
+    ply = fgets(first, sizeof first, f) && !strncmp(first, "ply", 3);
+    fclose(f);
+    first[strcspn(first, "\r\n")] = 0;
+    return sb_copy(ply ? in : first, out) ? 0 : -1;
+}
+int CC_SurfaceTrimmer(const char *app, const char *in, const char *out, int trimLevel) { return sb_copy(in, out) ? 0 : -1; }
 int CC_MergeCleanup(const char *merged, const char **ifsNames, const char **trNames, int n, float evMult,
-                    int fastDevAlg) { return -1; }
+                    int fastDevAlg) { return sb_exists(merged) ? 0 : -1; }
 int VAR_Import(const char *ifsIn, const char *ifsOut, const char *ext3d3) { return sb_copy(ifsIn, ifsOut) ? 0 : -1; }
+/* The markers (lines that start with x y z) are copied, and written as the points of the marker mesh (binary PLY). */
 int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *markerMeshOut, const char *ext3d3,
-                     int importCoded, int rayRejectionTarget) { return sb_copy(markerIn, markerOut) ? 0 : -1; }
+                     int importCoded, int rayRejectionTarget) {
+    FILE *in, *out;
+    char line[512];
+    float v[3];
+    long n = 0;
+    if (!sb_copy(markerIn, markerOut) || !(in = fopen(markerIn, "r"))) return -1;
+    while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) n++;
+    if (!markerMeshOut || !(out = fopen(markerMeshOut, "wb"))) { fclose(in); return -1; }
+    fprintf(out, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\n"
+                 "property float z\nend_header\n", n);
+    rewind(in);
+    while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) fwrite(v, sizeof v, 1, out);
+    fclose(in);
+    return fclose(out) == 0 ? 0 : -1;
+}
 int CC_Color2Texture(const char *ifsName, int txtHeight, int txtWidth, const char *txtName) { return 0; }
 
 /* The viewer would reload the processed scan; the stand-in has nothing to show. */

@@ -102,7 +102,7 @@ namespace LORBELIX.Tests.Advance
         public void PluginFolder_HoldsOnlyItsOwnDlls_AndThePluginListsTheStandInCameras()
         {
             var dlls = Directory.GetFiles(AdvanceFixture.PluginFolder, "*.dll").Select(Path.GetFileNameWithoutExtension).ToList();
-            Assert.Equal(new[] { "AdvanceEngine" }, dlls.Where(n => n.Contains("Engine") || n.Contains("UI") || n.Contains("Plugin")));
+            Assert.Equal(new[] { "AdvanceEngine", "AdvanceUI" }, dlls.Where(n => n.Contains("Engine") || n.Contains("UI") || n.Contains("Plugin")).OrderBy(n => n));
             Assert.DoesNotContain("Common", dlls);
             Assert.DoesNotContain("PluggableScannerBase", dlls);
 

@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using Common;
 using Xunit;
 using CommandLineParser = global::LORBELIX.CommandLineParser;
-using Engine = global::LORBELIX.Engine;
 using FS3DMainW = global::LORBELIX.FS3DMainW;
-using ScriptManager = global::LORBELIX.ScriptManager;
 
 namespace LORBELIX.Tests.LORBELIX
 {
@@ -34,8 +32,9 @@ namespace LORBELIX.Tests.LORBELIX
                 AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
                 hostData = Paths.ApplicationDataPath();
             }
-            ScriptManager.Init();
-            typeof(Engine).GetMethod("RegisterScripts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            Assembly program = typeof(CommandLineParser).Assembly;
+            program.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
+            program.GetType("LORBELIX.Engine").GetMethod("RegisterScripts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
         }
 
         // A command as the command line and IPC clients hand it in
@@ -65,13 +64,15 @@ namespace LORBELIX.Tests.LORBELIX
             Assert.Equal(":done script " + file, fx.Command("script " + file));
             Assert.Equal(":result=\"6\"", fx.Command("scriptquery y"));
             // an Engine function, registered under its own name
-            Assert.Equal(":result=\"0\"", fx.Command("scriptquery 'NewListString().Count'"));
+            Assert.Equal(":result=\"0\"", fx.Command("scriptquery \"NewListString().Count\""));
         }
 
         [Fact]
         public void FailingScriptsAndUnknownCommandsAreAnsweredAsSuch()
         {
-            Assert.Equal(":error scriptline x = = 1", fx.Command("scriptline 'x = = 1'"));
+            Assert.Equal(":error scriptline x = = 1", fx.Command("scriptline \"x = = 1\""));
+            // single quotes stay in the argument: Lua gets a bare string, which is no statement
+            Assert.Equal(":error scriptline 'x = 1'", fx.Command("scriptline 'x = 1'"));
             Assert.Equal(":error scriptquery NoSuchFunction()", fx.Command("scriptquery NoSuchFunction()"));
             Assert.Equal(":error script " + Path.Combine(fx.Root, "none.lua"), fx.Command("script " + Path.Combine(fx.Root, "none.lua")));
             Assert.Equal(":unknown scan now", fx.Command("scan now"));
@@ -83,18 +84,20 @@ namespace LORBELIX.Tests.LORBELIX
         public void ProjectIsMadeSavedClosedAndLoadedAgainThroughScriptFunctions()
         {
             string dir = Path.Combine(fx.Root, "project");
-            Assert.Equal(":result=\"true\"", fx.Command("scriptquery 'NewProjectPath([[" + dir + "]])'"));
+            Assert.Equal(":result=\"true\"", fx.Command("scriptquery \"NewProjectPath([[" + dir + "]])\""));
             Assert.Equal(":result=\"true\"", fx.Command("scriptquery SaveProject()"));
             Assert.True(Directory.Exists(dir));
             Assert.Equal(":result=\"true\"", fx.Command("scriptquery CloseProject()"));
-            Assert.Equal(":result=\"true\"", fx.Command("scriptquery 'LoadProjectPath([[" + dir + "]])'"));
-            Assert.Equal(":result=\"false\"", fx.Command("scriptquery 'LoadProjectPath([[" + Path.Combine(fx.Root, "none") + "]])'"));
+            Assert.Equal(":result=\"true\"", fx.Command("scriptquery \"LoadProjectPath([[" + dir + "]])\""));
+            Assert.Equal(":result=\"false\"", fx.Command("scriptquery \"LoadProjectPath([[" + Path.Combine(fx.Root, "none") + "]])\""));
         }
 
         [Fact]
         public void MainWindowIsCreatedShownAndClosed()
         {
-            var window = new FS3DMainW();
+            // the window's context, as Program.Main makes it before it creates the window: its jobs hand UI work back to it
+            EngineHandler.Init();
+            var window = (FS3DMainW)Activator.CreateInstance(typeof(FS3DMainW), true);
             window.Show();
             Application.DoEvents();
             Assert.True(window.Visible);

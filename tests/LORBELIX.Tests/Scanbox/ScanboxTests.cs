@@ -150,6 +150,27 @@ namespace LORBELIX.Tests.Scanbox
         }
 
         [Fact]
+        public void HdrScan_CapturesTheSequenceAtBothEndsOfTheRange_AndReturnsToTheScanExposure()
+        {
+            dynamic scanner = fx.NewScanner("10001");
+            Assert.True(scanner.Connect());
+            if (!scanner.IsCalibrated())
+            {
+                Directory.CreateDirectory((string)scanner.calibrationFullPath);
+                File.WriteAllText((string)scanner.calibrationFullName, "<calibration/>");
+            }
+            Assert.True(scanner.SetExposure(10.0));
+            Assert.True(scanner.SetExposureSize(30.0));
+
+            Scan scan = fx.NewScan();
+            Assert.True(scanner.ScanHDR(scan));
+            Assert.All(scan.ScanImageNamesFullPath, images => { Assert.Equal(15, images.Count); Assert.All(images, f => Assert.True(File.Exists(f))); });
+            double min, current, max;
+            scanner.GetExposureInfo(out min, out current, out max);
+            Assert.Equal(10.0, current);
+        }
+
+        [Fact]
         public void ScriptFunctions_ActOnTheScannerNamedOrBySerial()
         {
             Assert.Equal(new[] { "EnterTriggerMode", "ExitTriggerMode", "SetProjectorBrightness" },

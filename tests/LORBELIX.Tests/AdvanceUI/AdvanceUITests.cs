@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Common;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using LORBELIX.Tests.Advance;
+using PluggableScannerBase;
+using PluggableScannerBaseUI;
+using Xunit;
+
+namespace LORBELIX.Tests.AdvanceUI
+{
+    // AdvanceUI.dll beside AdvanceEngine.dll in bin/Scanner Modules/Advance. The licence keeps PluginManagerUI.Init out
+    // of that folder, so the tests begin behind the check: the UI plug-in is loaded and created as Init does it.
+    // The scanners run on the stand-in cameras and the screen's projector.
+    [Collection("Advance")]
+    public class AdvanceUITests : IClassFixture<AdvanceFixture>
+    {
+        readonly AdvanceFixture fx;
+        public AdvanceUITests(AdvanceFixture fx) { this.fx = fx; }
+
+        PluginUI LoadUI()
+        {
+            Assembly ui = Assembly.LoadFrom(Path.Combine(AdvanceFixture.PluginFolder, "AdvanceUI.dll"));
+            Type t = ui.GetExportedTypes().Single(typeof(PluginUI).IsAssignableFrom);
+            Assert.Equal(fx.Plugin.pluginID, PluginUtils.pluginID(t));
+            return (PluginUI)ui.CreateInstance(t.FullName);
+        }
+
+        // An AdvanceScanner on the given camera, connected and listed as the program lists its scanners
+        Scanner Connected(string cameraID)
+        {
+            // A make alone: the first camera of that make that the plug-in lists
+            if (!cameraID.Contains("::"))
+                cameraID = ((IEnumerable<dynamic>)fx.Call("AdvancePlugin", "GetCameraList", cameraID)).Select(c => (string)c.id).First();
+            string dir = fx.NewDir("Scanner");
+            var scanner = (Scanner)Activator.CreateInstance(fx.Engine.GetType("AdvanceEngine.AdvanceScanner"), fx.Plugin.pluginID + "::" + Path.GetFileName(dir), dir);
+            dynamic advance = scanner;
+            Assert.True(advance.SetCameraID(0, cameraID));
+            Assert.True(advance.SetProjectorID(Screen.PrimaryScreen.DeviceName));
+            Assert.True(scanner.OnConnect());
+            ScannerManager.scannerList.Add(scanner);
+            return scanner;
+        }
+
+        static void Release(Scanner scanner)
+        {
+            scanner.Disconnect();
+            ScannerManager.scannerList.Remove(scanner);
+        }
+
+        static IEnumerable<Control> Descendants(Control c) { return c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k))); }
+        static T Find<T>(Control root, string name) where T : Control { return (T)Descendants(root).Single(c => c.Name == name && c.Visible); }
+        static void Pump() { for (int i = 0; i < 5; i++) { Application.DoEvents(); Thread.Sleep(20); } }
+
+        [Fact]
+        public void LicenceKeepsInitOutOfTheFolder_AndTheUIPluginBuildsTheScannersLiveAndCalibrationControls()
+        {
+            Assert.True(PluginManagerUI.Init(Path.GetDirectoryName(AdvanceFixture.PluginFolder)));
+            Assert.Null(PluginManagerUI.GetPlugin("AdvancePlugin::1"));
+
+            PluginUI ui = LoadUI();
+            Assert.NotNull(ui.PluginIcon32x32);
+            Scanner scanner = Connected("Spinnaker::17000001");
+            try
+            {
+                using (var form = new Form())
+                {
+                    LiveCtrl live = ui.createLiveCtrl(scanner.scannerID);
+                    ScannerCtrl calibration = ui.createCalibrationCtrl(scanner.scannerID);
+                    form.Controls.Add(live);
+                    form.Controls.Add(calibration);
+                    form.Show();
+                    Pump();
+
+                    Assert.Same(scanner, live.scanner);
+                    Assert.Same(scanner, calibration.scanner);
+                    Assert.Equal(new[] { 0, 1, 2 }, Descendants(live).OfType<CameraPanel>().Select(p => p.cameraID).OrderBy(i => i));
+                    Assert.Equal(scanner.GetPatternNames(), Find<ComboBoxEdit>(live, "comboPattern").Properties.Items.Cast<string>());
+                    // The scan exposure box lists the camera's valid exposures and sets the one typed in
+                    var exposure = Descendants(live).OfType<ComboBoxEdit>().First(c => c.Name == "comboBoxExposure" && c.Properties.Items.Count > 0);
+                    string pick = (string)exposure.Properties.Items[exposure.Properties.Items.Count / 2];
+                    exposure.Text = pick;
+                    exposure.Focus();
+                    live.Focus();
+                    Pump();
+                    Assert.Equal(double.Parse(pick), scanner.GetScanExposure(), 3);
+                    // The calibration tab shows the scanner's camera on its first camera button
+                    Assert.Contains(Descendants(calibration).OfType<DropDownButton>(), b => b.Text.Contains("17000001"));
+                }
+            }
+            finally { Release(scanner); }
+        }
+
+        public static IEnumerable<object[]> Cameras()
+        {
+            // make, camera, the settings window's control that writes a setting, how the window opens
+            yield return new object[] { "Spinnaker::17000001", "spinEditShutterTime", true };
+            yield return new object[] { "Spinnaker::17000001", "spinEditShutterTime", false };
+            yield return new object[] { "PTGrey::14000001", "spinEditShutterTime", true };
+            yield return new object[] { "Basler::21000001", "spinEditShutterTime", true };
+            yield return new object[] { "TB2::1_0", "spinEditShutterTime", false };
+            yield return new object[] { "Canon::083012345678", "comboBoxShutterSpeed", true };
+            yield return new object[] { "Nikon", "comboBoxShutterSpeed", true };
+        }
+
+        // Each camera's settings window opens from its camera panel (or, for the scanner's settings, from the live
+        // control's button), writes a setting to the camera, and shows it again from the camera when reopened.
+        [Theory]
+        [MemberData(nameof(Cameras))]
+        public void CameraSettingsWindow_OpensForItsCamera_AndWritesASettingBack(string cameraID, string control, bool fromCameraPanel)
+        {
+            PluginUI ui = LoadUI();
+            Scanner scanner = Connected(cameraID);
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            try
+            {
+                using (var form = new Form())
+                {
+                    LiveCtrl live = ui.createLiveCtrl(scanner.scannerID);
+                    form.Controls.Add(live);
+                    form.Show();
+                    Pump();
+                    BarItem button = fromCameraPanel
+                        ? (BarItem)Descendants(live).OfType<CameraPanel>().Single(p => p.cameraID == 0).GetType().GetField("cameraSettingsButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Descendants(live).OfType<CameraPanel>().Single(p => p.cameraID == 0))
+                        : (BarItem)typeof(LiveCtrl).GetField("buttonScannerSettings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(live);
+                    button.PerformClick();
+                    Pump();
+                    Form settings = Application.OpenForms.Cast<Form>().Except(before).Single(f => f != form);
+                    Assert.True(settings.Visible);
+                    Assert.False(settings.Modal);
+
+                    object written;
+                    Control edit = Find<Control>(settings, control);
+                    if (edit is SpinEdit spin)
+                    {
+                        decimal value = Math.Round((spin.Properties.MinValue + spin.Properties.MaxValue) / 3, 1);
+                        spin.Value = value;
+                        written = value;
+                    }
+                    else
+                    {
+                        var combo = (ComboBoxEdit)edit;
+                        Assert.True(combo.Properties.Items.Count > 1);
+                        combo.SelectedIndex = combo.Properties.Items.Count - 1;
+                        written = combo.SelectedItem;
+                    }
+                    // Closing only hides the window; shown again, it reads the camera's settings
+                    settings.Close();
+                    Pump();
+                    Assert.False(settings.Visible);
+                    ((Control)edit).Text = "";
+                    button.PerformClick();
+                    Pump();
+                    Assert.True(settings.Visible);
+                    if (edit is SpinEdit s)
+                        Assert.Equal((double)(decimal)written, (double)s.Value, 1);
+                    else
+                        Assert.Equal(written, ((ComboBoxEdit)edit).SelectedItem);
+                    settings.Dispose();
+                }
+            }
+            finally
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Except(before).ToList()) f.Dispose();
+                Release(scanner);
+            }
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace LORBELIX.Tests.Jobs
+{
+    // Processing through the script functions and the Engine calls the main window makes, each through its job.
+    [Collection("Jobs")]
+    public class ProcessingJobsTests
+    {
+        readonly JobsFixture fx;
+        public ProcessingJobsTests(JobsFixture fx) { this.fx = fx; }
+
+        string[] TwoLoaded() { return fx.NewProject(fx.Mesh("a.ply", 6, 4), fx.Mesh("b.ply", 9, 5)); }
+
+        // Processing_Alignment_Type 1..4: ICP (mesh geometry), markers, fine, selected ICP
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        public void AlignAlignsTheSelectedGroupsToTheLockedOne(int type)
+        {
+            string[] g = TwoLoaded();
+            object old = JobsFixture.Setting("Processing_Alignment_Type", type);
+            try
+            {
+                // fine alignment takes the selected groups only, so both are selected
+                fx.Run("LockGroup('" + g[0] + "') DeselectAll() SelectGroup('" + g[1] + "')" + (type == 3 ? " SelectGroup('" + g[0] + "')" : ""));
+                Assert.True(fx.Q("Align()") == "true", fx.Last);
+                // ICP and markers lock what they aligned; fine alignment leaves the locks as they are
+                Assert.Equal(type == 3 ? "false" : "true", fx.Q("IsGroupLocked('" + g[1] + "')"));
+                fx.Run("DeselectAll()");
+                Assert.Equal("false", fx.Q("Align()"));
+            }
+            finally { JobsFixture.Setting("Processing_Alignment_Type", old); }
+        }
+
+        [Fact]
+        public void FineAlignAndMarkerScaleAlignmentRun()
+        {
+            string[] g = TwoLoaded();
+            fx.Run("SelectAll()");
+            Assert.True(fx.Q("FineAlign({'" + g[0] + "', '" + g[1] + "'}, 3)") == "true", fx.Last);
+            Assert.Equal("false", fx.Q("FineAlign({'" + g[0] + "', '" + g[1] + "'}, 1)"));
+            Assert.Equal("false", fx.Q("FineAlign({'" + g[0] + "'}, 3)"));
+
+            string markers = Path.Combine(fx.Root, "m.txt");
+            File.WriteAllText(markers, "1 2 3\n4 5 6\n7 8 9\n");
+            string m = fx.Q("Import(" + fx.Lua(markers) + ", true)");
+            Assert.True(fx.Q("IsGroupLocked('" + m + "')") == "true", fx.Last);
+            fx.Run("DeselectAll() SelectGroup('" + g[0] + "') SelectGroup('" + m + "')");
+            Assert.True((bool)JobsFixture.Call("Engine", "scaleAlignMarkers"));
+            Assert.True(fx.Q("IsGroupLocked('" + g[0] + "')") == "true", fx.Last);
+        }
+
+        [Fact]
+        public void CombineMovesTheScansIntoOneGroupAndUnCombineSplitsThem()
+        {
+            string[] g = TwoLoaded();
+            fx.Run("ok, combined = Combine({'" + g[0] + "', '" + g[1] + "'})");
+            Assert.True(fx.Q("ok") == "true", fx.Last);
+            Assert.Equal("1", fx.Q("GetAllGroups().Count"));
+            Assert.True(fx.Q("IsGroupLoaded(combined)") == "true", fx.Last);
+            Assert.Equal("15", fx.Q("select(2, GetMeshDetails(combined))"));
+
+            fx.Run("ok, parts = UnCombine(combined)");
+            Assert.True(fx.Q("ok") == "true", fx.Last);
+            Assert.Equal("2", fx.Q("parts.Count"));
+            Assert.Equal("2", fx.Q("GetAllGroups().Count"));
+            Assert.Equal("false", fx.Q("select(1, Combine({parts[0]}))"));
+        }
+
+        // Processing_Merging_Type 0 stitches, 1 merges
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void FinalizeWritesOneMeshIntoANewGroup(int mergingType)
+        {
+            string[] g = TwoLoaded();
+            object old = JobsFixture.Setting("Processing_Merging_Type", mergingType);
+            try
+            {
+                fx.Run("ok, combined = Combine({'" + g[0] + "', '" + g[1] + "'})");
+                fx.Run("ok, final = Finalize({combined})");
+                Assert.True(fx.Q("ok") == "true", fx.Last);
+                Assert.True(fx.Q("IsGroupLoaded(final[0])") == "true", fx.Last);
+                Assert.NotEqual("0", fx.Q("select(2, GetMeshDetails(final[0]))"));
+                Assert.True(fx.Q("IsGroupSelected(final[0])") == "true", fx.Last);
+            }
+            finally { JobsFixture.Setting("Processing_Merging_Type", old); }
+        }
+
+        [Fact]
+        public void DecimateSmoothErodeClipAndHoleFillRunOnTheGroups()
+        {
+            string[] g = TwoLoaded();
+            Assert.True(fx.Q("Decimate({'" + g[0] + "'})") == "true", fx.Last);
+            Assert.Equal("false", fx.Q("Decimate({})"));
+            fx.Run("LoadAll() SelectAll()");
+            Assert.True(fx.Q("SmoothSelected()") == "true", fx.Last);
+            Assert.True(fx.Q("ErodeSelected()") == "true", fx.Last);
+            Assert.True(fx.Q("ClipGroup('" + g[0] + "', -1, 1, -1, 1, -1, 1)") == "true", fx.Last);
+            fx.Run("UnloadGroup('" + g[1] + "')");
+            Assert.Equal("false", fx.Q("ClipGroup('" + g[1] + "', -1, 1, -1, 1, -1, 1)"));
+            Assert.True(fx.Q("AutoHoleFill('" + g[0] + "', 100)") == "true", fx.Last);
+            Assert.True(fx.Q("IsGroupLoaded('" + g[0] + "')") == "true", fx.Last);
+        }
+
+        [Fact]
+        public void DeviationIsMeasuredAndExported()
+        {
+            string[] g = TwoLoaded();
+            string file = Path.Combine(fx.Root, "dev.txt");
+            fx.Run("ok, max, min = Deviation('" + g[0] + "', '" + g[1] + "', " + fx.Lua(file) + ", true, false)");
+            Assert.True(fx.Q("ok") == "true", fx.Last);
+            Assert.Equal("0", fx.Q("max"));
+            Assert.Equal(9, File.ReadAllLines(file).Length);
+            Assert.Equal("false", fx.Q("Deviation('" + g[0] + "', 'none', '', false, false)"));
+        }
+
+        [Fact]
+        public void MeshesAndMarkersAreImportedAndExported()
+        {
+            string[] g = TwoLoaded();
+            string dir = Path.Combine(fx.Root, "export-" + g[0]);
+            Directory.CreateDirectory(dir);
+            fx.Run("SelectAll() files = Export(" + fx.Lua(dir) + ", '.ply')");
+            Assert.Equal("2", fx.Q("files.Count"));
+            string first = fx.Q("files[0]");
+            Assert.True(File.Exists(first), first);
+            Assert.Contains("element vertex 6", File.ReadAllText(first));
+
+            fx.Run("files = ExportGroups(" + fx.Lua(dir) + ", '.ply', {'" + g[1] + "'})");
+            Assert.Equal("1", fx.Q("files.Count"));
+            Assert.Contains("element vertex 9", File.ReadAllText(fx.Q("files[0]")));
+
+            string markers = Path.Combine(fx.Root, "markers.txt");
+            File.WriteAllText(markers, "1 2 3\n4 5 6\n");
+            string m = fx.Q("Import(" + fx.Lua(markers) + ", true)");
+            Assert.True(fx.Q("IsGroupLoaded('" + m + "')") == "true", fx.Last);
+            fx.Run("ok, list = GetMarkers('" + m + "')");
+            Assert.True(fx.Q("ok") == "true", fx.Last);
+            Assert.Equal("2", fx.Q("select(2, GetMeshDetails('" + m + "'))"));
+            Assert.Equal("nil", fx.Q("Import(" + fx.Lua(Path.Combine(fx.Root, "none.ply")) + ", false)"));
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System.IO;
+using Common;
+using Xunit;
+
+namespace LORBELIX.Tests.Jobs
+{
+    // Projects and groups through the script functions.
+    [Collection("Jobs")]
+    public class ProjectJobsTests
+    {
+        readonly JobsFixture fx;
+        public ProjectJobsTests(JobsFixture fx) { this.fx = fx; }
+
+        [Fact]
+        public void NewSaveCloseListLoadAndDeleteAProjectByName()
+        {
+            string mesh = fx.Mesh("cube.ply", 8, 12);
+            Assert.Equal("true", fx.Q("NewProject('named')"));
+            string gid = fx.Q("Import(" + fx.Lua(mesh) + ", false)");
+            Assert.Equal("true", fx.Q("SaveProject()"));
+            Assert.Equal("true", fx.Q("CloseProject()"));
+            Assert.Equal("0", fx.Q("GetAllGroups().Count"));
+            Assert.Contains("named", (System.Collections.Generic.List<string>)JobsFixture.Call("Engine", "GetProjectNames"));
+            Assert.Equal(Paths.ProjectDataPath, fx.Q("GetProjectsPath()"));
+
+            Assert.Equal("true", fx.Q("LoadProject('named')"));
+            Assert.Equal("1", fx.Q("GetAllGroups().Count"));
+            Assert.Equal("true", fx.Q("LoadGroup('" + gid + "')"));
+            Assert.Equal("8 12", fx.Q("select(2, GetMeshDetails('" + gid + "')) .. ' ' .. select(3, GetMeshDetails('" + gid + "'))"));
+
+            Assert.Equal("true", fx.Q("CloseProject()"));
+            Assert.Equal("true", fx.Q("DeleteProject('named')"));
+            Assert.False(Directory.Exists(Path.Combine(Paths.ProjectDataPath, "named")));
+            Assert.Equal("false", fx.Q("LoadProject('named')"));
+        }
+
+        [Fact]
+        public void GroupsAreLoadedSelectedLockedAliasedCopiedAndDeleted()
+        {
+            string[] g = fx.NewProject(fx.Mesh("a.ply", 4, 2), fx.Mesh("b.ply", 6, 3));
+            fx.Run("UnloadAll()");
+            Assert.Equal("false", fx.Q("IsGroupLoaded('" + g[0] + "')"));
+            Assert.Equal("true", fx.Q("LoadGroup('" + g[0] + "')"));
+            Assert.Equal("true", fx.Q("IsGroupLoaded('" + g[0] + "')"));
+            fx.Run("LoadAll()");
+            Assert.Equal("true", fx.Q("IsGroupLoaded('" + g[1] + "')"));
+
+            fx.Run("DeselectAll() SelectGroup('" + g[1] + "')");
+            Assert.Equal(g[1], fx.Q("GetSelectedGroups()[0]"));
+            Assert.Equal("false", fx.Q("IsGroupSelected('" + g[0] + "')"));
+            fx.Run("UnloadSelected()");
+            Assert.Equal("false", fx.Q("IsGroupLoaded('" + g[1] + "')"));
+            Assert.Equal("true", fx.Q("LoadSelected()"));
+            Assert.Equal("true", fx.Q("IsGroupLoaded('" + g[1] + "')"));
+
+            fx.Run("LockGroup('" + g[0] + "')");
+            Assert.Equal("true", fx.Q("IsGroupLocked('" + g[0] + "')"));
+            fx.Run("UnlockGroup('" + g[0] + "')");
+            Assert.Equal("false", fx.Q("IsGroupLocked('" + g[0] + "')"));
+
+            Assert.Equal("true", fx.Q("SetGroupAlias('" + g[0] + "', 'front')"));
+            Assert.Equal(g[0], fx.Q("GetGroupIDFromAlias('front')"));
+            Assert.Equal("front", fx.Q("GetGroupAliasFromID('" + g[0] + "')"));
+
+            string copy = fx.Q("select(2, Copy('" + g[0] + "', 'copy'))");
+            Assert.NotEqual("nil", copy);
+            Assert.Equal("3", fx.Q("GetAllGroups().Count"));
+            Assert.Equal("true", fx.Q("LoadGroup('" + copy + "')"));
+            Assert.Equal("4", fx.Q("select(2, GetMeshDetails('" + copy + "'))"));
+            Assert.Equal("true", fx.Q("SaveGroups({'" + g[0] + "', '" + copy + "'})"));
+
+            fx.Run("DeleteGroup('" + copy + "')");
+            Assert.Equal("2", fx.Q("GetAllGroups().Count"));
+            fx.Run("SelectAll() DeleteSelectedGroups()");
+            Assert.Equal("0", fx.Q("GetAllGroups().Count"));
+        }
+
+        [Fact]
+        public void TransformsAreSetReadAndKeptThroughSaveAndReload()
+        {
+            string[] g = fx.NewProject(fx.Mesh("t.ply", 4, 2));
+            fx.Run("m = NewTransformationMatrix() m[3] = 5 ok = SetTransformation('" + g[0] + "', m)");
+            Assert.Equal("true", fx.Q("ok"));
+            Assert.Equal("5", fx.Q("GetTransformation('" + g[0] + "')[3]"));
+            Assert.Equal("true", fx.Q("SaveGroup('" + g[0] + "')"));
+            fx.Run("UnloadGroup('" + g[0] + "') LoadGroup('" + g[0] + "')");
+            Assert.Equal("5", fx.Q("GetTransformation('" + g[0] + "')[3]"));
+        }
+    }
+}
