@@ -1225,6 +1225,30 @@ namespace LORBELIX.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        public int Processing_Generation_Type {
+            get {
+                return ((int)(this["Processing_Generation_Type"]));
+            }
+            set {
+                this["Processing_Generation_Type"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool Processing_Deviation_InvertSign {
+            get {
+                return ((bool)(this["Processing_Deviation_InvertSign"]));
+            }
+            set {
+                this["Processing_Deviation_InvertSign"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int Scanning_Generation_Type {
             get {
                 return ((int)(this["Scanning_Generation_Type"]));

@@ -1,8 +1,9 @@
 /* Stand-in for the entry points of the program's native viewer library (LORBELIX3DViewer.dll) that the
  * Advance plug-in (AdvanceEngine: AdvanceCore, AdvancePlugin, ScanImages) calls.
  * Plain: it computes no geometry. The pattern generators do their file work: each named image is
- * written blank (black), as an 8-bit grey BMP of the asked size. Marker coordinates, rotary axis
- * calibration and texture tracing compute, so they report failure (no markers) and write nothing;
+ * written blank (black), as an 8-bit grey BMP of the asked size. Marker coordinates and rotary axis
+ * calibration compute, so they report failure (no markers) and write nothing; texture tracing writes
+ * the texture blank;
  * Texture2Color is an in-place filter and leaves the mesh as it is. No calibration is loaded:
  * CC_GetCalibration gives no handle. Paths may use '\\'; they are opened with '/'. */
 #include <stdio.h>
@@ -67,10 +68,12 @@ int CC_RotaryAxisAlignTransformation(const char *calibRotaryFile, int axis, floa
 int CC_CamCamUVTrace(const char *ifsName, const char *refTransGroup, const char *refTransClient, const char *tarTransGroup,
                      const char *tarTransClient, const char *texture, const char *calib12, const char *calib13, float sx,
                      float sy, float sz) { return 0; }
+int CC_GenerateThumbnail(const char **ifsNames, const char **trNames, int numMeshes, const char *outputImage, int width, int height);
+/* no texture is traced: the target's texture is written blank (as common.c writes a thumbnail) */
 int CC_UVTrace(const char **refIFSNames, int nRef, const char **refTransGroups, const char **refTransClients,
                const char *tarIFSName, const char *tarTransGroup, const char *tarTransClient, const char **textures,
                const char **calibs12, const char **calibs13, float sx, float sy, float sz, int txtHeight, int txtWidth,
-               const char *txtName) { return 0; }
+               const char *txtName) { return nRef > 0 && CC_GenerateThumbnail(&tarIFSName, NULL, 1, txtName, txtWidth, txtHeight); }
 int CC_Texture2Color(const char *ifsName, const char *texture)
 {
   FILE *f = adv_open(ifsName, "rb");

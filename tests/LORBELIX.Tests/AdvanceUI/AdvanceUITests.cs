@@ -99,7 +99,8 @@ namespace LORBELIX.Tests.AdvanceUI
 
         public static IEnumerable<object[]> Cameras()
         {
-            // make, camera, the settings window's control that writes a setting, how the window opens
+            // the camera (or a make: its first listed camera), the settings window's control that writes a setting, and
+            // whether the window opens from the camera panel (else from the live control's scanner settings button)
             yield return new object[] { "Spinnaker::17000001", "spinEditShutterTime", true };
             yield return new object[] { "Spinnaker::17000001", "spinEditShutterTime", false };
             yield return new object[] { "PTGrey::14000001", "spinEditShutterTime", true };

@@ -37,6 +37,17 @@ namespace LORBELIX.Tests.Jobs
         }
 
         [Fact]
+        public void AlignLocksTheFirstSelectedGroupAsTheBaseWhenNoneIsLocked()
+        {
+            string[] g = TwoLoaded();
+            fx.Run("SelectAll()");
+            Assert.True(fx.Q("Align()") == "true", fx.Last);
+            Assert.Equal("true", fx.Q("IsGroupLocked('" + g[0] + "')"));
+            fx.Run("UnloadAll()");
+            Assert.Equal("false", fx.Q("Align()"));
+        }
+
+        [Fact]
         public void FineAlignAndMarkerScaleAlignmentRun()
         {
             string[] g = TwoLoaded();
@@ -134,6 +145,14 @@ namespace LORBELIX.Tests.Jobs
             fx.Run("files = ExportGroups(" + fx.Lua(dir) + ", '.ply', {'" + g[1] + "'})");
             Assert.Equal("1", fx.Q("files.Count"));
             Assert.Contains("element vertex 9", File.ReadAllText(fx.Q("files[0]")));
+
+            // a point cloud in, and out as points
+            string points = Path.Combine(fx.Root, "points.ply");
+            File.Copy(fx.Mesh("p.ply", 5, 0), points, true);
+            string p = fx.Q("Import(" + fx.Lua(points) + ", false)");
+            Assert.Equal("5 0", fx.Q("select(2, GetMeshDetails('" + p + "')) .. ' ' .. select(3, GetMeshDetails('" + p + "'))"));
+            fx.Run("files = ExportGroups(" + fx.Lua(dir) + ", '.asc', {'" + p + "'})");
+            Assert.True(File.Exists(fx.Q("files[0]")), fx.Last);
 
             string markers = Path.Combine(fx.Root, "markers.txt");
             File.WriteAllText(markers, "1 2 3\n4 5 6\n");
