@@ -135,6 +135,7 @@ namespace LORBELIX
 
                 // Carry on request
                 Common.EngineHandler.Init();
+                Common.Utility.AppMonitor = new LORBELIXMonitor();
 
                 // High DPI handling
                 if (isGUI)

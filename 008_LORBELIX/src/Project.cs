@@ -481,14 +481,15 @@ namespace LORBELIX
         internal static void unloadGroup(string gid) { if (!string.IsNullOrEmpty(gid)) ProjectManager.PROJ_UnloadGroup(gid); }
         internal static void unloadGroups(List<string> gids) { foreach (var gid in gids) unloadGroup(gid); }
 
-        /// <summary>Writes a loaded group's transforms and markers back through the viewer, then the group's config.</summary>
+        /// <summary>Writes a loaded group's transforms, markers and meshes back through the viewer (a merge result
+        /// gives a scan its mesh file here), then the group's config.</summary>
         internal static bool saveGroup(string gid)
         {
             var group = getGroup(gid);
             if (group == null) return false;
             if (isLoaded(gid))
             {
-                var scans = group.listScans.Where(s => s.HasMesh()).ToList();
+                var scans = group.listScans;
                 if (!ProjectManager.PROJ_SaveGroup(gid, group.TransformFileFullName, group.MarkerFileFullName,
                     scans.Select(s => s.Name).ToArray(), scans.Select(s => s.MeshFileFullName).ToArray(),
                     scans.Select(s => s.TransformFileFullName).ToArray(), scans.Select(s => s.MarkerFileFullName).ToArray(),

@@ -97,7 +97,7 @@ namespace DevExpress.XtraBars
     public partial class BarItemLink
     {
         internal ToolStripItem Shown;
-        internal bool Large;
+        internal bool Large, InMenu;
         EventHandler update;
         public Rectangle Bounds { get { return Shown?.Bounds ?? Rectangle.Empty; } }
         public Rectangle ScreenBounds { get { return Shown?.Owner == null ? Rectangle.Empty : Shown.Owner.RectangleToScreen(Shown.Bounds); } }
@@ -108,6 +108,7 @@ namespace DevExpress.XtraBars
         internal ToolStripItem Show(bool inMenu)
         {
             Hide();
+            InMenu = inMenu;
             ToolStripItem shown = Item.CreateStripItem(this, inMenu);
             Shown = shown;
             shown.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) Item.OnPress(this); };
@@ -164,8 +165,8 @@ namespace DevExpress.XtraBars
         internal virtual void UpdateStripItem(ToolStripItem t, BarItemLink link)
         {
             bool large = link.Large && (RibbonStyle & RibbonItemStyles.Large) != 0 && LargeGlyph != null;
-            t.Text = !link.IsLinkInMenu && PaintStyle == BarItemPaintStyle.CaptionInMenu && Glyph != null ? "" : Caption;
-            t.Image = large ? LargeGlyph : Glyph ?? (link.IsLinkInMenu ? null : LargeGlyph);
+            t.Text = !link.InMenu && PaintStyle == BarItemPaintStyle.CaptionInMenu && Glyph != null ? "" : Caption;
+            t.Image = large ? LargeGlyph : Glyph ?? (link.InMenu ? null : LargeGlyph);
             if (large) { t.TextImageRelation = TextImageRelation.ImageAboveText; t.ImageScaling = ToolStripItemImageScaling.None; }
             t.ToolTipText = string.IsNullOrEmpty(Hint) ? SuperTip?.ToString() : Hint;
             t.Enabled = Enabled;
@@ -263,7 +264,7 @@ namespace DevExpress.XtraBars
         internal override void UpdateStripItem(ToolStripItem t, BarItemLink link)
         {
             base.UpdateStripItem(t, link);
-            if (link.IsLinkInMenu) return;
+            if (link.InMenu) return;
             t.Image = LargeGlyph ?? Glyph;
             t.ImageScaling = ToolStripItemImageScaling.None;
             t.TextImageRelation = TextImageRelation.ImageAboveText;
@@ -294,7 +295,7 @@ namespace DevExpress.XtraBars
         internal override void UpdateStripItem(ToolStripItem t, BarItemLink link)
         {
             base.UpdateStripItem(t, link);
-            if (!link.IsLinkInMenu && !ShowImageInToolbar) t.Image = null;
+            if (!link.InMenu && !ShowImageInToolbar) t.Image = null;
             t.ForeColor = Appearance.Options.UseForeColor ? Appearance.ForeColor : SystemColors.ControlText;
         }
     }

@@ -28,6 +28,7 @@ typedef struct LxGroup {
   char **scanIDs, **meshes;
   double (*scanTr)[16];
   char *markerName;
+  char *result; long resultSize;  /* a mesh set from a file, written to the first scan's mesh on save */
   long verts, faces;
   int markers;
   float cutN[3], cutD, sphereRad[2], sphereCenter[2][3], tp1[3], tp2[3];
@@ -134,8 +135,8 @@ static void lx_unload(LxGroup *g)
 {
   int i;
   for (i = 0; i < g->n; i++) { free(g->scanIDs[i]); free(g->meshes[i]); }
-  free(g->scanIDs); free(g->meshes); free(g->scanTr); free(g->markerName);
-  g->scanIDs = g->meshes = NULL; g->scanTr = NULL; g->markerName = NULL;
+  free(g->scanIDs); free(g->meshes); free(g->scanTr); free(g->markerName); free(g->result);
+  g->scanIDs = g->meshes = NULL; g->scanTr = NULL; g->markerName = NULL; g->result = NULL;
   g->n = 0; g->verts = g->faces = 0; g->markers = 0;
   g->loaded = g->edited = 0;
 }
@@ -215,6 +216,12 @@ int PROJ_SaveGroup(const char *groupID, const char *trName, const char *markerNa
   if (!lx_write_matrix(trName, g->tr)) return 0;
   for (i = 0; i < n; i++)
     if ((k = lx_scan_index(g, scanIDs[i])) >= 0 && !lx_write_matrix(trNames[i], g->scanTr[k])) return 0;
+  if (g->result && n > 0) {
+    FILE *f = lx_open(ifsNames[0], "wb");
+    if (!f || fwrite(g->result, 1, g->resultSize, f) != (size_t)g->resultSize) { if (f) fclose(f); return 0; }
+    fclose(f);
+    free(g->result); g->result = NULL;
+  }
   g->edited = 0;
   return 1;
 }
@@ -369,8 +376,66 @@ void PROJ_SetTransform(const char *groupID, double m00, double m01, double m02, 
 
 /* ==================== PROJ: export and markers ==================== */
 
-/* Mesh files are written as they are: one mesh is copied; several are joined when they are raw points.
- * A ".ply" output of raw points gets a PLY header. Transforms are not applied (nothing is computed). */
+/* Several binary PLY meshes of one vertex layout (faces: list uchar int) are joined into one: the vertices one
+ * after another, the faces with their indices moved past the vertices before them. */
+typedef struct { long verts, faces; int vsize; char props[2048]; long data; } LxPly;
+
+static int lx_ply_header(FILE *f, LxPly *h)
+{
+  char line[256], type[32];
+  int inVertex = 0;
+  memset(h, 0, sizeof *h);
+  if (!fgets(line, sizeof line, f) || strncmp(line, "ply", 3) || !fgets(line, sizeof line, f) || !strstr(line, "binary_little_endian")) return 0;
+  while (fgets(line, sizeof line, f) && strncmp(line, "end_header", 10)) {
+    if (sscanf(line, "element vertex %ld", &h->verts) == 1) inVertex = 1;
+    else if (sscanf(line, "element face %ld", &h->faces) == 1) inVertex = 0;
+    else if (!strncmp(line, "element", 7)) return 0;
+    else if (inVertex && sscanf(line, "property %31s", type) == 1) {
+      h->vsize += !strcmp(type, "double") ? 8 : strstr(type, "char") ? 1 : strstr(type, "short") ? 2 : 4;
+      if (strlen(h->props) + strlen(line) < sizeof h->props) strcat(h->props, line);
+    } else if (!inVertex && strncmp(line, "property list uchar int", 23) && strncmp(line, "comment", 7)) return 0;
+  }
+  h->data = ftell(f);
+  return 1;
+}
+
+static int lx_join_ply(const char **files, int n, const char *out)
+{
+  LxPly h[64], all = { 0 };
+  FILE *in[64], *f;
+  int i, k, ok = n > 1 && n <= 64;
+  long j, base = 0;
+  for (i = 0; i < n && ok; i++) {
+    if (!(in[i] = lx_open(files[i], "rb"))) { n = i; ok = 0; break; }
+    ok = lx_ply_header(in[i], &h[i]) && (!i || (h[i].vsize == h[0].vsize && !strcmp(h[i].props, h[0].props)));
+    all.verts += h[i].verts; all.faces += h[i].faces;
+  }
+  if (ok && (f = lx_open(out, "wb"))) {
+    fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\n%selement face %ld\nproperty list uchar int vertex_indices\nend_header\n",
+            all.verts, h[0].props, all.faces);
+    for (i = 0; i < n; i++) {
+      char *v = malloc(h[i].vsize * (h[i].verts ? h[i].verts : 1));
+      fseek(in[i], h[i].data, SEEK_SET);
+      ok &= fread(v, h[i].vsize, h[i].verts, in[i]) == (size_t)h[i].verts;
+      fwrite(v, h[i].vsize, h[i].verts, f);
+      free(v);
+    }
+    for (i = 0; i < n; base += h[i].verts, i++)
+      for (j = 0; j < h[i].faces && ok; j++) {
+        unsigned char c;
+        int idx;
+        ok = fread(&c, 1, 1, in[i]) == 1;
+        fwrite(&c, 1, 1, f);
+        for (k = 0; k < c && ok; k++) { ok = fread(&idx, 4, 1, in[i]) == 1; idx += (int)base; fwrite(&idx, 4, 1, f); }
+      }
+    ok &= fclose(f) == 0;
+  } else ok = 0;
+  for (i = 0; i < n; i++) fclose(in[i]);
+  return ok;
+}
+
+/* Mesh files are written as they are: one mesh is copied; several are joined, as PLY meshes (above) or
+ * raw points. A ".ply" output of raw points gets a PLY header. Transforms are not applied (nothing is computed). */
 static int lx_write_meshes(const char **files, int n, const char *out)
 {
   FILE *f, *in;
@@ -386,7 +451,8 @@ static int lx_write_meshes(const char **files, int n, const char *out)
     }
     points += CC_IFSNumPoints(files[i]);
   }
-  if (n <= 0 || (!raw && n > 1)) { free(p); return 0; }
+  if (!raw && n > 1) { free(p); return lx_join_ply(files, n, out); }
+  if (n <= 0) { free(p); return 0; }
   if (!raw) { i = lx_copy(files[0], p); free(p); return i; }
   f = fopen(p, "wb");
   i = ext && !strcmp(ext, ".ply");
@@ -423,10 +489,24 @@ int PROJ_ExportMultiIFSToSinglePLY(const char **scanPaths, int scanCount, const 
   return lx_write_meshes(scanPaths, scanCount, fileName);
 }
 
-/* the PLY result becomes the group's (first) mesh */
+/* the PLY result becomes the group's (first) mesh; a group with no mesh loaded keeps it, loaded, until it is saved */
 int PROJ_SetGroupIFSFromPLYResult(const char *groupID, const char *plyPath)
 {
   LxGroup *g = lx_find(groupID);
+  FILE *f;
+  if (g && g->n < 1 && (f = lx_open(plyPath, "rb"))) {
+    fseek(f, 0, SEEK_END);
+    g->resultSize = ftell(f);
+    rewind(f);
+    free(g->result);
+    g->result = malloc(g->resultSize + 1);
+    g->resultSize = fread(g->result, 1, g->resultSize, f);
+    fclose(f);
+    g->verts = CC_IFSNumPoints(plyPath);
+    g->faces = CC_IFSNumFaces(plyPath);
+    g->loaded = g->edited = 1;
+    return 1;
+  }
   if (!g || g->n < 1 || !lx_copy(plyPath, g->meshes[0])) return 0;
   g->verts = CC_IFSNumPoints(g->meshes[0]);
   g->faces = CC_IFSNumFaces(g->meshes[0]);
@@ -572,7 +652,7 @@ int COMB_BakeGroupTransformIn(const char *trName, const char **trNames, int trNu
 
 /* Removing overlap, decimating and voxel-grid merging change the meshes in place: they are left as they are.
  * Combining markers joins the scans' marker files; finalizing writes the scans' meshes to one file as the
- * export does (one mesh is copied). Transforms are not applied. */
+ * export does (one mesh is copied, several are joined). Transforms are not applied. */
 static int lx_all_exist(const char **files, int n)
 {
   int i;
@@ -592,7 +672,7 @@ int COMB_CombineMarkers(const char **ifsNames, const char **trNames, int N, cons
   return fclose(out) == 0;
 }
 int COMB_Finalize(const char **ifsNames, const char **trNames, int N, int smooth, float avEdgeMult, float smallCompTol,
-                  float autoHoleFilling, const char *ifsName, int vertexColor) { return lx_write_meshes(ifsNames, N > 1 ? 1 : N, ifsName); }
+                  float autoHoleFilling, const char *ifsName, int vertexColor) { return lx_write_meshes(ifsNames, N, ifsName); }
 int COMB_Decimate(const char *ifsName, int percentage) { return lx_all_exist(&ifsName, 1); }
 int COMB_VoxelGridCombine(const char **ifsNames, const char **trNames, int N, double voxelGridSize) { return lx_all_exist(ifsNames, N); }
 

@@ -1,9 +1,9 @@
 /* Stand-in for the calibration and meshing entry points of the program's native viewer library
  * (LORBELIX3DViewer.dll) that PluggableScannerBase's Calibration and Meshing call.
  * Plain: it computes no geometry and detects nothing. Calls whose whole point is simple file work
- * (copy a calibration, import a mesh or marker file, combine HDR images) do that work; calls that
- * would compute (board detection, calibration, correspondence maps, meshing, merging) report failure
- * and write nothing. */
+ * (copy a calibration, import a mesh or marker file, combine HDR images) do that work; merging succeeds
+ * without computing (its output is its input copied); calls that would compute (board detection,
+ * calibration, correspondence maps, meshing) report failure and write nothing. */
 #include <stdio.h>
 #include <string.h>
 

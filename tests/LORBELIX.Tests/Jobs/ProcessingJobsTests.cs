@@ -98,6 +98,24 @@ namespace LORBELIX.Tests.Jobs
                 Assert.True(fx.Q("IsGroupLoaded(final[0])") == "true", fx.Last);
                 Assert.NotEqual("0", fx.Q("select(2, GetMeshDetails(final[0]))"));
                 Assert.True(fx.Q("IsGroupSelected(final[0])") == "true", fx.Last);
+                // stitching joins the scans' meshes
+                if (mergingType == 0) Assert.Equal("15", fx.Q("select(2, GetMeshDetails(final[0]))"));
+            }
+            finally { JobsFixture.Setting("Processing_Merging_Type", old); }
+        }
+
+        [Fact]
+        public void FinalizeMergesPointCloudsIntoOneMesh()
+        {
+            string[] g = fx.NewProject(fx.Mesh("p1.ply", 6, 0), fx.Mesh("p2.ply", 9, 0));
+            object old = JobsFixture.Setting("Processing_Merging_Type", 1);
+            try
+            {
+                fx.Run("ok, combined = Combine({'" + g[0] + "', '" + g[1] + "'})");
+                fx.Run("ok, final = Finalize({combined})");
+                Assert.True(fx.Q("ok") == "true", fx.Last);
+                Assert.Equal("true", fx.Q("IsGroupLoaded(final[0])"));
+                Assert.Equal("15", fx.Q("select(2, GetMeshDetails(final[0]))"));
             }
             finally { JobsFixture.Setting("Processing_Merging_Type", old); }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -35,6 +36,9 @@ namespace LORBELIX.Tests.LORBELIX
             Assembly program = typeof(CommandLineParser).Assembly;
             program.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
             program.GetType("LORBELIX.Engine").GetMethod("RegisterScripts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            // the main window makes and, on closing, deletes the temp folder Path.GetTempPath() + Paths_GeomagicTempFolder: here one of ours
+            object settings = program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings.GetType().GetProperty("Paths_GeomagicTempFolder").SetValue(settings, Path.GetFileName(Root) + "/GeomagicTemp");
         }
 
         // A command as the command line and IPC clients hand it in
@@ -96,6 +100,8 @@ namespace LORBELIX.Tests.LORBELIX
         public void MainWindowIsCreatedShownAndClosed()
         {
             // the window's context, as Program.Main makes it before it creates the window: its jobs hand UI work back to it
+            SynchronizationContext context = EngineHandler.SyncContext;
+            Thread thread = EngineHandler.MainThread;
             EngineHandler.Init();
             var window = (FS3DMainW)Activator.CreateInstance(typeof(FS3DMainW), true);
             window.Show();
@@ -104,6 +110,15 @@ namespace LORBELIX.Tests.LORBELIX
             window.Close();
             Application.DoEvents();
             Assert.True(window.IsDisposed);
+            // The window subscribes to the engine's static events for the program's lifetime; other tests raise them later.
+            foreach (Type type in typeof(EngineHandler).Assembly.GetTypes().Concat(typeof(FS3DMainW).Assembly.GetTypes()))
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!field.IsInitOnly && !field.IsLiteral && !type.ContainsGenericParameters && field.GetValue(null) is Delegate handlers)
+                        field.SetValue(null, handlers.GetInvocationList().Where(h => !(h.Target is Control c && c.IsDisposed))
+                                                                       .Aggregate((Delegate)null, Delegate.Combine));
+            EngineHandler.SyncContext = context;
+            EngineHandler.MainThread = thread;
+            global::CommonUI.UIUtility.AppForm = null;
         }
     }
 }
