@@ -99,17 +99,22 @@ namespace LORBELIX.Tests.LORBELIX
         [Fact]
         public void MainWindowIsCreatedShownAndClosed()
         {
-            // the window's context, as Program.Main makes it before it creates the window: its jobs hand UI work back to it
+            // the window's context and monitor, as Program.Main makes them before it creates the window: its jobs hand UI
+            // work back to it, and its screens set themselves up only while the UI exists
             SynchronizationContext context = EngineHandler.SyncContext;
             Thread thread = EngineHandler.MainThread;
+            ApplicationMonitor monitor = Utility.AppMonitor;
             EngineHandler.Init();
+            Utility.AppMonitor = (ApplicationMonitor)Activator.CreateInstance(typeof(FS3DMainW).Assembly.GetType("LORBELIX.LORBELIXMonitor"), true);
             var window = (FS3DMainW)Activator.CreateInstance(typeof(FS3DMainW), true);
             window.Show();
             Application.DoEvents();
             Assert.True(window.Visible);
+            Assert.True(Utility.AppMonitor.UIExists());
             window.Close();
             Application.DoEvents();
             Assert.True(window.IsDisposed);
+            Assert.False(Utility.AppMonitor.UIExists());
             // The window subscribes to the engine's static events for the program's lifetime; other tests raise them later.
             foreach (Type type in typeof(EngineHandler).Assembly.GetTypes().Concat(typeof(FS3DMainW).Assembly.GetTypes()))
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -119,6 +124,7 @@ namespace LORBELIX.Tests.LORBELIX
             EngineHandler.SyncContext = context;
             EngineHandler.MainThread = thread;
             global::CommonUI.UIUtility.AppForm = null;
+            Utility.AppMonitor = monitor;
         }
     }
 }
