@@ -519,8 +519,8 @@ namespace PluggableScannerBase
             // names and the folders themselves.
             if( lensImagesDirs == null || lensImagesDirs.Count == 0 || lensPointsDirs == null || lensPointsDirs.Count == 0 )
             {
-                lensImagesDirs = FileCollection.GenerateNamesList( "", "LensImages", @"\", 3 );
-                lensPointsDirs = FileCollection.GenerateNamesList( "", "LensPoints", @"\", 3 );
+                lensImagesDirs = FileCollection.GenerateNamesList( "", "LensImages", Path.DirectorySeparatorChar.ToString(), 3 );
+                lensPointsDirs = FileCollection.GenerateNamesList( "", "LensPoints", Path.DirectorySeparatorChar.ToString(), 3 );
                 CreateDirectories();
             }
             List<string> ls = lensImagesDirsFullPath;
