@@ -141,17 +141,34 @@ namespace DevExpress.XtraEditors
         static ComboBoxEdit() { Register("ComboBoxEdit", typeof(ComboBoxEdit), typeof(RepositoryItemComboBox)); }
         public ComboBoxEdit()
         {
-            Properties.Items.Changed = () => { string text = Inner.Text; Inner.Items.Clear(); foreach (var i in Properties.Items) Inner.Items.Add(i); Inner.Text = text; };
-            Inner.SelectedIndexChanged += (s, e) => SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+            Properties.Items.Changed = () =>
+            {
+                var items = Properties.Items;
+                int n = Inner.Items.Count;
+                if (n + 1 == items.Count && (n == 0 || Equals(Inner.Items[n - 1], items[n - 1]))) { Inner.Items.Add(items[n]); return; } // one added at the end
+                string text = Inner.Text; Inner.Items.Clear(); foreach (var i in items) Inner.Items.Add(i); SetText(text);
+            };
+            Inner.SelectedIndexChanged += (s, e) => { if (!settingText) SelectedIndexChanged?.Invoke(this, EventArgs.Empty); };
             Inner.TextChanged += (s, e) => ValueChanged();
         }
         public override string EditorTypeName { get { return "ComboBoxEdit"; } }
         public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
         public event EventHandler SelectedIndexChanged;
-        public int SelectedIndex { get { return Inner.SelectedIndex; } set { Inner.SelectedIndex = value; } }
+        // an index out of the list's range selects nothing, as in the real editor (a binding may set it before the list is filled)
+        public int SelectedIndex { get { return Inner.SelectedIndex; } set { Inner.SelectedIndex = value >= 0 && value < Inner.Items.Count ? value : -1; } }
         public object SelectedItem { get { return Inner.SelectedItem; } set { Inner.SelectedItem = value; } }
-        public override string Text { get { return Inner.Text; } set { Inner.Text = value; } }
-        public override object EditValue { get { return Inner.Text; } set { Inner.Text = value?.ToString() ?? ""; } }
+        public override string Text { get { return Inner.Text; } set { SetText(value); } }
+        public override object EditValue { get { return Inner.Text; } set { SetText(value?.ToString() ?? ""); } }
+        // A value set as text selects an item only if it equals that item, as the edit value does (not by its display text).
+        bool settingText;
+        void SetText(string value)
+        {
+            int before = Inner.SelectedIndex;
+            settingText = true;
+            try { Inner.Text = value; } finally { settingText = false; }
+            if (Inner.SelectedIndex != before && (Inner.SelectedIndex < 0 || Equals(Inner.SelectedItem, value)))
+                SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public partial class ProgressBarControl : HostEdit<ProgressBar>

@@ -6,11 +6,12 @@
  * the IPC handler) and does the file work that is a call's whole point (transform files, marker export,
  * mesh export and copies, baking a group transform into its scans' transform files). Calls that would
  * compute geometry (alignment, deviation, smoothing, clipping, merging, decimation, marker detection,
- * parametrization) succeed without computing: a mesh they would write is its input copied unchanged,
- * a transform stays as it is (an alignment moves nothing), deviations are zero, counts come from the
+ * parametrization) succeed without computing: a mesh they would write is its input copied unchanged
+ * (several inputs joined, as the export joins them), a transform stays as it is (an alignment moves nothing), deviations are zero, counts come from the
  * input files.
  * A transform file holds the 4x4 matrix as 16 numbers, row by row; a missing file reads as identity.
- * Marker files hold one marker a line, "x y z" first. Mesh files are read as common.c reads them.
+ * Marker files hold one marker a line, "x y z" first; a single scan's group without a marker file of its
+ * own reads the scan's markers.asc. Mesh files are read as common.c reads them.
  * Paths may use '\\' (Windows style); they are read with '/'. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -187,6 +188,15 @@ int PROJ_LoadGroup(const char *groupID, const char *trName, const char *markerNa
   }
   lx_read_matrix(trName, g->tr);
   g->markerName = strdup(markerName ? markerName : "");
+  /* a single scan's group without a marker file of its own has the scan's markers (markers.asc beside its mesh) */
+  if (!unifiedMarkers && g->n == 1) {
+    char *slash = strrchr(g->meshes[0], '/') ? strrchr(g->meshes[0], '/') : strrchr(g->meshes[0], '\\');
+    int dir = slash ? (int)(slash - g->meshes[0]) + 1 : 0;
+    free(g->markerName);
+    g->markerName = malloc(dir + sizeof "markers.asc");
+    memcpy(g->markerName, g->meshes[0], dir);
+    strcpy(g->markerName + dir, "markers.asc");
+  }
   g->markers = lx_read_markers(g->markerName, NULL, 0);
   if (cutPlaneNormal) memcpy(g->cutN, cutPlaneNormal, sizeof g->cutN);
   g->cutD = cutPlaneOffset;
@@ -403,10 +413,11 @@ static int lx_join_ply(const char **files, int n, const char *out)
 {
   LxPly h[64], all = { 0 };
   FILE *in[64], *f;
-  int i, k, ok = n > 1 && n <= 64;
+  int i, k, ok = n > 1 && n <= 64, opened = 0;
   long j, base = 0;
   for (i = 0; i < n && ok; i++) {
-    if (!(in[i] = lx_open(files[i], "rb"))) { n = i; ok = 0; break; }
+    if (!(in[i] = lx_open(files[i], "rb"))) { ok = 0; break; }
+    opened++;
     ok = lx_ply_header(in[i], &h[i]) && (!i || (h[i].vsize == h[0].vsize && !strcmp(h[i].props, h[0].props)));
     all.verts += h[i].verts; all.faces += h[i].faces;
   }
@@ -414,7 +425,8 @@ static int lx_join_ply(const char **files, int n, const char *out)
     fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\n%selement face %ld\nproperty list uchar int vertex_indices\nend_header\n",
             all.verts, h[0].props, all.faces);
     for (i = 0; i < n; i++) {
-      char *v = malloc(h[i].vsize * (h[i].verts ? h[i].verts : 1));
+      char *v = malloc(h[i].vsize * (h[i].verts ? h[i].verts : 1) + 1);
+      if (!v) { ok = 0; break; }
       fseek(in[i], h[i].data, SEEK_SET);
       ok &= fread(v, h[i].vsize, h[i].verts, in[i]) == (size_t)h[i].verts;
       fwrite(v, h[i].vsize, h[i].verts, f);
@@ -430,7 +442,7 @@ static int lx_join_ply(const char **files, int n, const char *out)
       }
     ok &= fclose(f) == 0;
   } else ok = 0;
-  for (i = 0; i < n; i++) fclose(in[i]);
+  for (i = 0; i < opened; i++) fclose(in[i]);
   return ok;
 }
 
@@ -467,6 +479,9 @@ static int lx_write_meshes(const char **files, int n, const char *out)
     }
   return fclose(f) == 0;
 }
+
+/* for the merge stand-in in scannerbase.c */
+int lx_join_meshes(const char **files, int n, const char *out) { return lx_write_meshes(files, n, out); }
 
 int PROJ_ExportGroup(const char *groupID, const char *outputFile, const char *textureFile, int embedTransform, int flipVertical,
                      int moveToOrigin, int worldSpace, double scaleFactor, const char *ext3d3)

@@ -6,6 +6,7 @@
  * calibration, correspondence maps, meshing) report failure and write nothing. */
 #include <stdio.h>
 #include <string.h>
+#include <stdlib.h>
 
 static int sb_exists(const char *f) {
     FILE *fp = f ? fopen(f, "rb") : NULL;
@@ -73,18 +74,23 @@ int CC_MeshFromPointCloud(const char *meshFileName, int nSmooth, int nErode, flo
                           float decimation) { return 0; }
 int CC_CutPlane(const char *meshFileName, float *N, float D) { return sb_exists(meshFileName) ? 0 : -1; }
 /* Merging (0 = success) reconstructs nothing: the output is the input mesh copied, or, when the input is the
- * merge list (mesh and transform file names, one a line), the list's first mesh; trimming copies; the cleanup
- * leaves the merged mesh as it is. */
+ * merge list (mesh and transform file names, one a line), the list's meshes joined as the export joins them
+ * (lorbelix.c); trimming copies; the cleanup leaves the merged mesh as it is. */
+int lx_join_meshes(const char **files, int n, const char *out);
 int CC_PoissonMerge(const char *app, const char *in, const char *out, int power, int depth, int density,
                     int color) {
-    char first[4096] = "";
+    char line[4096], *meshes[256];
     FILE *f = in ? fopen(in, "rb") : NULL;
-    int ply;
+    int n = 0, k = 0, ok;
     if (!f) return -1;
-    ply = fgets(first, sizeof first, f) && !strncmp(first, "ply", 3);
+    if (fgets(line, sizeof line, f) && !strncmp(line, "ply", 3)) { fclose(f); return sb_copy(in, out) ? 0 : -1; }
+    rewind(f);
+    while (n < 256 && fgets(line, sizeof line, f))
+        if (k++ % 2 == 0) { line[strcspn(line, "\r\n")] = 0; meshes[n++] = strdup(line); }
     fclose(f);
-    first[strcspn(first, "\r\n")] = 0;
-    return sb_copy(ply ? in : first, out) ? 0 : -1;
+    ok = lx_join_meshes((const char **)meshes, n, out);
+    while (n > 0) free(meshes[--n]);
+    return ok ? 0 : -1;
 }
 int CC_SurfaceTrimmer(const char *app, const char *in, const char *out, int trimLevel) { return sb_copy(in, out) ? 0 : -1; }
 int CC_MergeCleanup(const char *merged, const char **ifsNames, const char **trNames, int n, float evMult,

@@ -25,18 +25,12 @@ namespace LORBELIX.Tests.Advance
         // The SDK installs the engine checks for before it uses a Spinnaker, FlyCapture2 or pylon camera
         static readonly string[] SdkKeys = { @"SOFTWARE\Point Grey Research, Inc.\Spinnaker", @"SOFTWARE\Point Grey Research, Inc.\FlyCapture2", @"SOFTWARE\Basler\pylon" };
         readonly List<string> addedKeys = new List<string>();
-        const string HostName = "LORBELIX.Tests.Host";
-        string hostData = "";
-        readonly SynchronizationContext savedContext;
-        readonly Thread savedThread;
+        readonly IDisposable mainThread;
 
         public AdvanceFixture()
         {
             // The program's UI thread: the engine's calls run inline (other tests may have left their own context)
-            savedContext = EngineHandler.SyncContext;
-            savedThread = EngineHandler.MainThread;
-            EngineHandler.SyncContext = new SynchronizationContext();
-            EngineHandler.MainThread = Thread.CurrentThread;
+            mainThread = TestHost.MainThread();
             Directory.CreateDirectory(Root);
             foreach (string key in SdkKeys)
                 if (Registry.LocalMachine.OpenSubKey(key) == null)
@@ -45,16 +39,6 @@ namespace LORBELIX.Tests.Advance
                         k.SetValue("InstallDir", PluginFolder);
                     addedKeys.Add(key);
                 }
-            // The program's executable is the entry assembly that Paths names the application data folder after; the test
-            // domain has none, so a stand-in host with an empty Main is run once in it.
-            if (Assembly.GetEntryAssembly() == null)
-            {
-                string host = Path.Combine(Root, HostName + ".exe");
-                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = host };
-                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
-                AppDomain.CurrentDomain.ExecuteAssembly(host);
-                hostData = Paths.ApplicationDataPath();
-            }
             Engine = Assembly.LoadFrom(Path.Combine(PluginFolder, "AdvanceEngine.dll"));
             Plugin = (Plugin)Engine.CreateInstance(Engine.GetExportedTypes().Single(t => typeof(Plugin).IsAssignableFrom(t)).FullName);
         }
@@ -70,12 +54,10 @@ namespace LORBELIX.Tests.Advance
         public void Dispose()
         {
             Plugin.Exit();
-            EngineHandler.SyncContext = savedContext;
-            EngineHandler.MainThread = savedThread;
+            mainThread.Dispose();
             foreach (string key in addedKeys)
                 Registry.LocalMachine.DeleteSubKeyTree(key, false);
-            foreach (string dir in new[] { Root, hostData })
-                try { Directory.Delete(dir, true); } catch { }
+            try { Directory.Delete(Root, true); } catch { }
         }
     }
 

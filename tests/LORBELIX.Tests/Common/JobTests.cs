@@ -5,8 +5,12 @@ using Xunit;
 
 namespace LORBELIX.Tests.Common
 {
-    public class JobTests
+    public class JobTests : IDisposable
     {
+        // the program's UI thread, that a job tells of its start and end
+        readonly IDisposable mainThread = TestHost.MainThread();
+        public void Dispose() { mainThread.Dispose(); }
+
         static void WaitUntil(Func<bool> done)
         {
             for (int i = 0; i < 400 && !done(); i++) Thread.Sleep(25);

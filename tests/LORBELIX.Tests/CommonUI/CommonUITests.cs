@@ -35,6 +35,9 @@ namespace LORBELIX.Tests.CommonUI
         static void OnUiThread(Action body)
         {
             ExceptionDispatchInfo error = null;
+            TestHost.Start();
+            SynchronizationContext context = EngineHandler.SyncContext;
+            Thread thread = EngineHandler.MainThread;
             var t = new Thread(() =>
             {
                 try
@@ -52,7 +55,10 @@ namespace LORBELIX.Tests.CommonUI
             t.IsBackground = true;
             t.SetApartmentState(ApartmentState.STA);
             t.Start();
-            Assert.True(t.Join(60000), "UI thread timed out");
+            bool ended = t.Join(60000);
+            EngineHandler.SyncContext = context;
+            EngineHandler.MainThread = thread;
+            Assert.True(ended, "UI thread timed out");
             error?.Throw();
         }
 

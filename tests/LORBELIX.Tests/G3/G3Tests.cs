@@ -22,30 +22,14 @@ namespace LORBELIX.Tests.G3
         public static readonly string Bin = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(G3Fixture).Assembly.Location), "..", "..", "..", "bin"));
         public static readonly string Folder = Path.Combine(Bin, "Scanner Modules", "G3");
         readonly string cwd = Environment.CurrentDirectory;
-        string hostData;
+        readonly IDisposable mainThread = TestHost.MainThread();
         public readonly string Root = Path.Combine(Path.GetTempPath(), "g3-tests-" + Guid.NewGuid().ToString("N"));
         public readonly Assembly Engine = Assembly.LoadFrom(Path.Combine(Folder, "G3Engine.dll"));
         public readonly Plugin Plugin;
 
         public G3Fixture()
         {
-            if (EngineHandler.SyncContext == null)
-            {
-                EngineHandler.SyncContext = new SynchronizationContext();
-                EngineHandler.MainThread = Thread.CurrentThread;
-            }
             Environment.CurrentDirectory = Bin;
-            // The log is named after the program, the entry assembly; the test domain has none, so a host with an
-            // empty Main is run once in it.
-            if (Assembly.GetEntryAssembly() == null)
-            {
-                Directory.CreateDirectory(Root);
-                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(Root, "LORBELIX.Tests.Host.exe") };
-                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
-                AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
-                hostData = Paths.ApplicationDataPath();
-            }
-            ApplicationTracker.Start();
             Plugin = (Plugin)Engine.CreateInstance(Engine.GetExportedTypes().Single(typeof(Plugin).IsAssignableFrom).FullName);
         }
 
@@ -84,8 +68,8 @@ namespace LORBELIX.Tests.G3
         {
             foreach (var s in ScannerManager.scannerList.ToList()) Disconnect(s);
             Environment.CurrentDirectory = cwd;
-            foreach (string dir in new[] { Root, hostData })
-                try { if (dir != null) Directory.Delete(dir, true); } catch { }
+            mainThread.Dispose();
+            try { Directory.Delete(Root, true); } catch { }
         }
     }
 
@@ -219,11 +203,7 @@ namespace LORBELIX.Tests.G3
             Assert.True(scanner.StopVideo());
 
             // The program's UI thread: the controls post their updates to it.
-            var context = EngineHandler.SyncContext;
-            var thread = EngineHandler.MainThread;
-            EngineHandler.SyncContext = new WindowsFormsSynchronizationContext();
-            EngineHandler.MainThread = Thread.CurrentThread;
-            try
+            using (TestHost.UiThread())
             {
                 using (var form = new Form())
                 {
@@ -253,11 +233,6 @@ namespace LORBELIX.Tests.G3
                     Assert.Equal("G3 stand-in", find("modelValue").Text);
                     Assert.Equal("1", find("serialValue").Text);
                 }
-            }
-            finally
-            {
-                EngineHandler.SyncContext = context;
-                EngineHandler.MainThread = thread;
             }
         }
 

@@ -27,11 +27,7 @@ namespace LORBELIX.Tests.Gocator
             Assert.True(scanner.Connect());
 
             // The controls post their updates to the UI thread, here this test's thread.
-            var context = EngineHandler.SyncContext;
-            var thread = EngineHandler.MainThread;
-            EngineHandler.SyncContext = new WindowsFormsSynchronizationContext();
-            EngineHandler.MainThread = Thread.CurrentThread;
-            try
+            using (TestHost.UiThread())
             {
                 using (var form = new Form { Width = 800, Height = 1000 })
                 {
@@ -53,11 +49,6 @@ namespace LORBELIX.Tests.Gocator
                     for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(10); }
                     form.Close();
                 }
-            }
-            finally
-            {
-                EngineHandler.SyncContext = context;
-                EngineHandler.MainThread = thread;
             }
         }
     }

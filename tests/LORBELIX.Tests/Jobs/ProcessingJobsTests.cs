@@ -96,10 +96,9 @@ namespace LORBELIX.Tests.Jobs
                 fx.Run("ok, final = Finalize({combined})");
                 Assert.True(fx.Q("ok") == "true", fx.Last);
                 Assert.True(fx.Q("IsGroupLoaded(final[0])") == "true", fx.Last);
-                Assert.NotEqual("0", fx.Q("select(2, GetMeshDetails(final[0]))"));
                 Assert.True(fx.Q("IsGroupSelected(final[0])") == "true", fx.Last);
-                // stitching joins the scans' meshes
-                if (mergingType == 0) Assert.Equal("15", fx.Q("select(2, GetMeshDetails(final[0]))"));
+                // stitching and (here) merging join the scans' meshes
+                Assert.Equal("15", fx.Q("select(2, GetMeshDetails(final[0]))"));
             }
             finally { JobsFixture.Setting("Processing_Merging_Type", old); }
         }
@@ -178,7 +177,8 @@ namespace LORBELIX.Tests.Jobs
             Assert.True(fx.Q("IsGroupLoaded('" + m + "')") == "true", fx.Last);
             fx.Run("ok, list = GetMarkers('" + m + "')");
             Assert.True(fx.Q("ok") == "true", fx.Last);
-            Assert.Equal("2", fx.Q("select(2, GetMeshDetails('" + m + "'))"));
+            Assert.Equal("2", fx.Q("list.Count"));
+            Assert.Equal("4", fx.Q("list[1][0]"));
             Assert.Equal("nil", fx.Q("Import(" + fx.Lua(Path.Combine(fx.Root, "none.ply")) + ", false)"));
         }
     }

@@ -17,24 +17,13 @@ namespace LORBELIX.Tests.LORBELIX
     public sealed class MainFixture : IDisposable
     {
         public readonly string Root = Path.Combine(Path.GetTempPath(), "lorbelix-tests-" + Guid.NewGuid().ToString("N"));
-        string hostData = "";
+        readonly IDisposable mainThread = TestHost.MainThread();
 
         public MainFixture()
         {
-            EngineHandler.SyncContext = new SynchronizationContext();
-            EngineHandler.MainThread = Thread.CurrentThread;
             Directory.CreateDirectory(Root);
-            // Paths name the application data folder after the program, the entry assembly; the test domain has none, so a
-            // host with an empty Main is run once in it.
-            if (Assembly.GetEntryAssembly() == null)
-            {
-                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(Root, "LORBELIX.Tests.Host.exe") };
-                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
-                AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
-                hostData = Paths.ApplicationDataPath();
-            }
             Assembly program = typeof(CommandLineParser).Assembly;
-            program.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
+            TestHost.Start(); // ScriptManager.Init
             program.GetType("LORBELIX.Engine").GetMethod("RegisterScripts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             // the main window makes and, on closing, deletes the temp folder Path.GetTempPath() + Paths_GeomagicTempFolder: here one of ours
             object settings = program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
@@ -49,8 +38,8 @@ namespace LORBELIX.Tests.LORBELIX
 
         public void Dispose()
         {
-            foreach (string dir in new[] { Root, hostData })
-                try { Directory.Delete(dir, true); } catch { }
+            mainThread.Dispose();
+            try { Directory.Delete(Root, true); } catch { }
         }
     }
 
@@ -101,10 +90,8 @@ namespace LORBELIX.Tests.LORBELIX
         {
             // the window's context and monitor, as Program.Main makes them before it creates the window: its jobs hand UI
             // work back to it, and its screens set themselves up only while the UI exists
-            SynchronizationContext context = EngineHandler.SyncContext;
-            Thread thread = EngineHandler.MainThread;
             ApplicationMonitor monitor = Utility.AppMonitor;
-            EngineHandler.Init();
+            IDisposable uiThread = TestHost.UiThread(); // EngineHandler.Init on this thread
             Utility.AppMonitor = (ApplicationMonitor)Activator.CreateInstance(typeof(FS3DMainW).Assembly.GetType("LORBELIX.LORBELIXMonitor"), true);
             var window = (FS3DMainW)Activator.CreateInstance(typeof(FS3DMainW), true);
             window.Show();
@@ -116,14 +103,7 @@ namespace LORBELIX.Tests.LORBELIX
             Assert.True(window.IsDisposed);
             Assert.False(Utility.AppMonitor.UIExists());
             // The window subscribes to the engine's static events for the program's lifetime; other tests raise them later.
-            foreach (Type type in typeof(EngineHandler).Assembly.GetTypes().Concat(typeof(FS3DMainW).Assembly.GetTypes()))
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!field.IsInitOnly && !field.IsLiteral && !type.ContainsGenericParameters && field.GetValue(null) is Delegate handlers)
-                        field.SetValue(null, handlers.GetInvocationList().Where(h => !(h.Target is Control c && c.IsDisposed))
-                                                                       .Aggregate((Delegate)null, Delegate.Combine));
-            EngineHandler.SyncContext = context;
-            EngineHandler.MainThread = thread;
-            global::CommonUI.UIUtility.AppForm = null;
+            uiThread.Dispose(); // TestHost.ForgetClosedWindows
             Utility.AppMonitor = monitor;
         }
     }

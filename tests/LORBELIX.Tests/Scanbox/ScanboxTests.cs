@@ -25,24 +25,16 @@ namespace LORBELIX.Tests.Scanbox
         public readonly string Root = Path.Combine(Path.GetTempPath(), "scanbox-tests-" + Guid.NewGuid().ToString("N"));
         public readonly Assembly Engine = Assembly.LoadFrom(Path.Combine(Folder, "ScanboxEngine.dll"));
         public readonly Plugin Plugin;
-        string hostData = "";
+        readonly IDisposable mainThread = TestHost.MainThread();
 
         public ScanboxFixture()
         {
-            EngineHandler.SyncContext = new SynchronizationContext();
-            EngineHandler.MainThread = Thread.CurrentThread;
             Environment.CurrentDirectory = Bin;
             Directory.CreateDirectory(Root);
-            // The log is named after the program, the entry assembly; the test domain has none, so a host with an
-            // empty Main is run once in it.
-            if (Assembly.GetEntryAssembly() == null)
-            {
-                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(Root, "LORBELIX.Tests.Host.exe") };
-                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
-                AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
-                hostData = Paths.ApplicationDataPath();
-            }
-            ApplicationTracker.Start();
+            // The SDK stand-in's one device as it starts: other tests (Advance's trigger box) list and set it too
+            object dev = Type.GetType("SBSDKNet.Module1, SBSDKNet").GetField("dev", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object fresh = Activator.CreateInstance(dev.GetType(), true);
+            foreach (FieldInfo f in dev.GetType().GetFields().Where(f => !f.IsInitOnly)) f.SetValue(dev, f.GetValue(fresh));
             Plugin = (Plugin)Engine.CreateInstance("ScanboxEngine.SBPlugin");
         }
 
@@ -82,8 +74,8 @@ namespace LORBELIX.Tests.Scanbox
             foreach (var s in ScannerManager.scannerList) if (s.IsConnected()) s.Disconnect();
             ScannerManager.scannerList.Clear();
             Environment.CurrentDirectory = cwd;
-            foreach (string dir in new[] { Root, hostData })
-                try { Directory.Delete(dir, true); } catch { }
+            mainThread.Dispose();
+            try { Directory.Delete(Root, true); } catch { }
         }
     }
 
@@ -271,9 +263,7 @@ namespace LORBELIX.Tests.Scanbox
             scanner.StopVideo();
 
             // The program's UI thread: the controls post their updates to it.
-            var context = EngineHandler.SyncContext;
-            EngineHandler.SyncContext = new WindowsFormsSynchronizationContext();
-            try
+            using (TestHost.UiThread())
             {
                 using (var form = new Form())
                 {
@@ -295,7 +285,6 @@ namespace LORBELIX.Tests.Scanbox
                     Assert.Equal(((Scanner)scanner).GetPatternNames(), form.Controls.Find("comboPattern", true).OfType<ComboBoxEdit>().Single(c => c.Visible).Properties.Items.Cast<string>());
                 }
             }
-            finally { EngineHandler.SyncContext = context; }
         }
 
 [Fact]

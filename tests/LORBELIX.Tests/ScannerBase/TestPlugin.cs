@@ -35,14 +35,11 @@ namespace LORBELIX.Tests.ScannerBase
         public const string ID = "ScannerBaseTestPlugin::1";
         public readonly string Root = Path.Combine(Path.GetTempPath(), "psb-tests-" + Guid.NewGuid().ToString("N"));
 
+        // The program's UI thread: events raised by the manager run inline.
+        readonly IDisposable mainThread = TestHost.MainThread();
+
         public PluginFolderFixture()
         {
-            // The program's UI thread: events raised by the manager run inline.
-            if (EngineHandler.SyncContext == null)
-            {
-                EngineHandler.SyncContext = new SynchronizationContext();
-                EngineHandler.MainThread = Thread.CurrentThread;
-            }
             string folder = Path.Combine(Root, "plugins", "ScannerBaseTest");
             Directory.CreateDirectory(folder);
             File.Copy(typeof(ScannerBaseTestPlugin).Assembly.Location, Path.Combine(folder, "ScannerBaseTestPlugin.dll"));
@@ -54,6 +51,6 @@ namespace LORBELIX.Tests.ScannerBase
 
         static void Assert(bool ok) { if (!ok) throw new InvalidOperationException("plug-in folder did not load"); }
 
-        public void Dispose() { try { Directory.Delete(Root, true); } catch { } }
+        public void Dispose() { mainThread.Dispose(); try { Directory.Delete(Root, true); } catch { } }
     }
 }

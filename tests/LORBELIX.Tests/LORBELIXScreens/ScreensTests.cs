@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace LORBELIX.Tests.LORBELIXScreens
+{
+    // The main program's screens read their layout from their .resx through ComponentResourceManager: a value that a
+    // designer casts (enum, Size, bool, ...) and that is missing fails the constructor, and a control without its Location
+    // and Size stays at 0,0 with no size. Each screen is made as the program makes it (behind the licence), shown without
+    // a modal loop, checked and closed.
+    [Collection("LORBELIXScreens")]
+    public class ScreensTests : IDisposable
+    {
+        static readonly Assembly Program = typeof(global::LORBELIX.MainCtrl).Assembly;
+        readonly IDisposable ui;
+
+        public ScreensTests()
+        {
+            TestHost.Start();
+            ui = TestHost.UiThread();
+        }
+
+        public void Dispose() { ui.Dispose(); }
+
+        static Control Make(string type, params object[] args)
+        {
+            return (Control)Activator.CreateInstance(Program.GetType("LORBELIX." + type, true),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        // Opens each screen in turn; the failures of all of them are reported together.
+        static void OpenAll(params Tuple<string, object[]>[] screens)
+        {
+            var failures = new List<string>();
+            foreach (var s in screens)
+            {
+                Form form = null;
+                try
+                {
+                    var screen = Make(s.Item1, s.Item2);
+                    form = screen as Form;
+                    if (form == null)
+                    {
+                        form = new Form { ClientSize = screen.Size };
+                        screen.Dock = DockStyle.Fill;
+                        form.Controls.Add(screen);
+                    }
+                    form.Show();
+                    Application.DoEvents();
+                    Assert.True(screen.Visible || s.Item1 == "GettingStartedTab", s.Item1 + " is not shown");
+                    Assert.True(screen.Width > 100 && screen.Height > 100, s.Item1 + " has no size: " + screen.Size);
+                    var unplaced = Named(screen).Where(c => c.Width == 0 || c.Height == 0).Select(c => c.Name).ToList();
+                    Assert.True(unplaced.Count == 0, s.Item1 + ": controls without a size: " + string.Join(", ", unplaced));
+                    // controls left without their Location pile up at 0,0
+                    var overlapping = Named(screen).Where(c => c.Dock == DockStyle.None).GroupBy(c => c.Parent)
+                        .SelectMany(g => g.SelectMany(a => g.Where(b => a != b && a.Bounds.IntersectsWith(b.Bounds)).Select(b => a.Name + "/" + b.Name))).ToList();
+                    Assert.True(overlapping.Count == 0, s.Item1 + ": overlapping controls: " + string.Join(", ", overlapping));
+                }
+                catch (Exception e)
+                {
+                    failures.Add(s.Item1 + ": " + (e is TargetInvocationException ? e.InnerException : e));
+                }
+                finally
+                {
+                    if (form != null) form.Close();
+                    Application.DoEvents();
+                }
+            }
+            Assert.True(failures.Count == 0, string.Join(Environment.NewLine, failures));
+        }
+
+        // The designer's controls (they carry a Name), without the bar manager's dock areas, which are empty by design, and
+        // status labels whose text the screen has cleared (they size to their text).
+        static IEnumerable<Control> Named(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (!c.Visible) continue;
+                if (c.Name.Length > 0 && !(c is DevExpress.XtraBars.BarDockControl) && !(c is Label && c.Text.Length == 0)) yield return c;
+                foreach (var k in Named(c)) yield return k;
+            }
+        }
+
+        static Tuple<string, object[]> S(string type, params object[] args) { return Tuple.Create(type, args); }
+
+        [Fact]
+        public void MainWindowAndItsWorkPanelsOpenLaidOut()
+        {
+            OpenAll(S("FS3DMainW"), S("MainCtrl"), S("ProjectTab"), S("ScannerTab"), S("SettingsTab"), S("AutomationTab"),
+                S("GettingStartedTab"), S("HardwareCtrl"), S("ProjectCtrl"), S("D3DControl"), S("ScanSetupCtrl"), S("PostProcessCtrl"),
+                S("ScanAnalysisCtrl"), S("HoleFillCtrl"), S("TransformCtrl"), S("FrameSequenceCtrl"), S("PresetCtrl"),
+                S("ReprojectTextureCtrlN"), S("RotaryCtrl"), S("ScanButtonCtrl"), S("ScanSelectionCombo"), S("TextureSizeCtrl"),
+                S("GroupedSettings"));
+        }
+
+        [Fact]
+        public void DialogsReachedFromTheMainWindowOpenLaidOut()
+        {
+            OpenAll(S("LicenseForm", false), S("Details"), S("Splash"), S("AutomationForm"), S("ProjectNew"), S("ProjectOpen"),
+                S("ScannerNew"), S("ScannerDetail"), S("ScanDetail"), S("FinalizeForm", false, false, false), S("GlobalScaleForm"),
+                S("RotaryCalibrationForm"), S("RotarySettings"), S("HandheldCutplaneForm", new float[] { 0, 0, 1 }, 0f));
+        }
+    }
+}
