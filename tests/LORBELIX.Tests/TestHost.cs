@@ -41,6 +41,13 @@ namespace LORBELIX.Tests
                     };
                 }
                 ApplicationTracker.Start();
+                // the program's context is never null once EngineHandler.Init has run: the job worker tells it of each job's
+                // start and end (a job that ends after its test's scope has put the old context back must find one)
+                if (EngineHandler.SyncContext == null)
+                {
+                    EngineHandler.SyncContext = new SynchronizationContext();
+                    EngineHandler.MainThread = Thread.CurrentThread;
+                }
                 typeof(global::LORBELIX.CommandLineParser).Assembly.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
                 started = true;
             }
