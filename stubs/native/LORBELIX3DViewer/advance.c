@@ -10,21 +10,13 @@
 #include <stdlib.h>
 #include <string.h>
 
-static FILE *adv_open(const char *name, const char *mode)
-{
-  if (!name) return NULL;
-  char *p = strdup(name), *s;
-  for (s = p; *s; s++) if (*s == '\\') *s = '/';
-  FILE *f = fopen(p, mode);
-  free(p);
-  return f;
-}
+FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
 
 static void adv_put32(unsigned char *b, unsigned v) { b[0] = v; b[1] = v >> 8; b[2] = v >> 16; b[3] = v >> 24; }
 
 static int adv_blank_bmp(const char *name, int width, int height)
 {
-  FILE *f = adv_open(name, "wb");
+  FILE *f = viewer_fopen(name, "wb");
   if (!f) return 0;
   unsigned stride = (width + 3) & ~3u, size = stride * height, offset = 54 + 1024;
   unsigned char h[54] = { 'B', 'M' }, palette[1024];
@@ -76,7 +68,7 @@ int CC_UVTrace(const char **refIFSNames, int nRef, const char **refTransGroups, 
                const char *txtName) { return nRef > 0 && CC_GenerateThumbnail(&tarIFSName, NULL, 1, txtName, txtWidth, txtHeight); }
 int CC_Texture2Color(const char *ifsName, const char *texture)
 {
-  FILE *f = adv_open(ifsName, "rb");
+  FILE *f = viewer_fopen(ifsName, "rb");
   if (!f) return 0;
   fclose(f);
   return 1;

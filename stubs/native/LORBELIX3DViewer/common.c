@@ -59,16 +59,25 @@ void hook_progress(int current, int max, const char *message)
 void hook_message(int type, const char *message) { if (hook_handler) hook_handler(type, message); }
 int hook_aborted(void) { return hook_abort_flag != 0; }
 
+/* ---- files: the callers name them with Windows-style '\\' separators; the other files of this stand-in open them here too ---- */
+FILE *viewer_fopen(const char *name, const char *mode)
+{
+  if (!name || !*name) return NULL;
+  char *p = strdup(name), *s;
+  for (s = p; *s; s++) if (*s == '\\') *s = '/';
+  FILE *f = fopen(p, mode);
+  free(p);
+  return f;
+}
+
 /* ---- mesh file queries ---- */
 typedef struct { long points, faces, normals; int ok; } CC_Counts;
 
 static CC_Counts cc_count(const char *name)
 {
   CC_Counts c = { 0, 0, 0, 0 };
-  char *p = strdup(name ? name : ""), *s, line[256];
-  for (s = p; *s; s++) if (*s == '\\') *s = '/';
-  FILE *f = fopen(p, "rb");
-  free(p);
+  char line[256];
+  FILE *f = viewer_fopen(name, "rb");
   if (!f) return c;
   c.ok = 1;
   if (fgets(line, sizeof line, f) && strncmp(line, "ply", 3) == 0) {
@@ -103,10 +112,7 @@ static void put32(unsigned char *b, unsigned v) { b[0] = v; b[1] = v >> 8; b[2] 
 int CC_GenerateThumbnail(const char **ifsNames, const char **trNames, int numMeshes, const char *outputImage, int width, int height)
 {
   if (numMeshes <= 0 || width <= 0 || height <= 0 || !outputImage) return 0;
-  char *p = strdup(outputImage), *s;
-  for (s = p; *s; s++) if (*s == '\\') *s = '/';
-  FILE *f = fopen(p, "wb");
-  free(p);
+  FILE *f = viewer_fopen(outputImage, "wb");
   if (!f) return 0;
   unsigned stride = (width * 3 + 3) & ~3u, size = stride * height;
   unsigned char h[54] = { 'B', 'M' };

@@ -7,15 +7,14 @@
 #include <stdlib.h>
 #include <string.h>
 
+FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+
 int CC_CreateRawIFS(const char *rawIFS, int width, int height, double xOffset, double xResolution, double yOffset,
                     double yResolution, double zOffset, double zResolution, const short *zValues, int generateUvs,
                     int rawPointCloud)
 {
   if (!rawIFS || !zValues || width < 0 || height < 0) return 0;
-  char *p = strdup(rawIFS), *s;
-  for (s = p; *s; s++) if (*s == '\\') *s = '/';
-  FILE *f = fopen(p, "wb");
-  free(p);
+  FILE *f = viewer_fopen(rawIFS, "wb");
   if (!f) return 0;
   long n = 0, i, count = (long)width * height;
   for (i = 0; i < count; i++) if (zValues[i] != -32768) n++;

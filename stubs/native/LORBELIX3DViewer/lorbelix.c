@@ -53,17 +53,11 @@ static char *lx_path(const char *p)
   return s;
 }
 
-static FILE *lx_open(const char *name, const char *mode)
-{
-  char *p = lx_path(name);
-  FILE *f = *p ? fopen(p, mode) : NULL;
-  free(p);
-  return f;
-}
+FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
 
 static int lx_read_matrix(const char *file, double *m)
 {
-  FILE *f = lx_open(file, "r");
+  FILE *f = viewer_fopen(file, "r");
   int i, ok = 1;
   memcpy(m, lx_identity, sizeof lx_identity);
   if (!f) return 0;
@@ -75,7 +69,7 @@ static int lx_read_matrix(const char *file, double *m)
 
 static int lx_write_matrix(const char *file, const double *m)
 {
-  FILE *f = lx_open(file, "w");
+  FILE *f = viewer_fopen(file, "w");
   int r;
   if (!f) return 0;
   for (r = 0; r < 4; r++) fprintf(f, "%.17g %.17g %.17g %.17g\n", m[r * 4], m[r * 4 + 1], m[r * 4 + 2], m[r * 4 + 3]);
@@ -84,11 +78,11 @@ static int lx_write_matrix(const char *file, const double *m)
 
 static int lx_copy(const char *from, const char *to)
 {
-  FILE *a = lx_open(from, "rb"), *b;
+  FILE *a = viewer_fopen(from, "rb"), *b;
   char buf[65536];
   size_t n;
   if (!a) return 0;
-  if (!(b = lx_open(to, "wb"))) { fclose(a); return 0; }
+  if (!(b = viewer_fopen(to, "wb"))) { fclose(a); return 0; }
   while ((n = fread(buf, 1, sizeof buf, a)) > 0) fwrite(buf, 1, n, b);
   fclose(a);
   return fclose(b) == 0;
@@ -97,7 +91,7 @@ static int lx_copy(const char *from, const char *to)
 /* markers: lines that start with three numbers */
 static int lx_read_markers(const char *file, double *xyz, int max)
 {
-  FILE *f = lx_open(file, "r");
+  FILE *f = viewer_fopen(file, "r");
   char line[512];
   double x, y, z;
   int n = 0;
@@ -227,7 +221,7 @@ int PROJ_SaveGroup(const char *groupID, const char *trName, const char *markerNa
   for (i = 0; i < n; i++)
     if ((k = lx_scan_index(g, scanIDs[i])) >= 0 && !lx_write_matrix(trNames[i], g->scanTr[k])) return 0;
   if (g->result && n > 0) {
-    FILE *f = lx_open(ifsNames[0], "wb");
+    FILE *f = viewer_fopen(ifsNames[0], "wb");
     if (!f || fwrite(g->result, 1, g->resultSize, f) != (size_t)g->resultSize) { if (f) fclose(f); return 0; }
     fclose(f);
     free(g->result); g->result = NULL;
@@ -416,12 +410,12 @@ static int lx_join_ply(const char **files, int n, const char *out)
   int i, k, ok = n > 1 && n <= 64, opened = 0;
   long j, base = 0;
   for (i = 0; i < n && ok; i++) {
-    if (!(in[i] = lx_open(files[i], "rb"))) { ok = 0; break; }
+    if (!(in[i] = viewer_fopen(files[i], "rb"))) { ok = 0; break; }
     opened++;
     ok = lx_ply_header(in[i], &h[i]) && (!i || (h[i].vsize == h[0].vsize && !strcmp(h[i].props, h[0].props)));
     all.verts += h[i].verts; all.faces += h[i].faces;
   }
-  if (ok && (f = lx_open(out, "wb"))) {
+  if (ok && (f = viewer_fopen(out, "wb"))) {
     fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\n%selement face %ld\nproperty list uchar int vertex_indices\nend_header\n",
             all.verts, h[0].props, all.faces);
     for (i = 0; i < n; i++) {
@@ -457,7 +451,7 @@ static int lx_write_meshes(const char **files, int n, const char *out)
   int i, raw = 1;
   size_t k;
   for (i = 0; i < n; i++) {
-    if ((in = lx_open(files[i], "rb"))) {
+    if ((in = viewer_fopen(files[i], "rb"))) {
       if (fgets(line, sizeof line, in) && !strncmp(line, "ply", 3)) raw = 0;
       fclose(in);
     }
@@ -473,7 +467,7 @@ static int lx_write_meshes(const char **files, int n, const char *out)
   if (i)
     fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\nproperty float z\nend_header\n", points);
   for (i = 0; i < n; i++)
-    if ((in = lx_open(files[i], "rb"))) {
+    if ((in = viewer_fopen(files[i], "rb"))) {
       while ((k = fread(buf, 1, sizeof buf, in)) > 0) fwrite(buf, 1, k, f);
       fclose(in);
     }
@@ -509,7 +503,7 @@ int PROJ_SetGroupIFSFromPLYResult(const char *groupID, const char *plyPath)
 {
   LxGroup *g = lx_find(groupID);
   FILE *f;
-  if (g && g->n < 1 && (f = lx_open(plyPath, "rb"))) {
+  if (g && g->n < 1 && (f = viewer_fopen(plyPath, "rb"))) {
     fseek(f, 0, SEEK_END);
     g->resultSize = ftell(f);
     rewind(f);
@@ -542,7 +536,7 @@ int PROJ_GetMarkers(const char *groupID, int numMarkers, double *markers)
 int REG_SaveDeviation(const char *groupID, int ids, int targetPoints, const char *name)
 {
   LxGroup *g = lx_find(groupID);
-  FILE *f = g && g->loaded ? lx_open(name, "w") : NULL;
+  FILE *f = g && g->loaded ? viewer_fopen(name, "w") : NULL;
   long i;
   if (!f) return 1;
   for (i = 0; i < g->verts; i++) { if (ids) fprintf(f, "%ld ", i); fprintf(f, targetPoints ? "0 0 0 0\n" : "0\n"); }
@@ -672,18 +666,18 @@ static int lx_all_exist(const char **files, int n)
 {
   int i;
   FILE *f;
-  for (i = 0; i < n; i++) { if (!(f = lx_open(files[i], "rb"))) return 0; fclose(f); }
+  for (i = 0; i < n; i++) { if (!(f = viewer_fopen(files[i], "rb"))) return 0; fclose(f); }
   return n > 0;
 }
 int COMB_Combine(const char **ifsNames, const char **trNames, const char **txtNames, int blendColors, int N) { return lx_all_exist(ifsNames, N); }
 int COMB_CombineMarkers(const char **ifsNames, const char **trNames, int N, const char *combName)
 {
-  FILE *out = lx_open(combName, "w"), *in;
+  FILE *out = viewer_fopen(combName, "w"), *in;
   char line[512];
   int i;
   if (!out) return 0;
   for (i = 0; i < N; i++)
-    if ((in = lx_open(ifsNames[i], "r"))) { while (fgets(line, sizeof line, in)) fputs(line, out); fclose(in); }
+    if ((in = viewer_fopen(ifsNames[i], "r"))) { while (fgets(line, sizeof line, in)) fputs(line, out); fclose(in); }
   return fclose(out) == 0;
 }
 int COMB_Finalize(const char **ifsNames, const char **trNames, int N, int smooth, float avEdgeMult, float smallCompTol,
@@ -697,7 +691,7 @@ int COMB_VoxelGridCombine(const char **ifsNames, const char **trNames, int N, do
 int CC_DetectMarkers(const char *inImage, const char *outImage, const char *outCal, double t1, double t2, int aSize,
                      int applyToneMapping, double maxDiamTol)
 {
-  FILE *f = lx_open(outCal, "w");
+  FILE *f = viewer_fopen(outCal, "w");
   if (!f) return 0;
   fclose(f);
   return strcmp(inImage, outImage) ? lx_copy(inImage, outImage) : 1;
