@@ -107,6 +107,10 @@ namespace LORBELIX.Properties
             // The parent is listed even when all of its properties turn out to be duplicates, so
             // Reset, Save and Upgrade still reach it.
             AllParentSettings.Add(settings);
+            // Each save of a registered object, through Save below or its own, writes the values it
+            // holds under Mono too.
+            settings.SettingsSaving -= Common.Properties.Settings.KeepValues;
+            settings.SettingsSaving += Common.Properties.Settings.KeepValues;
 
             foreach (SettingsProperty setting in settings.Properties)
             {

@@ -9,6 +9,12 @@ namespace FrameEditingTool.Properties
 
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
+        // Saves write the values held, defaults included, under Mono too (see Common's KeepValues).
+        public Settings()
+        {
+            this.SettingsSaving += global::Common.Properties.Settings.KeepValues;
+        }
+
         public static Settings Default
         {
             get

@@ -106,5 +106,27 @@ namespace LORBELIX.Tests.LORBELIX
             uiThread.Dispose(); // TestHost.ForgetClosedWindows
             Utility.AppMonitor = monitor;
         }
+
+        [Fact]
+        public void SettingsReadAndNotAssignedKeepTheirValuesAfterTheProgramsSaves()
+        {
+            Assembly program = typeof(CommandLineParser).Assembly;
+            // LORBELIX's settings, saved as the program saves them all (ApplicationSettings.Save over what Build registered)
+            Type applicationSettings = program.GetType("LORBELIX.Properties.ApplicationSettings");
+            applicationSettings.GetMethod("Build").Invoke(null, null);
+            Type type = program.GetType("LORBELIX.Properties.Settings");
+            var settings = (System.Configuration.ApplicationSettingsBase)type.GetProperty("Default").GetValue(null);
+            string exts = (string)settings["_ExportSelectedExts"];
+            Assert.NotEqual("", exts);
+            applicationSettings.GetMethod("Save").Invoke(null, null);
+            Assert.Equal(exts, ((System.Configuration.ApplicationSettingsBase)Activator.CreateInstance(type, true))["_ExportSelectedExts"]);
+
+            // Common's, saved by the culture set-up of the program's start when no culture is stored
+            global::Common.Properties.Settings.Default._Global_Culture = "";
+            string formats = global::Common.Properties.Settings.Default.Global_ImageFormats;
+            Assert.NotEqual("", formats);
+            program.GetType("LORBELIX.Program").GetMethod("SetDefaultCulture", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            Assert.Equal(formats, new global::Common.Properties.Settings().Global_ImageFormats);
+        }
     }
 }
