@@ -316,7 +316,10 @@ namespace CommonUI
 
             timer.Stop();
 
-            // Hiding a modal form ends its modal loop, so base.ShowDialog returns.
+            // Hiding a modal form ends its modal loop, so base.ShowDialog returns. Mono enables the
+            // forms it disabled for the dialog only when a result closes it, so there it is given
+            // the Cancel that Mono's ShowDialog returns for a hidden dialog anyway.
+            if (Type.GetType("Mono.Runtime") != null) DialogResult = DialogResult.Cancel;
             this.Hide();
 
             Abort.Text = Messages.UI_Abort;

@@ -93,6 +93,28 @@ namespace LORBELIX.Tests.CommonUI
         }
 
         [Fact]
+        public void ProcessingProgressGivesItsOwnerBackAfterEachJob()
+        {
+            OnUiThread(() =>
+            {
+                using (var owner = new Form())
+                using (var progress = new ProcessingProgress())
+                using (Watchdog(progress, 20000))
+                {
+                    owner.Show();
+                    for (int run = 0; run < 2; run++)
+                    {
+                        var job = new GenericJob(() => Thread.Sleep(100));
+                        job.MakeBackground();
+                        progress.ShowDialog(owner, job, "Caption");
+                        // the main window takes input and closes again once the dialog is gone
+                        Assert.True(owner.Enabled, "owner still disabled after job " + run);
+                    }
+                }
+            });
+        }
+
+        [Fact]
         public void ProcessingProgressAbortStopsTheJob()
         {
             OnUiThread(() =>
