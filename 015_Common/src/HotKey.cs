@@ -212,9 +212,10 @@ namespace Common
             {
                 return false;
             }
-            // Bit 30 of lParam is set when the key was already down, meaning an auto-repeat.
+            // Bit 30 of lParam is set when the key was already down, meaning an auto-repeat. Mono
+            // sets it on every key-down, so there it tells nothing.
             int bits = m.LParam.ToInt32();
-            if ((bits & BIT_AUTOREPEAT) != 0)
+            if ((bits & BIT_AUTOREPEAT) != 0 && Type.GetType("Mono.Runtime") == null)
             {
                 return false;
             }

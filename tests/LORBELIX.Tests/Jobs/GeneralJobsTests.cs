@@ -1,4 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Common;
 using Xunit;
 
 namespace LORBELIX.Tests.Jobs
@@ -22,6 +27,21 @@ namespace LORBELIX.Tests.Jobs
             Assert.Equal("true", fx.Q("UnsetHotKey('Ctrl-F5')"));
             Assert.Equal("false", fx.Q("UnsetHotKey('Ctrl-F5')"));
             Assert.Equal("false", fx.Q("SetHotKey('Hot', 'Ctrl-F5', '', '')"));
+        }
+
+        [Fact]
+        public void AHotKeyPressRunsItsScript()
+        {
+            Assert.True(fx.Q("SetHotKey('Hot', 'F6', 'hotPressed = 1', 'sets hotPressed')") == "true", fx.Last);
+            try
+            {
+                var hotKey = ((List<Tuple<string, HotKey, string>>)JobsFixture.Call("HotKeyManager", "get_keyList")).Single(t => t.Item1 == "Hot").Item2;
+                // a first key-down as Mono's X11 driver sends it: bit 30 of lParam is set on every key-down there
+                var press = Message.Create(IntPtr.Zero, 0x0100, (IntPtr)Keys.F6, (IntPtr)0x40000001);
+                Assert.True(hotKey.PreFilterMessage(ref press));
+                Assert.Equal("1", fx.Q("hotPressed"));
+            }
+            finally { fx.Q("UnsetHotKey('F6')"); }
         }
 
         [Fact]
