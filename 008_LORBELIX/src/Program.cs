@@ -165,6 +165,9 @@ namespace LORBELIX
                 // Engine specific initialisation
                 if (!Engine.init(w))
                 {
+                    // The window that never ran goes as a closed one does, not on the finalizer
+                    // thread (under Mono, with the message boxes it owns, it would lay itself out there).
+                    if (w != null) w.Dispose();
                     return -1;
                 }
 
