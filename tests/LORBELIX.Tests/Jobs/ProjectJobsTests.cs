@@ -35,6 +35,20 @@ namespace LORBELIX.Tests.Jobs
         }
 
         [Fact]
+        public void AnImportedScanKeepsItsTypeThroughSaveCloseAndReopen()
+        {
+            string mesh = fx.Mesh("typed.ply", 4, 2);
+            Assert.Equal("true", fx.Q("NewProject('typed')"));
+            string gid = fx.Q("Import(" + fx.Lua(mesh) + ", false)");
+            Assert.Equal("true", fx.Q("SaveProject()"));
+            Assert.Equal("true", fx.Q("CloseProject()"));
+            Assert.Equal("true", fx.Q("LoadProject('typed')"));
+            var group = (ScanGroup)JobsFixture.Call("Project", "getGroup", gid);
+            Assert.Equal(Utility.Type3D3Files.IFS, group.listScans[0].type3D3File);
+            Assert.Equal("true", fx.Q("CloseProject()"));
+        }
+
+        [Fact]
         public void GroupsAreLoadedSelectedLockedAliasedCopiedAndDeleted()
         {
             string[] g = fx.NewProject(fx.Mesh("a.ply", 4, 2), fx.Mesh("b.ply", 6, 3));
