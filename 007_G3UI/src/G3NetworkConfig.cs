@@ -42,7 +42,7 @@ namespace G3UI
 			}
 
 			scanner = _scanner;
-			// netInfo is passed by ref and may stay null; then the editors keep their designer
+			// netInfo comes back null when the sensor is not found; then the editors keep their designer
 			// defaults.
 			scanner.GetNetworkInfo(out netInfo);
 			if (netInfo != null)

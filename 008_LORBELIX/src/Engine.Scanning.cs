@@ -23,12 +23,6 @@ namespace LORBELIX
 		private static Action cb_additionalCalibration;
 		private static Func<bool> cb_rectifyReinitializationNeeded;
 
-		//	Interface
-
-		//	IProcessingProgress - a basic progress interface with support for progress bars
-
-		//	End Interface
-
 		#region Scanners
 		[ReturnsAttribute("A list of scanner IDs.")]
 		[Category("Calibrating")]

@@ -59,7 +59,7 @@ namespace LORBELIX
             public ProjectInfo(string dir) : base(dir, projectInfoName, 1) { }
         }
 
-        // ==================== PROJECT ====================
+        #region Project
 
         internal static void Init(string dir)
         {
@@ -163,7 +163,9 @@ namespace LORBELIX
             while (recent.Count > Math.Max(1, Properties.Settings.Default.Global_MaxRecentFiles)) recent.RemoveAt(recent.Count - 1);
         }
 
-        // ==================== GROUPS ====================
+        #endregion
+
+        #region Groups
 
         internal static ScanGroup getGroup(string gid)
         {
@@ -347,7 +349,9 @@ namespace LORBELIX
             return Save(false);
         }
 
-        // ==================== TEMP GROUP ====================
+        #endregion
+
+        #region Temp group
 
         internal static string tempGroupFullName { get { return Path.Combine(projectID, tempGroupName); } }
 
@@ -416,7 +420,9 @@ namespace LORBELIX
             return newGroups;
         }
 
-        // ==================== COMBINE ====================
+        #endregion
+
+        #region Combine
 
         /// <summary>Bakes each group's transform into its scans and moves all scans into one new group; the sources are removed.</summary>
         internal static bool Combine(List<string> gids, out string newGid)
@@ -456,7 +462,9 @@ namespace LORBELIX
             return Save(false);
         }
 
-        // ==================== LOAD / SAVE ====================
+        #endregion
+
+        #region Load and save
 
         internal static bool isLoaded(string gid) { return !string.IsNullOrEmpty(gid) && ProjectManager.PROJ_IsLoaded(gid); }
 
@@ -567,7 +575,9 @@ namespace LORBELIX
             return ok && scans.Count > 0;
         }
 
-        // ==================== SELECTION / LOCK / VIEW ====================
+        #endregion
+
+        #region Selection, lock and view
 
         internal static void select(string gid) { if (getGroup(gid) != null) ProjectManager.PROJ_Select(gid); }
         internal static void deselect(string gid) { if (!string.IsNullOrEmpty(gid)) ProjectManager.PROJ_Deselect(gid); }
@@ -596,7 +606,9 @@ namespace LORBELIX
         internal static void hide(string gid, bool hide) { if (!string.IsNullOrEmpty(gid)) ProjectManager.PROJ_RenderModeHide(gid, hide); }
         internal static void recenter() { ProjectManager.PROJ_Recenter(); }
 
-        // ==================== QUERIES ====================
+        #endregion
+
+        #region Queries
 
         internal static int numVertices(string gid) { return ProjectManager.PROJ_NumVerticesGroup(gid); }
         internal static int numVertices(List<string> gids) { return gids.Sum(g => numVertices(g)); }
@@ -629,7 +641,9 @@ namespace LORBELIX
             return scan == null ? null : scan.MeshFileFullName;
         }
 
-        // ==================== TRANSFORMS ====================
+        #endregion
+
+        #region Transforms
 
         internal static bool loadGroupTransform(string gid)
         {
@@ -718,7 +732,9 @@ namespace LORBELIX
             if (group != null) copyFiles(group.listScans.Select(s => new KeyValuePair<string, string>(s.MeshBackupFileFullName, s.MeshFileFullName)), true);
         }
 
-        // ==================== EXPORT / TEXTURE ====================
+        #endregion
+
+        #region Export and texture
 
         internal static bool exportGroup(string gid, string path, string texture)
         {
@@ -739,7 +755,9 @@ namespace LORBELIX
             return Registrator.REG_ApplyTextureToVertexColours(sourceIDs.ToArray(), sourceIDs.Count, targetID, true, true);
         }
 
-        // ==================== THUMBNAILS ====================
+        #endregion
+
+        #region Thumbnails
 
         /// <summary>Makes the group's thumbnail anew and returns it as createThumbnailList does.</summary>
         internal static List<Bitmap> updateThumbnail(string gid)
@@ -773,7 +791,9 @@ namespace LORBELIX
 
         private static int clamp(float c) { return Math.Max(0, Math.Min(255, (int)(c * 255))); }
 
-        // ==================== RENDER ENTITIES ====================
+        #endregion
+
+        #region Render entities
 
         internal static void saveRenderEntity()
         {
@@ -782,6 +802,8 @@ namespace LORBELIX
         }
 
         internal static void LoadedRenderEntityToController() { renderEntityEdited = false; }
+
+        #endregion
     }
 
     /// <summary>

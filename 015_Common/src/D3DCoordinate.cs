@@ -10,6 +10,9 @@ namespace Common
     {
         private const string SLPDLLNAME = "LORBELIX3DViewer.dll";
 
+        /// <summary>The kinds of measuring entity the viewer draws; the project keeps its entities by these.</summary>
+        public enum RenderEntityType { RET_PLANE, RET_CIRCLE }
+
         [DllImport(SLPDLLNAME, CallingConvention = CallingConvention.Cdecl)]
         public static extern void CO_TranslateGroupMatrix(float x, float y, float z);
         [DllImport(SLPDLLNAME, CallingConvention = CallingConvention.Cdecl)]

@@ -207,9 +207,9 @@ namespace Common
         /// <returns></returns>
         public XmlElement SaveHeader(int version, CultureInfo culture)
         {
-            // Uses the entry assembly's name as the root tag, or this library's name where there is
-            // no entry assembly (called from unmanaged code or another application domain).
-            String name = (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Name;
+            // Uses the entry assembly's name as the root tag; the entry assembly can be null when
+            // called from unmanaged code.
+            String name = Assembly.GetEntryAssembly().GetName().Name;
             return SaveHeader(name, version, culture);
         }
 
