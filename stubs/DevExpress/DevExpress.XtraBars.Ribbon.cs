@@ -1,8 +1,8 @@
 // Stand-in for DevExpress.XtraBars.Ribbon (DevExpress WinForms): the ribbon is a WinForms control with a strip of page
 // headers over a panel that shows the groups of the selected page, each group a captioned box holding a tool strip
-// of its links (large buttons show their large glyph above the caption); the status bar is a WinForms StatusStrip of
-// links. A click on a page header selects the page, a click on a button clicks its item. Ribbon.ViewInfo gives the
-// bounds of the shown panel and groups.
+// of its links (large buttons show their large glyph above the caption), the panel scrolling sideways when the groups
+// are wider than the ribbon; the status bar is a WinForms StatusStrip of links. A click on a page header selects the
+// page, a click on a button clicks its item. Ribbon.ViewInfo gives the bounds of the shown panel and groups.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -98,7 +98,7 @@ namespace DevExpress.XtraBars.Ribbon
     public partial class RibbonControl : Control, ISupportInitialize
     {
         readonly ToolStrip header = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, RenderMode = ToolStripRenderMode.System };
-        readonly FlowLayoutPanel body = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = false, Padding = new Padding(2) };
+        readonly FlowLayoutPanel body = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true, Padding = new Padding(2) };
         readonly List<GroupBox> boxes = new List<GroupBox>();
         RibbonPage selected;
         RibbonBarItems items;

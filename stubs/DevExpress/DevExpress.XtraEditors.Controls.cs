@@ -28,25 +28,25 @@ namespace DevExpress.XtraEditors.Controls
     }
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
-    public partial class ImageListBoxItem
+    public partial class ImageListBoxItem : ListBoxItem
     {
-        public ImageListBoxItem(object value, int imageIndex) { Value = value; ImageIndex = imageIndex; }
-        public object Value { get; set; }
+        public ImageListBoxItem(object value, int imageIndex) : base(value) { ImageIndex = imageIndex; }
         public int ImageIndex { get; set; }
         public string Description { get; set; }
         public override string ToString() { return Description ?? Value?.ToString() ?? ""; }
     }
 
-    /// <summary>The items of an ImageListBoxControl, kept in the WinForms list box's own item list.</summary>
+    /// <summary>The items of an ImageListBoxControl, kept in the WinForms list box's own item list; the first item added is selected.</summary>
     public partial class ImageListBoxItemCollection : IEnumerable
     {
+        readonly ListBox owner;
         readonly ListBox.ObjectCollection items;
-        public ImageListBoxItemCollection(ListBox.ObjectCollection items) { this.items = items; }
+        public ImageListBoxItemCollection(ListBox owner) { this.owner = owner; items = owner.Items; }
         public int Count { get { return items.Count; } }
         public ImageListBoxItem this[int index] { get { return (ImageListBoxItem)items[index]; } }
         public int Add(object value) { return Add(value, -1); }
-        public int Add(object value, int imageIndex) { return items.Add(new ImageListBoxItem(value, imageIndex)); }
-        public int Add(ImageListBoxItem item) { return items.Add(item); }
+        public int Add(object value, int imageIndex) { return Add(new ImageListBoxItem(value, imageIndex)); }
+        public int Add(ImageListBoxItem item) { int i = items.Add(item); if (items.Count == 1) owner.SelectedIndex = 0; return i; }
         public void Clear() { items.Clear(); }
         public void RemoveAt(int index) { items.RemoveAt(index); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }

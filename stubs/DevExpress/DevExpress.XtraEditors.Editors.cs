@@ -99,11 +99,11 @@ namespace DevExpress.XtraEditors
         public LabelAutoSizeMode AutoSizeMode { get { return AutoSize ? LabelAutoSizeMode.Default : LabelAutoSizeMode.None; } set { AutoSize = value != LabelAutoSizeMode.None; } }
     }
 
-    /// <summary>An editor made of one WinForms control that fills it.</summary>
+    /// <summary>An editor made of one WinForms control that fills it; the control's key presses are the editor's.</summary>
     public abstract class HostEdit<T> : BaseEdit where T : Control, new()
     {
         protected readonly T Inner = new T { Dock = DockStyle.Fill };
-        protected HostEdit() { Controls.Add(Inner); }
+        protected HostEdit() { Controls.Add(Inner); Inner.KeyDown += (s, e) => OnKeyDown(e); }
         internal static void Register(string name, Type editor, Type item)
         {
             EditorRegistrationInfo.Default.Editors.Add(new EditorClassInfo(name, editor, item, typeof(BaseEditViewInfo), new BaseEditPainter(), true, null));

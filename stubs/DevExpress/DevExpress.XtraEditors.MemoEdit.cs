@@ -24,6 +24,7 @@ namespace DevExpress.XtraEditors
             Inner.Multiline = true;
             Inner.ScrollBars = ScrollBars.Vertical;
             Inner.TextChanged += (s, e) => ValueChanged();
+            Inner.Resize += (s, e) => PerformLayout(); // Mono's text box falls back to one line on a new font or handle
         }
         public override string EditorTypeName { get { return "MemoEdit"; } }
         public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
