@@ -117,7 +117,7 @@ namespace DevExpress.Utils
         Control hintControl;
         public void ShowHint(string text, Control control, ToolTipLocation location)
         {
-            if (control == null) return;
+            if (!(control?.TopLevelControl is Form)) return; // as on Windows, no hint for a control outside a shown window
             hintControl = control;
             toolTip.Show(text, control, 0, control.Height);
         }
