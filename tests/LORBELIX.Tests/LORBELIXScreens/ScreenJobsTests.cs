@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Common;
+using DevExpress.XtraBars.Ribbon;
+using PluggableScannerBase;
+using Xunit;
+using FS3DMainW = global::LORBELIX.FS3DMainW;
+
+namespace LORBELIX.Tests.LORBELIXScreens
+{
+    // Jobs of the main window and its screens, worked as a user works them, behind the licence: the window is opened as
+    // MainWindowIsCreatedShownAndClosed opens it (1600×1000), with its own project folder, and closed at the end.
+    [Collection("LORBELIXScreens")]
+    public class ScreenJobsTests
+    {
+        static readonly Assembly Program = typeof(FS3DMainW).Assembly;
+
+        static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o); }
+
+        static object Engine(string method, params object[] args) { return Program.GetType("LORBELIX.Engine").GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args); }
+
+        static IEnumerable<Control> All(Control parent) { foreach (Control c in parent.Controls) { yield return c; foreach (var k in All(c)) yield return k; } }
+
+        static void Pump() { for (int i = 0; i < 5; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); } }
+
+        // Runs the body with the main window open and a new project in it.
+        static void WithMainWindow(Action<FS3DMainW> body)
+        {
+            TestHost.Start();
+            ApplicationMonitor monitor = Utility.AppMonitor;
+            string root = Path.Combine(Path.GetTempPath(), "lorbelix-screenjobs-" + Guid.NewGuid().ToString("N"));
+            using (TestHost.UiThread())
+            {
+                Utility.AppMonitor = (ApplicationMonitor)Activator.CreateInstance(Program.GetType("LORBELIX.LORBELIXMonitor"), true);
+                var window = (FS3DMainW)Activator.CreateInstance(typeof(FS3DMainW), true);
+                try
+                {
+                    window.Size = new Size(1600, 1000);
+                    window.Show();
+                    Assert.True((bool)Engine("NewProjectPath", Path.Combine(root, "project")));
+                    Pump();
+                    body(window);
+                }
+                finally
+                {
+                    Engine("CloseProject");
+                    window.Close();
+                    Application.DoEvents();
+                    Utility.AppMonitor = monitor;
+                    try { Directory.Delete(root, true); } catch { }
+                }
+            }
+        }
+
+        [Fact]
+        public void EveryRibbonGroupCanBeReachedInA1600PixelWindow()
+        {
+            WithMainWindow(window =>
+            {
+                var ribbon = (RibbonControl)Field(window, "ribbon");
+                foreach (RibbonPage page in ribbon.Pages.Where(p => p.Visible).ToList())
+                {
+                    ribbon.SelectedPage = page;
+                    Pump();
+                    var groups = ribbon.ViewInfo.Panel.Groups;
+                    if (groups.Count == 0) continue;
+                    Rectangle panel = ribbon.ViewInfo.Panel.Bounds;
+                    Assert.True(ribbon.Right <= window.ClientSize.Width, "the ribbon is wider than the window");
+                    // the groups' panel scrolls sideways as far as its last group
+                    var scroller = (ScrollableControl)ribbon.GetChildAtPoint(new Point(panel.X + 1, panel.Y + 1));
+                    scroller.AutoScrollPosition = new Point(groups.Max(g => g.Bounds.Right), 0);
+                    Pump();
+                    var last = ribbon.ViewInfo.Panel.Groups.Last();
+                    Assert.True(panel.Contains(last.Bounds), page.Text + ": " + last.PageGroup.Text + " at " + last.Bounds + " is out of " + panel);
+                    Assert.All(groups, g => Assert.True(g.Bounds.Width <= panel.Width, g.PageGroup.Text + " is wider than the ribbon"));
+                }
+            });
+        }
+
+        [Fact]
+        public void ScanModeOpensWithAScanBoxScannerAndTheCalibrationOverride()
+        {
+            TestHost.Start();
+            string dir = Path.Combine(Path.GetTempPath(), "lorbelix-scanbox-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // the scanner as the ScanBox plug-in's CreateScanner makes it behind its licence check
+            var engine = Assembly.LoadFrom(Path.Combine(TestHost.Bin, "Scanner Modules", "ScanBox", "ScanboxEngine.dll"));
+            var scanner = (Scanner)Activator.CreateInstance(engine.GetType("ScanboxEngine.SBScanner"), "SBPlugin::10001", dir);
+            object settings = Program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
+            PropertyInfo overrideStatus = settings.GetType().GetProperty("Calibrating_Status_CheckOverride");
+            object old = overrideStatus.GetValue(settings);
+            ScannerManager.scannerList.Add(scanner);
+            overrideStatus.SetValue(settings, true);
+            try
+            {
+                WithMainWindow(window =>
+                {
+                    var scanMode = (DevExpress.XtraBars.BarButtonItem)Field(window, "barButtonItemModeScan");
+                    Assert.True(scanMode.Enabled && scanMode.Down);
+                    ((RibbonControl)Field(window, "ribbon")).SelectedPage = (RibbonPage)Field(window, "rpPostProcess");
+                    Pump();
+                    Assert.Contains(All(window), c => c.GetType().Name == "ScanSetupCtrl" && c.Visible);
+                });
+            }
+            finally
+            {
+                overrideStatus.SetValue(settings, old);
+                ScannerManager.scannerList.Remove(scanner);
+                try { Directory.Delete(dir, true); } catch { }
+            }
+        }
+
+        [Fact]
+        public void ReturnInTheAutomationCommandBoxRunsTheCommandIntoTheOutputMemo()
+        {
+            WithMainWindow(window =>
+            {
+                // as the Script editor button opens it
+                using (var form = (Form)Activator.CreateInstance(Program.GetType("LORBELIX.AutomationForm")))
+                {
+                    form.Show();
+                    Pump();
+                    Control tab = All(form).Single(c => c.GetType().Name == "AutomationTab");
+                    var command = (DevExpress.XtraEditors.TextEdit)Field(tab, "scriptRunCommandText");
+                    var output = (Control)Field(tab, "scriptOutputMemo");
+                    command.Text = "print('from the command box')";
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(command.MaskBox, new object[] { new KeyEventArgs(Keys.Return) });
+                    Pump();
+                    Assert.Contains("print('from the command box')", output.Text);
+                    // the output shows as many lines as the memo's height holds
+                    Assert.Equal(output.ClientSize.Height, output.Controls[0].Height);
+                }
+            });
+        }
+
+        [Fact]
+        public void AScannerListedInTheNewScannerWindowIsSelectedAndAddedWithOk()
+        {
+            TestHost.Start();
+            string data = global::Common.Properties.Settings.Default.Paths_ScannerData;
+            global::Common.Properties.Settings.Default.Paths_ScannerData = Path.Combine(Path.GetTempPath(), "lorbelix-newscanner-" + Guid.NewGuid().ToString("N"));
+            // a plug-in that lists its device as the ScanBox plug-in does behind its licence check
+            var plugins = (Dictionary<string, Plugin>)typeof(PluginManagerBase<Plugin>).GetField("scannerPlugins", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var plugin = new ScannerBase.ScannerBaseTestPlugin();
+            plugins["SBPlugin"] = plugins[plugin.pluginID] = plugin;
+            try
+            {
+                using (TestHost.UiThread())
+                using (var form = (Form)Activator.CreateInstance(Program.GetType("LORBELIX.ScannerNew"), true))
+                {
+                    // the scanner types the constructor lists once the licence allows them
+                    var type = (DevExpress.XtraEditors.ComboBoxEdit)Field(form, "cbScannerType");
+                    type.Properties.Items.Add(global::Common.Resources.Messages.UI_Plugin_Friendly_Name_ScanBox);
+                    type.SelectedIndex = 0;
+                    form.Show();
+                    Pump();
+                    var ok = (Control)Field(form, "okButton");
+                    Assert.True(ok.Enabled);
+                    ((Button)ok).PerformClick();
+                    Pump();
+                    Assert.NotNull(ScannerManager.GetScannerByID(plugin.scannerIDs[0]));
+                }
+            }
+            finally
+            {
+                foreach (var s in ScannerManager.scannerList.Where(s => s.scannerID.StartsWith(plugin.pluginID)).ToList()) ScannerManager.scannerList.Remove(s);
+                plugins.Remove("SBPlugin");
+                plugins.Remove(plugin.pluginID);
+                try { Directory.Delete(global::Common.Properties.Settings.Default.Paths_ScannerData, true); } catch { }
+                global::Common.Properties.Settings.Default.Paths_ScannerData = data;
+            }
+        }
+    }
+}
