@@ -1,7 +1,8 @@
 // Stand-in for the native half of SBSDKNet (the mixed-mode module's globals, Module1) and so for the scanner device
 // behind it. It presents one device on this machine (serial 10001 at 127.0.0.1), listed under the scanner type it is
 // asked for, which connects, keeps the settings and files it is given and hands back blank images and data of its
-// sizes. It computes nothing.
+// sizes. It carries a stored calibration record (the calibration file that SBScanner reads from it on connect, naming
+// the device and its camera size) until another is written. It computes nothing.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -21,7 +22,7 @@ namespace SBSDKNet
 			public double zNear, zFar, scaleX = 1, scaleY = 1, scaleZ = 1;
 			public int pattern, projectorColor, delay, fps, camWidth = 640, camHeight = 480, projWidth = 1280, projHeight = 800;
 			public int numColor = 1, numBinary = 7, numPhase = 6;
-			public byte[] calibration = new byte[0];
+			public byte[] calibration = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?>\n<calibration serial=\"10001\" imageWidth=\"640\" imageHeight=\"480\"/>\n");
 			public readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
 			public readonly HashSet<SBSDK.SBScannerEventTypes> events = new HashSet<SBSDK.SBScannerEventTypes>();
 		}

@@ -2,8 +2,10 @@
  * (LORBELIX3DViewer.dll) that PluggableScannerBase's Calibration and Meshing call.
  * Plain: it computes no geometry and detects nothing. Calls whose whole point is simple file work
  * (copy a calibration, import a mesh or marker file, combine HDR images) do that work; merging succeeds
- * without computing (its output is its input copied); calls that would compute (board detection,
- * calibration, correspondence maps, meshing) report failure and write nothing. */
+ * without computing (its output is its input copied), and so do a lens capture's projector image, the
+ * correspondence map (an empty map file) and its mesh (an empty point cloud), each written for the next step
+ * to read; calls that would compute (board detection, calibration, other meshing) report failure and write
+ * nothing. */
 #include <stdio.h>
 #include <string.h>
 #include <stdlib.h>
@@ -13,6 +15,15 @@ static int sb_exists(const char *f) {
     if (!fp) return 0;
     fclose(fp);
     return 1;
+}
+
+/* Writes an empty file, or with ply set an empty point cloud (binary PLY without vertices). */
+static int sb_write(const char *f, int ply) {
+    FILE *fp = f ? fopen(f, "wb") : NULL;
+    if (!fp) return 0;
+    if (ply) fprintf(fp, "ply\nformat binary_little_endian 1.0\nelement vertex 0\nproperty float x\nproperty float y\n"
+                         "property float z\nend_header\n");
+    return fclose(fp) == 0;
 }
 
 static int sb_copy(const char *in, const char *out) {
@@ -35,7 +46,10 @@ int CC_PreCalibrate(int camID, const char **calIn, int nImgs, int imgH, int imgW
 int CC_PostCalibrate(const char **calIn1, const char **calIn2, int nImgs, int nH, int nW, float grid,
                      int fixIntrinsic, const char *outFile) { return 0; }
 int CC_PrepTextureCalib(const char *calFileIn, const char *calFileOut) { return sb_copy(calFileIn, calFileOut); }
-int CC_GenerateProjectorImage(const char **imageNames, int numBinary, int numPhase, const char *out) { return -1; }
+/* The projector's view (0 = success) is not decoded from the patterns: it is the first (black) pattern's image. */
+int CC_GenerateProjectorImage(const char **imageNames, int numBinary, int numPhase, const char *out) {
+    return imageNames && sb_copy(imageNames[0], out) ? 0 : -1;
+}
 int CC_StereoTraceBoards(const char *calib, const char **calIn1, const char **calIn2, int nImgs, int nH, int nW,
                          float grid, const char **pointsOut) { return -1; }
 float CC_EvalBoards(const char **boardNames, int nImgs, int nH, int nW, float grid, float *eval) { return -1.0f; }
@@ -60,13 +74,19 @@ int CC_HDRCombine(const char **imageNames, int nImages, int nScans, int nGray, i
 }
 int CC_CorrMapDuo(const char **cam1, const char **cam2, int nImages, int nGray, int nPhase, int nWide,
                   float contrastTol, float gammaTol, const char *calib, float degStepTol, int snapDistOffset,
-                  int hotPixelCorrection, int widePhaseBlurRadius, const char *corrImgName) { return 0; }
+                  int hotPixelCorrection, int widePhaseBlurRadius, const char *corrImgName) {
+    return sb_exists(calib) && sb_write(corrImgName, 0);
+}
 int CC_CorrMapSingle(const char **cam1, int nImages, int nGray, int nPhase, int nWide, float contrastTol,
                      float gammaTol, const char *calib, float degStepTol, int snapDistOffset, int hotPixelCorrection,
-                     int width, int widePhaseBlurRadius, const char *corrImgName) { return 0; }
+                     int width, int widePhaseBlurRadius, const char *corrImgName) {
+    return sb_exists(calib) && sb_write(corrImgName, 0);
+}
 int CC_MeshCorrMap(const char *corrImgName, const char *calib, float minDepth, float maxDepth, int nSmooth,
                    int kSize, int filterType, int nErode, float smallCompTol, float degTriTol, float sx, float sy,
-                   float sz, float decimation, int pointsOnly, int pointsFiltered, const char *meshFileName) { return 0; }
+                   float sz, float decimation, int pointsOnly, int pointsFiltered, const char *meshFileName) {
+    return sb_exists(corrImgName) && sb_write(meshFileName, 1);
+}
 int CC_SaveDepthMapFromPointCloud(const char *meshFileName, const char *depthFileName, float scale) { return 0; }
 /* In-place filters leave the file as it is. */
 int CC_PointCloudMedianSmoothing(const char *meshFileName, int knn) { return sb_exists(meshFileName); }

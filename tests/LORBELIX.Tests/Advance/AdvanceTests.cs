@@ -138,8 +138,8 @@ namespace LORBELIX.Tests.Advance
 
                 Assert.False(scan.Process(Scan.GenerateType.MESH, true, true));   // not calibrated yet
                 File.WriteAllText(scan.calibrationFileFullName, "<calibration/>");
-                bool processed = scan.Process(Scan.GenerateType.MESH, true, true);
-                Assert.Equal(File.Exists((string)scan.MeshFileFullName), processed);
+                Assert.True(scan.Process(Scan.GenerateType.MESH, true, true));
+                Assert.True(File.Exists((string)scan.MeshFileFullName));
             }
             finally { scanner.Disconnect(); }
         }

@@ -56,14 +56,6 @@ namespace LORBELIX.Tests.Scanbox
             return Plugin.CreateScan(dir);
         }
 
-        // The device itself, reached through the SDK as the factory tools do.
-        public static dynamic Device()
-        {
-            dynamic sb = Activator.CreateInstance(Type.GetType("SBSDKNet.SB, SBSDKNet"));
-            Assert.True(sb.connectDevice("127.0.0.1"));
-            return sb;
-        }
-
         public object Script(string name, params object[] args)
         {
             return Plugin.GetMethods().Single(m => m.Name == name).Invoke(null, args);
@@ -98,16 +90,15 @@ namespace LORBELIX.Tests.Scanbox
                 .Invoke(null, new object[] { Enum.Parse(Type.GetType("SBSDKNet.SBScannerType, SBSDKNet"), "BlueIndiDrone70") });
             Assert.Equal(new List<uint> { 10001 }, ids);
 
-            // the device carries its calibration; connecting brings it into the scanner's folder
-            byte[] calibration = Encoding.UTF8.GetBytes("<calibration serial=\"10001\"/>");
-            dynamic device = ScanboxFixture.Device();
-            Assert.True(device.writeCalibration(calibration, calibration.Length));
-            device.disconnect();
-
+            // the device carries its calibration; connecting brings it into the scanner's folder, so the program counts
+            // the scanner as connected
             dynamic scanner = fx.NewScanner("10001", "127.0.0.1");
             Assert.False(scanner.IsCalibrated());
+            Assert.False((bool)Jobs.JobsFixture.Call("Engine", "IsScannerConnected", (string)scanner.ScannerName));
             Assert.True(scanner.Connect());
-            Assert.Equal(calibration, File.ReadAllBytes((string)scanner.calibrationFullName));
+            byte[] calibration = File.ReadAllBytes((string)scanner.calibrationFullName);
+            Assert.Contains("serial=\"10001\"", Encoding.UTF8.GetString(calibration));
+            Assert.True((bool)Jobs.JobsFixture.Call("Engine", "IsScannerConnected", (string)scanner.ScannerName));
             Assert.Equal("10001", scanner.Serial);
             Assert.Equal("Carbon", scanner.Model);
             Assert.True(scanner.IsFirmwareSameOrAbove("4.2.5"));
@@ -131,9 +122,9 @@ namespace LORBELIX.Tests.Scanbox
             Assert.All(scan.ScanImageNamesFullPath, images => { Assert.Equal(15, images.Count); Assert.All(images, f => Assert.True(File.Exists(f))); });
             Assert.Equal(calibration, File.ReadAllBytes(scan.calibrationFileFullName));
 
-            // the correspondence map and the mesh are the native library's work, which its stand-in does not do
-            bool processed = scan.Process(Scan.GenerateType.Generate, false, true);
-            Assert.Equal(File.Exists(scan.MeshFileFullName), processed);
+            // the correspondence map and the mesh (empty: the native library's stand-in computes none)
+            Assert.True(scan.Process(Scan.GenerateType.Generate, false, true));
+            Assert.True(File.Exists(scan.MeshFileFullName));
             Assert.True(scan.Process(Scan.GenerateType.Video, false, true));
 
             Assert.True(scanner.Disconnect());
@@ -146,11 +137,6 @@ namespace LORBELIX.Tests.Scanbox
         {
             dynamic scanner = fx.NewScanner("10001");
             Assert.True(scanner.Connect());
-            if (!scanner.IsCalibrated())
-            {
-                Directory.CreateDirectory((string)scanner.calibrationFullPath);
-                File.WriteAllText((string)scanner.calibrationFullName, "<calibration/>");
-            }
             Assert.True(scanner.SetExposure(10.0));
             Assert.True(scanner.SetExposureSize(30.0));
 
