@@ -479,7 +479,8 @@ namespace PluginRotaryCX
         {
             try
             {
-                string Line = port.ReadExisting();
+                // Mono's ReadExisting waits for the read timeout and throws when nothing is waiting; Windows reads nothing
+                string Line = Type.GetType("Mono.Runtime") != null && port.BytesToRead == 0 ? "" : port.ReadExisting();
                 if (Line.Contains(@"CR+EVENT=TB_END;") || Line.Contains(@"FWV="))
                 {
                     port.DiscardInBuffer();

@@ -153,7 +153,8 @@ namespace LORBELIX.Tests.Rotary
                 Thread move = new Thread(() => moved = PluginManagerRotary.Move(1, 45));
                 move.Start();
                 Assert.True(Wait(() => cx.Received("CT+START(0,1,0,45,1,1);")));
-                Thread.Sleep(300);
+                // longer than the port's read timeout: the move waits for the table, however long
+                Thread.Sleep(1500);
                 Assert.True(move.IsAlive);
 
                 PluginManagerRotary.Stop();
