@@ -35,7 +35,8 @@ namespace AdvanceUI
             comboType.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             comboType.Properties.Items.AddRange(Makes);
             listCameras.SetBounds(8, 36, 314, 170);
-            listCameras.DisplayMember = "description";
+            listCameras.FormattingEnabled = true;
+            listCameras.Format += (o, e) => e.Value = ((CameraInformation)e.ListItem).description;
             buttonOK.SetBounds(162, 216, 75, 26);
             buttonCancel.SetBounds(247, 216, 75, 26);
             Controls.AddRange(new Control[] { comboType, listCameras, buttonOK, buttonCancel });

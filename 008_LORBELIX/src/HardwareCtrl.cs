@@ -298,6 +298,8 @@ namespace LORBELIX
                     return;
                   }
                 ownerSplitter.PanelVisibility = SplitPanelVisibility.Both;
+                if( System.Type.GetType("Mono.Runtime") != null )            // Mono's splitter drops a position set while a panel is collapsed
+                  ownerSplitter.SplitterPosition = ownerSplitter.Width - partsWidth;
 
 
                 Control parent = this;

@@ -172,5 +172,24 @@ namespace LORBELIX.Tests.AdvanceUI
                 Release(scanner);
             }
         }
+
+        // The camera picker lists each camera of the chosen make by its description.
+        [Fact]
+        public void CameraSelect_ListsTheCamerasOfAMakeByTheirDescriptions()
+        {
+            Assembly ui = Assembly.LoadFrom(Path.Combine(AdvanceFixture.PluginFolder, "AdvanceUI.dll"));
+            using (var select = (Form)Activator.CreateInstance(ui.GetType("AdvanceUI.CameraSelect", true)))
+            {
+                select.Show();
+                Pump();
+                var make = Descendants(select).OfType<ComboBoxEdit>().Single();
+                make.SelectedIndex = make.Properties.Items.IndexOf("Spinnaker");
+                Pump();
+                var list = Descendants(select).OfType<ListBox>().Single();
+                var descriptions = ((IEnumerable<dynamic>)fx.Call("AdvancePlugin", "GetCameraList", "Spinnaker")).Select(c => (string)c.description).ToList();
+                Assert.NotEmpty(descriptions);
+                Assert.Equal(descriptions, list.Items.Cast<object>().Select(list.GetItemText));
+            }
+        }
     }
 }

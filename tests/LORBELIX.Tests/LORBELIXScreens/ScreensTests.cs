@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using LORBELIX.Tests.ScannerBaseUI;
+using PluggableScannerBase;
+using PluggableScannerBaseUI;
 using Xunit;
 
 namespace LORBELIX.Tests.LORBELIXScreens
@@ -102,6 +106,70 @@ namespace LORBELIX.Tests.LORBELIXScreens
             OpenAll(S("LicenseForm", false), S("Details"), S("Splash"), S("AutomationForm"), S("ProjectNew"), S("ProjectOpen"),
                 S("ScannerNew"), S("ScannerDetail"), S("ScanDetail"), S("FinalizeForm", false, false, false), S("GlobalScaleForm"),
                 S("RotaryCalibrationForm"), S("RotarySettings"), S("HandheldCutplaneForm", new float[] { 0, 0, 1 }, 0f));
+        }
+
+        static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o); }
+
+        // The export menu's types: a click makes the type the one that "Export selected scans" writes, and only its item
+        // stays checked.
+        [Fact]
+        public void ExportTypeMenuChoosesTheExportedType()
+        {
+            object settings = Program.GetType("LORBELIX.Properties.Settings", true).GetProperty("Default").GetValue(null);
+            PropertyInfo ext = settings.GetType().GetProperty("_ExportSelectedExts");
+            object old = ext.GetValue(settings);
+            var window = (Form)Make("FS3DMainW");
+            try
+            {
+                window.Show();
+                Application.DoEvents();
+                var obj = (DevExpress.XtraBars.BarCheckItem)Field(window, "barCheckExportOBJ");
+                obj.PerformClick();
+                Assert.Equal(".obj", ext.GetValue(settings));
+                ((DevExpress.XtraBars.BarCheckItem)Field(window, "barCheckExportSTL")).PerformClick();
+                Assert.Equal(".stl", ext.GetValue(settings));
+                Assert.False(obj.Down);
+            }
+            finally
+            {
+                window.Close();
+                Application.DoEvents();
+                ext.SetValue(settings, old);
+            }
+        }
+
+        // A scanner's live pane opens beside the project as wide as the scanner's live control is.
+        [Fact]
+        public void ScannersLivePaneOpensAtItsWidth()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "lorbelix-live-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(root, "plugins", "ScannerBaseUITest");
+            Directory.CreateDirectory(folder);
+            File.Copy(typeof(ScannerBaseUITestPluginUI).Assembly.Location, Path.Combine(folder, "ScannerBaseUITestPluginUI.dll"));
+            Assert.True(PluginManagerUI.Init(Path.Combine(root, "plugins")));
+            var scanner = new FrameScanner("ScannerBaseUITestPlugin::1", Path.Combine(root, "scanner"));
+            ScannerManager.scannerList.Add(scanner);
+            var form = new Form { ClientSize = new System.Drawing.Size(1600, 800) };
+            try
+            {
+                var main = (global::LORBELIX.MainCtrl)Make("MainCtrl");
+                main.Dock = DockStyle.Fill;
+                form.Controls.Add(main);
+                form.Show();
+                main.Init();
+                main.MenuBarVisible = true;
+                Application.DoEvents();
+                LiveCtrl live = ((Control)Field(main, "hardwareCtrl")).Controls.OfType<LiveCtrl>().Single();
+                // the plug-in's LiveCtrl keeps a control's default width, 150
+                Assert.True(live.Visible && live.Width >= 150, "live pane: " + live.Size);
+            }
+            finally
+            {
+                form.Close();
+                Application.DoEvents();
+                ScannerManager.scannerList.Remove(scanner);
+                try { Directory.Delete(root, true); } catch { }
+            }
         }
     }
 }
