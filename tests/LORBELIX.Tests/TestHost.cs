@@ -49,6 +49,13 @@ namespace LORBELIX.Tests
                     EngineHandler.MainThread = Thread.CurrentThread;
                 }
                 typeof(global::LORBELIX.CommandLineParser).Assembly.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
+                // Engine.init registers the settings (ApplicationSettings.Build) before any screen can save them: under Mono a save
+                // that does not pass Common's KeepValues leaves the object's unread settings empty
+                Assembly program = typeof(global::LORBELIX.CommandLineParser).Assembly;
+                program.GetType("LORBELIX.Properties.ApplicationSettings").GetMethod("Build").Invoke(null, null);
+                // the main window deletes Path.GetTempPath() + Paths_GeomagicTempFolder on closing: a folder of this run's
+                object settings = program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
+                settings.GetType().GetProperty("Paths_GeomagicTempFolder").SetValue(settings, "lorbelix-testhost-" + Guid.NewGuid().ToString("N") + "/GeomagicTemp");
                 started = true;
             }
         }

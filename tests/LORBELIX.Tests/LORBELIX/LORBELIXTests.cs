@@ -111,20 +111,22 @@ namespace LORBELIX.Tests.LORBELIX
         public void SettingsReadAndNotAssignedKeepTheirValuesAfterTheProgramsSaves()
         {
             Assembly program = typeof(CommandLineParser).Assembly;
-            // LORBELIX's settings, saved as the program saves them all (ApplicationSettings.Save over what Build registered)
+            // LORBELIX's settings, saved as the program saves them all (ApplicationSettings.Save over what Build registered);
+            // a setting that nothing assigns reads its default before and after
             Type applicationSettings = program.GetType("LORBELIX.Properties.ApplicationSettings");
             applicationSettings.GetMethod("Build").Invoke(null, null);
             Type type = program.GetType("LORBELIX.Properties.Settings");
             var settings = (System.Configuration.ApplicationSettingsBase)type.GetProperty("Default").GetValue(null);
-            string exts = (string)settings["_ExportSelectedExts"];
-            Assert.NotEqual("", exts);
+            object ext = settings.Properties["Global_DefaultMeshExt"].DefaultValue;
+            Assert.Equal(ext, settings["Global_DefaultMeshExt"]);
             applicationSettings.GetMethod("Save").Invoke(null, null);
-            Assert.Equal(exts, ((System.Configuration.ApplicationSettingsBase)Activator.CreateInstance(type, true))["_ExportSelectedExts"]);
+            Assert.Equal(ext, ((System.Configuration.ApplicationSettingsBase)Activator.CreateInstance(type, true))["Global_DefaultMeshExt"]);
 
             // Common's, saved by the culture set-up of the program's start when no culture is stored
-            global::Common.Properties.Settings.Default._Global_Culture = "";
-            string formats = global::Common.Properties.Settings.Default.Global_ImageFormats;
-            Assert.NotEqual("", formats);
+            var common = global::Common.Properties.Settings.Default;
+            object formats = common.Properties["Global_ImageFormats"].DefaultValue;
+            Assert.Equal(formats, common.Global_ImageFormats);
+            common._Global_Culture = "";
             program.GetType("LORBELIX.Program").GetMethod("SetDefaultCulture", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             Assert.Equal(formats, new global::Common.Properties.Settings().Global_ImageFormats);
         }
