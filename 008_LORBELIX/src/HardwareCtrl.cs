@@ -298,8 +298,6 @@ namespace LORBELIX
                     return;
                   }
                 ownerSplitter.PanelVisibility = SplitPanelVisibility.Both;
-                if( System.Type.GetType("Mono.Runtime") != null )            // Mono's splitter drops a position set while a panel is collapsed
-                  ownerSplitter.SplitterPosition = ownerSplitter.Width - partsWidth;
 
 
                 Control parent = this;

@@ -194,10 +194,11 @@ namespace DevExpress.XtraEditors
     public partial class SplitContainerControl : SplitContainer
     {
         public bool Horizontal { get { return Orientation == Orientation.Vertical; } set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; } }
+        int? position; // the position last asked for: a collapsed panel that shows again finds it there
         public int SplitterPosition
         {
             get { return SplitterDistance; }
-            set { int size = Horizontal ? Width : Height; if (size > Panel1MinSize + Panel2MinSize + SplitterWidth) SplitterDistance = Math.Max(Panel1MinSize, Math.Min(size - Panel2MinSize - SplitterWidth, value)); }
+            set { position = value; int size = Horizontal ? Width : Height; if (size > Panel1MinSize + Panel2MinSize + SplitterWidth) SplitterDistance = Math.Max(Panel1MinSize, Math.Min(size - Panel2MinSize - SplitterWidth, value)); }
         }
         public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
     }

@@ -75,8 +75,11 @@ namespace DevExpress.XtraEditors
             get { return Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; }
             set
             {
+                bool collapsed = Panel1Collapsed || Panel2Collapsed;
                 Panel1Collapsed = value == SplitPanelVisibility.Panel2;
                 Panel2Collapsed = value == SplitPanelVisibility.Panel1;
+                // as DevExpress keeps it (Mono's SplitContainer drops a position set while a panel is collapsed)
+                if (collapsed && value == SplitPanelVisibility.Both && position.HasValue) SplitterPosition = position.Value;
             }
         }
     }
