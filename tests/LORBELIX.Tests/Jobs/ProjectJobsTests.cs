@@ -25,6 +25,8 @@ namespace LORBELIX.Tests.Jobs
 
             Assert.Equal("true", fx.Q("LoadProject('named')"));
             Assert.Equal("1", fx.Q("GetAllGroups().Count"));
+            // the imported scan keeps the type that the import set after its first save
+            Assert.Equal(Utility.Type3D3Files.IFS, ((ScanGroup)JobsFixture.Call("Project", "getGroup", gid)).listScans[0].type3D3File);
             Assert.Equal("true", fx.Q("LoadGroup('" + gid + "')"));
             Assert.Equal("8 12", fx.Q("select(2, GetMeshDetails('" + gid + "')) .. ' ' .. select(3, GetMeshDetails('" + gid + "'))"));
 
@@ -32,20 +34,6 @@ namespace LORBELIX.Tests.Jobs
             Assert.Equal("true", fx.Q("DeleteProject('named')"));
             Assert.False(Directory.Exists(Path.Combine(Paths.ProjectDataPath, "named")));
             Assert.Equal("false", fx.Q("LoadProject('named')"));
-        }
-
-        [Fact]
-        public void AnImportedScanKeepsItsTypeThroughSaveCloseAndReopen()
-        {
-            string mesh = fx.Mesh("typed.ply", 4, 2);
-            Assert.Equal("true", fx.Q("NewProject('typed')"));
-            string gid = fx.Q("Import(" + fx.Lua(mesh) + ", false)");
-            Assert.Equal("true", fx.Q("SaveProject()"));
-            Assert.Equal("true", fx.Q("CloseProject()"));
-            Assert.Equal("true", fx.Q("LoadProject('typed')"));
-            var group = (ScanGroup)JobsFixture.Call("Project", "getGroup", gid);
-            Assert.Equal(Utility.Type3D3Files.IFS, group.listScans[0].type3D3File);
-            Assert.Equal("true", fx.Q("CloseProject()"));
         }
 
         [Fact]
