@@ -25,10 +25,12 @@ namespace LORBELIX.Tests
             lock (gate)
             {
                 if (started) return;
+                // this run's folder in the temp folder: the host and the main window's temp folder go there
+                string run = "lorbelix-testhost-" + Guid.NewGuid().ToString("N");
                 if (Assembly.GetEntryAssembly() == null)
                 {
                     // a host with an empty Main, run once in this domain, becomes its entry assembly
-                    string dir = Path.Combine(Path.GetTempPath(), "lorbelix-testhost-" + Guid.NewGuid().ToString("N"));
+                    string dir = Path.Combine(Path.GetTempPath(), run);
                     Directory.CreateDirectory(dir);
                     var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(dir, "LORBELIX.Tests.Host.exe") };
                     new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "static class Host { static void Main() { } }");
@@ -48,14 +50,14 @@ namespace LORBELIX.Tests
                     EngineHandler.SyncContext = new SynchronizationContext();
                     EngineHandler.MainThread = Thread.CurrentThread;
                 }
-                typeof(global::LORBELIX.CommandLineParser).Assembly.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
+                Assembly program = typeof(global::LORBELIX.CommandLineParser).Assembly;
+                program.GetType("LORBELIX.ScriptManager").GetMethod("Init").Invoke(null, null);
                 // Engine.init registers the settings (ApplicationSettings.Build) before any screen can save them: under Mono a save
                 // that does not pass Common's KeepValues leaves the object's unread settings empty
-                Assembly program = typeof(global::LORBELIX.CommandLineParser).Assembly;
                 program.GetType("LORBELIX.Properties.ApplicationSettings").GetMethod("Build").Invoke(null, null);
-                // the main window deletes Path.GetTempPath() + Paths_GeomagicTempFolder on closing: a folder of this run's
+                // the main window makes and, on closing, deletes the temp folder Path.GetTempPath() + Paths_GeomagicTempFolder
                 object settings = program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
-                settings.GetType().GetProperty("Paths_GeomagicTempFolder").SetValue(settings, "lorbelix-testhost-" + Guid.NewGuid().ToString("N") + "/GeomagicTemp");
+                settings.GetType().GetProperty("Paths_GeomagicTempFolder").SetValue(settings, run + "/GeomagicTemp");
                 started = true;
             }
         }

@@ -25,9 +25,6 @@ namespace LORBELIX.Tests.LORBELIX
             Assembly program = typeof(CommandLineParser).Assembly;
             TestHost.Start(); // ScriptManager.Init
             program.GetType("LORBELIX.Engine").GetMethod("RegisterScripts", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
-            // the main window makes and, on closing, deletes the temp folder Path.GetTempPath() + Paths_GeomagicTempFolder: here one of ours
-            object settings = program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings.GetType().GetProperty("Paths_GeomagicTempFolder").SetValue(settings, Path.GetFileName(Root) + "/GeomagicTemp");
         }
 
         // A command as the command line and IPC clients hand it in
