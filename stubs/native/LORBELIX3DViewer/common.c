@@ -70,6 +70,12 @@ FILE *viewer_fopen(const char *name, const char *mode)
   return f;
 }
 
+/* The header of a binary PLY point cloud of n points (x, y, z floats), as the meshes of this stand-in are written. */
+void viewer_ply_points(FILE *f, long n)
+{
+  fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\nproperty float z\nend_header\n", n);
+}
+
 /* ---- mesh file queries ---- */
 typedef struct { long points, faces, normals; int ok; } CC_Counts;
 

@@ -8,6 +8,7 @@
 #include <string.h>
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+void viewer_ply_points(FILE *f, long n); /* common.c */
 
 int CC_CreateRawIFS(const char *rawIFS, int width, int height, double xOffset, double xResolution, double yOffset,
                     double yResolution, double zOffset, double zResolution, const short *zValues, int generateUvs,
@@ -18,8 +19,7 @@ int CC_CreateRawIFS(const char *rawIFS, int width, int height, double xOffset, d
   if (!f) return 0;
   long n = 0, i, count = (long)width * height;
   for (i = 0; i < count; i++) if (zValues[i] != -32768) n++;
-  fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\n"
-             "property float z\nend_header\n", n);
+  viewer_ply_points(f, n);
   for (i = 0; i < count; i++) {
     if (zValues[i] == -32768) continue;
     float v[3] = { (float)(xOffset + (i % width) * xResolution), (float)(yOffset + (i / width) * yResolution),

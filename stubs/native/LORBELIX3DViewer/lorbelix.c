@@ -54,6 +54,7 @@ static char *lx_path(const char *p)
 }
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+void viewer_ply_points(FILE *f, long n); /* common.c */
 
 static int lx_read_matrix(const char *file, double *m)
 {
@@ -465,7 +466,7 @@ static int lx_write_meshes(const char **files, int n, const char *out)
   free(p);
   if (!f) return 0;
   if (i)
-    fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\nproperty float z\nend_header\n", points);
+    viewer_ply_points(f, points);
   for (i = 0; i < n; i++)
     if ((in = viewer_fopen(files[i], "rb"))) {
       while ((k = fread(buf, 1, sizeof buf, in)) > 0) fwrite(buf, 1, k, f);

@@ -10,6 +10,8 @@
 #include <string.h>
 #include <stdlib.h>
 
+void viewer_ply_points(FILE *f, long n); /* common.c */
+
 static int sb_exists(const char *f) {
     FILE *fp = f ? fopen(f, "rb") : NULL;
     if (!fp) return 0;
@@ -21,8 +23,7 @@ static int sb_exists(const char *f) {
 static int sb_write(const char *f, int ply) {
     FILE *fp = f ? fopen(f, "wb") : NULL;
     if (!fp) return 0;
-    if (ply) fprintf(fp, "ply\nformat binary_little_endian 1.0\nelement vertex 0\nproperty float x\nproperty float y\n"
-                         "property float z\nend_header\n");
+    if (ply) viewer_ply_points(fp, 0);
     return fclose(fp) == 0;
 }
 
@@ -126,8 +127,7 @@ int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *ma
     if (!sb_copy(markerIn, markerOut) || !(in = fopen(markerIn, "r"))) return -1;
     while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) n++;
     if (!markerMeshOut || !(out = fopen(markerMeshOut, "wb"))) { fclose(in); return -1; }
-    fprintf(out, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\n"
-                 "property float z\nend_header\n", n);
+    viewer_ply_points(out, n);
     rewind(in);
     while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) fwrite(v, sizeof v, 1, out);
     fclose(in);
