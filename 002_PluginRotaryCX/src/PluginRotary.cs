@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO.Ports;
+using Common;
 using System.Linq;
 using System.Threading;
 using System.Text;
@@ -525,7 +526,7 @@ namespace PluginRotaryCX
                 byte[] buffer = new byte[16];
                 // A single read of up to 16 bytes after the pause. A reply that does not start
                 // with "CR+OK;" fails the test.
-                int nbytes = port.Read(buffer, 0, buffer.Length);
+                int nbytes = port.WaitForInput().Read(buffer, 0, buffer.Length);
                 string resp = Encoding.ASCII.GetString(buffer, 0, nbytes);
                 if (resp.StartsWith(@"CR+OK;"))
                     return true;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.IO.Ports;
+using Common;
 using System.Windows.Forms;
 
 using System.Threading;
@@ -283,10 +284,10 @@ namespace PluginRotaryAA
                 // The pause gives the device time to answer before ReadLine, which waits at most
                 // ReadTimeout.
                 Thread.Sleep(commandTimeout);
-                string buf = port.ReadLine();
+                string buf = port.WaitForInput().ReadLine();
                 // The second line of the reply is read and dropped so it is not taken as the
                 // answer to the next command.
-                port.ReadLine();
+                port.WaitForInput().ReadLine();
 
                 if (buf.StartsWith("SMS"))
                     return true;
@@ -303,7 +304,7 @@ namespace PluginRotaryAA
             {
                 write("@0VT2" + endChar);
                 Thread.Sleep(commandTimeout);
-                string buf = port.ReadLine();
+                string buf = port.WaitForInput().ReadLine();
 
                 if (buf.StartsWith("123"))
                     return true;
@@ -319,19 +320,19 @@ namespace PluginRotaryAA
             {
                 write("@0VA2" + endChar);
                 Thread.Sleep(commandTimeout);
-                defaultSetting.accel = Double.Parse(port.ReadLine());
+                defaultSetting.accel = Double.Parse(port.WaitForInput().ReadLine());
 
                 write("@0VB2" + endChar);
                 Thread.Sleep(commandTimeout);
-                defaultSetting.baseSpeed = Double.Parse(port.ReadLine());
+                defaultSetting.baseSpeed = Double.Parse(port.WaitForInput().ReadLine());
 
                 write("@0VM2" + endChar);
                 Thread.Sleep(commandTimeout);
-                defaultSetting.maxSpeed = Double.Parse(port.ReadLine());
+                defaultSetting.maxSpeed = Double.Parse(port.WaitForInput().ReadLine());
 
                 write("@0VN2" + endChar);
                 Thread.Sleep(commandTimeout);
-                defaultSetting.stepsturn = Int32.Parse(port.ReadLine());
+                defaultSetting.stepsturn = Int32.Parse(port.WaitForInput().ReadLine());
 
                 return true;
             }
@@ -424,7 +425,7 @@ namespace PluginRotaryAA
             write("@0!" + endChar);
             Thread.Sleep(commandTimeout);
 
-            string buf = port.ReadLine();
+            string buf = port.WaitForInput().ReadLine();
             // Int32.Parse throws if the reply is not an integer.
             return Int32.Parse(buf);
         }

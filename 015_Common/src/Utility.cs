@@ -772,6 +772,23 @@ namespace Common
                 return false;
             }
         }
+        /// <summary>
+        /// Returns the port once input waits, or throws TimeoutException after its ReadTimeout, as its read would.
+        /// Mono's read restarts its whole timeout each time a signal interrupts the wait, as the garbage collector's
+        /// thread suspension does, so while another thread allocates it never times out; on Mono the first byte is
+        /// waited for here. Elsewhere it returns the port at once.
+        /// </summary>
+        public static System.IO.Ports.SerialPort WaitForInput(this System.IO.Ports.SerialPort port)
+        {
+            if (Type.GetType("Mono.Runtime") == null || port.ReadTimeout == System.IO.Ports.SerialPort.InfiniteTimeout) return port;
+            System.Diagnostics.Stopwatch waited = System.Diagnostics.Stopwatch.StartNew();
+            while (port.BytesToRead == 0)
+            {
+                if (waited.ElapsedMilliseconds >= port.ReadTimeout) throw new TimeoutException();
+                System.Threading.Thread.Sleep(1);
+            }
+            return port;
+        }
     }
 }
 #pragma warning restore IDE1006 // Naming Styles

@@ -53,7 +53,7 @@ namespace AdvanceEngine {
 				try {
 					sPort.Open();
 					sPort.Write("RBconnect" + "\n");
-					String aResponse = sPort.ReadLine();
+					String aResponse = sPort.WaitForInput().ReadLine();
 					if (aResponse.StartsWith("RBS_")) {
 						projectorID.id = aResponse.Substring("RBS_".Length); // Look for a prefix, and remove
 						projectorID.comPort = portName;
@@ -331,7 +331,7 @@ namespace AdvanceEngine {
 
 			mSPort.Write(serialCommand);
 			try {
-				aResponse = mSPort.ReadLine();
+				aResponse = mSPort.WaitForInput().ReadLine();
 			} catch {
 				return false;
 			}

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Common;
-using Microsoft.Win32;
 using PluggableScannerBase;
 using Xunit;
 
@@ -22,9 +21,6 @@ namespace LORBELIX.Tests.Advance
         public readonly string Root = Path.Combine(Path.GetTempPath(), "advance-tests-" + Guid.NewGuid().ToString("N"));
         public readonly Plugin Plugin;
         public readonly Assembly Engine;
-        // The SDK installs the engine checks for before it uses a Spinnaker, FlyCapture2 or pylon camera
-        static readonly string[] SdkKeys = { @"SOFTWARE\Point Grey Research, Inc.\Spinnaker", @"SOFTWARE\Point Grey Research, Inc.\FlyCapture2", @"SOFTWARE\Basler\pylon" };
-        readonly List<string> addedKeys = new List<string>();
         readonly IDisposable mainThread;
 
         public AdvanceFixture()
@@ -32,13 +28,6 @@ namespace LORBELIX.Tests.Advance
             // The program's UI thread: the engine's calls run inline (other tests may have left their own context)
             mainThread = TestHost.MainThread();
             Directory.CreateDirectory(Root);
-            foreach (string key in SdkKeys)
-                if (Registry.LocalMachine.OpenSubKey(key) == null)
-                {
-                    using (RegistryKey k = Registry.LocalMachine.CreateSubKey(key))
-                        k.SetValue("InstallDir", PluginFolder);
-                    addedKeys.Add(key);
-                }
             Engine = Assembly.LoadFrom(Path.Combine(PluginFolder, "AdvanceEngine.dll"));
             Plugin = (Plugin)Engine.CreateInstance(Engine.GetExportedTypes().Single(t => typeof(Plugin).IsAssignableFrom(t)).FullName);
         }
@@ -55,8 +44,6 @@ namespace LORBELIX.Tests.Advance
         {
             Plugin.Exit();
             mainThread.Dispose();
-            foreach (string key in addedKeys)
-                Registry.LocalMachine.DeleteSubKeyTree(key, false);
             try { Directory.Delete(Root, true); } catch { }
         }
     }

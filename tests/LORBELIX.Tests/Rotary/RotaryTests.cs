@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Common;
 using Common.Resources;
@@ -164,15 +165,24 @@ namespace LORBELIX.Tests.Rotary
         }
 
         [Fact]
-        public void CX_DeviceThatDoesNotAnswerIsNotConnected()
+        public void CX_DeviceThatDoesNotAnswerIsNotConnected_EvenWhileAnotherThreadAllocates()
         {
-            using (FakeDevice cx = CX(answers: false))
+            // The garbage collector interrupts a waiting serial read on each collection
+            bool allocating = true;
+            new Thread(() => { while (allocating) GC.KeepAlive(new byte[100000]); }).Start();
+            try
             {
-                Select(Messages.RotaryDriver_CX, cx, "PluginRotaryCX");
-                Assert.False(PluginManagerRotary.IsConnected());
-                Assert.False(PluginManagerRotary.Rotate(1, 10));
-                Assert.False(PluginManagerRotary.GetCurrAngle(1, out _));
+                using (FakeDevice cx = CX(answers: false))
+                {
+                    Select(Messages.RotaryDriver_CX, cx, "PluginRotaryCX");
+                    Task<bool> connected = Task.Run(() => PluginManagerRotary.IsConnected());
+                    Assert.True(connected.Wait(10000), "the read never timed out");
+                    Assert.False(connected.Result);
+                    Assert.False(PluginManagerRotary.Rotate(1, 10));
+                    Assert.False(PluginManagerRotary.GetCurrAngle(1, out _));
+                }
             }
+            finally { allocating = false; }
         }
 
         [Fact]
