@@ -103,10 +103,10 @@ namespace LORBELIX
             DataGridViewCellStyle beforeStyle = new DataGridViewCellStyle { ForeColor = SystemColors.GrayText };
             // Default, name, source and description are greyed; the value column keeps the normal
             // colour.
-            propertyGrid.Columns["propertyDefault"].DefaultCellStyle = beforeStyle;
-            propertyGrid.Columns["propertyName"].DefaultCellStyle = beforeStyle;
-            propertyGrid.Columns["propertySource"].DefaultCellStyle = beforeStyle;
-            propertyGrid.Columns["propertyDescription"].DefaultCellStyle = beforeStyle;
+            propertyGrid.Columns["PropertyDefault"].DefaultCellStyle = beforeStyle;
+            propertyGrid.Columns["PropertyName"].DefaultCellStyle = beforeStyle;
+            propertyGrid.Columns["PropertySource"].DefaultCellStyle = beforeStyle;
+            propertyGrid.Columns["PropertyDescription"].DefaultCellStyle = beforeStyle;
         }
 
         /// <summary>

@@ -138,6 +138,39 @@ namespace LORBELIX.Tests.LORBELIXScreens
             }
         }
 
+        // An advanced settings tab, as the settings screen makes it, lists its group greyed but for the values; a value typed
+        // into the grid and "Reset" each reach the setting.
+        [Fact]
+        public void AdvancedSettingsTabEditsAndResetsASetting()
+        {
+            object settings = Program.GetType("LORBELIX.Properties.Settings", true).GetProperty("Default").GetValue(null);
+            PropertyInfo recent = settings.GetType().GetProperty("Global_MaxRecentFiles");
+            object old = recent.GetValue(settings);
+            var form = new Form();
+            try
+            {
+                var tab = Make("GroupedSettings", "Global");
+                form.Controls.Add(tab);
+                form.Show();
+                Application.DoEvents();
+                var grid = (DataGridView)Field(tab, "propertyGrid");
+                Assert.Equal(System.Drawing.SystemColors.GrayText, grid.Columns[0].DefaultCellStyle.ForeColor);
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Global_MaxRecentFiles").Cells[1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "7";
+                grid.EndEdit();
+                Assert.Equal(7, recent.GetValue(settings));
+                ((ToolStripMenuItem)Field(tab, "resetToolStripMenuItem")).PerformClick();
+                Assert.Equal(10, recent.GetValue(settings));
+            }
+            finally
+            {
+                form.Close();
+                Application.DoEvents();
+                recent.SetValue(settings, old);
+            }
+        }
+
         // A scanner's live pane opens beside the project as wide as the scanner's live control is.
         [Fact]
         public void ScannersLivePaneOpensAtItsWidth()
