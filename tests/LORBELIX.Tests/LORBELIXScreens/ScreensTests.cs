@@ -171,6 +171,14 @@ namespace LORBELIX.Tests.LORBELIXScreens
             }
         }
 
+        // The SCAN button is as large as its image, into which its caption is drawn across the button's width.
+        [Fact]
+        public void ScanButtonIsAsLargeAsTheImageItsCaptionIsDrawnInto()
+        {
+            var scan = (Button)Field(Make("ScanButtonCtrl"), "simpleButtonScan");
+            Assert.Equal(scan.Image.Size, scan.Size);
+        }
+
         // A scanner's live pane opens beside the project as wide as the scanner's live control is.
         [Fact]
         public void ScannersLivePaneOpensAtItsWidth()
