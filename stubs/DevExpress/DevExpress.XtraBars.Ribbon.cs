@@ -196,6 +196,7 @@ namespace DevExpress.XtraBars.Ribbon
                     body.Controls.Add(box);
                 }
             body.ResumeLayout();
+            body.PerformLayout();   // again: a strip that took its size while its box was laid out left the box narrower
             body.Invalidate();
         }
 

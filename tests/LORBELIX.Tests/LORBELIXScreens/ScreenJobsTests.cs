@@ -71,6 +71,8 @@ namespace LORBELIX.Tests.LORBELIXScreens
                     if (groups.Count == 0) continue;
                     Rectangle panel = ribbon.ViewInfo.Panel.Bounds;
                     Assert.True(ribbon.Right <= window.ClientSize.Width, "the ribbon is wider than the window");
+                    // each group is as wide as its buttons
+                    Assert.All(groups, g => Assert.True(g.PageGroup.ItemLinks.All(l => ribbon.RectangleToScreen(g.Bounds).Contains(l.ScreenBounds)), g.PageGroup.Text + " cuts its buttons"));
                     // the groups' panel scrolls sideways as far as its last group
                     var scroller = (ScrollableControl)ribbon.GetChildAtPoint(new Point(panel.X + 1, panel.Y + 1));
                     scroller.AutoScrollPosition = new Point(groups.Max(g => g.Bounds.Right), 0);
