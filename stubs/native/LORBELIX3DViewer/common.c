@@ -70,11 +70,15 @@ FILE *viewer_fopen(const char *name, const char *mode)
   return f;
 }
 
-/* The header of a binary PLY point cloud of n points (x, y, z floats), as the meshes of this stand-in are written. */
-void viewer_ply_points(FILE *f, long n)
+/* The header of a binary PLY of n points (x, y, z floats) and, when faces > 0, that many faces (list uchar int), as
+ * the meshes of this stand-in are written; viewer_ply_points is that of a point cloud. */
+void viewer_ply_mesh(FILE *f, long n, long faces)
 {
-  fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\nproperty float z\nend_header\n", n);
+  fprintf(f, "ply\nformat binary_little_endian 1.0\nelement vertex %ld\nproperty float x\nproperty float y\nproperty float z\n", n);
+  if (faces > 0) fprintf(f, "element face %ld\nproperty list uchar int vertex_indices\n", faces);
+  fprintf(f, "end_header\n");
 }
+void viewer_ply_points(FILE *f, long n) { viewer_ply_mesh(f, n, 0); }
 
 /* ---- mesh file queries ---- */
 typedef struct { long points, faces, normals; int ok; } CC_Counts;

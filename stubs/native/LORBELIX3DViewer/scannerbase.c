@@ -3,40 +3,56 @@
  * Plain: it computes no geometry and detects nothing. Calls whose whole point is simple file work
  * (copy a calibration, import a mesh or marker file, combine HDR images) do that work; merging succeeds
  * without computing (its output is its input copied), and so do a lens capture's projector image, the
- * correspondence map (an empty map file) and its mesh (an empty point cloud), each written for the next step
- * to read; calls that would compute (board detection, calibration, other meshing) report failure and write
- * nothing. */
+ * correspondence map and its mesh, each written for the next step to read: the map keeps the size of the
+ * camera images it is given (BMP or PNG), and its mesh is what blank images give, a flat grid of one point
+ * per pixel (x = column, y = row, times the scale factors; z = 0), thinned by the decimation (a percentage of the
+ * points kept), with two triangles per grid cell unless pointsOnly (binary PLY). Calls that would compute (board
+ * detection, calibration, other meshing) report failure and write nothing. Paths may use '\\'. */
 #include <stdio.h>
 #include <string.h>
 #include <stdlib.h>
+#include <math.h>
 
+FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+void viewer_ply_mesh(FILE *f, long n, long faces); /* common.c */
 void viewer_ply_points(FILE *f, long n); /* common.c */
 
 static int sb_exists(const char *f) {
-    FILE *fp = f ? fopen(f, "rb") : NULL;
+    FILE *fp = viewer_fopen(f, "rb");
     if (!fp) return 0;
     fclose(fp);
     return 1;
-}
-
-/* Writes an empty file, or with ply set an empty point cloud (binary PLY without vertices). */
-static int sb_write(const char *f, int ply) {
-    FILE *fp = f ? fopen(f, "wb") : NULL;
-    if (!fp) return 0;
-    if (ply) viewer_ply_points(fp, 0);
-    return fclose(fp) == 0;
 }
 
 static int sb_copy(const char *in, const char *out) {
     FILE *a, *b;
     char buf[65536];
     size_t n;
-    if (!in || !out || !(a = fopen(in, "rb"))) return 0;
-    if (!(b = fopen(out, "wb"))) { fclose(a); return 0; }
+    if (!in || !out || !(a = viewer_fopen(in, "rb"))) return 0;
+    if (!(b = viewer_fopen(out, "wb"))) { fclose(a); return 0; }
     while ((n = fread(buf, 1, sizeof buf, a)) > 0) fwrite(buf, 1, n, b);
     fclose(a);
     fclose(b);
     return 1;
+}
+
+/* A 32-bit number of a file header, little- or big-endian. */
+static int sb_int32(const unsigned char *b, int big) {
+    return big ? (int)((unsigned)b[0] << 24 | (unsigned)b[1] << 16 | (unsigned)b[2] << 8 | b[3])
+               : (int)((unsigned)b[3] << 24 | (unsigned)b[2] << 16 | (unsigned)b[1] << 8 | b[0]);
+}
+
+/* The width and height of a BMP or PNG image. */
+static int sb_image_size(const char *name, int *w, int *h) {
+    unsigned char b[26];
+    FILE *f = viewer_fopen(name, "rb");
+    size_t n = f ? fread(b, 1, sizeof b, f) : 0;
+    if (f) fclose(f);
+    if (n < sizeof b) return 0;
+    if (b[0] == 'B' && b[1] == 'M') { *w = sb_int32(b + 18, 0); *h = abs(sb_int32(b + 22, 0)); }
+    else if (!memcmp(b, "\x89PNG", 4)) { *w = sb_int32(b + 16, 1); *h = sb_int32(b + 20, 1); }
+    else return 0;
+    return *w > 0 && *h > 0;
 }
 
 /* ---- Calibration ---- */
@@ -73,20 +89,51 @@ int CC_HDRCombine(const char **imageNames, int nImages, int nScans, int nGray, i
         if (!sb_copy(imageNames[i], imageNamesOut[i])) return 0;
     return 1;
 }
+/* The correspondence map holds the size of the first camera's first image: "width height". */
+static int sb_corr_map(const char **cam1, int nImages, const char *calib, const char *corrImgName) {
+    int w, h;
+    FILE *f;
+    if (!sb_exists(calib) || !cam1 || nImages <= 0 || !sb_image_size(cam1[0], &w, &h) || !(f = viewer_fopen(corrImgName, "w")))
+        return 0;
+    fprintf(f, "%d %d\n", w, h);
+    return fclose(f) == 0;
+}
 int CC_CorrMapDuo(const char **cam1, const char **cam2, int nImages, int nGray, int nPhase, int nWide,
                   float contrastTol, float gammaTol, const char *calib, float degStepTol, int snapDistOffset,
                   int hotPixelCorrection, int widePhaseBlurRadius, const char *corrImgName) {
-    return sb_exists(calib) && sb_write(corrImgName, 0);
+    return sb_corr_map(cam1, nImages, calib, corrImgName);
 }
 int CC_CorrMapSingle(const char **cam1, int nImages, int nGray, int nPhase, int nWide, float contrastTol,
                      float gammaTol, const char *calib, float degStepTol, int snapDistOffset, int hotPixelCorrection,
                      int width, int widePhaseBlurRadius, const char *corrImgName) {
-    return sb_exists(calib) && sb_write(corrImgName, 0);
+    return sb_corr_map(cam1, nImages, calib, corrImgName);
 }
+/* The map's flat grid: every step-th column and row, where step keeps about decimation percent of the points. */
 int CC_MeshCorrMap(const char *corrImgName, const char *calib, float minDepth, float maxDepth, int nSmooth,
                    int kSize, int filterType, int nErode, float smallCompTol, float degTriTol, float sx, float sy,
                    float sz, float decimation, int pointsOnly, int pointsFiltered, const char *meshFileName) {
-    return sb_exists(corrImgName) && sb_write(meshFileName, 1);
+    int w = 0, h = 0, step = decimation > 0 && decimation < 100 ? (int)(sqrtf(100 / decimation) + 0.5f) : 1, ok, k;
+    long cols, rows, r, c, faces;
+    FILE *f = viewer_fopen(corrImgName, "r");
+    ok = f && fscanf(f, "%d %d", &w, &h) == 2 && w > 0 && h > 0;
+    if (f) fclose(f);
+    if (!ok || !(f = viewer_fopen(meshFileName, "wb"))) return 0;
+    cols = (w + step - 1) / step;
+    rows = (h + step - 1) / step;
+    faces = pointsOnly || cols < 2 || rows < 2 ? 0 : 2 * (cols - 1) * (rows - 1);
+    viewer_ply_mesh(f, cols * rows, faces);
+    for (r = 0; r < rows; r++)
+        for (c = 0; c < cols; c++) {
+            float v[3] = { c * step * sx, r * step * sy, 0 * sz };
+            fwrite(v, sizeof v, 1, f);
+        }
+    for (r = 0; faces && r + 1 < rows; r++)
+        for (c = 0; c + 1 < cols; c++) {
+            int a = (int)(r * cols + c), t[2][3] = { { a, a + (int)cols, a + 1 }, { a + 1, a + (int)cols, a + (int)cols + 1 } };
+            unsigned char three = 3;
+            for (k = 0; k < 2; k++) { fwrite(&three, 1, 1, f); fwrite(t[k], sizeof t[k], 1, f); }
+        }
+    return fclose(f) == 0;
 }
 int CC_SaveDepthMapFromPointCloud(const char *meshFileName, const char *depthFileName, float scale) { return 0; }
 /* In-place filters leave the file as it is. */
@@ -101,7 +148,7 @@ int lx_join_meshes(const char **files, int n, const char *out);
 int CC_PoissonMerge(const char *app, const char *in, const char *out, int power, int depth, int density,
                     int color) {
     char line[4096], *meshes[256];
-    FILE *f = in ? fopen(in, "rb") : NULL;
+    FILE *f = viewer_fopen(in, "rb");
     int n = 0, k = 0, ok;
     if (!f) return -1;
     if (fgets(line, sizeof line, f) && !strncmp(line, "ply", 3)) { fclose(f); return sb_copy(in, out) ? 0 : -1; }
@@ -124,9 +171,9 @@ int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *ma
     char line[512];
     float v[3];
     long n = 0;
-    if (!sb_copy(markerIn, markerOut) || !(in = fopen(markerIn, "r"))) return -1;
+    if (!sb_copy(markerIn, markerOut) || !(in = viewer_fopen(markerIn, "r"))) return -1;
     while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) n++;
-    if (!markerMeshOut || !(out = fopen(markerMeshOut, "wb"))) { fclose(in); return -1; }
+    if (!markerMeshOut || !(out = viewer_fopen(markerMeshOut, "wb"))) { fclose(in); return -1; }
     viewer_ply_points(out, n);
     rewind(in);
     while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) fwrite(v, sizeof v, 1, out);

@@ -122,9 +122,10 @@ namespace LORBELIX.Tests.Scanbox
             Assert.All(scan.ScanImageNamesFullPath, images => { Assert.Equal(15, images.Count); Assert.All(images, f => Assert.True(File.Exists(f))); });
             Assert.Equal(calibration, File.ReadAllBytes(scan.calibrationFileFullName));
 
-            // the correspondence map and the mesh (empty: the native library's stand-in computes none)
+            // the correspondence map and its mesh: the native library's stand-in meshes the 640x480 images flat, a point
+            // a pixel, so the scan loads into a project with vertices
             Assert.True(scan.Process(Scan.GenerateType.Generate, false, true));
-            Assert.True(File.Exists(scan.MeshFileFullName));
+            Assert.Equal(640 * 480, Utility.CC_IFSNumPoints(scan.MeshFileFullName));
             Assert.True(scan.Process(Scan.GenerateType.Video, false, true));
 
             Assert.True(scanner.Disconnect());
