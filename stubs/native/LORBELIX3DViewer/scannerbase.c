@@ -6,8 +6,11 @@
  * correspondence map and its mesh, each written for the next step to read: the map keeps the size of the
  * camera images it is given (BMP or PNG), and its mesh is what blank images give, a flat grid of one point
  * per pixel (x = column, y = row, times the scale factors; z = 0), thinned by the decimation (a percentage of the
- * points kept), with two triangles per grid cell unless pointsOnly (binary PLY). Calls that would compute (board
- * detection, calibration, other meshing) report failure and write nothing. Paths may use '\\'. */
+ * points kept), with two triangles per grid cell unless pointsOnly (binary PLY).
+ * Board detection and calibration succeed with plain values: each board image gives the board's nominal corner
+ * grid (nH x nW points: "x y" image points spread evenly over the image; traced boards "x y z" at the grid
+ * spacing, z = 0), the calibration file is an XML file with one line per camera (its image size) and one for the
+ * stereo calibration, and every board's error is zero. Other meshing reports failure. Paths may use '\\'. */
 #include <stdio.h>
 #include <string.h>
 #include <stdlib.h>
@@ -55,21 +58,89 @@ static int sb_image_size(const char *name, int *w, int *h) {
     return *w > 0 && *h > 0;
 }
 
+static int sb_all_exist(const char **names, int n) {
+    int i;
+    for (i = 0; i < n; i++) if (!names || !sb_exists(names[i])) return 0;
+    return n > 0;
+}
+
 /* ---- Calibration ---- */
+/* A corner grid file: nH rows of nW points, one "x y" (or "x y 0") a line, from (x0, y0) in steps of (dx, dy). */
+static int sb_grid_file(const char *name, int nH, int nW, float x0, float dx, float y0, float dy, int withZ) {
+    FILE *f;
+    int i, j;
+    if (nH <= 0 || nW <= 0 || !(f = viewer_fopen(name, "w"))) return 0;
+    for (i = 0; i < nH; i++)
+        for (j = 0; j < nW; j++) fprintf(f, withZ ? "%g %g 0\n" : "%g %g\n", x0 + j * dx, y0 + i * dy);
+    return fclose(f) == 0;
+}
+
+/* Sets one line of the calibration file (slot 0 and 1: the cameras, 2: the stereo calibration), keeping the others. */
+static int sb_calib_set(const char *file, int slot, const char *entry) {
+    static const char *keys[3] = { "<camera id=\"0\"", "<camera id=\"1\"", "<stereo" };
+    char lines[3][256] = { "", "", "" }, line[256];
+    FILE *f = viewer_fopen(file, "r");
+    int k;
+    while (f && fgets(line, sizeof line, f))
+        for (k = 0; k < 3; k++) if (!strncmp(line, keys[k], strlen(keys[k]))) snprintf(lines[k], sizeof lines[k], "%s", line);
+    if (f) fclose(f);
+    snprintf(lines[slot], sizeof lines[slot], "%s\n", entry);
+    if (!(f = viewer_fopen(file, "w"))) return 0;
+    fprintf(f, "<?xml version=\"1.0\"?>\n<calibration>\n%s%s%s</calibration>\n", lines[0], lines[1], lines[2]);
+    return fclose(f) == 0;
+}
+
+/* The image's corners: the nH x nW grid spread evenly over the image; the image is left as it is. */
 int CC_FindPoints(const char *imgIn, const char *imgOut, const char *calOut, int nH, int nW, int pattern,
-                  int maskOptimization, int saveCheckerLines) { return 0; }
+                  int maskOptimization, int saveCheckerLines) {
+    int w, h;
+    if (!sb_image_size(imgIn, &w, &h) || nW <= 0 || nH <= 0 ||
+        !sb_grid_file(calOut, nH, nW, (float)w / (nW + 1), (float)w / (nW + 1), (float)h / (nH + 1), (float)h / (nH + 1), 0))
+        return 0;
+    return !imgOut || !strcmp(imgIn, imgOut) || sb_copy(imgIn, imgOut);
+}
 int CC_PreCalibrate(int camID, const char **calIn, int nImgs, int imgH, int imgW, int nH, int nW,
-                    float grid, const char *outFile) { return 0; }
+                    float grid, const char *outFile) {
+    char entry[128];
+    if (camID < 0 || camID > 1 || !sb_all_exist(calIn, nImgs)) return 0;
+    snprintf(entry, sizeof entry, "<camera id=\"%d\" imageWidth=\"%d\" imageHeight=\"%d\"/>", camID, imgW, imgH);
+    return sb_calib_set(outFile, camID, entry);
+}
+/* The stereo calibration is added to the file that the cameras' calibration wrote. */
 int CC_PostCalibrate(const char **calIn1, const char **calIn2, int nImgs, int nH, int nW, float grid,
-                     int fixIntrinsic, const char *outFile) { return 0; }
+                     int fixIntrinsic, const char *outFile) {
+    char entry[160];
+    if (!sb_exists(outFile) || !sb_all_exist(calIn1, nImgs) || !sb_all_exist(calIn2, nImgs)) return 0;
+    snprintf(entry, sizeof entry, "<stereo boardRows=\"%d\" boardColumns=\"%d\" grid=\"%g\" error=\"0\"/>", nH, nW, grid);
+    return sb_calib_set(outFile, 2, entry);
+}
 int CC_PrepTextureCalib(const char *calFileIn, const char *calFileOut) { return sb_copy(calFileIn, calFileOut); }
 /* The projector's view (0 = success) is not decoded from the patterns: it is the first (black) pattern's image. */
 int CC_GenerateProjectorImage(const char **imageNames, int numBinary, int numPhase, const char *out) {
     return imageNames && sb_copy(imageNames[0], out) ? 0 : -1;
 }
+/* Each shot that both cameras found (names may be NULL) gives its board, the nominal grid; 0 = success. */
 int CC_StereoTraceBoards(const char *calib, const char **calIn1, const char **calIn2, int nImgs, int nH, int nW,
-                         float grid, const char **pointsOut) { return -1; }
-float CC_EvalBoards(const char **boardNames, int nImgs, int nH, int nW, float grid, float *eval) { return -1.0f; }
+                         float grid, const char **pointsOut) {
+    int i, n = 0;
+    if (!sb_exists(calib) || !calIn1 || !calIn2 || !pointsOut) return -1;
+    for (i = 0; i < nImgs; i++) {
+        if (!sb_exists(calIn1[i]) || !sb_exists(calIn2[i])) continue;
+        if (!sb_grid_file(pointsOut[i], nH, nW, 0, grid, 0, grid, 1)) return -1;
+        n++;
+    }
+    return n > 0 ? 0 : -1;
+}
+/* Each board's error is zero (-1 where there is no board), and so is their average. */
+float CC_EvalBoards(const char **boardNames, int nImgs, int nH, int nW, float grid, float *eval) {
+    int i, n = 0;
+    if (!boardNames || !eval) return -1.0f;
+    for (i = 0; i < nImgs; i++) {
+        eval[i] = sb_exists(boardNames[i]) ? 0.0f : -1.0f;
+        n += eval[i] == 0.0f;
+    }
+    return n > 0 ? 0.0f : -1.0f;
+}
 float CC_EvalXYCalibrationCoverage(const char **calIn, int nImgs, int nHBoxes, int nWBoxes, int imgH, int imgW,
                                    const char *imgOut) { return 0.0f; }
 float CC_EvalZCalibrationCoverage(const char *calib, const char **boardNames, int nImgs, int imgH, int imgW,

@@ -117,10 +117,11 @@ namespace LORBELIX.Tests.Advance
         }
 
         [Fact]
-        public void AdvanceScanner_CapturesAScanThroughTheCaptureWorker_AndTheScanProcessesThroughTheNativeStandIn()
+        public void AdvanceScanner_CapturesAScanThroughTheCaptureWorker_IsCalibratedThroughTheEngine_AndItsScanMeshes()
         {
             string dir = fx.NewDir("Scanner");
             dynamic scanner = ConnectedScanner(dir);
+            ScannerManager.scannerList.Add((Scanner)scanner);
             try
             {
                 Assert.True(scanner.IsConnected());
@@ -137,11 +138,37 @@ namespace LORBELIX.Tests.Advance
                     Assert.Equal(new Size(1280, 1024), image.Size);
 
                 Assert.False(scan.Process(Scan.GenerateType.MESH, true, true));   // not calibrated yet
-                File.WriteAllText(scan.calibrationFileFullName, "<calibration/>");
+
+                // calibrated as the calibration page does: the calibration images (the lens patterns, read beside the
+                // program, which here is the test host), then the calibration
+                Files.CopyDirectory(Path.Combine(TestHost.Bin, "Images", "Lensscan"), Path.Combine(Paths.ExecutablePath(), "Images", "Lensscan"));
+                string name = scanner.ScannerName;
+                Func<string, object[], bool> script = (method, args) => (bool)fx.Plugin.GetMethods().Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+                var settings = PluggableScannerBase.Properties.Settings.Default;
+                int shots = settings.Calibrating_MinCalibrationImages;
+                settings.Calibrating_MinCalibrationImages = 2;   // a capture takes seconds here
+                try
+                {
+                    Assert.True(script("CaptureCalibrationImage", new object[] { name, 0 }));
+                    Assert.True(script("CaptureCalibrationImage", new object[] { name, 0 }));
+                    Assert.True(script("Calibrate", new object[] { name }));
+                }
+                finally { settings.Calibrating_MinCalibrationImages = shots; }
+                Assert.True(scanner.IsCalibrated());
+
+                // the next scan takes the calibration; the native stand-in meshes its images flat, a point a pixel
+                scan = fx.Plugin.CreateScan(Directory.CreateDirectory(fx.NewDir("scan")).FullName);
+                Assert.True(scanner.PreScan());
+                Assert.True(scanner.Scan(scan));
+                scanner.PostScan();
                 Assert.True(scan.Process(Scan.GenerateType.MESH, true, true));
-                Assert.True(File.Exists((string)scan.MeshFileFullName));
+                Assert.Equal(1280 * 1024, Utility.CC_IFSNumPoints(scan.MeshFileFullName));
             }
-            finally { scanner.Disconnect(); }
+            finally
+            {
+                ScannerManager.scannerList.Remove((Scanner)scanner);
+                scanner.Disconnect();
+            }
         }
 
         [Fact]
