@@ -109,6 +109,9 @@ namespace LORBELIX.Tests.Advance
             string dir = fx.NewDir("Scanner");
             dynamic scanner = ConnectedScanner(dir);
             ScannerManager.scannerList.Add((Scanner)scanner);
+            // the lens patterns are read beside the program, which here is the test host: they are put there for this test
+            string lensImages = Path.Combine(Paths.ExecutablePath(), "Images");
+            bool lensImagesPut = !Directory.Exists(lensImages);
             try
             {
                 Assert.True(scanner.IsConnected());
@@ -126,9 +129,8 @@ namespace LORBELIX.Tests.Advance
 
                 Assert.False(scan.Process(Scan.GenerateType.MESH, true, true));   // not calibrated yet
 
-                // calibrated as the calibration page does: the calibration images (the lens patterns, read beside the
-                // program, which here is the test host), then the calibration
-                Files.CopyDirectory(Path.Combine(TestHost.Bin, "Images", "Lensscan"), Path.Combine(Paths.ExecutablePath(), "Images", "Lensscan"));
+                // calibrated as the calibration page does: the calibration images, then the calibration
+                Files.CopyDirectory(Path.Combine(TestHost.Bin, "Images", "Lensscan"), Path.Combine(lensImages, "Lensscan"));
                 string name = scanner.ScannerName;
                 Func<string, object[], bool> script = (method, args) => (bool)fx.Plugin.GetMethods().Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
                 var settings = PluggableScannerBase.Properties.Settings.Default;
@@ -155,6 +157,7 @@ namespace LORBELIX.Tests.Advance
             {
                 ScannerManager.scannerList.Remove((Scanner)scanner);
                 scanner.Disconnect();
+                if (lensImagesPut && Directory.Exists(lensImages)) Directory.Delete(lensImages, true);
             }
         }
 
