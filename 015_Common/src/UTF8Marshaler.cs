@@ -154,7 +154,7 @@ namespace Common
         /// Each native array pointer maps to its element buffers so that CleanUpNativeData can free
         /// all of them.
         /// </summary>
-        private Dictionary<IntPtr, List<IntPtr>> _dataPtrLookup = new Dictionary<IntPtr, List<IntPtr>>();
+        private static Dictionary<IntPtr, List<IntPtr>> _dataPtrLookup = new Dictionary<IntPtr, List<IntPtr>>();
 
         public unsafe IntPtr MarshalManagedToNative(object managedObj)
         {
@@ -208,7 +208,7 @@ namespace Common
                 }
             }
 
-            _dataPtrLookup.Add(nativeArray, ptrs);
+            lock (_dataPtrLookup) _dataPtrLookup.Add(nativeArray, ptrs);
 
             return nativeArray;
         }
@@ -221,13 +221,18 @@ namespace Common
 
 
         /// <summary>
-        /// Accepts only pointers returned by this instance's MarshalManagedToNative. Any other
+        /// Accepts only pointers returned by MarshalManagedToNative. Any other
         /// pointer makes the lookup throw KeyNotFoundException.
         /// </summary>
         public void CleanUpNativeData(IntPtr pNativeData)
         {
             // Free ptr to each element
-            var ptrs = _dataPtrLookup[pNativeData];
+            List<IntPtr> ptrs;
+            lock (_dataPtrLookup)
+            {
+                ptrs = _dataPtrLookup[pNativeData];
+                _dataPtrLookup.Remove(pNativeData);
+            }
             foreach (var ptr in ptrs)
             {
                 Marshal.FreeHGlobal(ptr);
@@ -235,8 +240,6 @@ namespace Common
 
             // Free native memory
             Marshal.FreeHGlobal(pNativeData);
-
-            _dataPtrLookup.Remove(pNativeData);
         }
 
         public void CleanUpManagedData(object managedObj)
@@ -251,7 +254,8 @@ namespace Common
 
         public static ICustomMarshaler GetInstance(string cookie)
         {
-            // Each call gets a new instance, so the pointer map is not shared between instances.
+            // The runtime keeps an instance it gets here for later calls from any thread (a call may be cleaned up by
+            // another instance than marshaled it), so the pointer map is one for all and locked.
             return new UTF8ArrayMarshaler();
         }
     }

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using PluggableScannerBase;
 using Xunit;
 
@@ -118,6 +120,24 @@ namespace LORBELIX.Tests.ScannerBase
             group.Delete(s1);
             Assert.False(Directory.Exists(s1.Dir));
             Assert.Equal(2, group.NumScans);
+        }
+
+        // Lists of file names go to the engine through one shared marshaler, from several threads at once (capture workers,
+        // jobs and the window): each call's buffers are freed once, by the call that made them.
+        [Fact]
+        public void FileListsPassToTheEngineFromSeveralThreadsAtOnce()
+        {
+            int failures = 0;
+            ThreadStart calls = () =>
+            {
+                for (int i = 0; i < 20000; i++)
+                    try { Calibration.CC_EvalBoards(new[] { "a", "b" }, 2, 2, 2, 1, new float[2]); }
+                    catch (Exception) { Interlocked.Increment(ref failures); }
+            };
+            Thread[] threads = { new Thread(calls), new Thread(calls), new Thread(calls) };
+            foreach (Thread t in threads) t.Start();
+            foreach (Thread t in threads) t.Join();
+            Assert.Equal(0, failures);
         }
     }
 }
