@@ -70,6 +70,19 @@ FILE *viewer_fopen(const char *name, const char *mode)
   return f;
 }
 
+/* Copies a file as it is (1 = copied). */
+int viewer_copy(const char *from, const char *to)
+{
+  FILE *a = viewer_fopen(from, "rb"), *b;
+  char buf[65536];
+  size_t n;
+  if (!a) return 0;
+  if (!(b = viewer_fopen(to, "wb"))) { fclose(a); return 0; }
+  while ((n = fread(buf, 1, sizeof buf, a)) > 0) fwrite(buf, 1, n, b);
+  fclose(a);
+  return fclose(b) == 0;
+}
+
 /* The header of a binary PLY of n points (x, y, z floats) and, when faces > 0, that many faces (list uchar int), as
  * the meshes of this stand-in are written; viewer_ply_points is that of a point cloud. */
 void viewer_ply_mesh(FILE *f, long n, long faces)

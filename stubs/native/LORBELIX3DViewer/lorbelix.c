@@ -54,6 +54,7 @@ static char *lx_path(const char *p)
 }
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+int viewer_copy(const char *from, const char *to); /* common.c */
 void viewer_ply_points(FILE *f, long n); /* common.c */
 
 static int lx_read_matrix(const char *file, double *m)
@@ -75,18 +76,6 @@ static int lx_write_matrix(const char *file, const double *m)
   if (!f) return 0;
   for (r = 0; r < 4; r++) fprintf(f, "%.17g %.17g %.17g %.17g\n", m[r * 4], m[r * 4 + 1], m[r * 4 + 2], m[r * 4 + 3]);
   return fclose(f) == 0;
-}
-
-static int lx_copy(const char *from, const char *to)
-{
-  FILE *a = viewer_fopen(from, "rb"), *b;
-  char buf[65536];
-  size_t n;
-  if (!a) return 0;
-  if (!(b = viewer_fopen(to, "wb"))) { fclose(a); return 0; }
-  while ((n = fread(buf, 1, sizeof buf, a)) > 0) fwrite(buf, 1, n, b);
-  fclose(a);
-  return fclose(b) == 0;
 }
 
 /* markers: lines that start with three numbers */
@@ -460,7 +449,7 @@ static int lx_write_meshes(const char **files, int n, const char *out)
   }
   if (!raw && n > 1) { free(p); return lx_join_ply(files, n, out); }
   if (n <= 0) { free(p); return 0; }
-  if (!raw) { i = lx_copy(files[0], p); free(p); return i; }
+  if (!raw) { i = viewer_copy(files[0], p); free(p); return i; }
   f = fopen(p, "wb");
   i = ext && !strcmp(ext, ".ply");
   free(p);
@@ -490,7 +479,7 @@ int PROJ_ExportMarkers(const char *groupID, const char *outputFile, int embedTra
                        int worldSpace, double scaleFactor)
 {
   LxGroup *g = lx_find(groupID);
-  return g && g->markerName && lx_copy(g->markerName, outputFile);
+  return g && g->markerName && viewer_copy(g->markerName, outputFile);
 }
 
 int PROJ_ExportMultiIFSToSinglePLY(const char **scanPaths, int scanCount, const char **transformPaths, int transformCount,
@@ -517,7 +506,7 @@ int PROJ_SetGroupIFSFromPLYResult(const char *groupID, const char *plyPath)
     g->loaded = g->edited = 1;
     return 1;
   }
-  if (!g || g->n < 1 || !lx_copy(plyPath, g->meshes[0])) return 0;
+  if (!g || g->n < 1 || !viewer_copy(plyPath, g->meshes[0])) return 0;
   g->verts = CC_IFSNumPoints(g->meshes[0]);
   g->faces = CC_IFSNumFaces(g->meshes[0]);
   g->edited = 1;
@@ -695,14 +684,14 @@ int CC_DetectMarkers(const char *inImage, const char *outImage, const char *outC
   FILE *f = viewer_fopen(outCal, "w");
   if (!f) return 0;
   fclose(f);
-  return strcmp(inImage, outImage) ? lx_copy(inImage, outImage) : 1;
+  return strcmp(inImage, outImage) ? viewer_copy(inImage, outImage) : 1;
 }
 int CC_DetectMarkers2(const char *inImage, const char *outImage, const char *outCal, int detectCodedMarkers)
 {
   return CC_DetectMarkers(inImage, outImage, outCal, 0, 0, 0, 0, 0);
 }
 /* the mesh is not parametrized: it is written unchanged */
-int PAR_Parametrize(const char *inName, const char *outName) { return strcmp(inName, outName) ? lx_copy(inName, outName) : lx_all_exist(&inName, 1); }
+int PAR_Parametrize(const char *inName, const char *outName) { return strcmp(inName, outName) ? viewer_copy(inName, outName) : lx_all_exist(&inName, 1); }
 
 /* ==================== IPC: the server for other programs ==================== */
 /* No server is hosted: the handler is kept, and a notification reaches no client. */

@@ -17,6 +17,7 @@
 #include <math.h>
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+int viewer_copy(const char *from, const char *to); /* common.c */
 void viewer_ply_mesh(FILE *f, long n, long faces); /* common.c */
 void viewer_ply_points(FILE *f, long n); /* common.c */
 
@@ -24,18 +25,6 @@ static int sb_exists(const char *f) {
     FILE *fp = viewer_fopen(f, "rb");
     if (!fp) return 0;
     fclose(fp);
-    return 1;
-}
-
-static int sb_copy(const char *in, const char *out) {
-    FILE *a, *b;
-    char buf[65536];
-    size_t n;
-    if (!in || !out || !(a = viewer_fopen(in, "rb"))) return 0;
-    if (!(b = viewer_fopen(out, "wb"))) { fclose(a); return 0; }
-    while ((n = fread(buf, 1, sizeof buf, a)) > 0) fwrite(buf, 1, n, b);
-    fclose(a);
-    fclose(b);
     return 1;
 }
 
@@ -97,7 +86,7 @@ int CC_FindPoints(const char *imgIn, const char *imgOut, const char *calOut, int
     if (!sb_image_size(imgIn, &w, &h) || nW <= 0 || nH <= 0 ||
         !sb_grid_file(calOut, nH, nW, (float)w / (nW + 1), (float)w / (nW + 1), (float)h / (nH + 1), (float)h / (nH + 1), 0))
         return 0;
-    return !imgOut || !strcmp(imgIn, imgOut) || sb_copy(imgIn, imgOut);
+    return !imgOut || !strcmp(imgIn, imgOut) || viewer_copy(imgIn, imgOut);
 }
 int CC_PreCalibrate(int camID, const char **calIn, int nImgs, int imgH, int imgW, int nH, int nW,
                     float grid, const char *outFile) {
@@ -114,10 +103,10 @@ int CC_PostCalibrate(const char **calIn1, const char **calIn2, int nImgs, int nH
     snprintf(entry, sizeof entry, "<stereo boardRows=\"%d\" boardColumns=\"%d\" grid=\"%g\" error=\"0\"/>", nH, nW, grid);
     return sb_calib_set(outFile, 2, entry);
 }
-int CC_PrepTextureCalib(const char *calFileIn, const char *calFileOut) { return sb_copy(calFileIn, calFileOut); }
+int CC_PrepTextureCalib(const char *calFileIn, const char *calFileOut) { return viewer_copy(calFileIn, calFileOut); }
 /* The projector's view (0 = success) is not decoded from the patterns: it is the first (black) pattern's image. */
 int CC_GenerateProjectorImage(const char **imageNames, int numBinary, int numPhase, const char *out) {
-    return imageNames && sb_copy(imageNames[0], out) ? 0 : -1;
+    return imageNames && viewer_copy(imageNames[0], out) ? 0 : -1;
 }
 /* Each shot that both cameras found (names may be NULL) gives its board, the nominal grid; 0 = success. */
 int CC_StereoTraceBoards(const char *calib, const char **calIn1, const char **calIn2, int nImgs, int nH, int nW,
@@ -157,7 +146,7 @@ int CC_HDRCombine(const char **imageNames, int nImages, int nScans, int nGray, i
     int i;
     if (!imageNames || !imageNamesOut || nImagesOut > nImages) return 0;
     for (i = 0; i < nImagesOut; i++)
-        if (!sb_copy(imageNames[i], imageNamesOut[i])) return 0;
+        if (!viewer_copy(imageNames[i], imageNamesOut[i])) return 0;
     return 1;
 }
 /* The correspondence map holds the size of the first camera's first image: "width height". */
@@ -222,7 +211,7 @@ int CC_PoissonMerge(const char *app, const char *in, const char *out, int power,
     FILE *f = viewer_fopen(in, "rb");
     int n = 0, k = 0, ok;
     if (!f) return -1;
-    if (fgets(line, sizeof line, f) && !strncmp(line, "ply", 3)) { fclose(f); return sb_copy(in, out) ? 0 : -1; }
+    if (fgets(line, sizeof line, f) && !strncmp(line, "ply", 3)) { fclose(f); return viewer_copy(in, out) ? 0 : -1; }
     rewind(f);
     while (n < 256 && fgets(line, sizeof line, f))
         if (k++ % 2 == 0) { line[strcspn(line, "\r\n")] = 0; meshes[n++] = strdup(line); }
@@ -231,10 +220,10 @@ int CC_PoissonMerge(const char *app, const char *in, const char *out, int power,
     while (n > 0) free(meshes[--n]);
     return ok ? 0 : -1;
 }
-int CC_SurfaceTrimmer(const char *app, const char *in, const char *out, int trimLevel) { return sb_copy(in, out) ? 0 : -1; }
+int CC_SurfaceTrimmer(const char *app, const char *in, const char *out, int trimLevel) { return viewer_copy(in, out) ? 0 : -1; }
 int CC_MergeCleanup(const char *merged, const char **ifsNames, const char **trNames, int n, float evMult,
                     int fastDevAlg) { return sb_exists(merged) ? 0 : -1; }
-int VAR_Import(const char *ifsIn, const char *ifsOut, const char *ext3d3) { return sb_copy(ifsIn, ifsOut) ? 0 : -1; }
+int VAR_Import(const char *ifsIn, const char *ifsOut, const char *ext3d3) { return viewer_copy(ifsIn, ifsOut) ? 0 : -1; }
 /* The markers (lines that start with x y z) are copied, and written as the points of the marker mesh (binary PLY). */
 int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *markerMeshOut, const char *ext3d3,
                      int importCoded, int rayRejectionTarget) {
@@ -242,7 +231,7 @@ int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *ma
     char line[512];
     float v[3];
     long n = 0;
-    if (!sb_copy(markerIn, markerOut) || !(in = viewer_fopen(markerIn, "r"))) return -1;
+    if (!viewer_copy(markerIn, markerOut) || !(in = viewer_fopen(markerIn, "r"))) return -1;
     while (fgets(line, sizeof line, in)) if (sscanf(line, "%f %f %f", &v[0], &v[1], &v[2]) == 3) n++;
     if (!markerMeshOut || !(out = viewer_fopen(markerMeshOut, "wb"))) { fclose(in); return -1; }
     viewer_ply_points(out, n);
