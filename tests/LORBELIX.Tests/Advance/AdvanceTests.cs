@@ -57,6 +57,12 @@ namespace LORBELIX.Tests.Advance
 
         object CameraFactoryGet(string id) { return fx.Call("CameraFactory", "Get", id); }
 
+        // One of the plug-in's script functions, by its name and number of arguments
+        bool Script(string method, params object[] args)
+        {
+            return (bool)fx.Plugin.GetMethods().Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
+        }
+
         // An AdvanceScanner with the Spinnaker stand-in camera and the screen's projector, connected
         dynamic ConnectedScanner(string dir)
         {
@@ -132,15 +138,14 @@ namespace LORBELIX.Tests.Advance
                 // calibrated as the calibration page does: the calibration images, then the calibration
                 Files.CopyDirectory(Path.Combine(TestHost.Bin, "Images", "Lensscan"), Path.Combine(lensImages, "Lensscan"));
                 string name = scanner.ScannerName;
-                Func<string, object[], bool> script = (method, args) => (bool)fx.Plugin.GetMethods().Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
                 var settings = PluggableScannerBase.Properties.Settings.Default;
                 int shots = settings.Calibrating_MinCalibrationImages;
                 settings.Calibrating_MinCalibrationImages = 2;   // a capture takes seconds here
                 try
                 {
-                    Assert.True(script("CaptureCalibrationImage", new object[] { name, 0 }));
-                    Assert.True(script("CaptureCalibrationImage", new object[] { name, 0 }));
-                    Assert.True(script("Calibrate", new object[] { name }));
+                    Assert.True(Script("CaptureCalibrationImage", name, 0));
+                    Assert.True(Script("CaptureCalibrationImage", name, 0));
+                    Assert.True(Script("Calibrate", name));
                 }
                 finally { settings.Calibrating_MinCalibrationImages = shots; }
                 Assert.True(scanner.IsCalibrated());
@@ -173,23 +178,22 @@ namespace LORBELIX.Tests.Advance
             try
             {
                 string name = scanner.ScannerName;
-                Func<string, object[], bool> script = (method, args) => (bool)fx.Plugin.GetMethods().Single(m => m.Name == method).Invoke(null, args);
-                Assert.True(script("CalculateDelayTiming", new object[] { name }));
-                Assert.True(script("SetProjectorBrightness", new object[] { name, 1.7f }));
+                Assert.True(Script("CalculateDelayTiming", name));
+                Assert.True(Script("SetProjectorBrightness", name, 1.7f));
                 Assert.Equal(1.0, scanner.gamma);
                 using (new Report.Quiet())
                 {
-                    Assert.False(script("SetProjectorBrightness", new object[] { "NoSuchScanner", 0.5f }));
-                    Assert.False(script("ShowImage", new object[] { name, Path.Combine(dir, "missing.png") }));
+                    Assert.False(Script("SetProjectorBrightness", "NoSuchScanner", 0.5f));
+                    Assert.False(Script("ShowImage", name, Path.Combine(dir, "missing.png")));
                 }
 
                 string picture = Path.Combine(fx.Root, "pattern.png");
                 using (var bmp = new Bitmap(64, 48)) bmp.Save(picture);
-                Assert.True(script("ShowImage", new object[] { name, picture }));
+                Assert.True(Script("ShowImage", name, picture));
 
                 string calibration = scanner.calibrationFullName;
                 File.WriteAllText(calibration, "<calibration/>");
-                Assert.True(script("DeleteCalibration", new object[] { name }));
+                Assert.True(Script("DeleteCalibration", name));
                 Assert.False(File.Exists(calibration));
             }
             finally
