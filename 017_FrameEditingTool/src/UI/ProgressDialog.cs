@@ -1,14 +1,14 @@
 using System;
 using System.Drawing;
 using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace FrameEditingTool.UI
 {
     /// <summary>
-    /// Runs a piece of work on a worker thread behind a modal dialog that says what is being done,
-    /// and closes itself when the work ends. An exception from the work is thrown again to the caller.
+    /// Runs a piece of work behind a modal dialog that says what is being done, and closes itself when
+    /// the work ends. The work runs on the window's thread once the dialog is drawn, since it changes the
+    /// window's controls and shows message boxes. An exception from the work is thrown again to the caller.
     /// </summary>
     public class ProgressDialog : Form
     {
@@ -31,12 +31,13 @@ namespace FrameEditingTool.UI
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            new Thread(() =>
+            Refresh();
+            BeginInvoke((MethodInvoker)delegate
             {
                 try { mWork(); }
                 catch (Exception ex) { mError = ex; }
-                BeginInvoke((MethodInvoker)Close);
-            }) { IsBackground = true }.Start();
+                Close();
+            });
         }
 
         public static void Show(string title, string text, Action work)

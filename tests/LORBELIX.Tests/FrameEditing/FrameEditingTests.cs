@@ -23,6 +23,7 @@ namespace LORBELIX.Tests.FrameEditing
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "fe_" + Guid.NewGuid().ToString("N"));
         public Main Form;
         public readonly List<string> Dialogs = new List<string>();
+        public readonly List<Thread> DialogThreads = new List<Thread>();
         readonly Queue<DialogResult> answers = new Queue<DialogResult>();
         volatile bool stop;
         readonly Thread watcher;
@@ -82,6 +83,7 @@ namespace LORBELIX.Tests.FrameEditing
                     }
                     f.BeginInvoke((MethodInvoker)(() =>
                     {
+                        lock (answers) DialogThreads.Add(Thread.CurrentThread);
                         if (answer == DialogResult.OK && f.AcceptButton != null)
                             f.AcceptButton.PerformClick();
                         else
@@ -357,6 +359,8 @@ namespace LORBELIX.Tests.FrameEditing
                 string exported = Path.Combine(t.Dir, "exported");
                 Assert.Equal(t.Ifs(1, 2), File.ReadAllBytes(Path.Combine(exported, "1.3d3")));
                 Assert.Equal("Export Finished", t.Dialogs.Last());
+                // the export's work and its message box run on the window's thread, as its controls do
+                Assert.All(t.DialogThreads, thread => Assert.Same(Thread.CurrentThread, thread));
 
                 t.Click("toolStripMenuItemExportToFlexscan3D_Click", DialogResult.Cancel);
                 Assert.False(File.Exists(Path.Combine(exported, "2.3d3")));
