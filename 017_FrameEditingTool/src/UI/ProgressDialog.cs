@@ -7,7 +7,7 @@ namespace FrameEditingTool.UI
 {
     /// <summary>
     /// Runs a piece of work behind a modal dialog that says what is being done, and closes itself when
-    /// the work ends. The work runs on the window's thread once the dialog is drawn, since it changes the
+    /// the work ends. The work runs on the window's thread once the dialog and its text and bar are drawn, since it changes the
     /// window's controls and shows message boxes. An exception from the work is thrown again to the caller.
     /// </summary>
     public class ProgressDialog : Form
@@ -32,6 +32,7 @@ namespace FrameEditingTool.UI
         {
             base.OnShown(e);
             Refresh();
+            foreach (Control control in Controls) control.Update();
             BeginInvoke((MethodInvoker)delegate
             {
                 try { mWork(); }
