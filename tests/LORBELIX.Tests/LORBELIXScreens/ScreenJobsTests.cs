@@ -177,5 +177,55 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 global::Common.Properties.Settings.Default.Paths_ScannerData = data;
             }
         }
+
+        // The calibration control that the Calibration page docks into a scanner's tab (1243×797 in a 1600×1000 window) is
+        // laid out taller than the page: each of its controls is reached by scrolling.
+        [Theory]
+        [InlineData("Advance", "AdvanceEngine.AdvanceScanner")]
+        [InlineData("ScanBox", "ScanboxEngine.SBScanner")]
+        [InlineData("Gocator", "GocatorEngine.GocatorScanner")]
+        public void EveryControlOfACalibrationControlCanBeReachedInA1600By1000Window(string folder, string scannerType)
+        {
+            TestHost.Start();
+            string plugins = Path.Combine(TestHost.Bin, "Scanner Modules", folder);
+            var engine = Assembly.LoadFrom(Directory.GetFiles(plugins, "*Engine.dll").Single());
+            var ui = Assembly.LoadFrom(Directory.GetFiles(plugins, "*UI.dll").Single());
+            string dir = Path.Combine(Path.GetTempPath(), "lorbelix-calibration-" + Guid.NewGuid().ToString("N"));
+            var scanner = (Scanner)Activator.CreateInstance(engine.GetType(scannerType), PluginUtils.pluginID(engine.GetExportedTypes().Single(typeof(Plugin).IsAssignableFrom)) + "::1", dir);
+            ScannerManager.scannerList.Add(scanner);
+            // the Gocator control shows its sensor's health group too, where the setting asks for it
+            PropertyInfo health = ui.GetType("GocatorUI.Properties.Settings")?.GetProperty("Calibrating_ShowHealthStatistics");
+            object settings = health?.DeclaringType.GetProperty("Default").GetValue(null), shown = health?.GetValue(settings);
+            health?.SetValue(settings, true);
+            try
+            {
+                using (TestHost.UiThread())
+                using (var form = new Form { ClientSize = new Size(1243, 797) })
+                {
+                    var pluginUI = (PluggableScannerBaseUI.PluginUI)ui.CreateInstance(ui.GetExportedTypes().Single(typeof(PluggableScannerBaseUI.PluginUI).IsAssignableFrom).FullName);
+                    Control calibration = pluginUI.createCalibrationCtrl(scanner.scannerID);
+                    calibration.Dock = DockStyle.Fill;
+                    form.Controls.Add(calibration);
+                    form.Show();
+                    Pump();
+                    foreach (Control c in All(calibration).Where(c => c.Visible && c.Name != "" && c.Height < calibration.Height).ToList())
+                    {
+                        for (Control a = c.Parent; a != form; a = a.Parent)
+                            if (a is ScrollableControl s && s.AutoScroll)
+                                s.AutoScrollPosition = new Point(0, s.RectangleToClient(c.RectangleToScreen(c.ClientRectangle)).Top - s.AutoScrollPosition.Y);
+                        Pump();
+                        Rectangle r = c.RectangleToScreen(c.ClientRectangle);
+                        for (Control a = c.Parent; a != form; a = a.Parent)
+                            Assert.True(a.RectangleToScreen(a.ClientRectangle).Contains(r), c.Name + " can't be reached: it lies out of " + a.Name);
+                    }
+                }
+            }
+            finally
+            {
+                health?.SetValue(settings, shown);
+                ScannerManager.scannerList.Remove(scanner);
+                try { Directory.Delete(dir, true); } catch { }
+            }
+        }
     }
 }
