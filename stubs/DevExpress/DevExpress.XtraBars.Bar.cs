@@ -1,6 +1,6 @@
 // Stand-in for the bars of DevExpress.XtraBars (DevExpress WinForms): a bar is a WinForms ToolStrip docked in
-// the control that its BarManager serves; each item shows as a tool-strip button that follows the item's
-// caption, glyph, state and visibility, and a click on it clicks the item.
+// its BarManager's dock control of its side (else in the control that the manager serves); each item shows as a
+// tool-strip button that follows the item's caption, glyph, state and visibility, and a click on it clicks the item.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -72,14 +72,16 @@ namespace DevExpress.XtraBars
             strip.Items.Clear();
         }
 
-        /// <summary>Docks the strip in the manager's control once both are known.</summary>
-        void Attach()
+        /// <summary>Docks the strip in the manager's dock control of its side, or in the manager's control where the
+        /// manager has none there (yet: the manager's EndInit docks it again once the dock controls are laid out).</summary>
+        internal void Attach()
         {
             Control host = Manager?.Form;
             if (host == null) return;
             strip.Dock = dockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
                 : dockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left
                 : dockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
+            host = Manager.DockControls.Find(d => d.Dock == strip.Dock && d.Parent == host) ?? host;
             if (strip.Parent != host) host.Controls.Add(strip);
         }
 

@@ -26,8 +26,8 @@ namespace DevExpress.XtraBars
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
     }
 
-    /// <summary>The docking area of a form edge that bars stand in.</summary>
-    public partial class BarDockControl : Panel { }
+    /// <summary>The docking area of a form edge that bars stand in, as large as its bars.</summary>
+    public partial class BarDockControl : Panel { public BarDockControl() { AutoSize = true; AutoSizeMode = AutoSizeMode.GrowAndShrink; } }
 
     public partial class BarManager : Component, ISupportInitialize
     {
@@ -39,7 +39,7 @@ namespace DevExpress.XtraBars
         public BarAndDockingController Controller { get; set; }
         public int MaxItemId { get; set; }
         public void BeginInit() { }
-        public void EndInit() { }
+        public void EndInit() { foreach (Bar bar in Bars) bar.Attach(); }
     }
 
     public partial class BarItemLink

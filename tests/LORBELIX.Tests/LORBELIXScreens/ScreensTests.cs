@@ -203,6 +203,8 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 LiveCtrl live = ((Control)Field(main, "hardwareCtrl")).Controls.OfType<LiveCtrl>().Single();
                 // the plug-in's LiveCtrl keeps a control's default width, 150
                 Assert.True(live.Visible && live.Width >= 150, "live pane: " + live.Size);
+                // and the splitter that holds it lies beside the right-docked bar, not under it
+                Assert.False(main.mainSplitter.RectangleToScreen(main.mainSplitter.ClientRectangle).IntersectsWith(main.mainBar.ItemLinks[0].ScreenBounds));
             }
             finally
             {
