@@ -242,6 +242,15 @@ namespace LORBELIX
             }
         }
 
+        /// <summary>
+        /// Mono's grid never shows a cell's menu, so there a right click on a cell shows it, as .NET does
+        /// </summary>
+        private void propertyGrid_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if (Type.GetType("Mono.Runtime") != null && e.Button == MouseButtons.Right && e.RowIndex >= 0 && e.ColumnIndex >= 0)
+                propertyGrid[e.ColumnIndex, e.RowIndex].ContextMenuStrip?.Show(MousePosition);
+        }
+
         private void GroupedSettings_VisibleChanged(object sender, EventArgs e)
         {
             // Always reload when this tab becomes visible
@@ -297,6 +306,7 @@ namespace LORBELIX
             this.propertyGrid.RowHeadersVisible = false;
             this.propertyGrid.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.propertyGrid_CellBeginEdit);
             this.propertyGrid.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.propertyGrid_CellEndEdit);
+            this.propertyGrid.CellMouseUp += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.propertyGrid_CellMouseUp);
             this.propertyGrid.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.propertyGrid_CellPainting);
             // 
             // PropertyName

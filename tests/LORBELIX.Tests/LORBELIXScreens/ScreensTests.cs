@@ -139,7 +139,7 @@ namespace LORBELIX.Tests.LORBELIXScreens
         }
 
         // An advanced settings tab, as the settings screen makes it, lists its group greyed but for the values; a value typed
-        // into the grid and "Reset" each reach the setting.
+        // into the grid and "Reset" in the value cell's menu each reach the setting.
         [Fact]
         public void AdvancedSettingsTabEditsAndResetsASetting()
         {
@@ -160,6 +160,11 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 grid.EditingControl.Text = "7";
                 grid.EndEdit();
                 Assert.Equal(7, recent.GetValue(settings));
+                // a right click on the value cell opens its menu
+                var cell = grid.GetCellDisplayRectangle(1, grid.CurrentCell.RowIndex, false);
+                foreach (string m in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(m, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 5, cell.Y + 5, 0) });
+                Assert.True(((ContextMenuStrip)Field(tab, "propertyContext")).Visible);
                 ((ToolStripMenuItem)Field(tab, "resetToolStripMenuItem")).PerformClick();
                 Assert.Equal(10, recent.GetValue(settings));
             }
