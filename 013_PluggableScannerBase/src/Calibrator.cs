@@ -354,13 +354,13 @@ namespace PluggableScannerBase
                 return false;
             }
 
-            // Worked example: with average 0.5 and multiplier 2.0, any board above 1.0 is
-            // discarded (with average 0 none is); negative entries are left alone.
+            // Worked example: with average 0.5 and multiplier 2.0, any board at 1.0 or above is
+            // discarded; negative entries are left alone.
             for (int ii = 0; ii < this.NumShots; ++ii)
             {
                 if (boardEval[ii] >= 0)
                 {
-                    if (boardEval[ii] > (this.AverageErrorMult * avBoardError))
+                    if (boardEval[ii] >= (this.AverageErrorMult * avBoardError))
                     {
                         // Drops the shot for both cameras, so the next round excludes it from the
                         // per-camera and paired lists alike.

@@ -10,7 +10,9 @@
  * Board detection and calibration succeed with plain values: each board image gives the board's nominal corner
  * grid (nH x nW points: "x y" image points spread evenly over the image; traced boards "x y z" at the grid
  * spacing, z = 0), the calibration file is an XML file with one line per camera (its image size) and one for the
- * stereo calibration, and every board's error is zero. Other meshing reports failure. Paths may use '\\'. */
+ * stereo calibration, and every board's error is the same plain 0.01 (mm), and so their average: no board is dropped
+ * at the program's default limit of twice the average, and the calibration reports that error. Other meshing reports
+ * failure. Paths may use '\\'. */
 #include <stdio.h>
 #include <string.h>
 #include <stdlib.h>
@@ -120,15 +122,15 @@ int CC_StereoTraceBoards(const char *calib, const char **calIn1, const char **ca
     }
     return n > 0 ? 0 : -1;
 }
-/* Each board's error is zero (-1 where there is no board), and so is their average. */
+/* Each board's error is 0.01 (-1 where there is no board), and so is their average. */
 float CC_EvalBoards(const char **boardNames, int nImgs, int nH, int nW, float grid, float *eval) {
     int i, n = 0;
     if (!boardNames || !eval) return -1.0f;
     for (i = 0; i < nImgs; i++) {
-        eval[i] = sb_exists(boardNames[i]) ? 0.0f : -1.0f;
-        n += eval[i] == 0.0f;
+        eval[i] = sb_exists(boardNames[i]) ? 0.01f : -1.0f;
+        n += eval[i] > 0;
     }
-    return n > 0 ? 0.0f : -1.0f;
+    return n > 0 ? 0.01f : -1.0f;
 }
 float CC_EvalXYCalibrationCoverage(const char **calIn, int nImgs, int nHBoxes, int nWBoxes, int imgH, int imgW,
                                    const char *imgOut) { return 0.0f; }
