@@ -1,6 +1,11 @@
 // Stand-in for Basler.Pylon (camera SDK), camera part: ranges, floating-point, boolean and command parameters. A value outside a parameter's range is refused.
+// The user set, which the device keeps in non-volatile memory, is a small file of the stand-in's own per camera serial (in the
+// local application data folder, "Basler.Pylon stand-in/<serial>.userset"), so that the next process finds what was saved.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace Basler.Pylon
 {
@@ -51,15 +56,19 @@ namespace Basler.Pylon
         public void SetValue(bool value) { owner.Set(name, value); }
         public bool TrySetValue(bool value) { return Try(() => owner.Set(name, value)); }
 
-        /// <summary>UserSetSave keeps the current values; UserSetLoad puts them back.</summary>
+        /// <summary>UserSetSave keeps the current values in the camera's user set file; UserSetLoad puts them back.</summary>
         public void Execute()
         {
             owner.Get(name);
+            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Basler.Pylon stand-in", owner.camera.CameraInfo.SerialNumber + ".userset");
             if (name == "UserSetSave")
-                owner.userSet = new Dictionary<string, object>(owner.values);
-            else if (name == "UserSetLoad" && owner.userSet != null)
-                foreach (var kv in owner.userSet)
-                    owner.values[kv.Key] = kv.Value;
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllLines(file, owner.values.Select(kv => kv.Key + "\t" + kv.Value.GetType() + "\t" + (kv.Value is double ? ((double)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
+            }
+            else if (name == "UserSetLoad" && File.Exists(file))
+                foreach (string[] kv in File.ReadAllLines(file).Select(line => line.Split('\t')))
+                    owner.values[kv[0]] = Convert.ChangeType(kv[2], Type.GetType(kv[1]), CultureInfo.InvariantCulture);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace LORBELIX.Tests.Advance
     [Collection("Advance")]
     public class AdvanceTests : IClassFixture<AdvanceFixture>
     {
-        const string Spinnaker = "Spinnaker::17000001";
+        const string Spinnaker = "Spinnaker::17000001", Basler = "Basler::21000001";
         readonly AdvanceFixture fx;
         public AdvanceTests(AdvanceFixture fx) { this.fx = fx; }
 
@@ -63,11 +63,11 @@ namespace LORBELIX.Tests.Advance
             return (bool)fx.Plugin.GetMethods().Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(null, args);
         }
 
-        // An AdvanceScanner with the Spinnaker stand-in camera and the screen's projector, connected
-        dynamic ConnectedScanner(string dir)
+        // An AdvanceScanner with a stand-in camera (the Spinnaker one unless named) and the screen's projector, connected
+        dynamic ConnectedScanner(string dir, string camera = Spinnaker)
         {
             dynamic scanner = Activator.CreateInstance(fx.Engine.GetType("AdvanceEngine.AdvanceScanner"), fx.Plugin.pluginID + "::" + Path.GetFileName(dir), dir);
-            Assert.True(scanner.SetCameraID(0, Spinnaker));
+            Assert.True(scanner.SetCameraID(0, camera));
             Assert.True(scanner.SetProjectorID(Screen.PrimaryScreen.DeviceName));
             Assert.True(scanner.OnConnect());
             return scanner;
@@ -164,6 +164,22 @@ namespace LORBELIX.Tests.Advance
                 scanner.Disconnect();
                 if (lensImagesPut && Directory.Exists(lensImages)) Directory.Delete(lensImages, true);
             }
+        }
+
+        // The exposure is kept in the camera's user set, saved at each change and loaded at connect: a new scanner on the
+        // camera reads it after the camera's restart (the pylon stand-in's working values go, as at power-up)
+        [Fact]
+        public void Exposure_IsKeptInTheCamera_AndReadByANewScannerAfterTheCameraRestarts()
+        {
+            dynamic scanner = ConnectedScanner(fx.NewDir("Basler"), Basler);
+            Assert.True(scanner.SetExposure(30.0));
+            scanner.Disconnect();
+            Type device = AppDomain.CurrentDomain.GetAssemblies().Single(a => a.GetName().Name == "Basler.Pylon").GetType("Basler.Pylon.StandInCameraInfo");
+            object info = device.GetField("Device", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            ((System.Collections.IDictionary)device.GetField("values", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info)).Clear();
+            scanner = ConnectedScanner(fx.NewDir("Basler"), Basler);
+            try { Assert.Equal(30.0, (double)scanner.GetScanExposure(), 3); }
+            finally { scanner.Disconnect(); }
         }
 
         [Fact]
