@@ -1,7 +1,12 @@
 // Stand-in for SpinnakerNET.GenApi (the GenICam node maps of the Spinnaker camera SDK): a plain node map that
-// keeps every value it is given, with the ranges of one stand-in camera; the data flash pages are kept in memory.
+// keeps every value it is given, with the ranges of one stand-in camera; the data flash pages are kept in memory. The user set,
+// which the device keeps in non-volatile memory, is a small file of the stand-in's own per camera serial (in the local application
+// data folder, "SpinnakerNET stand-in/<serial>.userset"): UserSetSave writes the node values there, UserSetLoad puts them back.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 
 namespace SpinnakerNET.GenApi
 {
@@ -72,6 +77,18 @@ namespace SpinnakerNET.GenApi
                 read = () => flash.TryGetValue(FlashAddress(), out long v) ? v : 0xFFFFFFFFL,
                 write = v => flash[FlashAddress()] = Convert.ToInt64(v)
             });
+            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SpinnakerNET stand-in", serial + ".userset");
+            Add(new Node("UserSetSave", 0L) { execute = () =>
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllLines(file, nodes.Values.Where(n => n.read == null && n.execute == null).Select(n => n.name + "\t" + n.value.GetType() + "\t" + (n.value is double d ? d.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(n.value, CultureInfo.InvariantCulture))));
+            } });
+            Add(new Node("UserSetLoad", 0L) { execute = () =>
+            {
+                if (File.Exists(file))
+                    foreach (string[] kv in File.ReadAllLines(file).Select(line => line.Split('\t')))
+                        GetNode<Node>(kv[0]).value = Convert.ChangeType(kv[2], Type.GetType(kv[1]), CultureInfo.InvariantCulture);
+            } });
         }
 
         long FlashAddress() => Convert.ToInt64(GetNode<Node>("ActivePageNumber").value) * 256 + Convert.ToInt64(GetNode<Node>("ActivePageOffset").value);

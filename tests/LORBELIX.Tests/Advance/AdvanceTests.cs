@@ -121,6 +121,7 @@ namespace LORBELIX.Tests.Advance
             try
             {
                 Assert.True(scanner.IsConnected());
+                Assert.True(scanner.SetExposure(10.0));   // set: an earlier run may have left a long one in the camera's user set
                 dynamic scan = fx.Plugin.CreateScan(fx.NewDir("scan"));
                 Assert.True(scanner.PreScan());
                 Assert.True(scanner.Scan(scan));
