@@ -60,13 +60,14 @@ namespace Basler.Pylon
         public void Execute()
         {
             owner.Get(name);
+            if (name != "UserSetSave" && name != "UserSetLoad") return;
             string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Basler.Pylon stand-in", owner.camera.CameraInfo.SerialNumber + ".userset");
             if (name == "UserSetSave")
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
                 File.WriteAllLines(file, owner.values.Select(kv => kv.Key + "\t" + kv.Value.GetType() + "\t" + (kv.Value is double ? ((double)kv.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
             }
-            else if (name == "UserSetLoad" && File.Exists(file))
+            else if (File.Exists(file))
                 foreach (string[] kv in File.ReadAllLines(file).Select(line => line.Split('\t')))
                     owner.values[kv[0]] = Convert.ChangeType(kv[2], Type.GetType(kv[1]), CultureInfo.InvariantCulture);
         }
