@@ -186,7 +186,7 @@ namespace LORBELIX.Tests.G3
             Assert.True(scanner.Connect());
             Scan scan = fx.NewScan();
             var scanning = System.Threading.Tasks.Task.Run(() => scanner.ExternalTriggerScan(scan, false));
-            Assert.False(scanning.Wait(300));
+            Assert.False(scanning.Wait(300), "ended: " + (scanning.IsCompleted ? scanning.Result + " connected " + scanner.IsConnected() + " mesh " + File.Exists(scan.MeshFileFullName) : "no"));
             while (!scanning.Wait(50)) scanner.AbortScanExternal();
             Assert.True(scanning.Result);
             Assert.False(File.Exists(scan.MeshFileFullName));
