@@ -217,6 +217,9 @@ namespace LORBELIX.Tests.LORBELIXScreens
                         Rectangle r = c.RectangleToScreen(c.ClientRectangle);
                         for (Control a = c.Parent; a != form; a = a.Parent)
                             Assert.True(a.RectangleToScreen(a.ClientRectangle).Contains(r), c.Name + " can't be reached: it lies out of " + a.Name);
+                        // nor does a control in front of it cover it (labels' own sizes are left out: they size to their text)
+                        foreach (Control front in c is DevExpress.XtraEditors.LabelControl ? new Control[0] : c.Parent.Controls.Cast<Control>().Take(c.Parent.Controls.GetChildIndex(c)).Where(k => k.Visible))
+                            Assert.False(front.Bounds.IntersectsWith(c.Bounds), c.Name + " can't be reached: " + front.Name + " lies over it");
                     }
                 }
             }
