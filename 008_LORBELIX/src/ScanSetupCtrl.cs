@@ -74,6 +74,7 @@ namespace LORBELIX {
 			checkEditHDR.EditValue = PluggableScannerBase.Properties.Settings.Default.Scanning_HDR_Enabled;
 			checkEditLiveScan.DataBindings.Add(new System.Windows.Forms.Binding("Checked", PluggableScannerBase.Properties.Settings.Default, "Scanning_MotionDetector_Enabled", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			checkEditLiveScan.Checked = PluggableScannerBase.Properties.Settings.Default.Scanning_MotionDetector_Enabled;
+			checkEditExternalTrigger.DataBindings.Add(new System.Windows.Forms.Binding("Checked", PluggableScannerBase.Properties.Settings.Default, "Scanning_ExternalTriggerEnabled", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			spinEditMeshSmoothing.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", PluggableScannerBase.Properties.Settings.Default, "Processing_Generation_Smooth_Passes", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			spinEditMeshSmoothing.EditValue = PluggableScannerBase.Properties.Settings.Default.Processing_Generation_Smooth_Passes;
 

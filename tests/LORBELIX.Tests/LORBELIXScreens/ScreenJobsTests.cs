@@ -87,6 +87,12 @@ namespace LORBELIX.Tests.LORBELIXScreens
         [Fact]
         public void ScanModeOpensWithAScanBoxScannerAndTheCalibrationOverride()
         {
+            WithScanBoxInScanMode(window => Assert.Contains(All(window), c => c.GetType().Name == "ScanSetupCtrl" && c.Visible));
+        }
+
+        // Runs the body with a ScanBox scanner listed, the calibration override on and the main window in scan mode.
+        static void WithScanBoxInScanMode(Action<FS3DMainW> body)
+        {
             TestHost.Start();
             string dir = Path.Combine(Path.GetTempPath(), "lorbelix-scanbox-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -106,7 +112,7 @@ namespace LORBELIX.Tests.LORBELIXScreens
                     Assert.True(scanMode.Enabled && scanMode.Down);
                     ((RibbonControl)Field(window, "ribbon")).SelectedPage = (RibbonPage)Field(window, "rpPostProcess");
                     Pump();
-                    Assert.Contains(All(window), c => c.GetType().Name == "ScanSetupCtrl" && c.Visible);
+                    body(window);
                 });
             }
             finally
@@ -115,6 +121,24 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 ScannerManager.scannerList.Remove(scanner);
                 try { Directory.Delete(dir, true); } catch { }
             }
+        }
+
+        [Fact]
+        public void ScanSetupsExternalTriggerBoxTurnsTheExternalTriggerScanOnAndOff()
+        {
+            WithScanBoxInScanMode(window =>
+            {
+                var setup = All(window).First(c => c.GetType().Name == "ScanSetupCtrl");
+                var box = (DevExpress.XtraEditors.CheckEdit)Field(setup, "checkEditExternalTrigger");
+                try
+                {
+                    box.Checked = true;
+                    Assert.True(PluggableScannerBase.Properties.Settings.Default.Scanning_ExternalTriggerEnabled);
+                    box.Checked = false;
+                    Assert.False(PluggableScannerBase.Properties.Settings.Default.Scanning_ExternalTriggerEnabled);
+                }
+                finally { PluggableScannerBase.Properties.Settings.Default.Scanning_ExternalTriggerEnabled = false; }
+            });
         }
 
         [Fact]
