@@ -31,10 +31,11 @@ namespace AdvanceUI
         private void simpleButtonCreate_Click(object sender, EventArgs e)
         {
             IPAddress = ipEdit.Text;
+            // Set before the result so FormClosing keeps the OK result: Mono raises FormClosing
+            // when a modal form's result is set, Windows when it is closed.
+            createClicked = true;
             DialogResult = DialogResult.OK;
 
-            // Set before Close so FormClosing keeps the OK result.
-            createClicked = true;
             Close();
         }
 

@@ -103,7 +103,7 @@ namespace DevExpress.XtraEditors
     public abstract class HostEdit<T> : BaseEdit where T : Control, new()
     {
         protected readonly T Inner = new T { Dock = DockStyle.Fill };
-        protected HostEdit() { Controls.Add(Inner); Inner.KeyDown += (s, e) => OnKeyDown(e); }
+        protected HostEdit() { Controls.Add(Inner); Inner.KeyDown += (s, e) => OnKeyDown(e); Inner.KeyPress += (s, e) => OnKeyPress(e); }
         internal static void Register(string name, Type editor, Type item)
         {
             EditorRegistrationInfo.Default.Editors.Add(new EditorClassInfo(name, editor, item, typeof(BaseEditViewInfo), new BaseEditPainter(), true, null));

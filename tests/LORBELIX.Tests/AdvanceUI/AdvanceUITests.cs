@@ -97,6 +97,43 @@ namespace LORBELIX.Tests.AdvanceUI
             finally { Release(scanner); }
         }
 
+        // "<Add TB2 manually>" on the calibration tab asks for the TB2's address: with it and Create the TB2 that answers
+        // there (the stand-in's, at this machine's address) becomes the scanner's projector, and its cameras take both slots.
+        [Fact]
+        public void ATB2AddedByItsAddressBecomesTheScannersProjectorAndCameras()
+        {
+            Scanner scanner = Connected("Spinnaker::17000001");
+            try
+            {
+                using (var form = new Form())
+                using (var answer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    form.Controls.Add(LoadUI().createCalibrationCtrl(scanner.scannerID));
+                    form.Show();
+                    Pump();
+                    answer.Tick += (s, e) =>
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                        if (dialog == null) return;
+                        answer.Stop();
+                        Find<TextEdit>(dialog, "ipEdit").Text = "127.0.0.1";
+                        Find<SimpleButton>(dialog, "simpleButtonCreate").PerformClick();
+                    };
+                    answer.Start();
+                    var projectors = Find<ComboBoxEdit>(form, "listProjector");
+                    projectors.SelectedIndex = projectors.Properties.Items.Count - 1;
+
+                    dynamic advance = scanner;
+                    string tb2 = advance.GetProjectorID();
+                    Assert.Matches(@"^TB2::\d+$", tb2);
+                    Assert.NotEqual("TB2::0", tb2);
+                    Assert.Equal(tb2, projectors.Text);
+                    Assert.Equal(new[] { tb2 + "_0", tb2 + "_1" }, new string[] { advance.GetCameraName(0), advance.GetCameraName(1) });
+                }
+            }
+            finally { Release(scanner); }
+        }
+
         public static IEnumerable<object[]> Cameras()
         {
             // the camera (or a make: its first listed camera), the settings window's control that writes a setting, and
