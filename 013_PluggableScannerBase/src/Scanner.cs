@@ -639,8 +639,8 @@ namespace PluggableScannerBase
             // the folders are not checked for existence again here.
             if( rotaryImagesDirs == null || rotaryImagesDirs.Count == 0 || rotaryPointsDirs == null || rotaryPointsDirs.Count == 0 )
             {
-                rotaryImagesDirs = FileCollection.GenerateNamesList( "", "RotaryImages", @"\", 3 );
-                rotaryPointsDirs = FileCollection.GenerateNamesList( "", "RotaryPoints", @"\", 3 );
+                rotaryImagesDirs = FileCollection.GenerateNamesList( "", "RotaryImages", Path.DirectorySeparatorChar.ToString(), 3 );
+                rotaryPointsDirs = FileCollection.GenerateNamesList( "", "RotaryPoints", Path.DirectorySeparatorChar.ToString(), 3 );
                 CreateDirectories();
             }
             List<string> ls = rotaryImagesDirsFullPath;

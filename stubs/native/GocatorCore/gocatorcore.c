@@ -8,7 +8,10 @@
  *  - GC_ScanInline and GC_Process turn blank images into what blank images give: a flat range image, one point
  *    (x = column, y = row, times the scale factors; z = 0) per sampled pixel (every decimationX-th column and
  *    decimationY-th row), written as a binary PLY point cloud, with two triangles per grid cell unless pointsOnly.
- * It detects no markers and computes no rotary axis or texture (those calls report failure). */
+ *  - GC_RotaryAxis and GC_UVTrace succeed without computing: given the board's point files of two cameras, the
+ *    first writes a plain rotary calibration file (the axis and the number of inputs); the second writes the texture
+ *    blank at the size asked.
+ * It detects no markers (that call reports failure). */
 #define _GNU_SOURCE
 #include "../HdiApi/hdi.h"
 #include <dlfcn.h>
@@ -208,10 +211,22 @@ int GC_ImageSize(HdiSensor *s, int *width, int *height)
 
 /* ---- computations the stand-in does not make ---- */
 int GC_RotaryAxis(const char *scannerDir, const char *calibRotaryFile, int axis, int boardWidth, int boardHeight, float sx,
-                  float sy, float sz, const char **calFiles1, const char **calFiles2, int nFiles) { return 0; }
+                  float sy, float sz, const char **calFiles1, const char **calFiles2, int nFiles)
+{
+  FILE *f;
+  for (int i = 0; i < nFiles; i++)
+    for (int k = 0; k < 2; k++) {
+      if (!(f = hdi_open((k ? calFiles2 : calFiles1)[i], "rb"))) return 0;
+      fclose(f);
+    }
+  if (nFiles < 1 || !(f = hdi_open(calibRotaryFile, "w"))) return 0;
+  fprintf(f, "<?xml version=\"1.0\"?>\n<rotaryCalibration axis=\"%d\" inputs=\"%d\"/>\n", axis, nFiles);
+  return fclose(f) == 0;
+}
 int GC_CalcMarkerCoords(const char *scanDir, const char *markersIn1, const char *markersIn2, const char *meshFileName,
                         float minScanDepth, float maxScanDepth, float sx, float sy, float sz, const char *outMarkerFile,
                         double lineThreshold) { return 0; }
 int GC_UVTrace(const char **refIFSNames, int nRef, const char **refTransGroups, const char **refTransClients,
                const char *tarIFSName, const char *tarTransGroup, const char *tarTransClient, const char **textures,
-               const char **scanDir, float sx, float sy, float sz, int txtHeight, int txtWidth, const char *txtName) { return 0; }
+               const char **scanDir, float sx, float sy, float sz, int txtHeight, int txtWidth, const char *txtName)
+{ return nRef > 0 && txtWidth > 0 && txtHeight > 0 && hdi_write_blank_bmp(txtName, txtWidth, txtHeight); }

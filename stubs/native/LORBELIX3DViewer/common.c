@@ -1,6 +1,7 @@
 /* Stand-in for the entry points of the program's native viewer library (LORBELIX3DViewer.dll) that
  * Common calls: UIHook's progress, abort flag and message handler (HOOK_*), the mesh file queries
- * (CC_IFS*), the thumbnail (CC_GenerateThumbnail) and the erode filter (CC_ErodeImage).
+ * (CC_IFS*), the thumbnail (CC_GenerateThumbnail) and the erode filter (CC_ErodeImage); it also holds helpers
+ * that the other files here share (file opening and copying, PLY headers, the plain rotary calibration file).
  * Plain: it keeps the progress and abort state that its callers set and read back; it renders nothing.
  * The shared state lives here; other files of this folder use it through
  *   void hook_progress(int current, int max, const char *message);  (message may be NULL)
@@ -81,6 +82,22 @@ int viewer_copy(const char *from, const char *to)
   while ((n = fread(buf, 1, sizeof buf, a)) > 0) fwrite(buf, 1, n, b);
   fclose(a);
   return fclose(b) == 0;
+}
+
+/* A plain rotary calibration file (1 = written): nothing is computed; it holds the axis and the number of inputs,
+ * given at least minFiles inputs that all exist (files2, when given, pairs each of files1: a second camera's points). */
+int viewer_rotary_file(const char *calibRotaryFile, int axis, const char **files1, const char **files2, int nFiles,
+                       int minFiles)
+{
+  FILE *f;
+  for (int i = 0; i < nFiles; i++)
+    for (int k = 0; k < (files2 ? 2 : 1); k++) {
+      if (!(f = viewer_fopen((k ? files2 : files1)[i], "rb"))) return 0;
+      fclose(f);
+    }
+  if (nFiles < minFiles || !(f = viewer_fopen(calibRotaryFile, "w"))) return 0;
+  fprintf(f, "<?xml version=\"1.0\"?>\n<rotaryCalibration axis=\"%d\" inputs=\"%d\"/>\n", axis, nFiles);
+  return fclose(f) == 0;
 }
 
 /* The header of a binary PLY of n points (x, y, z floats) and, when faces > 0, that many faces (list uchar int), as

@@ -1,8 +1,9 @@
 /* Stand-in for the entry points of the program's native viewer library (LORBELIX3DViewer.dll) that the G3
  * plug-in (G3Engine's G3Core) calls. Plain: CC_CreateRawIFS does its file work, writing the sensor's height map as
  * a binary PLY point cloud (x = xOffset + column * xResolution, y likewise by row, z = zOffset + value * zResolution;
- * values of -32768 carry no point; no texture coordinates); the rotary axis calibration computes nothing and
- * reports failure. (CC_RotaryAxisAlignTransformation is in advance.c.) */
+ * values of -32768 carry no point; no texture coordinates); the rotary axis calibration computes nothing: given the
+ * board's point files of two cameras, it writes a plain rotary calibration file (the axis and the number of inputs;
+ * common.c) and succeeds. (CC_RotaryAxisAlignTransformation is in advance.c.) */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -30,5 +31,8 @@ int CC_CreateRawIFS(const char *rawIFS, int width, int height, double xOffset, d
   return 1;
 }
 
+int viewer_rotary_file(const char *calibRotaryFile, int axis, const char **files1, const char **files2, int nFiles,
+                       int minFiles); /* common.c */
 int CC_RotaryAxisG3(const char *calib, const char *calibRotaryFile, int axis, int boardWidth, int boardHeight, float sx,
-                    float sy, float sz, const char **calFiles1, const char **calFiles2, int nFiles) { return 0; }
+                    float sy, float sz, const char **calFiles1, const char **calFiles2, int nFiles)
+{ return viewer_rotary_file(calibRotaryFile, axis, calFiles1, calFiles2, nFiles, 1); }

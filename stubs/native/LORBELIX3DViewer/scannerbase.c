@@ -11,8 +11,8 @@
  * grid (nH x nW points: "x y" image points spread evenly over the image; traced boards "x y z" at the grid
  * spacing, z = 0), the calibration file is an XML file with one line per camera (its image size) and one for the
  * stereo calibration, and every board's error is the same plain 0.01 (mm), and so their average: no board is dropped
- * at the program's default limit of twice the average, and the calibration reports that error. Other meshing reports
- * failure. Paths may use '\\'. */
+ * at the program's default limit of twice the average, and the calibration reports that error. Colour to texture
+ * writes the mesh's texture blank at the size asked. Other meshing reports failure. Paths may use '\\'. */
 #include <stdio.h>
 #include <string.h>
 #include <stdlib.h>
@@ -242,7 +242,11 @@ int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *ma
     fclose(in);
     return fclose(out) == 0 ? 0 : -1;
 }
-int CC_Color2Texture(const char *ifsName, int txtHeight, int txtWidth, const char *txtName) { return 0; }
+/* No colour is baked: the texture is written blank at the size asked (as common.c writes a thumbnail). */
+int CC_GenerateThumbnail(const char **ifsNames, const char **trNames, int numMeshes, const char *outputImage, int width, int height);
+int CC_Color2Texture(const char *ifsName, int txtHeight, int txtWidth, const char *txtName) {
+    return sb_exists(ifsName) && CC_GenerateThumbnail(&ifsName, NULL, 1, txtName, txtWidth, txtHeight);
+}
 
 /* The viewer would reload the processed scan; the stand-in has nothing to show. */
 int IPC_ScanProcessedCallback(const char *scannerName, const char *meshFileName, const char *textureFileName) { return 1; }

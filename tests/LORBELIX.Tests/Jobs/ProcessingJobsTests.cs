@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace LORBELIX.Tests.Jobs
@@ -101,6 +102,31 @@ namespace LORBELIX.Tests.Jobs
                 Assert.Equal("15", fx.Q("select(2, GetMeshDetails(final[0]))"));
             }
             finally { JobsFixture.Setting("Processing_Merging_Type", old); }
+        }
+
+        // Colour processing 2 textures the final mesh; a plug-in that does not reproject (G3) has its colours baked
+        [Fact]
+        public void FinalizeWritesTheTextureOfScansOfAPlugInThatDoesNotReproject()
+        {
+            string plugin = ScannerJobsTests.Plugin("G3");
+            string[] g = TwoLoaded();
+            foreach (string id in g)
+            {
+                var scan = ((PluggableScannerBase.ScanManager)JobsFixture.Call("Project", "getGroup", id)).FirstScan();
+                typeof(PluggableScannerBase.Scan).GetField("scannerID", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scan, plugin + "::A");
+                scan.Save();
+            }
+            object colour = JobsFixture.Setting("Processing_Merging_ColourProcessing", 2), size = JobsFixture.Setting("Processing_Reproject_Texture_Size", "64x64");
+            try
+            {
+                fx.Run("ok, combined = Combine({'" + g[0] + "', '" + g[1] + "'})");
+                fx.Run("ok, final = Finalize({combined})");
+                Assert.True(fx.Q("ok") == "true", fx.Last);
+                var target = ((PluggableScannerBase.ScanManager)JobsFixture.Call("Project", "getGroup", fx.Q("final[0]"))).FirstScan();
+                using (var texture = new System.Drawing.Bitmap(target.textureImageFullName))
+                    Assert.Equal(new System.Drawing.Size(64, 64), texture.Size);
+            }
+            finally { JobsFixture.Setting("Processing_Merging_ColourProcessing", colour); JobsFixture.Setting("Processing_Reproject_Texture_Size", size); }
         }
 
         [Fact]
