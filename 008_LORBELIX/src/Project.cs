@@ -572,7 +572,7 @@ namespace LORBELIX
                 if (group == null) { ok = false; continue; }
                 foreach (var scan in group.listScans) scans.Add(new KeyValuePair<ScanGroup, Scan>(group, scan));
             }
-            return ok && scans.Count > 0;
+            return ok;
         }
 
         #endregion

@@ -80,6 +80,9 @@ namespace LORBELIX
                     Engine.LoadProjectPath(projectPath);
                 }
 
+                // Mono enables the forms disabled for this dialog only when a result closes it, so
+                // there it is given the Cancel that a hidden dialog's ShowDialog returns anyway.
+                if (Type.GetType("Mono.Runtime") != null) DialogResult = DialogResult.Cancel;
                 Hide();
                 Close();
             }

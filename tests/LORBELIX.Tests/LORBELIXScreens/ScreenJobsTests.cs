@@ -84,6 +84,33 @@ namespace LORBELIX.Tests.LORBELIXScreens
             });
         }
 
+        // New project's Ok makes and opens the project and hides the window, which leaves its modal loop: the main window
+        // that the dialog disabled is usable again.
+        [Fact]
+        public void ANewProjectMadeInTheNewProjectWindowLeavesTheMainWindowEnabled()
+        {
+            string data = global::Common.Properties.Settings.Default.Paths_ProjectData, projects = Path.Combine(Path.GetTempPath(), "lorbelix-newproject-" + Guid.NewGuid().ToString("N"));
+            WithMainWindow(window =>
+            {
+                Paths.ProjectDataPath = projects;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += delegate
+                {
+                    var form = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.GetType().Name == "ProjectNew" && f.Visible);
+                    if (form == null) return;
+                    timer.Stop();
+                    ((Control)Field(form, "ProjectName")).Text = "s5new";
+                    ((Button)Field(form, "Ok")).PerformClick();
+                };
+                timer.Start();
+                try { ((DevExpress.XtraBars.BarButtonItem)Field(window, "buttonNewProject")).PerformClick(); }
+                finally { timer.Dispose(); global::Common.Properties.Settings.Default.Paths_ProjectData = data; }
+                Assert.True(Directory.Exists(Path.Combine(projects, "s5new")));
+                Assert.True(window.Enabled);
+            });
+            try { Directory.Delete(projects, true); } catch { }
+        }
+
         [Fact]
         public void ScanModeOpensWithAScanBoxScannerAndTheCalibrationOverride()
         {
