@@ -296,6 +296,15 @@ namespace ScanboxUI
 
 
 
+        /// <summary>
+        /// Mono on Linux does not implement PrefixOrigin: there every IPv4 address counts as manually set.
+        /// </summary>
+        private static bool IsManual(UnicastIPAddressInformation ip)
+        {
+            try { return ip.PrefixOrigin == PrefixOrigin.Manual; }
+            catch (NotImplementedException) { return true; }
+        }
+
         private bool findIPAddressConflict(string ipAddr)
         {
             NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
@@ -323,7 +332,7 @@ namespace ScanboxUI
                 {
                     foreach (UnicastIPAddressInformation item in n.GetIPProperties().UnicastAddresses)
                     {
-                        if (item.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork && item.PrefixOrigin == PrefixOrigin.Manual)
+                        if (item.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork && IsManual(item))
                         {
                             if (item.Address.ToString().Equals(ipAddr))
                             {

@@ -1,6 +1,6 @@
 // Stand-in for the native half of SBSDKNet (the mixed-mode module's globals, Module1) and so for the scanner device
-// behind it. It presents one device on this machine (serial 10001 at 127.0.0.1), listed under the scanner type it is
-// asked for, which connects, keeps the settings and files it is given and hands back blank images and data of its
+// behind it. It presents one networked device on this machine (serial 10001 at 127.0.0.1), listed under the scanner
+// type it is asked for and GigE, which connects, keeps the settings and files it is given and hands back blank images and data of its
 // sizes. It carries a stored calibration record (the calibration file that SBScanner reads from it on connect, naming
 // the device and its camera size) until another is written. It computes nothing.
 using System;
@@ -16,7 +16,7 @@ namespace SBSDKNet
 		{
 			public int serial = 10001;
 			public string ip = "127.0.0.1", firmware = "4.3.0";
-			public SBScannerType type = SBScannerType.BlueIndiDrone70;
+			public SBScannerType type = SBScannerType.BlueIndiDrone70 | SBScannerType.GigE;
 			public bool color, multichannel, handheldAvailable = true, handheldEnable, fullTexture, flicker;
 			public double exposure = 10, minExposure = 1, maxExposure = 100, gain, brightness = 1, red = 1, green = 1, blue = 1;
 			public double zNear, zFar, scaleX = 1, scaleY = 1, scaleZ = 1;
@@ -67,8 +67,8 @@ namespace SBSDKNet
 
 		public static List<SBDeviceInfo> getDeviceList(SBScannerType type)
 		{
-			dev.type = type;
-			return new List<SBDeviceInfo> { new SBDeviceInfo { serial = dev.serial, ip = dev.ip, type = type } };
+			dev.type = type | SBScannerType.GigE;
+			return new List<SBDeviceInfo> { new SBDeviceInfo { serial = dev.serial, ip = dev.ip, type = dev.type } };
 		}
 
 		public static bool connectDevice(SBSDK.SB* sb, int serial) => Connect(sb, serial == dev.serial);
@@ -107,7 +107,7 @@ namespace SBSDKNet
 			return On(sb);
 		}
 
-		public static int getScannerModel(SBSDK.SB* sb) => (int)(dev.type == SBScannerType.TRIGGERBOX ? SBScannerModel.SB_SCANNER_TESTBOX_2 : SBScannerModel.Carbon);
+		public static int getScannerModel(SBSDK.SB* sb) => (int)((dev.type & SBScannerType.TRIGGERBOX) != 0 ? SBScannerModel.SB_SCANNER_TESTBOX_2 : SBScannerModel.Carbon);
 
 		public static int getScannerType(SBSDK.SB* sb) => (int)dev.type;
 

@@ -301,6 +301,42 @@ namespace LORBELIX.Tests.Scanbox
             }
         }
 
+        // The calibration tab of the networked device gives it the address set in its Networking group, after a Yes.
+        [Fact]
+        public void CalibrationTab_GivesTheDeviceTheAddressSetInItsNetworkingGroup()
+        {
+            var ui = (PluginUI)Assembly.LoadFrom(Path.Combine(ScanboxFixture.Folder, "ScanboxUI.dll")).CreateInstance("ScanboxUI.SBPluginUI");
+            dynamic scanner = fx.NewScanner("10001");
+            Assert.True(scanner.Connect());
+            scanner.StopVideo();
+            using (TestHost.UiThread())
+            using (var form = new Form())
+            using (var answer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                form.Controls.Add(ui.createCalibrationCtrl((string)scanner.scannerID));
+                form.Show();
+                Func<string, Control> find = name => form.Controls.Find(name, true).Single();
+                for (int i = 0; i < 50 && find("labelScannerIPUpperMask").Text != "127.0.0."; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(50);
+                }
+                // the question is answered Yes, then the outcome's box is closed
+                answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")?
+                    .Controls.OfType<Button>().First(b => b.Text == "Yes" || b.Text == "OK").PerformClick();
+                answer.Start();
+                try
+                {
+                    Assert.True(find("networkingGroup").Visible);
+                    ((CheckEdit)find("manualNetworkCheckbox")).Checked = true;
+                    find("ipEdit").Text = "7";
+                    ((SimpleButton)find("applyNetworkButton")).PerformClick();
+                    Assert.Equal("127.0.0.7", (string)scanner.ipAddr);
+                }
+                finally { scanner.SetIPAddress("127.0.0.1"); }
+            }
+        }
+
         static IEnumerable<Control> Descendants(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
