@@ -123,7 +123,9 @@ namespace LORBELIX
                 IsMotionTimerRunning = true;
                 IPCManager.IPC_MotionDetectedCallback(ScannerName);
                 playSound(() => Properties.Resources.sfx_beat);
-                MotionStarted?.Invoke();
+                // raised once this frame's timer tick has returned: the wait its handler shows lasts until a later frame
+                // (Mono fires no timer tick while the same timer's tick runs)
+                EngineHandler.BeginInvoke(() => MotionStarted?.Invoke());
             }
             else if (IsMotionTimerRunning && MotionWaitTime * 1.5 >= MaxMotionWaitTime)
             {
@@ -138,6 +140,8 @@ namespace LORBELIX
         {
             try
             {
+                // the wait for the object to hold still is a job too: it ends first, as the progress dialog shows one job
+                while (JobBase.currentRunningJob != null) System.Threading.Thread.Sleep(50);
                 EngineHandler.InvokeIfRequired(() =>
                 {
                     playSound(() => Properties.Resources.sfx_capture);

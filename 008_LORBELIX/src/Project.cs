@@ -25,9 +25,9 @@ namespace LORBELIX
             LoadedOnly = 2,
             SingleOnly = 4,         // groups of one scan
             GroupOnly = 8,          // combined groups (more than one scan)
-            MeshOnly = 16,          // groups with triangles
+            MarkersOnly = 16,       // groups with markers
             PointsOnly = 32,        // point clouds (points, no triangles)
-            MarkersOnly = 64,       // groups with markers
+            MeshOnly = 64,          // groups with triangles
             ScanOnly = 128,         // groups of captured scans only
             LockedOnly = 256,
             FrameSequenceOnly = 512 // hand-held frame sequences

@@ -1,5 +1,6 @@
 // Stand-in for DevExpress WinForms members that the Advance plug-in UI (006) uses: the edit box of a popup menu
-// and the drop-down arrow of DropDownButton. All classes here are partial halves of those in the other files.
+// and the drop-down arrow of DropDownButton (the main program's Automation tab uses it too). All classes here are
+// partial halves of those in the other files.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -77,7 +78,7 @@ namespace DevExpress.XtraEditors
     }
     public delegate void ShowDropDownControlEventHandler(object sender, ShowDropDownControlEventArgs e);
 
-    /// <summary>The arrow part at the right shows the DropDownControl (a DXPopupMenu) below the button; the rest clicks.</summary>
+    /// <summary>The arrow part at the right shows the DropDownControl (a DXPopupMenu or a bars PopupMenu) below the button; the rest clicks.</summary>
     public partial class DropDownButton
     {
         const int ArrowWidth = 16;
@@ -92,6 +93,7 @@ namespace DevExpress.XtraEditors
             var e = new ShowDropDownControlEventArgs(DropDownControl);
             ShowDropDownControl?.Invoke(this, e);
             (e.DropDownControl as DXPopupMenu)?.ShowPopup(this, new Point(0, Height));
+            (e.DropDownControl as XtraBars.PopupMenu)?.ShowPopup(PointToScreen(new Point(0, Height)));
         }
 
         protected override void OnClick(EventArgs e)

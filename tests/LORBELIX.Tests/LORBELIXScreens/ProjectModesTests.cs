@@ -100,6 +100,24 @@ namespace LORBELIX.Tests.LORBELIXScreens
             });
         }
 
+        // Hole fill lists the loaded mesh to fill, and leaves out a loaded group of markers only.
+        [Fact]
+        public void HoleFillListsTheLoadedMeshNotMarkers()
+        {
+            WithProjectTab(1, (tab, groups) =>
+            {
+                string markers = System.IO.Path.Combine(fx.Root, "holefill-markers.txt");
+                System.IO.File.WriteAllText(markers, "1 2 3\n4 5 6\n");
+                string m = fx.Q("Import(" + fx.Lua(markers) + ", true)");
+                Mode(tab, "HoleFillCtrl", true);
+                Assert.True(fx.Run("LoadGroup('" + m + "')"));
+                EngineHandler.CallProjectUpdate();
+                Application.DoEvents();
+                var list = (DevExpress.XtraTreeList.TreeList)Field(Field(tab, "projectCtrl"), "treeList");
+                Assert.Equal(new[] { groups[0] }, list.Nodes.Select(n => (string)Field(n.Tag, "groupID")));
+            });
+        }
+
         // Scan analysis opens with the loaded meshes listed to compare, as targets and as references.
         [Fact]
         public void ScanAnalysisListsTheLoadedMeshesToCompare()

@@ -117,6 +117,60 @@ namespace LORBELIX.Tests.LORBELIXScreens
             }
         }
 
+        // A live scan watches the scanner's video: motion opens the wait for the object to hold still (a job, with the progress
+        // dialog that Engine.init gives a window), and once it holds still the scan comes without Abort. The ScanBox stand-in's
+        // frames are all alike: they count as changing while the image threshold is below zero, as still once it is back.
+        [Fact]
+        public void ALiveScanScansOnceTheObjectHoldsStillAfterMotion()
+        {
+            TestHost.Start();
+            string dir = Path.Combine(Path.GetTempPath(), "lorbelix-livescan-" + Guid.NewGuid().ToString("N"));
+            var engine = Assembly.LoadFrom(Path.Combine(TestHost.Bin, "Scanner Modules", "ScanBox", "ScanboxEngine.dll"));
+            var plugins = (Dictionary<string, Plugin>)typeof(PluginManagerBase<Plugin>).GetField("scannerPlugins", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            bool added = !plugins.ContainsKey("SBPlugin");
+            if (added) plugins.Add("SBPlugin", (Plugin)engine.CreateInstance("ScanboxEngine.SBPlugin"));
+            var scanner = (Scanner)Activator.CreateInstance(engine.GetType("ScanboxEngine.SBScanner"), "SBPlugin::10001", dir);
+            ScannerManager.scannerList.Add(scanner);
+            var settings = global::Common.Properties.Settings.Default;
+            double threshold = settings.Scanning_MotionDetector_ImageThreshold;
+            global::LORBELIX.LiveScanManager.LiveScanEvent still = () => settings.Scanning_MotionDetector_ImageThreshold = threshold;
+            global::LORBELIX.LiveScanManager.MotionStarted += still; // before the window's wait
+            IProcessingProgress progress = Utility.ProcessingProgress;
+            bool aborted = false;
+            try
+            {
+                WithMainWindow(window =>
+                {
+                    Utility.ProcessingProgress = new global::CommonUI.ProcessingProgress();
+                    Assert.True((bool)Engine("ScannerConnect"));
+                    settings.Scanning_MotionDetector_ImageThreshold = -1;
+                    Assert.True((bool)Engine("StartLiveScan"));
+                    using (var abort = new Timer { Interval = 20000 })
+                    {
+                        abort.Tick += delegate { abort.Stop(); aborted = true; JobBase.abort(); };
+                        abort.Start();
+                        for (var watch = System.Diagnostics.Stopwatch.StartNew(); ((List<string>)Engine("GetAllGroups")).Count == 0 && watch.ElapsedMilliseconds < 30000;)
+                            Pump();
+                    }
+                    var args = new object[] { null };
+                    Assert.True((bool)Program.GetType("LORBELIX.Engine").GetMethod("StopLiveScan").Invoke(null, args));
+                    Assert.Single((List<string>)args[0]);
+                    Assert.False(aborted, "the wait for the object to hold still ended only on Abort");
+                });
+            }
+            finally
+            {
+                global::LORBELIX.LiveScanManager.MotionStarted -= still;
+                settings.Scanning_MotionDetector_ImageThreshold = threshold;
+                if (Utility.ProcessingProgress != progress) ((Form)Utility.ProcessingProgress).Dispose();
+                Utility.ProcessingProgress = progress;
+                scanner.Disconnect();
+                ScannerManager.scannerList.Remove(scanner);
+                if (added) plugins.Remove("SBPlugin");
+                try { Directory.Delete(dir, true); } catch { }
+            }
+        }
+
         [Fact]
         public void ReturnInTheAutomationCommandBoxRunsTheCommandIntoTheOutputMemo()
         {
