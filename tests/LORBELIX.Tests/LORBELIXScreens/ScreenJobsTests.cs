@@ -126,6 +126,10 @@ namespace LORBELIX.Tests.LORBELIXScreens
             // the scanner as the ScanBox plug-in's CreateScanner makes it behind its licence check
             var engine = Assembly.LoadFrom(Path.Combine(TestHost.Bin, "Scanner Modules", "ScanBox", "ScanboxEngine.dll"));
             var scanner = (Scanner)Activator.CreateInstance(engine.GetType("ScanboxEngine.SBScanner"), "SBPlugin::10001", dir);
+            // its plug-in, which makes its scans
+            var plugins = (Dictionary<string, Plugin>)typeof(PluginManagerBase<Plugin>).GetField("scannerPlugins", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            bool added = !plugins.ContainsKey("SBPlugin");
+            if (added) plugins.Add("SBPlugin", (Plugin)engine.CreateInstance("ScanboxEngine.SBPlugin"));
             object settings = Program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
             PropertyInfo overrideStatus = settings.GetType().GetProperty("Calibrating_Status_CheckOverride");
             object old = overrideStatus.GetValue(settings);
@@ -145,7 +149,9 @@ namespace LORBELIX.Tests.LORBELIXScreens
             finally
             {
                 overrideStatus.SetValue(settings, old);
+                if (scanner.IsConnected()) scanner.Disconnect();
                 ScannerManager.scannerList.Remove(scanner);
+                if (added) plugins.Remove("SBPlugin");
                 try { Directory.Delete(dir, true); } catch { }
             }
         }
@@ -156,23 +162,18 @@ namespace LORBELIX.Tests.LORBELIXScreens
         [Fact]
         public void ALiveScanScansOnceTheObjectHoldsStillAfterMotion()
         {
-            TestHost.Start();
-            string dir = Path.Combine(Path.GetTempPath(), "lorbelix-livescan-" + Guid.NewGuid().ToString("N"));
-            var engine = Assembly.LoadFrom(Path.Combine(TestHost.Bin, "Scanner Modules", "ScanBox", "ScanboxEngine.dll"));
-            var plugins = (Dictionary<string, Plugin>)typeof(PluginManagerBase<Plugin>).GetField("scannerPlugins", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-            bool added = !plugins.ContainsKey("SBPlugin");
-            if (added) plugins.Add("SBPlugin", (Plugin)engine.CreateInstance("ScanboxEngine.SBPlugin"));
-            var scanner = (Scanner)Activator.CreateInstance(engine.GetType("ScanboxEngine.SBScanner"), "SBPlugin::10001", dir);
-            ScannerManager.scannerList.Add(scanner);
             var settings = global::Common.Properties.Settings.Default;
             double threshold = settings.Scanning_MotionDetector_ImageThreshold;
+            // the scan setups of windows that earlier tests closed still listen (the program has one window): they go
+            FieldInfo motion = typeof(global::LORBELIX.LiveScanManager).GetField("MotionStarted", BindingFlags.Static | BindingFlags.NonPublic);
+            motion.SetValue(null, ((Delegate)motion.GetValue(null))?.GetInvocationList().Where(h => !(h.Target is Control)).Aggregate((Delegate)null, Delegate.Combine));
             global::LORBELIX.LiveScanManager.LiveScanEvent still = () => settings.Scanning_MotionDetector_ImageThreshold = threshold;
-            global::LORBELIX.LiveScanManager.MotionStarted += still; // before the window's wait
+            global::LORBELIX.LiveScanManager.MotionStarted += still; // before the scan setup's wait
             IProcessingProgress progress = Utility.ProcessingProgress;
             bool aborted = false;
             try
             {
-                WithMainWindow(window =>
+                WithScanBoxInScanMode(window =>
                 {
                     Utility.ProcessingProgress = new global::CommonUI.ProcessingProgress();
                     Assert.True((bool)Engine("ScannerConnect"));
@@ -197,10 +198,6 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 settings.Scanning_MotionDetector_ImageThreshold = threshold;
                 if (Utility.ProcessingProgress != progress) ((Form)Utility.ProcessingProgress).Dispose();
                 Utility.ProcessingProgress = progress;
-                scanner.Disconnect();
-                ScannerManager.scannerList.Remove(scanner);
-                if (added) plugins.Remove("SBPlugin");
-                try { Directory.Delete(dir, true); } catch { }
             }
         }
 
