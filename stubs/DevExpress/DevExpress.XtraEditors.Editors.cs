@@ -149,8 +149,12 @@ namespace DevExpress.XtraEditors
                 string text = Inner.Text; Inner.Items.Clear(); foreach (var i in items) Inner.Items.Add(i); SetText(text);
             };
             Inner.SelectedIndexChanged += (s, e) => { if (!settingText) SelectedIndexChanged?.Invoke(this, EventArgs.Empty); };
-            Inner.TextChanged += (s, e) => ValueChanged();
+            // Mono's drop-down list changes its text without TextChanged when an item is picked: the value is passed on once either way
+            Inner.TextChanged += (s, e) => TextMayHaveChanged();
+            Inner.SelectedIndexChanged += (s, e) => TextMayHaveChanged();
         }
+        string passedText = "";
+        void TextMayHaveChanged() { if (Inner.Text == passedText) return; passedText = Inner.Text; ValueChanged(); }
         public override string EditorTypeName { get { return "ComboBoxEdit"; } }
         public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
         public event EventHandler SelectedIndexChanged;

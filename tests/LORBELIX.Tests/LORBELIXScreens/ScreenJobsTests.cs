@@ -220,6 +220,24 @@ namespace LORBELIX.Tests.LORBELIXScreens
         }
 
         [Fact]
+        public void ScanSetupsRotaryStepsSetTheNumberOfRotaryScans()
+        {
+            WithScanBoxInScanMode(window =>
+            {
+                var steps = (DevExpress.XtraEditors.ComboBoxEdit)Field(All(window).First(c => c.GetType().Name == "ScanSetupCtrl"), "comboBoxEdit360NumScans");
+                object settings = Program.GetType("LORBELIX.Properties.Settings").GetProperty("Default").GetValue(null);
+                PropertyInfo scans = settings.GetType().GetProperty("Scanning_Rotary_NumScans");
+                object old = scans.GetValue(settings);
+                try
+                {
+                    steps.SelectedIndex = steps.Properties.Items.IndexOf(old.Equals(4) ? "6" : "4");
+                    Assert.Equal(int.Parse(steps.Text), scans.GetValue(settings));
+                }
+                finally { scans.SetValue(settings, old); }
+            });
+        }
+
+        [Fact]
         public void ReturnInTheAutomationCommandBoxRunsTheCommandIntoTheOutputMemo()
         {
             WithMainWindow(window =>
