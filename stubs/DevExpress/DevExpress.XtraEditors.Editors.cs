@@ -148,10 +148,9 @@ namespace DevExpress.XtraEditors
                 if (n + 1 == items.Count && (n == 0 || Equals(Inner.Items[n - 1], items[n - 1]))) { Inner.Items.Add(items[n]); return; } // one added at the end
                 string text = Inner.Text; Inner.Items.Clear(); foreach (var i in items) Inner.Items.Add(i); SetText(text);
             };
-            Inner.SelectedIndexChanged += (s, e) => { if (!settingText) SelectedIndexChanged?.Invoke(this, EventArgs.Empty); };
             // Mono's drop-down list changes its text without TextChanged when an item is picked: the value is passed on once either way
+            Inner.SelectedIndexChanged += (s, e) => { if (!settingText) SelectedIndexChanged?.Invoke(this, EventArgs.Empty); TextMayHaveChanged(); };
             Inner.TextChanged += (s, e) => TextMayHaveChanged();
-            Inner.SelectedIndexChanged += (s, e) => TextMayHaveChanged();
         }
         string passedText = "";
         void TextMayHaveChanged() { if (Inner.Text == passedText) return; passedText = Inner.Text; ValueChanged(); }

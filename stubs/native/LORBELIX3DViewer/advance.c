@@ -13,15 +13,9 @@
 #include <string.h>
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+int viewer_exists(const char *name); /* common.c */
 
 static void adv_put32(unsigned char *b, unsigned v) { b[0] = v; b[1] = v >> 8; b[2] = v >> 16; b[3] = v >> 24; }
-
-static int adv_exists(const char *name)
-{
-  FILE *f = viewer_fopen(name, "rb");
-  if (f) fclose(f);
-  return f != NULL;
-}
 
 static int adv_blank_bmp(const char *name, int width, int height)
 {
@@ -74,14 +68,14 @@ int CC_RotaryAxisAlignTransformation(const char *calibRotaryFile, int axis, floa
 int CC_CamCamUVTrace(const char *ifsName, const char *refTransGroup, const char *refTransClient, const char *tarTransGroup,
                      const char *tarTransClient, const char *texture, const char *calib12, const char *calib13, float sx,
                      float sy, float sz)
-{ return adv_exists(ifsName) && adv_exists(texture); }
+{ return viewer_exists(ifsName) && viewer_exists(texture); }
 int CC_GenerateThumbnail(const char **ifsNames, const char **trNames, int numMeshes, const char *outputImage, int width, int height);
 /* no texture is traced: the target's texture is written blank (as common.c writes a thumbnail) */
 int CC_UVTrace(const char **refIFSNames, int nRef, const char **refTransGroups, const char **refTransClients,
                const char *tarIFSName, const char *tarTransGroup, const char *tarTransClient, const char **textures,
                const char **calibs12, const char **calibs13, float sx, float sy, float sz, int txtHeight, int txtWidth,
                const char *txtName) { return nRef > 0 && CC_GenerateThumbnail(&tarIFSName, NULL, 1, txtName, txtWidth, txtHeight); }
-int CC_Texture2Color(const char *ifsName, const char *texture) { return adv_exists(ifsName); }
+int CC_Texture2Color(const char *ifsName, const char *texture) { return viewer_exists(ifsName); }
 
 /* ---- AdvancePlugin ---- */
 void *CC_GetCalibration(const char *dir) { return NULL; }

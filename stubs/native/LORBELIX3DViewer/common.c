@@ -1,7 +1,7 @@
 /* Stand-in for the entry points of the program's native viewer library (LORBELIX3DViewer.dll) that
  * Common calls: UIHook's progress, abort flag and message handler (HOOK_*), the mesh file queries
  * (CC_IFS*), the thumbnail (CC_GenerateThumbnail) and the erode filter (CC_ErodeImage); it also holds helpers
- * that the other files here share (file opening and copying, PLY headers, the plain rotary calibration file).
+ * that the other files here share (file opening, checking and copying, PLY headers, the plain rotary calibration file).
  * Plain: it keeps the progress and abort state that its callers set and read back; it renders nothing.
  * The shared state lives here; other files of this folder use it through
  *   void hook_progress(int current, int max, const char *message);  (message may be NULL)
@@ -71,6 +71,14 @@ FILE *viewer_fopen(const char *name, const char *mode)
   return f;
 }
 
+/* 1 if the file can be opened for reading. */
+int viewer_exists(const char *name)
+{
+  FILE *f = viewer_fopen(name, "rb");
+  if (f) fclose(f);
+  return f != NULL;
+}
+
 /* Copies a file as it is (1 = copied). */
 int viewer_copy(const char *from, const char *to)
 {
@@ -91,10 +99,7 @@ int viewer_rotary_file(const char *calibRotaryFile, int axis, const char **files
 {
   FILE *f;
   for (int i = 0; i < nFiles; i++)
-    for (int k = 0; k < (files2 ? 2 : 1); k++) {
-      if (!(f = viewer_fopen((k ? files2 : files1)[i], "rb"))) return 0;
-      fclose(f);
-    }
+    if (!viewer_exists(files1[i]) || (files2 && !viewer_exists(files2[i]))) return 0;
   if (nFiles < minFiles || !(f = viewer_fopen(calibRotaryFile, "w"))) return 0;
   fprintf(f, "<?xml version=\"1.0\"?>\n<rotaryCalibration axis=\"%d\" inputs=\"%d\"/>\n", axis, nFiles);
   return fclose(f) == 0;

@@ -54,6 +54,7 @@ static char *lx_path(const char *p)
 }
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
+int viewer_exists(const char *name); /* common.c */
 int viewer_copy(const char *from, const char *to); /* common.c */
 void viewer_ply_points(FILE *f, long n); /* common.c */
 
@@ -655,8 +656,7 @@ int COMB_BakeGroupTransformIn(const char *trName, const char **trNames, int trNu
 static int lx_all_exist(const char **files, int n)
 {
   int i;
-  FILE *f;
-  for (i = 0; i < n; i++) { if (!(f = viewer_fopen(files[i], "rb"))) return 0; fclose(f); }
+  for (i = 0; i < n; i++) if (!viewer_exists(files[i])) return 0;
   return n > 0;
 }
 int COMB_Combine(const char **ifsNames, const char **trNames, const char **txtNames, int blendColors, int N) { return lx_all_exist(ifsNames, N); }

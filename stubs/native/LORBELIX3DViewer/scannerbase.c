@@ -20,15 +20,9 @@
 
 FILE *viewer_fopen(const char *name, const char *mode); /* common.c */
 int viewer_copy(const char *from, const char *to); /* common.c */
+int viewer_exists(const char *name); /* common.c */
 void viewer_ply_mesh(FILE *f, long n, long faces); /* common.c */
 void viewer_ply_points(FILE *f, long n); /* common.c */
-
-static int sb_exists(const char *f) {
-    FILE *fp = viewer_fopen(f, "rb");
-    if (!fp) return 0;
-    fclose(fp);
-    return 1;
-}
 
 /* A 32-bit number of a file header, little- or big-endian. */
 static int sb_int32(const unsigned char *b, int big) {
@@ -51,7 +45,7 @@ static int sb_image_size(const char *name, int *w, int *h) {
 
 static int sb_all_exist(const char **names, int n) {
     int i;
-    for (i = 0; i < n; i++) if (!names || !sb_exists(names[i])) return 0;
+    for (i = 0; i < n; i++) if (!names || !viewer_exists(names[i])) return 0;
     return n > 0;
 }
 
@@ -101,7 +95,7 @@ int CC_PreCalibrate(int camID, const char **calIn, int nImgs, int imgH, int imgW
 int CC_PostCalibrate(const char **calIn1, const char **calIn2, int nImgs, int nH, int nW, float grid,
                      int fixIntrinsic, const char *outFile) {
     char entry[160];
-    if (!sb_exists(outFile) || !sb_all_exist(calIn1, nImgs) || !sb_all_exist(calIn2, nImgs)) return 0;
+    if (!viewer_exists(outFile) || !sb_all_exist(calIn1, nImgs) || !sb_all_exist(calIn2, nImgs)) return 0;
     snprintf(entry, sizeof entry, "<stereo boardRows=\"%d\" boardColumns=\"%d\" grid=\"%g\" error=\"0\"/>", nH, nW, grid);
     return sb_calib_set(outFile, 2, entry);
 }
@@ -114,9 +108,9 @@ int CC_GenerateProjectorImage(const char **imageNames, int numBinary, int numPha
 int CC_StereoTraceBoards(const char *calib, const char **calIn1, const char **calIn2, int nImgs, int nH, int nW,
                          float grid, const char **pointsOut) {
     int i, n = 0;
-    if (!sb_exists(calib) || !calIn1 || !calIn2 || !pointsOut) return -1;
+    if (!viewer_exists(calib) || !calIn1 || !calIn2 || !pointsOut) return -1;
     for (i = 0; i < nImgs; i++) {
-        if (!sb_exists(calIn1[i]) || !sb_exists(calIn2[i])) continue;
+        if (!viewer_exists(calIn1[i]) || !viewer_exists(calIn2[i])) continue;
         if (!sb_grid_file(pointsOut[i], nH, nW, 0, grid, 0, grid, 1)) return -1;
         n++;
     }
@@ -127,7 +121,7 @@ float CC_EvalBoards(const char **boardNames, int nImgs, int nH, int nW, float gr
     int i, n = 0;
     if (!boardNames || !eval) return -1.0f;
     for (i = 0; i < nImgs; i++) {
-        eval[i] = sb_exists(boardNames[i]) ? 0.01f : -1.0f;
+        eval[i] = viewer_exists(boardNames[i]) ? 0.01f : -1.0f;
         n += eval[i] > 0;
     }
     return n > 0 ? 0.01f : -1.0f;
@@ -155,7 +149,7 @@ int CC_HDRCombine(const char **imageNames, int nImages, int nScans, int nGray, i
 static int sb_corr_map(const char **cam1, int nImages, const char *calib, const char *corrImgName) {
     int w, h;
     FILE *f;
-    if (!sb_exists(calib) || !cam1 || nImages <= 0 || !sb_image_size(cam1[0], &w, &h) || !(f = viewer_fopen(corrImgName, "w")))
+    if (!viewer_exists(calib) || !cam1 || nImages <= 0 || !sb_image_size(cam1[0], &w, &h) || !(f = viewer_fopen(corrImgName, "w")))
         return 0;
     fprintf(f, "%d %d\n", w, h);
     return fclose(f) == 0;
@@ -199,10 +193,10 @@ int CC_MeshCorrMap(const char *corrImgName, const char *calib, float minDepth, f
 }
 int CC_SaveDepthMapFromPointCloud(const char *meshFileName, const char *depthFileName, float scale) { return 0; }
 /* In-place filters leave the file as it is. */
-int CC_PointCloudMedianSmoothing(const char *meshFileName, int knn) { return sb_exists(meshFileName); }
+int CC_PointCloudMedianSmoothing(const char *meshFileName, int knn) { return viewer_exists(meshFileName); }
 int CC_MeshFromPointCloud(const char *meshFileName, int nSmooth, int nErode, float smallCompTol, float degTriTol,
                           float decimation) { return 0; }
-int CC_CutPlane(const char *meshFileName, float *N, float D) { return sb_exists(meshFileName) ? 0 : -1; }
+int CC_CutPlane(const char *meshFileName, float *N, float D) { return viewer_exists(meshFileName) ? 0 : -1; }
 /* Merging (0 = success) reconstructs nothing: the output is the input mesh copied, or, when the input is the
  * merge list (mesh and transform file names, one a line), the list's meshes joined as the export joins them
  * (lorbelix.c); trimming copies; the cleanup leaves the merged mesh as it is. */
@@ -224,7 +218,7 @@ int CC_PoissonMerge(const char *app, const char *in, const char *out, int power,
 }
 int CC_SurfaceTrimmer(const char *app, const char *in, const char *out, int trimLevel) { return viewer_copy(in, out) ? 0 : -1; }
 int CC_MergeCleanup(const char *merged, const char **ifsNames, const char **trNames, int n, float evMult,
-                    int fastDevAlg) { return sb_exists(merged) ? 0 : -1; }
+                    int fastDevAlg) { return viewer_exists(merged) ? 0 : -1; }
 int VAR_Import(const char *ifsIn, const char *ifsOut, const char *ext3d3) { return viewer_copy(ifsIn, ifsOut) ? 0 : -1; }
 /* The markers (lines that start with x y z) are copied, and written as the points of the marker mesh (binary PLY). */
 int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *markerMeshOut, const char *ext3d3,
@@ -245,7 +239,7 @@ int VAR_MarkerImport(const char *markerIn, const char *markerOut, const char *ma
 /* No colour is baked: the texture is written blank at the size asked (as common.c writes a thumbnail). */
 int CC_GenerateThumbnail(const char **ifsNames, const char **trNames, int numMeshes, const char *outputImage, int width, int height);
 int CC_Color2Texture(const char *ifsName, int txtHeight, int txtWidth, const char *txtName) {
-    return sb_exists(ifsName) && CC_GenerateThumbnail(&ifsName, NULL, 1, txtName, txtWidth, txtHeight);
+    return viewer_exists(ifsName) && CC_GenerateThumbnail(&ifsName, NULL, 1, txtName, txtWidth, txtHeight);
 }
 
 /* The viewer would reload the processed scan; the stand-in has nothing to show. */
