@@ -474,9 +474,10 @@ namespace AdvanceUI
             finally
             {
                 // The connection change is signalled on every path, including errors and the early
-                // return, so other views refresh.
+                // return, so other views refresh, and the list answers the next pick.
                 EngineHandler.CallScannerConnectionChanged(scanner.scannerID);
                 listProjector.Enabled = true;
+                ignoreEvents = false;
             }
         }
 

@@ -129,7 +129,7 @@ namespace LORBELIX
 					return Report.Error(Resources.Errors.FolderCreateFail, Paths.ScannerDataPath);
 
 				if (ScannerManager.GetScannerByID(scannerID) != null)
-					Report.Error(Resources.Errors.ScannerAlreadyExists, scannerID);
+					return Report.Error(Resources.Errors.ScannerAlreadyExists, scannerID);
 
 				Plugin plugin = PluginManagerBase<Plugin>.GetPlugin(scannerID);
 				if (plugin == null)

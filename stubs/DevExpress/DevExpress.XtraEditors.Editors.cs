@@ -162,13 +162,14 @@ namespace DevExpress.XtraEditors
         public object SelectedItem { get { return Inner.SelectedItem; } set { Inner.SelectedItem = value; } }
         public override string Text { get { return Inner.Text; } set { SetText(value); } }
         public override object EditValue { get { return Inner.Text; } set { SetText(value?.ToString() ?? ""); } }
-        // A value set as text selects an item only if it equals that item, as the edit value does (not by its display text).
+        // A value set as text selects an item only if it equals that item, as the edit value does (not by its display text);
+        // an empty one selects none (Mono's drop-down list keeps its item when given "").
         bool settingText;
         void SetText(string value)
         {
             int before = Inner.SelectedIndex;
             settingText = true;
-            try { Inner.Text = value; } finally { settingText = false; }
+            try { if (value == "") Inner.SelectedIndex = -1; Inner.Text = value; } finally { settingText = false; }
             if (Inner.SelectedIndex != before && (Inner.SelectedIndex < 0 || Equals(Inner.SelectedItem, value)))
                 SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
         }

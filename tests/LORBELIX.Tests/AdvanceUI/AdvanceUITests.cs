@@ -111,11 +111,12 @@ namespace LORBELIX.Tests.AdvanceUI
                     form.Controls.Add(LoadUI().createCalibrationCtrl(scanner.scannerID));
                     form.Show();
                     Pump();
+                    int asked = 0;
                     answer.Tick += (s, e) =>
                     {
                         Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                        if (dialog == null) return;
-                        answer.Stop();
+                        if (dialog == null || !dialog.Visible) return;
+                        asked++;
                         Find<TextEdit>(dialog, "ipEdit").Text = "127.0.0.1";
                         Find<SimpleButton>(dialog, "simpleButtonCreate").PerformClick();
                     };
@@ -129,6 +130,10 @@ namespace LORBELIX.Tests.AdvanceUI
                     Assert.NotEqual("TB2::0", tb2);
                     Assert.Equal(tb2, projectors.Text);
                     Assert.Equal(new[] { tb2 + "_0", tb2 + "_1" }, new string[] { advance.GetCameraName(0), advance.GetCameraName(1) });
+                    // the list answers the next pick: "<Add TB2 manually>" asks again
+                    projectors.SelectedIndex = projectors.Properties.Items.Count - 1;
+                    Assert.Equal(2, asked);
+                    Assert.Equal(tb2, advance.GetProjectorID());
                 }
             }
             finally { Release(scanner); }
@@ -192,7 +197,7 @@ namespace LORBELIX.Tests.AdvanceUI
                     settings.Close();
                     Pump();
                     Assert.False(settings.Visible);
-                    ((Control)edit).Text = "";
+                    if (edit is SpinEdit) edit.Text = "";   // (a combo box given no text raises its handler, as the real one does)
                     button.PerformClick();
                     Pump();
                     Assert.True(settings.Visible);
