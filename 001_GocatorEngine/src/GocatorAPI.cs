@@ -327,11 +327,11 @@ namespace GocatorEngine
 
         // image retrieval
         /// <summary> Retrieve the image decimation in the x-axis. </summary>
-        [DllImport(HDILibName, CallingConvention = CallingConvention.StdCall)]
+        [DllImport(HDILibName, EntryPoint = "HdiProcessor_DecimationX", CallingConvention = CallingConvention.StdCall)]
         internal static extern Double DecimationX(nint processor);
 
         /// <summary> Retrieve the image decimation in the y-axis. </summary>
-        [DllImport(HDILibName, CallingConvention = CallingConvention.StdCall)]
+        [DllImport(HDILibName, EntryPoint = "HdiProcessor_DecimationY", CallingConvention = CallingConvention.StdCall)]
         internal static extern Double DecimationY(nint processor);
 
         /// <summary> Retrieve the image erosion. </summary>
