@@ -686,7 +686,10 @@ namespace GocatorEngine
 
                     GocatorAPI.HdiSensorHealth h = new GocatorAPI.HdiSensorHealth();
                     if (GocatorAPI.HdiSensor_Health(hdiSensor, ref h) != GocatorAPI.API_OK)
+                    {
+                        healthUpdateTimer.Enabled = true;
                         return;
+                    }
                     Health = new SensorHealth(h);
                 }
 
@@ -1947,7 +1950,7 @@ namespace GocatorEngine
                 }
                 catch (Exception ex)
                 {
-                    Report.Error(Common.Resources.Errors.Exception, ex.Message);
+                    return Report.Error(Common.Resources.Errors.Exception, ex.Message);
                 }
                 finally
                 {
