@@ -44,7 +44,7 @@ namespace CommonUI
                         string FS3DSkin = Environment.GetEnvironmentVariable("FS3D_SKIN");
                         if(File.Exists(FS3DSkin))
                         {
-                            using (FileStream fs = new FileStream(FS3DSkin, FileMode.Open))
+                            using (FileStream fs = new FileStream(FS3DSkin, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             using (SevenZip.SevenZipExtractor extractor = new SevenZip.SevenZipExtractor(fs))
                             {
                                 // Each entry is optional; a missing entry leaves the previous icon
