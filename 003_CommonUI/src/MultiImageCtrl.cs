@@ -105,6 +105,8 @@ namespace CommonUI
                 int index = this.SelectedIndex;
                 MultiImageItem selectedItem = (index < 0) ? null : ImageItems[index];
                 Clear();
+                if (index >= items.Count)
+                    index = -1;
 
                 bool found = true;
                 foreach (MultiImageItem item in items)
@@ -126,8 +128,8 @@ namespace CommonUI
                     this.SelectLast();
 
                 // found is true only when no new item matched the earlier caption. Events are
-                // suppressed, so in that case the pictures are refreshed here.
-                if (found)
+                // suppressed, so the pictures are refreshed here in either case.
+                if (found || index >= 0)
                     UpdateUI();
             }
             finally
