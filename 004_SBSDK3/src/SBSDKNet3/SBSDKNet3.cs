@@ -437,6 +437,7 @@ namespace SBSDKNet3
                 // The byte count passed here has to match the native struct size of 64, the same
                 // as MAT_SIZE 16 floats times 4 bytes.
                 NativeHeap.Delete(__this, 64uL);
+                this.pSBTransform = null;
             }
             GC.KeepAlive(this);
         }
@@ -457,8 +458,8 @@ namespace SBSDKNet3
         }
 
         /// <summary>
-        /// The pointer is not cleared after release, so calling Dispose and then letting the
-        /// finalizer run would free it twice; SuppressFinalize in Dispose() prevents that.
+        /// ReleaseNative clears the pointer after release, and SuppressFinalize in Dispose() keeps
+        /// the finalizer from running afterwards.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -754,7 +755,11 @@ namespace SBSDKNet3
         /// </summary>
         private unsafe void ReleaseNative()
         {
-            SBSDK3.ISBScanner.Release(scanner);
+            if (scanner != null)
+            {
+                SBSDK3.ISBScanner.Release(scanner);
+                scanner = null;
+            }
             GC.KeepAlive(this);
         }
 
