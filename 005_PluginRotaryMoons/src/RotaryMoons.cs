@@ -138,21 +138,23 @@ namespace PluginRotaryMoons
             stepsDone = 0;
             // Acceleration, deceleration, speed and the three current settings are re-sent before
             // every move, so settings changed in between take effect.
-            if (!write("AC" + acceleration.ToString() + "\r")) return false;
-            if (!write("DE" + acceleration.ToString() + "\r")) return false;
-            if (!write("VE" + maxSpeed.ToString() + "\r")) return false;
-            if (!write("CC" + Properties.Settings.Default.Rotary_Moons_Current.ToString() + "\r")) return false;
-            if (!write("CI" + Properties.Settings.Default.Rotary_Moons_Idle_Current.ToString() + "\r")) return false;
-            if (!write("CA" + Properties.Settings.Default.Rotary_Moons_Acceleration_Current.ToString() + "\r")) return false;
+            if (!write("AC" + acceleration.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\r")) return false;
+            if (!write("DE" + acceleration.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\r")) return false;
+            if (!write("VE" + maxSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\r")) return false;
+            if (!write("CC" + Properties.Settings.Default.Rotary_Moons_Current.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\r")) return false;
+            if (!write("CI" + Properties.Settings.Default.Rotary_Moons_Idle_Current.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\r")) return false;
+            if (!write("CA" + Properties.Settings.Default.Rotary_Moons_Acceleration_Current.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\r")) return false;
             // The step count is sent with its sign flipped. A positive request goes out as a
             // negative FL value.
             if (!write("FL" + (-steps) + "\r")) return false;
             System.Threading.Thread.Sleep(100);
             // poll until the move is done
+            System.DateTime deadline = System.DateTime.Now.AddSeconds(timeout);
             while (!done)
             {
                 // Polls the status every 100 ms until the event handler sees exactly "RS=R\r" and
                 // sets done. Each poll gives up if no reply arrives within 1 s.
+                if (System.DateTime.Now > deadline) return false;
                 if (!write("RS\r")) return false;
                 if (!waitResponds()) return false;
                 System.Threading.Thread.Sleep(100);
@@ -282,7 +284,7 @@ namespace PluginRotaryMoons
             }
             if (!haveLine) return;
             // interpret response string
-            if (buffer.IndexOf("049A") == -1 && buffer.IndexOf("050A") == -1 && buffer.IndexOf("055A") == -1 && buffer.IndexOf("RS=") == -1 && buffer.IndexOf("ID=") == -1) return;
+            if (buffer.IndexOf("049A") == -1 && buffer.IndexOf("050A") == -1 && buffer.IndexOf("055A") == -1 && buffer.IndexOf("RS=") == -1 && buffer.IndexOf("ID=") == -1) { buffer = buffer.Substring(buffer.LastIndexOf('\r') + 1); return; }
             if (buffer.IndexOf("049A") != -1)
             {
                 buffer = "";
@@ -312,9 +314,12 @@ namespace PluginRotaryMoons
             // get steps done
             if (buffer.IndexOf("ID=") != -1)
             {
-                // Assumes the line starts with "ID=". The trailing carriage return is whitespace,
-                // so Convert.ToInt32 accepts it.
-                stepsDone = System.Convert.ToInt32(buffer.Substring(3));
+                // Parses the text between "ID=" and the following carriage return.
+                int idStart = buffer.IndexOf("ID=") + 3;
+                int idEnd = buffer.IndexOf('\r', idStart);
+                if (idEnd == -1) return;
+                int idValue;
+                if (int.TryParse(buffer.Substring(idStart, idEnd - idStart).Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out idValue)) stepsDone = idValue;
                 buffer = "";
                 comEventHandle.Set();
                 return;
