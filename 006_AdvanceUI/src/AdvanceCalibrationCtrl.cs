@@ -306,6 +306,8 @@ namespace AdvanceUI
             }
 
 
+            bitmapLeft.Dispose();
+            bitmapRight.Dispose();
             File.Copy(left, newLensImagePath[0]);
             File.Copy(right, newLensImagePath[1]);
 
