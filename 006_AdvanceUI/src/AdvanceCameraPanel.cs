@@ -122,7 +122,7 @@ namespace AdvanceUI
 
             // Listen for UI Updates
             EngineHandler.UpdateLiveView += EngineHandler_UpdateLiveView;
-            // The Disposed handler does not detach UpdateLiveView, so this handler stays
+            // The Disposed handler detaches UpdateLiveView, so this handler does not stay
             // subscribed after the panel is disposed.
             this.Disposed += AdvanceCameraPanel_Disposed;
 
@@ -186,6 +186,7 @@ namespace AdvanceUI
             advanceScanner.CameraChanged -= advanceScanner_CameraChanged;
             advanceScanner.CameraExposureChanged -= advanceScanner_CameraExposureChanged;
             EngineHandler.VideoChanged -= EngineHandler_VideoChanged;
+            EngineHandler.UpdateLiveView -= EngineHandler_UpdateLiveView;
         }
 
         internal void UpdateUI()
@@ -422,11 +423,14 @@ namespace AdvanceUI
             }
                 
             // Update UI
-            ignoreEvents = true;
-            // Video is off after the screenshot unless it was restarted above, so the button is
-            // cleared with the flag set to avoid a second toggle.
-            toggleVideoButton.Down = false;
-            ignoreEvents = false;
+            EngineHandler.InvokeIfRequired(delegate
+            {
+                ignoreEvents = true;
+                // Video is off after the screenshot unless it was restarted above, so the button is
+                // cleared with the flag set to avoid a second toggle.
+                toggleVideoButton.Down = false;
+                ignoreEvents = false;
+            });
         }
     }
 }
