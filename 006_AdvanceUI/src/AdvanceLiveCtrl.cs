@@ -12,8 +12,8 @@ namespace AdvanceUI
 	public partial class AdvanceLiveCtrl : LiveCtrl
 	{
 		/// <summary>
-		/// Three slots by position: 0 and 1 are the measuring cameras and 2 is texture. Every slot
-		/// must be filled, because later code docks and updates all three without null checks.
+		/// Three slots by position: 0 and 1 are the measuring cameras and 2 is texture. A slot
+		/// with no reported camera stays null and is skipped when docking and updating.
 		/// </summary>
 		private readonly AdvanceCameraPanel[] cameraPanels = new AdvanceCameraPanel[3];
 		private readonly AdvanceAdvancedCtrl advancedCtrl;
@@ -39,7 +39,7 @@ namespace AdvanceUI
 			if (advanceScanner == null) return;
 
 			var camIDs = scanner.GetCameraNames();
-			for (var i = 0; i < camIDs.Count; i++)
+			for (var i = 0; i < Math.Min(camIDs.Count, cameraPanels.Length); i++)
 			{
 				cameraPanels[i] = new AdvanceCameraPanel(advanceScanner, camIDs[i], i); // Change UI
 			}
@@ -73,7 +73,7 @@ namespace AdvanceUI
 			splitContainerControl2.Panel1.Controls.Add(cameraPanels[1]);
 			splitContainerControl2.Panel2.Controls.Add(cameraPanels[2]);
 
-			foreach (var panel in cameraPanels) panel.Dock = DockStyle.Fill;//Dock Panels.
+			foreach (var panel in cameraPanels) if (panel != null) panel.Dock = DockStyle.Fill;//Dock Panels.
 
 			buttonScannerSettings.ItemClick += buttonScannerSettingClick;//为已统一的界面 添加方案设置等按钮的点击事件
 			buttonScannerSettings.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;//设置方案设置等按钮的可见性
@@ -81,8 +81,7 @@ namespace AdvanceUI
 			// Once updated, update UI.
 			advanceScanner.CameraChanged += advanceScanner_CameraChanged;
 			EngineHandler.CalibrationUpdate += EngineHandler_CalibrationUpdate;
-			// Detaches the CameraChanged and calibration events; the handler on Settings.Default
-			// is not removed there.
+			// Detaches the CameraChanged, calibration and Settings.Default events.
 			this.Disposed += disposing;
 
             // Listen for scanning properties
@@ -104,6 +103,7 @@ namespace AdvanceUI
 		void disposing(object sender, EventArgs e)
 		{
 			EngineHandler.CalibrationUpdate -= this.EngineHandler_CalibrationUpdate;
+			PluggableScannerBase.Properties.Settings.Default.PropertyChanged -= DefaultOnPropertyChanged;
 
 			if (advanceScanner == null) return;
 			advanceScanner.CameraChanged -= advanceScanner_CameraChanged;
@@ -176,7 +176,7 @@ namespace AdvanceUI
             if (showTexture) { splitContainerControl2.SplitterPosition = camBoxHeight; }
 
 			// Update each camera panel
-			foreach (var panel in cameraPanels) panel.UpdateUI();
+			foreach (var panel in cameraPanels) if (panel != null) panel.UpdateUI();
 		}
 
 		private string checkCameraMake(List<string> camIDs)
