@@ -330,6 +330,7 @@ namespace AdvanceUI
             setCamButton(dropDownCamera1, 0);
             setCamButton(dropDownCamera2, 1);
             setCamButton(dropDownTexture, 2);
+            bool ignoreEventSave = ignoreEvents;
             ignoreEvents = true;
             checkEnableTextureCamera.Enabled = !tb2Selected;
             checkEnableTextureCamera.Checked = !tb2Selected && scanner.IsTexture();
@@ -342,7 +343,7 @@ namespace AdvanceUI
             // calibration tied to that unit.
             listProjector.Enabled = !scanner.IsCalibrated() || !tb2Selected; 
             dropDownTexture.Enabled = checkEnableTextureCamera.Checked;
-            ignoreEvents = false;
+            ignoreEvents = ignoreEventSave;
         }
 
         internal void setCamButton(DropDownButton button, int camID)
