@@ -24,9 +24,9 @@ namespace AdvanceUI
 
                 // camera1 takes precedence; camera2 is used only when camera1 is not connected.
                 // Null when neither is connected.
-                if (scanner.camera1.IsConnected())
+                if (scanner.camera1 != null && scanner.camera1.IsConnected())
                     return scanner.camera1 as CameraSpinnaker;
-                else if (scanner.camera2.IsConnected())
+                else if (scanner.camera2 != null && scanner.camera2.IsConnected())
                     return scanner.camera2 as CameraSpinnaker;
 
                 return null;
