@@ -98,9 +98,8 @@ namespace AdvanceUI
             cam = scanner.camera2 as CameraSpinnaker;
             if (cam != null) SpinnakerHelper.SetExposure(cam.nodeMap, value);
 
-            // ExposureMultiplier converts the camera exposure value into scanExposure units;
-            // cameras get the raw value and the scanner keeps the divided one.
-            scanner.scanExposure = value / ExposureMultiplier;
+            // The value is in milliseconds, the unit of scanExposure.
+            scanner.scanExposure = value;
             // The HDR span is recomputed so that scanExposure + hdrExposureSize stays a valid
             // exposure after the base exposure moves; the size may shrink or grow to fit.
             scanner.hdrExposureSize = scanner.GetValidExposure(scanner.scanExposure + scanner.hdrExposureSize) -

@@ -21,6 +21,9 @@ namespace AdvanceUI
         // Saved variables
         protected double m_OldShutterTime;
 
+        private string m_OldVideoModeValue;
+        private string m_OldPixelFormatValue;
+
         protected SpinnakerNET.GenApi.IEnum m_OldVideoMode;
         protected SpinnakerNET.GenApi.IEnum m_OldPixelFormat;        
 
@@ -121,12 +124,14 @@ namespace AdvanceUI
                 UpdateShutterTimeDisplay();
 
                 // Baseline for Cancel, taken after the display has been refreshed from the camera,
-                // so it uses the clamped editor value scaled by ExposureMultiplier.
-                m_OldShutterTime = (double)spinEditShutterTime.Value * ExposureMultiplier;
+                // so it uses the clamped editor value in milliseconds.
+                m_OldShutterTime = (double)spinEditShutterTime.Value;
                  
 				// Get Camera Properties
                 m_OldVideoMode = camera.nodeMap.GetNode<SpinnakerNET.GenApi.IEnum>("VideoMode");
                 m_OldPixelFormat = camera.nodeMap.GetNode<SpinnakerNET.GenApi.IEnum>("PixelFormat");
+                m_OldVideoModeValue = m_OldVideoMode != null ? m_OldVideoMode.ToString() : null;
+                m_OldPixelFormatValue = m_OldPixelFormat != null ? m_OldPixelFormat.ToString() : null;
 
                 populateVideoMode();
                 populatePixelFormats();
@@ -303,15 +308,15 @@ namespace AdvanceUI
             // Get camera properties
             SpinnakerNET.GenApi.IEnum videoModeNode = c.nodeMap.GetNode<SpinnakerNET.GenApi.IEnum>("VideoMode");
             // A camera without a VideoMode or PixelFormat node is left as it is.
-            if (videoModeNode != null)
+            if (videoModeNode != null && m_OldVideoModeValue != null)
             {
-                videoModeNode.Value = m_OldVideoMode.Value;
+                videoModeNode.Value = m_OldVideoModeValue;
             }
 
             SpinnakerNET.GenApi.IEnum pixelFormatNode = c.nodeMap.GetNode<SpinnakerNET.GenApi.IEnum>("PixelFormat");
-            if (pixelFormatNode != null)
+            if (pixelFormatNode != null && m_OldPixelFormatValue != null)
             {
-                pixelFormatNode.Value = m_OldPixelFormat.Value;
+                pixelFormatNode.Value = m_OldPixelFormatValue;
             }
         }
 
@@ -401,7 +406,7 @@ namespace AdvanceUI
             {
                 ignoreEvents = true;
 
-                setShutterTime(trackBarShutterTime.Value);
+                setShutterTime(trackBarShutterTime.Value / ExposureMultiplier);
 
                 UpdateShutterTimeDisplay();
             }
@@ -482,7 +487,15 @@ namespace AdvanceUI
             setPixelFormat(format);
             // Repopulating shows the format the camera actually accepted, even if the write
             // failed.
-            populatePixelFormats();
+            try
+            {
+                ignoreEvents = true;
+                populatePixelFormats();
+            }
+            finally
+            {
+                ignoreEvents = false;
+            }
         }
 
         private void UpdateTemperatureUI()
@@ -526,10 +539,18 @@ namespace AdvanceUI
 
             string mode = comboVideoMode.SelectedItem.ToString();
             setVideoMode(mode);
-            populateVideoMode();
-            // A new video mode can change Width and Height, so the resolution text is refreshed
-            // too.
-            populateResolution();
+            try
+            {
+                ignoreEvents = true;
+                populateVideoMode();
+                // A new video mode can change Width and Height, so the resolution text is refreshed
+                // too.
+                populateResolution();
+            }
+            finally
+            {
+                ignoreEvents = false;
+            }
         }
 
         protected override void Dispose(bool disposing)
