@@ -74,6 +74,11 @@ namespace AdvanceUI
         void scanner_CameraExposureChanged(string camID)
         {
             if (camera == null || camera.cameraID != camID) return;
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => scanner_CameraExposureChanged(camID)));
+                return;
+            }
 
             // ignoreEvents stops the display refresh from re-entering the edit handlers and
             // writing the same exposure back to the camera.
