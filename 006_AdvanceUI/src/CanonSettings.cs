@@ -84,8 +84,10 @@ namespace AdvanceUI
 
             // A shutter change made elsewhere becomes the new Cancel value, so Cancel will not
             // undo it.
-            m_OldShutterSpeed = camera.properties.shutterSpeed;
-            findAndSetSelectedIndex(comboBoxShutterSpeed, m_OldShutterSpeed);
+            string shutterSpeed = camera.properties.shutterSpeed;
+            if (ignoreEvents == 0)
+                m_OldShutterSpeed = shutterSpeed;
+            findAndSetSelectedIndex(comboBoxShutterSpeed, shutterSpeed);
         }
 
         /// <summary>
@@ -244,8 +246,16 @@ namespace AdvanceUI
             camera.properties.SetShutterSpeed(camera.camera, value);
 
             // Tells other listeners, this dialog included, that exposure changed; the handler here
-            // then resets the Cancel value for shutter speed.
-            scanner.CallCameraExposureChanged(camera.cameraID);
+            // keeps the Cancel value for shutter speed.
+            ignoreEvents++;
+            try
+            {
+                scanner.CallCameraExposureChanged(camera.cameraID);
+            }
+            finally
+            {
+                ignoreEvents--;
+            }
         }
 
         private void comboBoxISO_SelectedIndexChanged(object sender, EventArgs e)

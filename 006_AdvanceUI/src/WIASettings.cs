@@ -52,8 +52,10 @@ namespace AdvanceUI
 
             // This also moves the value Cancel restores to the latest externally changed shutter
             // speed.
-            m_OldShutterSpeed = camera.GetShutterSpeed();
-            findAndSetSelectedIndex(comboBoxShutterSpeed, m_OldShutterSpeed);
+            string shutterSpeed = camera.GetShutterSpeed();
+            if (ignoreEvents == 0)
+                m_OldShutterSpeed = shutterSpeed;
+            findAndSetSelectedIndex(comboBoxShutterSpeed, shutterSpeed);
         }
 
         internal void updateUI()
@@ -122,7 +124,15 @@ namespace AdvanceUI
             string value = (string)comboBoxShutterSpeed.Properties.Items[comboBoxShutterSpeed.SelectedIndex];
             camera.SetShutterSpeed(value);
             // Lets other views, and this form's exposure handler, pick up the new shutter speed.
-            scanner.CallCameraExposureChanged(camera.cameraID);
+            ignoreEvents++;
+            try
+            {
+                scanner.CallCameraExposureChanged(camera.cameraID);
+            }
+            finally
+            {
+                ignoreEvents--;
+            }
         }
 
         private static void findAndSetSelectedIndex(DevExpress.XtraEditors.ComboBoxEdit comboBox, string value)
