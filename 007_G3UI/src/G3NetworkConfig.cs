@@ -121,24 +121,27 @@ namespace G3UI
 			
 			try
 			{
-				// If netInfo was never filled, this throws, the catch swallows it and the dialog
-				// just closes.
+				// If netInfo was never filled, this throws, the catch reports it and the dialog
+				// then closes.
 				netInfo.IPAddress = ipEdit.Text;
 				netInfo.Mask = subnetEdit.Text;
 				netInfo.Gateway = gatewayEdit.Text;
 				netInfo.UseDHCP = dhcpCheckEdit.Checked;
 				{
+					bool applied = false;
 					UnabortableJob job = new UnabortableJob(() =>
 					{
-						scanner.SetNetworkInfo(netInfo);
+						applied = scanner.SetNetworkInfo(netInfo);
 					});
 
 					// Runs SetNetworkInfo under a progress display that cannot be cancelled.
 					Utility.ProcessingProgress.perform(job, Common.Resources.Messages.UI_Processing, Common.Resources.Messages.UI_ApplyingNetworkConfiguration);
+					if (!applied) LORBELIXMsg.ShowOK(Common.Resources.Errors.NetworkApplyFailed);
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				LORBELIXMsg.ShowOK(ex.Message);
 			}
 			finally
 			{
