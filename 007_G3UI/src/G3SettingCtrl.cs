@@ -79,6 +79,11 @@ namespace G3UI
             EngineHandler.ScannerSettingChanged -= OnScannerSettingChanged;
             EngineHandler.EngineShutdown -= OnEngineShutdown;
             EngineHandler.ScannerConnectionChanged -= scanner_StatusChanged;
+            EngineHandler.ScannerPreSettingChange -= OnScannerPreSettingChanged;
+            EngineHandler.DimTriggered -= OnDimEvent;
+            EngineHandler.ScanStarted -= onScanStarted;
+            EngineHandler.ScanEnd -= onScanEnd;
+            PluggableScannerBase.Properties.Settings.Default.PropertyChanged -= DefaultOnPropertyChanged;
         }
 
         void OnEngineShutdown(object sender, EventArgs eventArgs)
@@ -228,6 +233,8 @@ namespace G3UI
             frameRateTrackBar.Enabled = true;
             comboPattern.Enabled = true;
             comboBoxExposure.Enabled = true;
+            comboBoxLowExposure.Enabled = true;
+            comboBoxHighExposure.Enabled = true;
         }
 
         void DisableUI()
@@ -240,6 +247,8 @@ namespace G3UI
             frameRateTrackBar.Enabled = false;
             comboPattern.Enabled = false;
             comboBoxExposure.Enabled = false;
+            comboBoxLowExposure.Enabled = false;
+            comboBoxHighExposure.Enabled = false;
         }
 
         /// <summary>
