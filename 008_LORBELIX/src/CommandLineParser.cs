@@ -98,7 +98,7 @@ namespace LORBELIX
                             {
                                 ProcessArguments(_ThreadedProcessArgs);
                                 // The slot is cleared only after the command finishes; the reader
-                                // thread waits on this to read the next line.
+                                // thread waits on this before handing over the next command.
                                 _ThreadedProcessArgs = null;
                             }
                         }
@@ -130,8 +130,7 @@ namespace LORBELIX
             string cmd = "";
             while (true)
             {
-                // ReadLine gives null at end of input; null is neither "abort" nor "exit" and is
-                // parsed into an empty command.
+                // ReadLine gives null at end of input; null ends the reader like "exit".
                 cmd = Console.ReadLine();
 
                 // Abort is handled on the reader thread at once, so it can interrupt a command the
@@ -142,7 +141,14 @@ namespace LORBELIX
                     Engine.Abort();
                     continue;
                 }
-                else if (cmd == "exit")
+
+                // Wait for the previous command to be processed:
+                while (_ThreadedProcessArgs != null)
+                {
+                    Thread.Sleep(10);
+                }
+
+                if (cmd == null || cmd == "exit")
                 {
                     return;
                 }
@@ -160,13 +166,6 @@ namespace LORBELIX
                 {
                     // Ensure that the lock is released.
                     if (gotLock) Monitor.Exit(_ThreadLockObject);
-                }
-
-
-                // Wait for command to be processed:
-                while (_ThreadedProcessArgs != null)
-                {
-                    Thread.Sleep(10);
                 }
             }
 
@@ -225,8 +224,9 @@ namespace LORBELIX
                     int insstr = str.IndexOf("\"", 1, str.Length - 1);
                     // A quote preceded by a backslash does not end the argument; the search goes
                     // on to the next quote.
-                    while (str[insstr - 1] == '\\')
+                    while (insstr > 0 && str[insstr - 1] == '\\')
                         insstr = str.IndexOf("\"", insstr + 1, str.Length - insstr - 1);
+                    if (insstr < 0) insstr = str.Length - 1;
 
                     // next space is after ending "
                     i = insstr + 1;
@@ -235,8 +235,9 @@ namespace LORBELIX
                 {
                     // find ending ' char (taking into account the \" char)
                     int insstr = str.IndexOf("'", 1, str.Length - 1);
-                    while (str[insstr - 1] == '\\')
+                    while (insstr > 0 && str[insstr - 1] == '\\')
                         insstr = str.IndexOf("'", insstr + 1, str.Length - insstr - 1);
+                    if (insstr < 0) insstr = str.Length - 1;
 
                     // next space is after ending "
                     i = insstr + 1;
