@@ -297,10 +297,11 @@ namespace LORBELIX
         {
             using (new Tracker())
             {
-                // Stopping also sets the motion-detector flag to true, the same value
-                // StartLiveScan sets.
-                PluggableScannerBase.Properties.Settings.Default.Scanning_MotionDetector_Enabled = true;
-                return LiveScanManager.Stop(out newGroups);
+                // Stopping clears the motion-detector flag that StartLiveScan sets, after the stop:
+                // clearing it unticks scan setup's live-scan box, whose handler stops live scanning too.
+                bool stopped = LiveScanManager.Stop(out newGroups);
+                PluggableScannerBase.Properties.Settings.Default.Scanning_MotionDetector_Enabled = false;
+                return stopped;
             }
         }
 
@@ -337,11 +338,12 @@ namespace LORBELIX
             using (new Tracker())
             {
                 Project.clearTempGroup();
-                // The sphere flag is cleared only after a successful capture. If the capture fails
-                // it stays set for the next scan.
+                // The sphere flag is set only for the capture and is cleared whether or not the
+                // capture succeeds.
                 PluggableScannerBase.Properties.Settings.Default.Scanning_ScanSphere = true;
-                if (!CaptureGroup(Project.tempGroupName, false, GenerateType.MESH)) return false;
+                bool captured = CaptureGroup(Project.tempGroupName, false, GenerateType.MESH);
                 PluggableScannerBase.Properties.Settings.Default.Scanning_ScanSphere = false;
+                if (!captured) return false;
                 if (!Process(Project.tempGroupName, GenerateType.MESH)) return false;
                 List<string> newGroups = Project.moveInSplitTempGroup(null);
                 CopyPresetAlignment(newGroups);
