@@ -951,10 +951,8 @@ namespace LORBELIX
 				// Only groups that are both selected and loaded are smoothed, using the pass count
 				// from settings.
 				List<string> groups = Project.getSelectedLoadedGroups ();
-				Smooth(groups, Properties.Settings.Default.Processing_Smoothing);
-				// Always reports success; an error raised by Smooth for no groups or for grouped
-				// meshes is reported but not returned.
-				return true;
+				// The result of Smooth is returned, so no groups or grouped meshes give false.
+				return Smooth(groups, Properties.Settings.Default.Processing_Smoothing);
 			}
 		}
 
