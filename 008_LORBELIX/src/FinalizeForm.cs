@@ -722,6 +722,7 @@ namespace LORBELIX
             this.ceTextureSmooth.Name = "ceTextureSmooth";
             this.ceTextureSmooth.Properties.AutoWidth = true;
             this.ceTextureSmooth.Properties.Caption = resources.GetString("ceTextureSmooth.Properties.Caption");
+            this.ceTextureSmooth.CheckedChanged += new System.EventHandler(this.ccTextureSmooth_CheckedChanged);
             // 
             // FinalizeForm
             // 
