@@ -109,11 +109,19 @@ namespace LORBELIX
         }
         internal override bool OnLeaveState(Type nextType)
         {
-            Properties.Settings.Default._ScanTreeAllowFlags = 0;
             if (nextType == typeof(ScanSetupCtrl))
             {
+                Properties.Settings.Default._ScanTreeAllowFlags = 0;
                 return true;
             }
+
+            // Whether leaving is allowed comes from the project-modified check, made before
+            // anything is changed. Leaving the project tab (no next state) cannot be refused.
+            if (!UI.CheckProjectModified() && nextType != null)
+            {
+                return false;
+            }
+            Properties.Settings.Default._ScanTreeAllowFlags = 0;
 
             // Frame sequences are unloaded and deselected on leaving, so they are not left loaded
             // in other states. ScanSetupCtrl returns earlier and keeps them.
@@ -127,9 +135,7 @@ namespace LORBELIX
                 }
             }
 
-            // The result decides whether leaving is allowed, and it comes from the
-            // project-modified check.
-            return UI.CheckProjectModified();
+            return true;
         }
         internal void updateUI()
         {
