@@ -532,8 +532,8 @@ namespace LORBELIX
 
         private void buttonChangeGlobalScale_ItemClick(object sender, ItemClickEventArgs e)
         {
-            GlobalScaleForm f = new GlobalScaleForm();
-            f.ShowDialog();
+            using (GlobalScaleForm f = new GlobalScaleForm())
+                f.ShowDialog();
         }
 
         private void barButtonAlignMeshGeometry_ItemClick(object sender, ItemClickEventArgs e)

@@ -233,6 +233,11 @@ namespace LORBELIX
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                EngineHandler.ProjectUpdate -=
+                    new EngineHandler.ProjectEventHandler(onProjectUpdated);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
