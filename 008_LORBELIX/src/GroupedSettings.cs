@@ -177,12 +177,13 @@ namespace LORBELIX
             }
             catch (Exception ex)
             {
-                // Errors are reported through Report.Quiet and then swallowed, so callers never
-                // see an exception.
+                // Errors are reported through Report.Quiet and then rethrown, so callers can
+                // revert the edit.
                 using (new Common.Report.Quiet())
                 {
                     Common.Report.Error(ex.Message);
                 }
+                throw;
             }
         }
 
@@ -238,7 +239,14 @@ namespace LORBELIX
                 // The grid is updated before the setting, so the grid shows the default even if
                 // applying it fails.
                 row.Cells["propertyValue"].Value = value;
-                ChangeRow(row, value);
+                try
+                {
+                    ChangeRow(row, value);
+                }
+                catch
+                {
+                    // Already reported by ChangeRow.
+                }
             }
         }
 
