@@ -48,7 +48,7 @@ namespace LORBELIX
 				while ( images.Count < scanimages.Count ) images.Add( new List<string>() );
 				for ( int i = 0; i < scanimages.Count; i++ ) images[i].AddRange( scanimages[i] );
 			}
-			if ( images[0].Count == 0 ) return Common.Report.Error( Common.Resources.Errors.NoScanImages );
+			if ( images.Count == 0 || images[0].Count == 0 ) return Common.Report.Error( Common.Resources.Errors.NoScanImages );
 			List<List<string>> outimages = this.scanOut.ScanImageNamesFullPath;
 			Plugin p = PluginManagerBase<Plugin>.GetPlugin( scan1.ScannerID );
 			if ( p == null ) return Report.Error( Common.Resources.Errors.MeshGenerationFailed );
