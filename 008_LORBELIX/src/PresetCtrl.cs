@@ -195,16 +195,16 @@ namespace LORBELIX {
 				return;
 			}
 
-			// Any group that is null or has no first scan ends the whole loop, so groups after it
-			// keep their old offset.
+			// Any group that is null or has no first scan is skipped, so groups after it still
+			// get the new offset.
 			foreach (string scanGroupKey in scanGroupKeys) {
 				ScanGroup sg = Project.getGroup(scanGroupKey);
 				if (sg == null) {
-					return;
+					continue;
 				}
 				PluggableScannerBase.Scan scan = sg.FirstScan();
 				if (scan == null) {
-					return;
+					continue;
 				}
 
 				// Subtracting the old offset before adding the new one keeps the base distance
