@@ -105,11 +105,12 @@ namespace LORBELIX
 			{
 				NodeData data = (NodeData)e.Node.Tag;
 
-				Graphics g = Graphics.FromHwnd(this.Handle);
+				using (Graphics g = Graphics.FromHwnd(this.Handle))
+				{
+					SizeF sz = g.MeasureString(data.alias, e.Node.TreeList.Appearance.Row.Font);
 
-				SizeF sz = g.MeasureString(data.alias, e.Node.TreeList.Appearance.Row.Font);
-
-				e.NodeHeight = (int)sz.Height + 4;
+					e.NodeHeight = (int)sz.Height + 4;
+				}
 			} 
 			else
 			{
