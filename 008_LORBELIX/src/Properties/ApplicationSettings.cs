@@ -223,7 +223,7 @@ namespace LORBELIX.Properties
                             {
                                 // Unknown names throw KeyNotFoundException and are skipped, so one
                                 // stale entry cannot stop the rest.
-                                AllSettings[propName].Parent[propName] = AllSettings[propName].Parent.Properties[propName].DefaultValue;
+                                AllSettings[propName].Parent[propName] = new SettingsPropertyValue(AllSettings[propName].Parent.Properties[propName]).PropertyValue;
                             }
                             catch
                             {
