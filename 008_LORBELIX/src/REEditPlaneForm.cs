@@ -85,11 +85,11 @@ namespace LORBELIX
                     if( boxSize == -1 ) break;
                     // The handler is detached while the stored size is loaded, so loading it does
                     // not call the box-size callback and send the same size back.
-                    this.spinEditBoxSize.ValueChanged -= spinEditBoxSize_EditValueChanged;
+                    this.spinEditBoxSize.EditValueChanged -= spinEditBoxSize_EditValueChanged;
                     // Decimal rounds to two places, matching the control's lower limit of 0.01;
                     // for example 3.14159 becomes 3.14.
                     this.spinEditBoxSize.Value = Math.Round( (decimal)boxSize, 2 );
-                    this.spinEditBoxSize.ValueChanged += spinEditBoxSize_EditValueChanged;
+                    this.spinEditBoxSize.EditValueChanged += spinEditBoxSize_EditValueChanged;
                     break;
                 }
             }
