@@ -30,7 +30,7 @@ namespace LORBELIX
 		[DllImport("LORBELIX3DViewer.dll", CallingConvention = CallingConvention.Cdecl)]
 		internal static extern void REG_Deviation
 				  ([MarshalAs (UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof (Common.UTF8Marshaler))] string refID, 
-				   string tarID,
+				   [MarshalAs (UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof (Common.UTF8Marshaler))] string tarID,
 				   int selDevAlg,
 				   bool invSign);
 		
