@@ -91,14 +91,18 @@ namespace LORBELIX {
 		private void ssReference_SelectedIndexChanged(object sender, EventArgs e) {
 			// The previous selection is released first, so at most one reference group is held at
 			// a time.
-			unloadScan(referenceID);
+			if (referenceID != targetID) {
+				unloadScan(referenceID);
+			}
 			referenceID = ssReference.GetSelectedScan();
 			loadScan(referenceID);
 			updateUI();
 		}
 
 		private void ssTarget_SelectedIndexChanged(object sender, EventArgs e) {
-			unloadScan(targetID);
+			if (targetID != referenceID) {
+				unloadScan(targetID);
+			}
 			targetID = ssTarget.GetSelectedScan();
 			loadScan(targetID);
 			updateUI();
