@@ -611,15 +611,17 @@ namespace LORBELIX
 				_DeviationLoaded = false;
 			}
 
-			// The cut-plane setting is forced off here so that cutting does not remove the newly
-			// scanned data.
-			Properties.Settings.Default.Processing_IgnoreCutPlanes = false; // so cut wont get rid of it
+			// Cut planes are set to be ignored here so that cutting does not remove the newly
+			// scanned data. The user's setting is restored on every exit path.
+			bool ignoreCutPlanes = Properties.Settings.Default.Processing_IgnoreCutPlanes;
+			Properties.Settings.Default.Processing_IgnoreCutPlanes = true; // so cut wont get rid of it
 
 			// With rotary scanning enabled and a merge setting below 3, the scan-and-compare is
 			// refused before anything is locked or scanned.
 			if (Properties.Settings.Default.Scanning_Rotary_Enabled && Properties.Settings.Default.Scanning_Rotary_MergeAfterRotaryScan < 3)
 			{
 				Report.Error(Common.Resources.Errors.Deviation_RotaryScanFinalize);
+				Properties.Settings.Default.Processing_IgnoreCutPlanes = ignoreCutPlanes;
 				return;
 			}
 
@@ -686,6 +688,7 @@ namespace LORBELIX
 					{
 						Report.Error(ex.Data.ToString());
 						Properties.Settings.Default.Processing_Finalize_RemoveSourceData = removeSourceData;
+						Properties.Settings.Default.Processing_IgnoreCutPlanes = ignoreCutPlanes;
 						return;
 					}
 				}
@@ -701,6 +704,7 @@ namespace LORBELIX
 			}
 
 			Properties.Settings.Default.Processing_Finalize_RemoveSourceData = removeSourceData;
+			Properties.Settings.Default.Processing_IgnoreCutPlanes = ignoreCutPlanes;
 		}
 
 		private void saveLimits()
