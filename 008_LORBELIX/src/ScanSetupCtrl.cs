@@ -483,6 +483,7 @@ namespace LORBELIX {
 				groupControlSwitchScanningMode.Enabled = false;
 
 				PluggableScannerBase.Properties.Settings.Default.Scanning_HandScan = false;
+				handScanEnabled = false;
 				radioGroupScanMode.SelectedIndex = (int)ScanMode.SCAN_MODE_SCANNER;
 			} else { // If user switch back to single scanner , Turn it back .
 				groupControlSwitchScanningMode.Enabled = true;
