@@ -28,6 +28,7 @@ namespace LORBELIX
         private bool _isNew = false;
         private bool _importAdcanceScanner = false;
         private string _cameraType = null;
+        private bool _addFailed = false;
 
         internal ScannerNew()
         {
@@ -352,6 +353,11 @@ namespace LORBELIX
             else
             {
                 AddScanner(_scannerID);
+                if (_addFailed)
+                {
+                    _addFailed = false;
+                    return;
+                }
             }
             
             // DialogResult is set before Close so ScannerNew_FormClosing lets the form close.
@@ -379,7 +385,12 @@ namespace LORBELIX
 
             try
             {
-                Engine.AddScanner(scannerID);
+                if (!Engine.AddScanner(scannerID))
+                {
+                    _addFailed = true;
+                    Enabled = true;
+                    return;
+                }
 
                 // A newly created scanner is not connected. Instead, the calibration state is
                 // reported as ScannerIncompatible.
@@ -396,6 +407,9 @@ namespace LORBELIX
             catch (Exception e)
             {
                 Common.ApplicationTracker.Log(e.StackTrace);
+                Report.Error(Common.Resources.Errors.Exception, e.Message);
+                _addFailed = true;
+                Enabled = true;
             }
         }
 
