@@ -282,7 +282,7 @@ namespace LORBELIX
 			ProcessStartInfo startInfo = new ProcessStartInfo();
 			startInfo.WindowStyle = ProcessWindowStyle.Hidden;
 			startInfo.FileName = "cmd.exe";
-			startInfo.Arguments = "C:\\WINDOWS\\system32\\PowerCfg /SETACVALUEINDEX SCHEME_CURRENT SUB_PROCESSOR IDLEDISABLE 000 & C:\\WINDOWS\\system32\\PowerCfg /SETACTIVE SCHEME_CURRENT";
+			startInfo.Arguments = "/C C:\\WINDOWS\\system32\\PowerCfg /SETACVALUEINDEX SCHEME_CURRENT SUB_PROCESSOR IDLEDISABLE 000 & C:\\WINDOWS\\system32\\PowerCfg /SETACTIVE SCHEME_CURRENT";
 			process.StartInfo = startInfo;
 			if (process.Start())
 				Report.Success(Messages.CPUIdleEnabled);
