@@ -69,6 +69,12 @@ namespace LORBELIX {
         return;
       }
 
+      if (Common.EngineHandler.InvokeRequired) {
+        // Re-enters on the UI thread; queued calls keep the order in which messages arrived.
+        Common.EngineHandler.BeginInvoke((System.Action)(() => { AddColour(a_Text, colour); }));
+        return;
+      }
+
       // Newest first; trimming from the end drops the oldest once the count passes
       // Global_Status_MessageCount, so a setting of 0 leaves the history empty.
       UI.AppForm.StatusMessage.Strings.Insert(0, a_Text);
