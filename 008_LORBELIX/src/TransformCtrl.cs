@@ -21,6 +21,7 @@ namespace LORBELIX {
         }
 
         private D3DControl d3dControl;
+        private bool updatingCenterText;
 
         internal TransformCtrl() {
             InitializeComponent();
@@ -248,9 +249,8 @@ namespace LORBELIX {
             TextBox textBox = parentPanel.GetNextControl(button, tabIndexIsZero) as TextBox;
 
             string textString = textBox.Text;
-            // An empty box counts as 0. Text such as "." or "-" that passed the key filter makes
-            // Convert.ToSingle throw here, because nothing catches it.
-            float value = string.IsNullOrEmpty(textString) ? 0 : Convert.ToSingle(textString);
+            // An empty box, or text such as "." or "-" that passed the key filter, counts as 0.
+            float value = parseOrZero(textString);
 
             bool clickRotateButton = true;
             if (index >= 3) {
@@ -298,18 +298,22 @@ namespace LORBELIX {
             string text_tX = textBoxTX.Text;
             string text_tY = textBoxTY.Text;
             string text_tZ = textBoxTZ.Text;
-            float tX = string.IsNullOrEmpty(text_tX) ? 0 : Convert.ToSingle(text_tX);
-            float tY = string.IsNullOrEmpty(text_tY) ? 0 : Convert.ToSingle(text_tY);
-            float tZ = string.IsNullOrEmpty(text_tZ) ? 0 : Convert.ToSingle(text_tZ);
+            float tX = parseOrZero(text_tX);
+            float tY = parseOrZero(text_tY);
+            float tZ = parseOrZero(text_tZ);
             translate(tX, tY, tZ);
+        }
+        private static float parseOrZero(string text) {
+            float value;
+            return float.TryParse(text, out value) ? value : 0;
         }
         private void simpleButtonRotate_Click(object sender, EventArgs e) {
             string text_rX = textBoxRX.Text;
             string text_rY = textBoxRY.Text;
             string text_rZ = textBoxRZ.Text;
-            float rX = string.IsNullOrEmpty(text_rX) ? 0 : Convert.ToSingle(text_rX);
-            float rY = string.IsNullOrEmpty(text_rY) ? 0 : Convert.ToSingle(text_rY);
-            float rZ = string.IsNullOrEmpty(text_rZ) ? 0 : Convert.ToSingle(text_rZ);
+            float rX = parseOrZero(text_rX);
+            float rY = parseOrZero(text_rY);
+            float rZ = parseOrZero(text_rZ);
             // Rotations are applied one at a time in X, Y, Z order, so the result depends on that
             // order. A zero box still issues a zero rotation. The centre text boxes are not
             // refreshed here.
@@ -380,11 +384,17 @@ namespace LORBELIX {
             float[] point = new float[3];
             // The call fills the three-element array with the centre as X, Y, Z.
             D3DCoordinate.CO_GetCurrentMeshCenterPoint(point);
-            // Two decimals are shown, so 1.5 reads "1.50". Setting Text here raises TextChanged,
-            // which calls moveMeshTo with the rounded values.
-            textBoxBBcenterX.Text = string.Format("{0:0.00}", point[0]);
-            textBoxBBcenterY.Text = string.Format("{0:0.00}", point[1]);
-            textBoxBBcenterZ.Text = string.Format("{0:0.00}", point[2]);
+            // Two decimals are shown, so 1.5 reads "1.50". The flag keeps TextChanged from
+            // moving the mesh while the boxes are refreshed here.
+            updatingCenterText = true;
+            try {
+                textBoxBBcenterX.Text = string.Format("{0:0.00}", point[0]);
+                textBoxBBcenterY.Text = string.Format("{0:0.00}", point[1]);
+                textBoxBBcenterZ.Text = string.Format("{0:0.00}", point[2]);
+            }
+            finally {
+                updatingCenterText = false;
+            }
             
             List<string> list = Project.getSelectedGroups();
             // Lock state is applied only when exactly one group is selected. Otherwise the boxes
@@ -402,7 +412,7 @@ namespace LORBELIX {
             textBoxBBcenterZ.Text = "";
         }
         /// <summary>
-        /// Runs on every text change of any centre box, so partial input such as "-" or an empty
+        /// Runs on every text change of any centre box outside a centre refresh, so partial input such as "-" or an empty
         /// box moves the mesh using 0 for that coordinate.
         /// </summary>
         private void moveMeshTo() {
@@ -466,6 +476,9 @@ namespace LORBELIX {
         private void textBoxBBcenterXYZ_KeyUp(object sender, KeyEventArgs e) {
         }
         private void textBoxBBcenterXYZ_TextChanged(object sender, EventArgs e) {
+            if (updatingCenterText) {
+                return;
+            }
             moveMeshTo();
         }
 
@@ -487,7 +500,7 @@ namespace LORBELIX {
         private string getSelectedOnlyOneMeshGroupID() {
             // This assumes the selection is non-empty. ElementAt throws on an empty list, so
             // callers check isOnlyOneMeshSelected first.
-            return Project.getSelectedGroups().ElementAt<string>(0);
+            return Project.getSelectedLoadedGroups().ElementAt<string>(0);
         }
         #endregion
 
