@@ -90,6 +90,8 @@ namespace ScanboxEngine
                 // corrMapFileFullName; the scale factors are narrowed to float for the native
                 // call.
                 ret = Meshing.CC_MeshCorrMap(corrMapFileFullName, calibrationFileFullName, zNear, zFar, BaseSettings.Default.Processing_Generation_Smooth_Passes, BaseSettings.Default.Processing_Generation_Smooth_KSize, BaseSettings.Default.Processing_Generation_Smooth_FilterType, BaseSettings.Default.Processing_Generation_Erosion, BaseSettings.Default.Processing_Generation_SmallComponentTolerance, BaseSettings.Default.Processing_Generation_DegenerateTriTol, (float)scaleFXYZ[0], (float)scaleFXYZ[1], (float)scaleFXYZ[2], (float)BaseSettings.Default.Processing_Decimate_On_Scan, generateType == GenerateType.Print, BaseSettings.Default.Processing_Export_PointsFiltered, MeshFileFullName);
+                if (!ret)
+                    return false;
                 if (UIHook.abort)
                     return Report.Error(Messages.OperationCancelled);
             }
