@@ -90,7 +90,7 @@ namespace SBSDKNet
 				while (num < num2)
 				{
 					num3 = 0;
-					int num5 = rows;
+					int num5 = cols;
 					while (num3 < num5)
 					{
 						num4 = 0.0;
@@ -104,7 +104,7 @@ namespace SBSDKNet
 						}
 						sBMatrix.m_val[num, num3] = num4;
 						num3++;
-						num5 = rows;
+						num5 = cols;
 					}
 					num++;
 					num2 = rows;
@@ -511,10 +511,10 @@ namespace SBSDKNet
 				sBImage.width = width;
 				sBImage.height = height;
 				byte[] array = null;
-				// The byte count is whole bytes per pixel times height times width. For example,
-				// 24 bpp at 640x480 gives 3*480*640 = 921600. A bpp below 8 gives 0 bytes, and the
-				// product is unchecked, so a huge image wraps instead of throwing.
-				int num = unchecked((bpp / 8 * height) * width);
+				// The byte count is bytes per pixel, bpp rounded up to whole bytes, times height times
+				// width. For example, 24 bpp at 640x480 gives 3*480*640 = 921600, and 12 bpp gives 2
+				// bytes per pixel. The product is unchecked, so a huge image wraps instead of throwing.
+				int num = unchecked(((bpp + 7) / 8 * height) * width);
 				// num - 1 + 1 is just num, so the array is exactly the computed size.
 				array = new byte[num - 1 + 1];
 				sBImage.data = array;
