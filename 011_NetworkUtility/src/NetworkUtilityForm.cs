@@ -349,6 +349,8 @@ namespace NetworkUtility
 
         private void buttonApply_Click(object sender, EventArgs e)
         {
+            if (comboBoxInterface.SelectedIndex == -1)
+                return;
             toolStripStatusLabel1.Text = "Applying Network Configuration";
             var nic = foundInterfaces[comboBoxInterface.SelectedIndex];
             if (labelDHCPValue.Text.ToLower().Equals("yes"))
