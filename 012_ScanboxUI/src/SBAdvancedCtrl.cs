@@ -288,6 +288,7 @@ namespace ScanboxUI
 
             // Assigning SelectedIndex raises SelectedIndexChanged, so refreshing the combo also
             // writes the colour back to the scanner and to the saved settings.
+            comboProjectorColor.Enabled = true;
             comboProjectorColor.SelectedIndex = ss;
 
 
