@@ -493,7 +493,12 @@ namespace ScanboxUI
 
         string baseip = "11.12.13.";
         bool hasConflict = true;
-        int useIndex = int.Parse(ipEdit.Text);
+        int useIndex;
+        if (!int.TryParse(ipEdit.Text, out useIndex))
+        {
+            LORBELIXMsg.ShowOK("Invalid IP Address");
+            return;
+        }
         string ip = "";
         int guardCnt = 0;
         do
