@@ -330,6 +330,14 @@ namespace ScanboxUI
         {
             // Shuts the panel down before the components are disposed.
             this.ShutDown();
+            if (disposing)
+            {
+                EngineHandler.HandScanModeChangedEvent -= this.EngineHandler_HandScanModeChangedEvent;
+                EngineHandler.HandScanStarted -= this.EngineHandler_OnHandScanStarted;
+                EngineHandler.HandScanEnd -= this.EngineHandler_OnHandScanEnd;
+                EngineHandler.HandScanRemovePreviewEvent -= this.EngineHandler_OnHandScanRemovePreviewEvent;
+                EngineHandler.UpdateLiveView -= this.EngineHandler_UpdateLiveView;
+            }
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
