@@ -43,7 +43,7 @@ namespace AdvanceUI
 			UpdateUI();
 
 			comboBoxCaptureTest.SelectedIndex = AdvanceUI.Properties.Settings.Default.Scanning_Advance_TestCapture_Pattern;
-			advanceScanner.CameraExposureChanged += (string s) => UpdateExposureUI();
+			advanceScanner.CameraExposureChanged += OnCameraExposureChanged;
 			EngineHandler.ScannerConnectionChanged += scanner_StatusChanged;
 			EngineHandler.ScannerSettingChanged += OnScannerSettingChanged;
 			// The engine events are static-lifetime; unsubscribing on dispose keeps the engine
@@ -55,6 +55,13 @@ namespace AdvanceUI
 		{
 			EngineHandler.ScannerSettingChanged -= OnScannerSettingChanged;
 			EngineHandler.ScannerConnectionChanged -= scanner_StatusChanged;
+			if( advanceScanner != null )
+				advanceScanner.CameraExposureChanged -= OnCameraExposureChanged;
+		}
+
+		private void OnCameraExposureChanged( string s )
+		{
+			UpdateExposureUI();
 		}
 
 		private void OnScannerSettingChanged( string _scannerID )

@@ -43,7 +43,7 @@ namespace ScanboxUI
 			UpdateUI();
 
 			comboBoxCaptureTest.SelectedIndex = ScanboxEngine.Properties.Settings.Default.Scanning_ScanBox_TestCapture_Pattern;
-			sbScanner.CameraExposureChanged += (string s) => UpdateExposureUI();
+			sbScanner.CameraExposureChanged += OnCameraExposureChanged;
 			EngineHandler.ScannerConnectionChanged += scanner_StatusChanged;
 			EngineHandler.ScannerSettingChanged += OnScannerSettingChanged;
 			// The engine events are static-lifetime; unsubscribing on dispose keeps the engine
@@ -55,6 +55,13 @@ namespace ScanboxUI
 		{
 			EngineHandler.ScannerSettingChanged -= OnScannerSettingChanged;
 			EngineHandler.ScannerConnectionChanged -= scanner_StatusChanged;
+			if( sbScanner != null )
+				sbScanner.CameraExposureChanged -= OnCameraExposureChanged;
+		}
+
+		private void OnCameraExposureChanged( string s )
+		{
+			UpdateExposureUI();
 		}
 
 		private void OnScannerSettingChanged( string _scannerID )
