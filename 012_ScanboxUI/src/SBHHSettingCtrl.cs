@@ -263,6 +263,8 @@ namespace ScanboxUI
         {
             // Gain track bar runs 0..1000 and maps to a gain of 0.0..10.0; for example, 250 sends
             // 2.5.
+            if (sbScanner == null)
+                return;
             float val = (float)trackBarHandScanGain.Value / 100.0f;
             sbScanner.SetCameraGain(val);
         }
@@ -271,6 +273,8 @@ namespace ScanboxUI
         {
             // Brightness track bar runs 20..100 and maps to gamma 0.2..1.0; for example, the
             // designer default of 50 gives 0.5.
+            if (sbScanner == null)
+                return;
             float val = (float)trackBarHandScanBrightness.Value;
             val /= 100.0f;
             sbScanner.gamma = (double)val;
