@@ -77,6 +77,13 @@ namespace ScanboxUI
 
             EngineHandler.CalibrationUpdate += EngineHandler_CalibrationUpdate;
 
+            Disposed += (s, e) =>
+            {
+                Settings.Default.PropertyChanged -= DefaultOnPropertyChanged;
+                EngineHandler.HandScanModeChangedEvent -= EngineHandler_HandScanModeChangedEvent;
+                EngineHandler.CalibrationUpdate -= EngineHandler_CalibrationUpdate;
+            };
+
         }
 
         void EngineHandler_HandScanModeChangedEvent(bool status)
