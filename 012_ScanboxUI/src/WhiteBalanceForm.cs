@@ -124,8 +124,8 @@ namespace ScanboxUI
                         val = MIN_RATIO;
                     }
 
-                    // Rewriting the text raises EditValueChanged again; the clamped value parses
-                    // to itself, so the second pass changes nothing more.
+                    // Rewriting the text does not come back here, since the box is applied only
+                    // when it is validated.
                     redTrackBarBox.Text = val.ToString("F2");
                     // Truncates rather than rounds: 1.239 gives 123.
                     redTrackBar.Value = (int)(val * 100);
@@ -274,6 +274,7 @@ namespace ScanboxUI
 
         private void okButton_Click(object sender, EventArgs e)
         {
+            createClicked = true;
             // Re-sends the track bar values in case a typed value was not yet applied.
             SetWhiteBalance();
             DialogResult = System.Windows.Forms.DialogResult.OK;
@@ -432,7 +433,7 @@ namespace ScanboxUI
             this.redTrackBarBox.Properties.ValidateOnEnterKey = true;
             this.redTrackBarBox.Size = new System.Drawing.Size(50, 20);
             this.redTrackBarBox.TabIndex = 13;
-            this.redTrackBarBox.EditValueChanged += new System.EventHandler(this.TrackBarBox_EditValueChanged);
+            this.redTrackBarBox.Validated += new System.EventHandler(this.TrackBarBox_EditValueChanged);
             // 
             // greenTrackBarBox
             // 
@@ -444,7 +445,7 @@ namespace ScanboxUI
             this.greenTrackBarBox.Properties.ValidateOnEnterKey = true;
             this.greenTrackBarBox.Size = new System.Drawing.Size(50, 20);
             this.greenTrackBarBox.TabIndex = 13;
-            this.greenTrackBarBox.EditValueChanged += new System.EventHandler(this.TrackBarBox_EditValueChanged);
+            this.greenTrackBarBox.Validated += new System.EventHandler(this.TrackBarBox_EditValueChanged);
             // 
             // blueTrackBarBox
             // 
@@ -456,7 +457,7 @@ namespace ScanboxUI
             this.blueTrackBarBox.Properties.ValidateOnEnterKey = true;
             this.blueTrackBarBox.Size = new System.Drawing.Size(50, 20);
             this.blueTrackBarBox.TabIndex = 13;
-            this.blueTrackBarBox.EditValueChanged += new System.EventHandler(this.TrackBarBox_EditValueChanged);
+            this.blueTrackBarBox.Validated += new System.EventHandler(this.TrackBarBox_EditValueChanged);
             // 
             // WhiteBalanceForm
             // 
