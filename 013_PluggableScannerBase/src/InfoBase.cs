@@ -373,14 +373,15 @@ namespace PluggableScannerBase
 				}
 				else
 				{
-					// Generic lists start empty. They are padded with n nulls so the indexed
+					// Generic lists start empty. They are padded with n default items so the indexed
 					// assignments below stay in range. Single() throws for types with more than
 					// one generic argument, and the catch turns that into null.
 					innerType = type.GetGenericArguments().Single();
 					list = (IList)Activator.CreateInstance(type);
+					object pad = innerType.IsValueType ? Activator.CreateInstance(innerType) : null;
 					for(int i=0;i<n;i++)
 					{
-						list.Add(null);
+						list.Add(pad);
 					}
 				}
 
