@@ -57,6 +57,7 @@ namespace PluggableScannerBase
             // Raised whether or not the capture worked, so views refresh the points state in both
             // cases.
             EngineHandler.CallCalibrationUpdate( EngineHandler.CalibrationEventState.PointsStateChanged, scanner.scannerID );
+            scanner.SetTriggerEnabled( true );
             if (isRunning)
                 scanner.StartVideo();
             return ret;
