@@ -780,19 +780,24 @@ namespace PluggableScannerBase
             // success.
             if( IsVideoStarting() )
                 return true;
-            // This flag is what StopVideo waits on; it is cleared only if DoStartVideo returns
-            // instead of throwing.
+            // This flag is what StopVideo waits on; it is cleared even if DoStartVideo throws.
             videoStarting = true;
-            DoStartVideo();
-            EngineHandler.CallVideoChanged( scannerID );
-            videoStarting = false;
+            try
+            {
+                DoStartVideo();
+                EngineHandler.CallVideoChanged( scannerID );
+            }
+            finally
+            {
+                videoStarting = false;
+            }
             return true;
         }
 
         public bool StopVideo()
         {
             // Pumps Windows messages until a pending start finishes, so a stop cannot run during a
-            // start. If the start threw, the flag stays set and this never ends.
+            // start.
             while( IsVideoStarting() )
                 System.Windows.Forms.Application.DoEvents();
             bool ret = DoStopVideo();
