@@ -81,6 +81,9 @@ namespace PluggableScannerBase
             // The result of the capture.
             public bool result;
 
+            // Set once the hand scan has been stopped.
+            private bool handScanStopped;
+
             /// <summary>
             /// Wait for an external signal to start the scan.
             /// </summary>
@@ -244,11 +247,14 @@ namespace PluggableScannerBase
 
             /// <summary>
             /// Can be reached more than once, because the abort loop in StartHandScan calls it on
-            /// every poll while the wait is pending; each call repeats the callbacks and the
+            /// every poll while the wait is pending; only the first call runs the callbacks and the
             /// decrement.
             /// </summary>
             public void StopHandScan()
             {
+                if (handScanStopped) return;
+                handScanStopped = true;
+
                 // Release the capture thread loop
                 signaler.Set();
 
@@ -902,6 +908,7 @@ namespace PluggableScannerBase
                     }
                     Application.DoEvents();
                 }
+                groupList[0].Captures[capIndex].StopHandScan();
             }
 
             // CLEANUP
@@ -925,9 +932,12 @@ namespace PluggableScannerBase
         {
             foreach (Scanner scanner in scannerList)
             {
-                // Returns after the first scanner in the list, whatever its type; an empty list
-                // gives false.
-                return scanner.HandScanPostWork(group, ignoreCutplane);
+                // Returns after the first scanner that supports hand-held scanning; false when
+                // there is none.
+                if (scanner.IsSupportHandheld())
+                {
+                    return scanner.HandScanPostWork(group, ignoreCutplane);
+                }
             }
             return false;
         }
