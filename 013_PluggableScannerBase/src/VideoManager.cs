@@ -34,11 +34,14 @@ namespace PluggableScannerBase
         public static void ShutDown()
         {
             // CLOSE ALL WORKERS
-            foreach (var entry in manager.workerDictionary2)
+            lock (manager.syncRoot)
             {
-                entry.Value.worker.ShutDown();
+                foreach (var entry in manager.workerDictionary2)
+                {
+                    entry.Value.worker.ShutDown();
+                }
+                manager.workerDictionary2.Clear();
             }
-            manager.workerDictionary2.Clear();
         }
 
         #region private
@@ -129,6 +132,7 @@ namespace PluggableScannerBase
         }
 
         private readonly System.Collections.Generic.SortedList<String, WorkerInfo> workerDictionary2 = new System.Collections.Generic.SortedList<String, WorkerInfo>();
+        private readonly object syncRoot = new object();
         private int currentVideo;
         private System.Windows.Forms.Timer liveVideoTimer;
         private bool InternalAddListener(string scannerID, int cameraID, ImageEventHandler listener)
@@ -144,27 +148,30 @@ namespace PluggableScannerBase
 
             string key = ToKey(scannerID, cameraID);
 
-            // ADD LISTENER OR CREATE NEW WORKER
-            if (!manager.workerDictionary2.ContainsKey(key))
+            lock (syncRoot)
             {
-                manager.workerDictionary2.Add(key, new WorkerInfo(scannerID, cameraID, listener));
-            }
+                // ADD LISTENER OR CREATE NEW WORKER
+                if (!manager.workerDictionary2.ContainsKey(key))
+                {
+                    manager.workerDictionary2.Add(key, new WorkerInfo(scannerID, cameraID, listener));
+                }
 
-            // remove first just in case, because re-registering same listener will
-            // stack the same callback multiple times
-            manager.workerDictionary2[key].ImageReceived -= listener;
-            manager.workerDictionary2[key].ImageReceived += listener;
+                // remove first just in case, because re-registering same listener will
+                // stack the same callback multiple times
+                manager.workerDictionary2[key].ImageReceived -= listener;
+                manager.workerDictionary2[key].ImageReceived += listener;
 
-            // CREATE A LIVE VIDEO TIMER
-            // NOTE: THIS TIMER SHOULD ONLY EXIST IF THERE EXISTS ACTIVE LISTENERS.
-            if (liveVideoTimer == null)
-            {
-                // A Windows Forms timer, so ticks run on the UI thread that created it; the first
-                // listener added starts it.
-                liveVideoTimer = new System.Windows.Forms.Timer();
-                liveVideoTimer.Interval = Settings.Default.Cameras_LiveView_Interval;
-                liveVideoTimer.Tick += LiveVideoTimerTick;
-                liveVideoTimer.Start();
+                // CREATE A LIVE VIDEO TIMER
+                // NOTE: THIS TIMER SHOULD ONLY EXIST IF THERE EXISTS ACTIVE LISTENERS.
+                if (liveVideoTimer == null)
+                {
+                    // A Windows Forms timer, so ticks run on the UI thread that created it; the first
+                    // listener added starts it.
+                    liveVideoTimer = new System.Windows.Forms.Timer();
+                    liveVideoTimer.Interval = Settings.Default.Cameras_LiveView_Interval;
+                    liveVideoTimer.Tick += LiveVideoTimerTick;
+                    liveVideoTimer.Start();
+                }
             }
 
             return true;
@@ -177,23 +184,26 @@ namespace PluggableScannerBase
             WorkerInfo info;
             // Removing from an unknown key is not an error; true is returned in every case once
             // the ID is non-blank.
-            if (workerDictionary2.TryGetValue(key, out info))
+            lock (syncRoot)
             {
-                info.ImageReceived -= listener;
-
-                // CLOSE EMPTY VIDEO WORKER
-                if (info.numListeners == 0)
+                if (workerDictionary2.TryGetValue(key, out info))
                 {
-                    info.worker.ShutDown();
-                    workerDictionary2.Remove(key);
-                }
-            }
+                    info.ImageReceived -= listener;
 
-            // STOP LIVE VIDEO TIMER
-            if (workerDictionary2.Count == 0 && liveVideoTimer != null)
-            {
-                liveVideoTimer.Stop();
-                liveVideoTimer = null;
+                    // CLOSE EMPTY VIDEO WORKER
+                    if (info.numListeners == 0)
+                    {
+                        info.worker.ShutDown();
+                        workerDictionary2.Remove(key);
+                    }
+                }
+
+                // STOP LIVE VIDEO TIMER
+                if (workerDictionary2.Count == 0 && liveVideoTimer != null)
+                {
+                    liveVideoTimer.Stop();
+                    liveVideoTimer = null;
+                }
             }
 
             return true;
@@ -207,31 +217,34 @@ namespace PluggableScannerBase
             // Read again on each tick so a changed setting takes effect without restarting.
             liveVideoTimer.Interval = Settings.Default.Cameras_LiveView_Interval;
 
-            // ITERATE FROM WHERE WE LAST LEFT OFF SO CAMERAS GET POLLED EVENLY.
-            for (int i = currentVideo; i < workerDictionary2.Count; i++)
+            lock (syncRoot)
             {
-                var info = workerDictionary2.Values[i];
-                Scanner scanner = ScannerManager.GetScannerByID(info.scannerID);
-                if (scanner == null) continue;
-                if (scanner.IsVideoRunning(info.cameraID))
+                // ITERATE FROM WHERE WE LAST LEFT OFF SO CAMERAS GET POLLED EVENLY.
+                for (int i = currentVideo; i < workerDictionary2.Count; i++)
                 {
-                    // UPDATE VIDEO USING POLLING
-                    Bitmap bmp = info.worker.UpdateVideo();
-                    if (bmp != null)
+                    var info = workerDictionary2.Values[i];
+                    Scanner scanner = ScannerManager.GetScannerByID(info.scannerID);
+                    if (scanner == null) continue;
+                    if (scanner.IsVideoRunning(info.cameraID))
                     {
-                        // SUCCESSFULLY RECEIVED A FRAME
-                        info.CallImageReceived(bmp);
-                        // Can equal Count, in which case the next tick scans nothing and then
-                        // resets to 0.
-                        currentVideo = i + 1;
-                        return;
+                        // UPDATE VIDEO USING POLLING
+                        Bitmap bmp = info.worker.UpdateVideo();
+                        if (bmp != null)
+                        {
+                            // SUCCESSFULLY RECEIVED A FRAME
+                            info.CallImageReceived(bmp);
+                            // Can equal Count, in which case the next tick scans nothing and then
+                            // resets to 0.
+                            currentVideo = i + 1;
+                            return;
+                        }
                     }
                 }
-            }
 
-            // RESET TO START HERE IF WE DIDN'T FIND WORK TO DO. THIS WILL PREVENT
-            // SKIPPING ANY WORKERS IN THE LIST.
-            currentVideo = 0;
+                // RESET TO START HERE IF WE DIDN'T FIND WORK TO DO. THIS WILL PREVENT
+                // SKIPPING ANY WORKERS IN THE LIST.
+                currentVideo = 0;
+            }
         }
 
         #endregion private
