@@ -383,16 +383,24 @@ namespace Common
                                                 ? SearchOption.AllDirectories
                                                 : SearchOption.TopDirectoryOnly;
 
-            string[] tmpList = Directory.GetFiles(a_Directory, a_Pattern, searchOption);
-
+            string[] tmpList;
             List<string> visibleFiles = new List<string>();
-            foreach (string file in tmpList)
+            try
             {
-                FileAttributes attributes = File.GetAttributes(file);
-                if ((attributes & FileAttributes.Hidden) == 0 && (attributes & FileAttributes.System) == 0)
+                tmpList = Directory.GetFiles(a_Directory, a_Pattern, searchOption);
+
+                foreach (string file in tmpList)
                 {
-                    visibleFiles.Add(file);
+                    FileAttributes attributes = File.GetAttributes(file);
+                    if ((attributes & FileAttributes.Hidden) == 0 && (attributes & FileAttributes.System) == 0)
+                    {
+                        visibleFiles.Add(file);
+                    }
                 }
+            }
+            catch (Exception)
+            {
+                return null;
             }
 
             return visibleFiles.ToArray();  
