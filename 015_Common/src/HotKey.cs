@@ -98,7 +98,7 @@ namespace Common
             }
             // Tokens split on "|", "+", "-" or space, so "Ctrl+Alt+F5" and "ctrl-5" both parse. A
             // later key token replaces an earlier one.
-            string[] modifiers = strKey.Split("|+- ".ToCharArray());
+            string[] modifiers = strKey.Split("|+- ".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
             Keys modifierKeys = Keys.None;
             Keys keyVal = Keys.None;
