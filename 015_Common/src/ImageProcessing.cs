@@ -481,7 +481,7 @@ namespace Common
         public static bool IsGreyscale(Bitmap bmp)
         {
             // Non-indexed formats count as not greyscale, so GetHistogram converts them first.
-            if (bmp.Palette == null)
+            if (bmp.Palette == null || bmp.Palette.Entries.Length == 0)
                 return false;
 
             foreach (Color entry in bmp.Palette.Entries)
@@ -612,9 +612,9 @@ namespace Common
                     int srcIndex = 0;
                     for (int j = 0; j < width; j++, srcIndex += 3)
                     {
-                        // Luma weights 0.299/0.587/0.114 are applied to bytes in memory order. In
-                        // GDI+ this order is B,G,R, so the red weight lands on blue.
-                        dst[i * newbmpstride + j] = (byte)(0.299f * src[i * bmpstride + srcIndex] + 0.587f * src[i * bmpstride + srcIndex + 1] + 0.114f * src[i * bmpstride + srcIndex + 2]);
+                        // Luma weights 0.299/0.587/0.114 are applied to R,G,B. In GDI+ memory
+                        // order is B,G,R, so the red weight goes to byte 2.
+                        dst[i * newbmpstride + j] = (byte)(0.114f * src[i * bmpstride + srcIndex] + 0.587f * src[i * bmpstride + srcIndex + 1] + 0.299f * src[i * bmpstride + srcIndex + 2]);
                     }
                 }
             }
@@ -625,9 +625,9 @@ namespace Common
                     int srcIndex = 0;
                     for (int j = 0; j < width; j++, srcIndex += 4)
                     {
-                        // In the 4-byte branch, byte 0 is treated as alpha and scales the result,
-                        // and bytes 1 to 3 take the luma weights.
-                        dst[i * newbmpstride + j] = (byte)((src[i * bmpstride + srcIndex] / 255f) * (0.299f * src[i * bmpstride + srcIndex + 1] + 0.587f * src[i * bmpstride + srcIndex + 2] + 0.114f * src[i * bmpstride + srcIndex + 3]));
+                        // In the 4-byte branch, byte 3 is treated as alpha and scales the result,
+                        // and bytes 0 to 2 (B,G,R) take the luma weights.
+                        dst[i * newbmpstride + j] = (byte)((src[i * bmpstride + srcIndex + 3] / 255f) * (0.114f * src[i * bmpstride + srcIndex] + 0.587f * src[i * bmpstride + srcIndex + 1] + 0.299f * src[i * bmpstride + srcIndex + 2]));
                     }
                 }
             }
