@@ -191,6 +191,7 @@ namespace Common
             if (_ParameterList != null && _ParameterList.Length == nonOutParameterCnt)
             {
                 bool first = true;
+                int valueIndex = 0;
                 for (int i = 0; i < parameters.Length; ++i)
                 {
                     if (!parameters[i].IsOut)
@@ -200,10 +201,10 @@ namespace Common
                         string valstr = string.Empty;
                         // Collections are flattened, e.g. an int[] {1, 2} becomes "1,2". Strings
                         // are not ICollection, so they take the ToString path.
-                        if (_ParameterList[i] is System.Collections.ICollection)
+                        if (_ParameterList[valueIndex] is System.Collections.ICollection)
                         {
                             bool isFirst = true;
-                            foreach (object o in _ParameterList[i] as System.Collections.ICollection)
+                            foreach (object o in _ParameterList[valueIndex] as System.Collections.ICollection)
                             {
                                 if (!isFirst)
                                     valstr += ",";
@@ -211,17 +212,18 @@ namespace Common
                                 isFirst = false;
                             }
                         }
-                        else if (_ParameterList[i] == null)
+                        else if (_ParameterList[valueIndex] == null)
                         {
                             valstr = "null";
                         }
                         else
                         {
-                            valstr = _ParameterList[i].ToString();
+                            valstr = _ParameterList[valueIndex].ToString();
 
                         }
                         trace += parameters[i].Name + "=\"" + valstr + "\"";
                         first = false;
+                        ++valueIndex;
                     }
                 }
             }
