@@ -51,7 +51,7 @@ namespace Common
         [DllImport("LORBELIX3DViewer.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int CC_IFSNumNormals([MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "Common.UTF8Marshaler")] String a_FileName);
 
-        [DllImport("Kernel32.dll")]
+        [DllImport("Kernel32.dll", EntryPoint = "RtlMoveMemory")]
         public static extern void CopyMemory(IntPtr dest, IntPtr src, int size);
 
         /// <summary>
@@ -163,8 +163,10 @@ namespace Common
                 // throwing.
                 if (!File.Exists(fName)) return null;
                 FileStream stream = new FileStream(fName, FileMode.Open, FileAccess.Read);
-                System.Drawing.Image temp = System.Drawing.Image.FromStream(stream);
+                MemoryStream memStream = new MemoryStream();
+                stream.CopyTo(memStream);
                 stream.Close();
+                System.Drawing.Image temp = System.Drawing.Image.FromStream(memStream);
 
                 // Re-drawing into a new Bitmap gives a non-indexed format, which some drawing code
                 // requires.
@@ -309,13 +311,19 @@ namespace Common
             // The source is copied before the file is deleted, because a Bitmap built from a file
             // keeps that file locked until it is disposed.
             Bitmap bmp = new Bitmap(imgFile);
+            ImageFormat format = bmp.RawFormat;
             Bitmap bmpCopy = new Bitmap(bmp);   // Convert from potential index palette
             bmp.Dispose();
 
-            File.Delete(imgFile);
-            // Saving without a format argument writes PNG data, even when the name ends in .bmp.
-            bmpCopy.Save(imgFile);
+            // Saved as 24-bit data in the file's own format (24-bit BMP data for a BMP file),
+            // encoded before the original is deleted.
+            Bitmap bmp24 = bmpCopy.Clone(new Rectangle(0, 0, bmpCopy.Width, bmpCopy.Height), PixelFormat.Format24bppRgb);
+            MemoryStream encoded = new MemoryStream();
+            bmp24.Save(encoded, format);
+            bmp24.Dispose();
             bmpCopy.Dispose();
+            File.Delete(imgFile);
+            File.WriteAllBytes(imgFile, encoded.ToArray());
         }
 
         /// <summary>
@@ -543,9 +551,8 @@ namespace Common
 
             // With 256 bins, 20 percent gives bin 51 as the end of the low band.
             int lower = (int)Math.Floor(perLower * histogram.Length / 100.0);
-            // This uses perLower as well, so higher equals lower, the middle band is empty and
-            // cntMid stays 0.
-            int higher = (int)Math.Floor(perLower * histogram.Length / 100.0);
+            // With 256 bins, 50 percent gives bin 128 as the start of the high band.
+            int higher = (int)Math.Floor(perHigher * histogram.Length / 100.0);
 
             int cntLow = 0;
             int cntMid = 0;
