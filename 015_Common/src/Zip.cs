@@ -25,10 +25,11 @@ namespace Common
         public static bool Create(String outputFile, String inputDirectory, ProgressUpdate progress)
         {
             bool ret = true;
+            Package package = null;
             try
             {
                 // open zip file as container package
-                Package package = Package.Open(outputFile, FileMode.Create);
+                package = Package.Open(outputFile, FileMode.Create);
 
                 // get all files in directory
                 String[] files = Files.GetFilesPattern(inputDirectory, "*", true);
@@ -58,6 +59,8 @@ namespace Common
                     {
                         stream.Write(buffer, 0, cnt);
                     }
+                    fileStream.Close();
+                    stream.Close();
 
                     // flush package contents to disk, otherwise is buffered in memory and file length = 0
                     package.Flush();
@@ -70,6 +73,9 @@ namespace Common
             catch (Exception e)
             {
                 ExtendedErrorMessage = e.ToString();
+
+                // Release the output file before removing it
+                try { if (package != null) package.Close(); } catch { }
 
                 // Unable to create: make sure file does not exist
                 Files.DeleteFile(outputFile);
