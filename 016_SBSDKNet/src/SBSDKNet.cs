@@ -77,10 +77,10 @@ namespace SBSDKNet
             img.width = width;
             img.height = height;
 
-            // Byte count is computed from bpp, width and height rather than taken from size, using
-            // integer division on bpp first. For example, bpp 8 at 640x480 gives 1 * 480 * 640 =
-            // 307200 bytes; bpp 12 also gives 1 byte per pixel, because 12 / 8 truncates to 1.
-            var dataBytes = bpp / 8 * height * width;
+            // Byte count is computed from bpp, width and height rather than taken from size, rounding
+            // bpp up to whole bytes first. For example, bpp 8 at 640x480 gives 1 * 480 * 640 =
+            // 307200 bytes; bpp 12 gives 2 bytes per pixel, because (12 + 7) / 8 is 2.
+            var dataBytes = (bpp + 7) / 8 * height * width;
 
             img.data = new byte[dataBytes];
             img.bpp = bpp;
