@@ -185,7 +185,9 @@ namespace FrameEditingTool
                 }
             }
 
-            // Controllers are disposed only after the user has confirmed closing.
+            // Controllers are disposed only after the user has confirmed closing, and after
+            // playback has ended so the play thread no longer uses them.
+            stopPlay();
             mController.DisposeController();
             mCacheController.DisposeController();
             ProjectUI.CheckProjectModified();
@@ -557,8 +559,8 @@ namespace FrameEditingTool
             ScanFrame symbolicFrame = Project.getFrame(node.Text);
             string nodeName = node.Text;
             bool toLoad = node.IsChecked;
-            // Set before the deleted-frame prompt. If the user cancels, only node.IsChecked is
-            // reverted here.
+            // Set before the deleted-frame prompt. If the user cancels, node.IsChecked and
+            // isLoaded are both reverted here.
             symbolicFrame.isLoaded = toLoad;
 
 
@@ -600,6 +602,7 @@ namespace FrameEditingTool
                             // Undoes the click so that the tree does not show a frame as checked
                             // when it was not loaded.
                             node.IsChecked = false;
+                            symbolicFrame.isLoaded = false;
                             return;
                         }
                     }
@@ -622,9 +625,9 @@ namespace FrameEditingTool
                     // Retrieve ScanFrame from inner db
                     ScanFrame itrFrame = Project.getFrame(itrNode.Text);
 
-                    // Nodes that were already checked, and deleted frames, are not added again.
-                    // Adding them twice would put duplicate meshes into the controller.
-                    if (toLoad && !itrNode.IsChecked && !itrFrame.isDeleted)
+                    // Nodes that were already checked before this click, and deleted frames, are
+                    // not added again. Adding them twice would put duplicate meshes into the controller.
+                    if (toLoad && (itrNode == node || !itrNode.IsChecked) && !itrFrame.isDeleted)
                         newFrames.Add(itrFrame);
 
                     itrNode.IsChecked = toLoad;
@@ -991,10 +994,10 @@ namespace FrameEditingTool
                         if (!frame2.isDeleted)
                         {
                             list.Add(frame2);
-
-                            if (nodeAdv == projectTree.SelectedNodes[0])
-                                break;
                         }
+
+                        if (nodeAdv == projectTree.SelectedNodes[0])
+                            break;
                     }
 
                     // The separate cache controller builds and saves the bookmark, so the preview
@@ -1285,8 +1288,8 @@ namespace FrameEditingTool
         {
             if (mCurrentPath != "")
             {
-                // deleteFramesMarkedAsDeleted returns true on every path, so this clears the dirty
-                // flag.
+                // deleteFramesMarkedAsDeleted returns false only when the user cancels, so the dirty
+                // flag stays set in that case.
                 mIsDirty = !deleteFramesMarkedAsDeleted();
             }
         }
@@ -1305,7 +1308,7 @@ namespace FrameEditingTool
             {
                 DialogResult result = MessageBox.Show(deletedFrames.Count + " frames will be permanently deleted. Continue?", "Continue?", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
                 if (result == DialogResult.Cancel)
-                    return true;
+                    return false;
 
                 foreach (ScanFrame itr in deletedFrames)
                 {
@@ -1317,8 +1320,8 @@ namespace FrameEditingTool
                 updateTree();
 
                 // After the removal the tree is rebuilt, so the preview is rebuilt from its first
-                // node.
-                rebuildController(projectTree.Root.Children[0]);
+                // node, or without a starting node when the tree is empty.
+                rebuildController(projectTree.Root.Children.Count != 0 ? projectTree.Root.Children[0] : null);
             }
             else
             {
@@ -1336,6 +1339,14 @@ namespace FrameEditingTool
         {
             if (mCurrentPath != "")
             {
+                string srcFull = Path.GetFullPath(mCurrentPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                string dstFull = Path.GetFullPath(newPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                if (srcFull.StartsWith(dstFull, StringComparison.OrdinalIgnoreCase))
+                {
+                    MessageBox.Show("The project cannot be saved into its own folder or a folder that contains it", "Save failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
+                }
+
                 ClearDirectory(newPath);
 
                 bool res = CopyDirectory(mCurrentPath, newPath);
@@ -1746,9 +1757,9 @@ namespace FrameEditingTool
 
                 TreeNodeAdv itr = lastCache.NextNode;
                 List<ScanFrame> afterCacheMarkFrames = new List<ScanFrame>();
-                // Only loaded frames strictly between the bookmark and startingNode are replayed.
-                // startingNode itself is not included.
-                for (; itr != null && itr != startingNode; itr = itr.NextNode)
+                // Every loaded frame after the bookmark is replayed, including startingNode and
+                // the frames after it.
+                for (; itr != null; itr = itr.NextNode)
                 {
                     Node node = mTreeModel.FindNode(projectTree.GetPath(itr));
                     ScanFrame frame = Project.getFrame(node.Text);
