@@ -166,6 +166,7 @@ namespace FrameEditingTool
 
       bool sel = (flags & SelectionFlags.Selected) != 0;
       bool lod = (flags & SelectionFlags.Loaded   ) != 0;
+      bool nld = (flags & SelectionFlags.NoLoaded ) != 0;
       bool del = (flags & SelectionFlags.Deleted  ) != 0;
       bool ndl = (flags & SelectionFlags.NoDeleted) != 0;
 
@@ -187,6 +188,9 @@ namespace FrameEditingTool
           continue;
 
         if (lod && !frame.isLoaded)
+          continue;
+
+        if (nld && frame.isLoaded)
           continue;
 
         toReturn.Add(frame);
