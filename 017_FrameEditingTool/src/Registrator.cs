@@ -131,9 +131,10 @@ namespace FrameEditingTool
         }
         public unsafe void DisposeController() {
             if(controller != ((void*)0)) {
-                // The pointer is not cleared afterwards, so a later call on this instance still
-                // sees the disposed handle.
+                // The pointer is cleared afterwards, so a later call on this instance does not
+                // see the disposed handle.
                 HH_DisposeAlignmentController(controller);
+                controller = null;
             }
         }
         public unsafe void ReinitController() {
