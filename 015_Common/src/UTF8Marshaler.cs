@@ -226,6 +226,9 @@ namespace Common
         /// </summary>
         public void CleanUpNativeData(IntPtr pNativeData)
         {
+            // IntPtr.Zero from a null array has nothing to free.
+            if (pNativeData == IntPtr.Zero)
+                return;
             // Free ptr to each element
             List<IntPtr> ptrs;
             lock (_dataPtrLookup)

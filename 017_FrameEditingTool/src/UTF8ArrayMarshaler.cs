@@ -78,8 +78,10 @@ namespace FrameEditingTool
 
         public void CleanUpNativeData(IntPtr pNativeData)
         {
-            // The indexer throws KeyNotFoundException for a pointer not made by this instance,
-            // including IntPtr.Zero from a null array.
+            // The indexer throws KeyNotFoundException for a pointer not made by this instance;
+            // IntPtr.Zero from a null array has nothing to free.
+            if (pNativeData == IntPtr.Zero)
+                return;
             var listPtrs = _dataPtrLookup[pNativeData];
             foreach (var ptr in listPtrs)
             {
