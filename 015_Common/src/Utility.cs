@@ -688,15 +688,15 @@ namespace Common
                 // We found a number?
                 if (idxA > 0 && idxB > 0)
                 {
-                    // Numbers too large for int throw here, and the catch then returns 0, treating
-                    // the names as equal.
-                    int intA = Convert.ToInt32(a.Substring(0, idxA));
-                    int intB = Convert.ToInt32(b.Substring(0, idxB));
+                    // Numbers are compared by their digits, so numbers of any length are ordered.
+                    String numA = a.Substring(0, idxA).TrimStart('0');
+                    String numB = b.Substring(0, idxB).TrimStart('0');
+                    int order = numA.Length != numB.Length ? numA.Length.CompareTo(numB.Length) : String.CompareOrdinal(numA, numB);
 
                     // Made it?
-                    if (intA > intB)
+                    if (order > 0)
                         return 1;
-                    else if (intA < intB)
+                    else if (order < 0)
                         return -1;
 
                     // If number is the same, then test letters

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Collections;
 using System.IO;
 using System.Drawing;
+using System.Drawing.Imaging;
 
 namespace FrameEditingTool
 {
@@ -53,12 +54,13 @@ namespace FrameEditingTool
                 }
 
                 if(len1 > 0 && len2 > 0) {
-                    int n1 = Convert.ToInt32(fileName1.Substring(0, len1));
-                    int n2 = Convert.ToInt32(fileName2.Substring(0, len2));
+                    string n1 = fileName1.Substring(0, len1).TrimStart('0');
+                    string n2 = fileName2.Substring(0, len2).TrimStart('0');
+                    int order = n1.Length != n2.Length ? n1.Length.CompareTo(n2.Length) : String.CompareOrdinal(n1, n2);
 
-                    if(n1 > n2)
+                    if(order > 0)
                         return 1;
-                    if(n1 < n2)
+                    if(order < 0)
                         return -1;
                     // Equal numbers fall back to an ordinal-culture comparison of the text after
                     // the digits.
@@ -134,10 +136,12 @@ namespace FrameEditingTool
         /// </summary>
         public static void ConvertTo24BitBMP(string imgFile) {
             Bitmap origBMP = new Bitmap(imgFile);
-            Bitmap newBMP = new Bitmap(origBMP);
+            Bitmap newBMP = origBMP.Clone(new Rectangle(0, 0, origBMP.Width, origBMP.Height), PixelFormat.Format24bppRgb);
+            MemoryStream encoded = new MemoryStream();
+            newBMP.Save(encoded, ImageFormat.Bmp);
             origBMP.Dispose();
             File.Delete(imgFile);
-            newBMP.Save(imgFile);
+            File.WriteAllBytes(imgFile, encoded.ToArray());
             newBMP.Dispose();
         }
     }
