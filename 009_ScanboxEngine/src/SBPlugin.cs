@@ -156,8 +156,8 @@ namespace ScanboxEngine
             List<string> calibFullNames = new List<string>();
             List<string> calibTxtFullNames = new List<string>();
 
-            // Scan folders that fail to load are skipped, so the calibration arrays can end up
-            // shorter than a_scanDir.
+            // A scan folder that fails to load stops the reprojection, so the calibration arrays
+            // always match a_scanDir.
             foreach(string storedCaptureFullPath in a_scanDir)
             {
                 SBScan scan = new SBScan(storedCaptureFullPath);
@@ -169,6 +169,8 @@ namespace ScanboxEngine
                     calibTxtFullNames.Add(scan.calibrationTextureFullName);
 
                 }
+                else
+                    return false;
             }
             
             return SBCore.CC_UVTrace(a_refIFSNames, nRef, a_refTransGroups, a_refTransClients, a_tarIFSName, a_tarTransGroup, a_tarTransClient, a_Textures,

@@ -92,10 +92,19 @@ namespace AdvanceEngine
                         // An empty read means the camera holds no stored scanner.
                         if (buffer == null || buffer.Length == 0) continue;
                         //Make sure that the buffer is a valid compressed archive that holds the scanner info file.
-                        SevenZipExtractor extractor = new SevenZipExtractor(buffer);
-                        // A buffer that fails the archive check is skipped before any extraction
-                        // is tried.
-                        if (!extractor.Check()) continue;
+                        SevenZipExtractor extractor;
+                        try
+                        {
+                            extractor = new SevenZipExtractor(buffer);
+                            // A buffer that fails the archive check is skipped before any extraction
+                            // is tried.
+                            if (!extractor.Check()) continue;
+                        }
+                        catch
+                        {
+                            Report.Warning(string.Format(Warnings.CameraDataReadSkipped, camera.alias));
+                            continue;
+                        }
                         using (MemoryStream infoStream = new MemoryStream())
                         {
                             try
@@ -292,8 +301,8 @@ namespace AdvanceEngine
             //Get calibration data
             List<string> refCalibration = new List<string>();
             List<string> refCalibrationTextures = new List<string>();
-            // Scan folders that fail to load are skipped, so the calibration arrays can end up
-            // shorter than a_scanDir.
+            // A scan folder that fails to load stops the reprojection, so the calibration arrays
+            // always match a_scanDir.
             foreach (var curScanDir in a_scanDir)
             {
                 AdvanceScan curScan = new AdvanceScan(curScanDir);
@@ -301,6 +310,10 @@ namespace AdvanceEngine
                 {
                     refCalibration.Add(curScan.calibrationFileFullName);
                     refCalibrationTextures.Add(curScan.calibrationTextureFullName);
+                }
+                else
+                {
+                    return false;
                 }
             }
 
