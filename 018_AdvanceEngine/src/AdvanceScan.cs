@@ -119,6 +119,7 @@ namespace AdvanceEngine
                     generateType == GenerateType.WithColor,
                     PluggableScannerBase.Properties.Settings.Default.Processing_Export_PointsFiltered,
                     MeshFileFullName);
+                if (!success) return false;
 
                 if (UIHook.abort) return Report.Error(Messages.OperationCancelled);
 
