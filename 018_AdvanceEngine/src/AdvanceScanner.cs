@@ -750,7 +750,8 @@ namespace AdvanceEngine
 				coverageZFullName
 			};
 			// Perform the calibration
-			calibrator.Calibrate(calibrationFullName, false, coverageFilenames, true);
+			if (!calibrator.Calibrate(calibrationFullName, false, coverageFilenames, true))
+				return false;
 
 			ReportCalibration(calibrator);
 
@@ -1454,6 +1455,16 @@ namespace AdvanceEngine
 			const double GAMMA_STEP = 0.2;
 			// Same rule as GetNextHDRStep: gamma absorbs the change while it stays below 1, and
 			// only after that is the shutter speed moved.
+			if (nSteps < 0)
+			{
+				// Lowering reverses that order: shutter speed first while gamma is 1, then gamma,
+				// which never reaches 0.
+				if (gamma >= 1 && AdjustShutterSpeed(nSteps))
+					return;
+				if (gamma + nSteps * GAMMA_STEP > 0)
+					gamma += nSteps * GAMMA_STEP;
+				return;
+			}
 			if (gamma < 1 - nSteps * GAMMA_STEP)
 			{
 				gamma += nSteps * GAMMA_STEP;
