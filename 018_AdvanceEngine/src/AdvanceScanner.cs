@@ -1720,7 +1720,8 @@ namespace AdvanceEngine
 					Common.Utility.ProcessingProgress.perform(job, Common.Resources.Messages.White_Balance, Common.Resources.Messages.Calculating);
 
 					double red, green, blue;
-					BaslerHelper.GetWhiteBalance(cam1.camera, out red, out green, out blue);
+					if (!BaslerHelper.GetWhiteBalance(cam1.camera, out red, out green, out blue))
+						return false;
 					BaslerHelper.SetWhiteBalance(cam2.camera, red, green, blue);
 				}
 				else if(camera1.cameraID.Contains("TB2"))

@@ -443,6 +443,7 @@ namespace AdvanceEngine
             {
                 Report.Error(e.Message);
                 ApplicationTracker.Log(e.StackTrace);
+                return false;
             }
             return true;
         }
