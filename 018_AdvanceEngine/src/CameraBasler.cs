@@ -303,9 +303,8 @@ namespace AdvanceEngine
 
                 double temp2, max2, min2;
                 BaslerHelper.GetBrightness(camera, out temp2, out max2, out min2);
-                // temp holds the current height returned by GetHeight just above, not a brightness
-                // value.
-                BaslerHelper.SetBrightness(camera, temp);
+                // temp2 holds the first value returned by GetBrightness just above, its minimum.
+                BaslerHelper.SetBrightness(camera, temp2);
 
                 BaslerHelper.SetGain(camera, 0.0);
             }
@@ -573,6 +572,11 @@ namespace AdvanceEngine
                 {
                     FireSoftwareTrigger();
                 }
+                else
+                {
+                    using (new Report.Quiet())
+                        return Report.Error(String.Format(Errors.Cameras_PTGrey_TriggerPollError, this.alias));
+                }
             }
             
             catch (Exception e)
@@ -835,10 +839,15 @@ namespace AdvanceEngine
                 {
                     if (videoImage != null)
                     {
-                        ConvertToBitmap(videoImage, ref bmp);
-
-                        videoImage.Dispose();
-                        videoImage = null;
+                        try
+                        {
+                            ConvertToBitmap(videoImage, ref bmp);
+                        }
+                        finally
+                        {
+                            videoImage.Dispose();
+                            videoImage = null;
+                        }
                     }        
                 }
 
@@ -880,13 +889,12 @@ namespace AdvanceEngine
                 {
                     for (Int32 x = 0; x < width; x++)
                     {
-                        // The source index uses the bitmap stride, not the image width. This only
-                        // matches when the grab buffer has the same row padding as the bitmap. For
-                        // example, a 642-pixel Mono8 row has a stride of 644, so the source buffer
-                        // would be read with a two-byte skew per row.
+                        // The source index uses the image width and the target index uses the
+                        // bitmap stride. For example, a 642-pixel Mono8 row has a bitmap stride
+                        // of 644, while the grab buffer rows hold 642 bytes.
                         Int32 idx = (y * bmpAccessor.Stride) + x;
 
-                        Byte pixel = pixelData[idx];
+                        Byte pixel = pixelData[(y * width) + x];
 
                         ((BitmapAccessor8bpp)bmpAccessor).Values[idx] = pixel;
                     }
@@ -900,9 +908,9 @@ namespace AdvanceEngine
                 {
                     for (Int32 x = 0; x < width; x++)
                     {
-                        // Three bytes per pixel are read in R, G, B order, with the same stride
-                        // assumption as the 8-bit path.
-                        Int32 idx = (y * bmpAccessor.Stride) + (x * 3);
+                        // Three bytes per pixel are read in R, G, B order, indexed with the
+                        // image width.
+                        Int32 idx = ((y * width) + x) * 3;
 
                         Color color = Color.FromArgb(pixelData[idx], pixelData[idx + 1], pixelData[idx + 2]);
                         ((BitmapAccessorRGB)bmpAccessor).SetPixel(x, y, color);
@@ -950,7 +958,11 @@ namespace AdvanceEngine
                 // caller must not use that result again.
                 image.Dispose();
             }
-            catch { ; }
+            catch (Exception e)
+            {
+                ApplicationTracker.Log(e.StackTrace);
+                throw;
+            }
         }
         #endregion
 
