@@ -906,7 +906,7 @@ namespace AdvanceEngine
 				if (m_PictureList.Count > 0)
 					break;
 
-			} while (sw.Elapsed.Seconds < AdvanceEngine.Properties.Settings.Default.Cameras_Canon_TimeoutSeconds);
+			} while (sw.Elapsed.TotalSeconds < AdvanceEngine.Properties.Settings.Default.Cameras_Canon_TimeoutSeconds);
 
 			if (m_PictureList.Count == 0)
 			{
@@ -1073,10 +1073,11 @@ namespace AdvanceEngine
 			{
 				Bitmap bmp = null;
 
-				// The stream reads directly from the SDK's buffer without copying it. The buffer
-				// stays valid only until the caller releases the SDK stream.
-				System.IO.UnmanagedMemoryStream stream = new System.IO.UnmanagedMemoryStream((byte*)data.ToPointer(), dataSize, dataSize, System.IO.FileAccess.Read);
-				bmp = new Bitmap(stream, true);
+				// The SDK's buffer stays valid only until the caller releases the SDK stream, and the
+				// bitmap reads its stream for as long as it lives, so it is given a managed copy.
+				byte[] bytes = new byte[dataSize];
+				System.Runtime.InteropServices.Marshal.Copy(data, bytes, 0, (int)dataSize);
+				bmp = new Bitmap(new System.IO.MemoryStream(bytes), true);
 
 				return bmp;
 			}
