@@ -123,7 +123,8 @@ namespace AdvanceEngine
                     {
                         // If the CameraControl constructor itself throws, camera may be null or
                         // still hold an earlier value here.
-                        camera.CloseCamera();
+                        if (camera != null)
+                            camera.CloseCamera();
                         camera = null;
                     }
                     // Whether opening succeeds or fails, the search stops at the first device
