@@ -287,7 +287,7 @@ namespace AdvanceEngine
 
                 double current, min, max;
                 SpinnakerHelper.GetBrightness(nodeMap, out current, out max, out min);
-                SpinnakerHelper.SetBrightness(nodeMap, temp);
+                SpinnakerHelper.SetBrightness(nodeMap, current);
 
                 SpinnakerHelper.SetGain(nodeMap, 0.0d);
 
@@ -509,7 +509,7 @@ namespace AdvanceEngine
                     SpinnakerHelper.SetBufferHandlingMode(streamNodeMap, StreamBufferHandlingModeEnum.OldestFirst);
                     
                     // Set Eventing
-                    SpinnakerHelper.SetDeviceEvent(nodeMap, EventSelectorEnums.ExposureEnd, EventNotificationEnums.Off);
+                    SpinnakerHelper.SetDeviceEvent(nodeMap, EventSelectorEnums.ExposureEnd, EventNotificationEnums.On);
                     String eventName = "EventExposureEnd";
                     deviceEventListener = new DeviceEventListener(this, eventName);
                     
