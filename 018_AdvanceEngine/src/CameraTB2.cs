@@ -452,9 +452,8 @@ namespace AdvanceEngine
 
         internal override bool DataFlashWrite(MemoryStream ms)
         {
-            // GetBuffer returns the whole underlying array, which can be longer than ms.Length, so
-            // sz is the buffer's capacity rather than the stream's content length.
-            byte[] buf = ms.GetBuffer();
+            // ToArray copies only the stream's content, so sz is the stream's content length.
+            byte[] buf = ms.ToArray();
             var sz = buf.Length;
             bool res = false;
             // The 2L model takes calibration through a dedicated write call; every other model
