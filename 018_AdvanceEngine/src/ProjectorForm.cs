@@ -134,9 +134,8 @@ namespace AdvanceEngine {
                 return;
             }
 
-            // The form is placed on the working area but sized to the full bounds to cover the
-            // whole screen.
-            form.Location = s.WorkingArea.Location;
+            // The form is placed and sized to the full bounds to cover the whole screen.
+            form.Location = s.Bounds.Location;
 
             size = s.Bounds.Size;
         }
