@@ -69,6 +69,7 @@ namespace AdvanceEngine {
 				ignoreExceptions = true;
 			} else if (e.Reason == SessionSwitchReason.SessionUnlock) {
 				ignoreExceptions = false;
+				if (!initialized) return;
 				// After unlock the device is rebuilt off the UI thread, retrying once a second for
 				// up to five attempts; the first success redraws the last image.
 				Task.Run(() => {
@@ -205,8 +206,10 @@ namespace AdvanceEngine {
 			Graphics graph = Graphics.FromHdc(hdc);
 			// Draw the bitmap on the graphics object that represents the texture surface
 			graph.DrawImage(img, new Rectangle(0, 0, surface.Description.Width, surface.Description.Height));
+			graph.Dispose();
 			// Release device context to surface
 			surface.ReleaseDC(hdc);
+			surface.Dispose();
 		}
 
 		/// <summary>
@@ -224,9 +227,9 @@ namespace AdvanceEngine {
 					}
 				}
 			}
-			// When the cache is full or the image has no tag, the shared scratch texture is
+			// When the cache is full or the image has no PImageTag, the shared scratch texture is
 			// overwritten, so a previously returned scratch texture shows the newest image.
-			if (textureList.Count >= Properties.Settings.Default.Projectors_ImageCacheSize || image.Tag == null) {
+			if (textureList.Count >= Properties.Settings.Default.Projectors_ImageCacheSize || image.Tag == null || image.Tag.GetType() != typeof(PImageTag)) {
 				if (!cacheOnly) {
 					copyImageToTexture(image, textureList[0].tex);
 				}
@@ -235,8 +238,7 @@ namespace AdvanceEngine {
 			DXCache newCache = new DXCache();
 			newCache.tex = createTexture();
 			copyImageToTexture(image, newCache.tex);
-			// A tag of another type gets a fresh texture that is not cached, so it is rebuilt on
-			// every call.
+			// Only images tagged with a PImageTag reach this point and are cached.
 			if (image.Tag.GetType() == typeof(PImageTag)) {
 				PImageTag imgTag = (PImageTag)image.Tag;
 				newCache.id = imgTag.mString;
