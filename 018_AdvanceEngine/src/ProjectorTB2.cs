@@ -24,6 +24,7 @@ namespace AdvanceEngine
         private int width, height;
         private string patternID = string.Empty;
         private ProjectorTriggerState state = new ProjectorTriggerState();
+        private ProjectorTriggerState savedState;
         private DateTime mLastGamma;
         int stateCounter = 0;
 
@@ -213,7 +214,7 @@ namespace AdvanceEngine
         {
             stateCounter++;
             if (stateCounter != 1) {
-                return state;
+                return savedState;
             }
 
             if (state == null) {
@@ -226,7 +227,11 @@ namespace AdvanceEngine
             state.gamma = gamma;
             state.patternOnly = patternOnly;
 
-            return state;
+            savedState = new ProjectorTriggerState();
+            savedState.patternID = state.patternID;
+            savedState.gamma = state.gamma;
+            savedState.patternOnly = state.patternOnly;
+            return savedState;
         }
 
 
@@ -256,7 +261,7 @@ namespace AdvanceEngine
 
         internal override void restoreState()
         {
-            restoreState(this.state);
+            restoreState(savedState ?? this.state);
         }
          #endregion
 
