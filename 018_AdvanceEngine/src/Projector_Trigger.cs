@@ -102,6 +102,7 @@ namespace AdvanceEngine {
 		private string patternID = string.Empty;
 		private System.Threading.EventWaitHandle mComEventHandle;
 		private ProjectorTriggerState state = new ProjectorTriggerState();
+		private ProjectorTriggerState savedState;
 		private DateTime mLastGamma;
 
 		internal ProjectorTrigger(string dName, string aCOMPort)
@@ -192,7 +193,7 @@ namespace AdvanceEngine {
 					state.gamma = value;
 					// Sent with two decimals, so 0.756 becomes "RBsetGamma_0.76" under a culture
 					// that uses a dot.
-					string command = "RBsetGamma_" + String.Format("{0:N2}", value);
+					string command = "RBsetGamma_" + String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:N2}", value);
 					SendCommand(command);
 				}
 			}
@@ -367,12 +368,13 @@ namespace AdvanceEngine {
 		/// </summary>
 		internal override ProjectorState saveState(bool patternOnly) {
 			stateCounter++;
-			if (stateCounter != 1) return state;
+			if (stateCounter != 1) return savedState ?? state;
 			if (state == null) state = new ProjectorTriggerState();
-			state.patternID = this.patternID;
-			state.gamma = this.gamma;
-			state.patternOnly = patternOnly;
-			return state;
+			savedState = new ProjectorTriggerState();
+			savedState.patternID = this.patternID;
+			savedState.gamma = this.gamma;
+			savedState.patternOnly = patternOnly;
+			return savedState;
 		}
 
 		/// <summary>
@@ -395,7 +397,7 @@ namespace AdvanceEngine {
 		}
 
 		internal override void restoreState() {
-			restoreState(this.state);
+			restoreState(savedState ?? this.state);
 		}
 
 		internal override void setImage(Image a_Image) {
