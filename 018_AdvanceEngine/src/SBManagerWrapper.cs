@@ -33,8 +33,11 @@ namespace AdvanceEngine
         {
             // WaitOne times out after 10000 ms, and its result is ignored. If a holder has not
             // released within 10 s, the next caller goes ahead anyway and closes the gate again.
-            wait.WaitOne(10000);
-            wait.Reset();
+            lock (wait)
+            {
+                wait.WaitOne(10000);
+                wait.Reset();
+            }
         }
 
         public void Release()
