@@ -652,7 +652,6 @@ namespace AdvanceEngine
             {
                 IInteger number = streamNodeMap.GetNode<IInteger>("StreamBufferCountManual");
 
-                number = streamNodeMap.GetNode<IInteger>("StreamDefaultBufferCount");
                 if (number == null || !number.IsReadable)
                 {
                     number = streamNodeMap.GetNode<IInteger>("StreamDefaultBufferCount");
@@ -683,7 +682,6 @@ namespace AdvanceEngine
             {
                 IInteger number = streamNodeMap.GetNode<IInteger>("StreamBufferCountManual");
 
-                number = streamNodeMap.GetNode<IInteger>("StreamDefaultBufferCount");
                 if (number == null || !number.IsWritable)
                 {
                     number = streamNodeMap.GetNode<IInteger>("StreamDefaultBufferCount");
@@ -1005,12 +1003,12 @@ namespace AdvanceEngine
             {
                 // The loop bound calls GetDataFlashSize on every pass, which queries the camera's
                 // page size and page count each time. Each index is passed as a word offset.
-                for (uint i = 0; i < GetDataFlashSize(nodeMap); ++i)
+                for (uint i = 0; i < GetDataFlashSize(nodeMap) / sizeof(uint); ++i)
                 {
                     DataFlash_Write4Bytes(nodeMap, i, 0xFFFF);
                 }
             }
-            catch (SpinnakerException ex)
+            catch (Exception ex)
             {
                 // Cannot overwrite
                 Report.Error(Errors.Cameras_PTGrey_RegisterWriteError, ex.Message);
@@ -1116,9 +1114,8 @@ namespace AdvanceEngine
             catch (Exception ex)
             {
                 ApplicationTracker.Log(ex.StackTrace);
-                // A failed read returns 0xFFFF instead of throwing, so callers see a value, not an
-                // exception.
-                return 0xFFFF;
+                // A failed read is logged and the exception is passed on to the caller.
+                throw;
             }
         }
 
@@ -1149,9 +1146,10 @@ namespace AdvanceEngine
             }
             catch (Exception ex)
             {
-                // Write failures are only logged. No exception reaches the caller, so
-                // DataFlashWrite's catch does not see them.
+                // Write failures are logged and passed on to the caller, so DataFlashWrite's
+                // catch sees them.
                 ApplicationTracker.Log(ex.StackTrace);
+                throw;
             }
         }
 
@@ -1194,7 +1192,7 @@ namespace AdvanceEngine
                     DataFlash_Write4Bytes(nodeMap, index, data[index]);
                 }
             }
-            catch (SpinnakerException ex)
+            catch (Exception ex)
             {
                 // Cannot write
                 return Report.Error(Errors.Cameras_PTGrey_RegisterWriteError + ex.Message);
