@@ -55,6 +55,8 @@ namespace GocatorUI
             EngineHandler.CalibrationUpdate -= EngineHandler_CalibrationUpdate;
             EngineHandler.ScannerConnectionChanged -= scanner_StatusChanged;
             EngineHandler.NewScanner -= EngineHandler_NewScanner;
+            GocatorScanner gocatorScanner = this.scanner as GocatorScanner;
+            if (gocatorScanner != null) gocatorScanner.HealthUpdate -= UpdateHealthInfo;
         }
 
         /// <summary>
