@@ -126,8 +126,6 @@ namespace GocatorUI
             // Set scanner pattern and exposure on a background thread.
             Task.Factory.StartNew(() =>
             {
-                updateTimer.Stop();
-
                 // Check if scanner is connected. This is a hack for settings to be applied to proper
                 // scanner. Otherwise, the scanner may not get the exposure.
                 if (!scanner.IsConnected())
