@@ -132,7 +132,6 @@ namespace GocatorUI
          // the task checks cancellation again between calls.
          Task.Factory.StartNew(() =>
                                {
-                                  updateTimer.Stop();
                                   if (!scanner.IsConnected()) return;
                                   if (cts.IsCancellationRequested) return;
 
