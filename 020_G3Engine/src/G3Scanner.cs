@@ -204,9 +204,9 @@ namespace G3Engine
                 // The step spreads hdrExposureSize evenly from scanExposure upward, so the last
                 // step lands on scanExposure + hdrExposureSize. For example, with a step count of
                 // 5, a base of 20 ms and a size of 100 ms, the step size is 25 ms and the steps
-                // are 20, 45, 70, 95 and 120 ms. A step count of 1 divides by zero: the step size
-                // becomes infinity, and step 0 then multiplies that by zero, which gives NaN.
-                double scanStepSize = hdrExposureSize / (stepCount - 1);
+                // are 20, 45, 70, 95 and 120 ms. A step count of 1 gives a step size of 0, so the
+                // single step is scanExposure.
+                double scanStepSize = stepCount > 1 ? hdrExposureSize / (stepCount - 1) : 0.0;
                 for (int i = 0; i < stepCount; ++i)
                 {
                     // Exposures are kept in milliseconds on this side, but the sensor takes
