@@ -63,6 +63,9 @@ namespace LORBELIX.Tests.LORBELIX
             Assert.Equal(":error scriptline x = = 1", fx.Command("scriptline \"x = = 1\""));
             // single quotes stay in the argument: Lua gets a bare string, which is no statement
             Assert.Equal(":error scriptline 'x = 1'", fx.Command("scriptline 'x = 1'"));
+            // an unclosed quote runs to the end of the line
+            Assert.Equal(":done scriptline x = 1", fx.Command("scriptline \"x = 1"));
+            Assert.Equal(":error scriptline 'x = 1", fx.Command("scriptline 'x = 1"));
             Assert.Equal(":error scriptquery NoSuchFunction()", fx.Command("scriptquery NoSuchFunction()"));
             Assert.Equal(":error script " + Path.Combine(fx.Root, "none.lua"), fx.Command("script " + Path.Combine(fx.Root, "none.lua")));
             Assert.Equal(":unknown scan now", fx.Command("scan now"));

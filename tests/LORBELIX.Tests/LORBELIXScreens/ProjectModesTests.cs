@@ -97,6 +97,13 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 ((Button)Find(mode, "button23")).PerformClick(); // TX -
                 Assert.Equal(0, centre("X"), 2);
                 Assert.Equal(0, centre("Y"), 2);
+                // a box holding just "." moves by 0; the centre boxes show two decimals but leave the group where it went
+                Find(mode, "textBoxTX").Text = ".";
+                ((Button)Find(mode, "button24")).PerformClick();
+                Assert.Equal(0, centre("X"), 2);
+                Find(mode, "textBoxTX").Text = "0.125";
+                ((Button)Find(mode, "button24")).PerformClick();
+                Assert.Equal(0.125, double.Parse(fx.Q("GetTransformation('" + groups[0] + "')[3]")), 6);
             });
         }
 

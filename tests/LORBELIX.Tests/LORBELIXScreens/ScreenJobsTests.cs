@@ -274,18 +274,27 @@ namespace LORBELIX.Tests.LORBELIXScreens
             {
                 using (TestHost.UiThread())
                 using (var form = (Form)Activator.CreateInstance(Program.GetType("LORBELIX.ScannerNew"), true))
+                using (var again = (Form)Activator.CreateInstance(Program.GetType("LORBELIX.ScannerNew"), true))
                 {
                     // the scanner types the constructor lists once the licence allows them
-                    var type = (DevExpress.XtraEditors.ComboBoxEdit)Field(form, "cbScannerType");
-                    type.Properties.Items.Add(global::Common.Resources.Messages.UI_Plugin_Friendly_Name_ScanBox);
-                    type.SelectedIndex = 0;
-                    form.Show();
-                    Pump();
+                    foreach (Form f in new[] { form, again })
+                    {
+                        var type = (DevExpress.XtraEditors.ComboBoxEdit)Field(f, "cbScannerType");
+                        type.Properties.Items.Add(global::Common.Resources.Messages.UI_Plugin_Friendly_Name_ScanBox);
+                        type.SelectedIndex = 0;
+                        f.Show();
+                        Pump();
+                    }
                     var ok = (Control)Field(form, "okButton");
                     Assert.True(ok.Enabled);
                     ((Button)ok).PerformClick();
                     Pump();
                     Assert.NotNull(ScannerManager.GetScannerByID(plugin.scannerIDs[0]));
+                    // the window opened beside it lists the same scanner: adding it again fails, and OK leaves the window open
+                    ((Button)Field(again, "okButton")).PerformClick();
+                    Pump();
+                    Assert.NotEqual(DialogResult.OK, again.DialogResult);
+                    Assert.True(again.Visible);
                 }
             }
             finally
