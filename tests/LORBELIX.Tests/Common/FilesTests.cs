@@ -26,6 +26,8 @@ namespace LORBELIX.Tests.Common
             foreach (int i in new[] { 0, 2, 10 }) File.WriteAllText(names[0][i], "");
             File.WriteAllText(names[1][2], "");
             Assert.Equal(11, FileCollection.GenerateNewSuffixID(dirs)); // natural order: _10 is last
+            Assert.Equal(new[] { "scan20261215010203.png", "scan20261215010204.png" },
+                         Files.SortFilesByName(new[] { "scan20261215010204.png", "scan20261215010203.png" })); // numbers past int range
 
             var parsed = FileCollection.GetFilesPatternParsed(dirs, "*.png");
             Assert.Equal(11, parsed[1].Count);
@@ -48,6 +50,7 @@ namespace LORBELIX.Tests.Common
             Assert.True(Files.MoveFile(b, Path.Combine(root, "c.txt")));
             Assert.False(Files.DeleteFile(b));
             Assert.Null(Files.GetFilesPattern(Path.Combine(root, "none"), "*"));
+            Assert.Null(Files.GetFilesPattern(root, Path.Combine("none", "*")));   // missing folder named in the pattern
         }
 
         [Fact]

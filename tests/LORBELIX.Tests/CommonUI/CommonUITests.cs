@@ -197,6 +197,8 @@ namespace LORBELIX.Tests.CommonUI
                         ctrl.SetMultiImageItems(new List<MultiImageCtrl.MultiImageItem> { two, three });
                         Assert.Equal(0, ctrl.SelectedIndex);
                         Assert.Equal(1, ctrl.imageListControl.Items[0].ImageIndex);
+                        Assert.Equal(new Size(20, 10), find("imageCtrl1").BackgroundImage.Size);
+                        Assert.Null(find("imageCtrl2").BackgroundImage);
                         var four = new MultiImageCtrl.MultiImageItem { m_Text = "four" };
                         four.m_Images[0] = a;
                         four.m_Images[2] = b;
@@ -206,6 +208,12 @@ namespace LORBELIX.Tests.CommonUI
                         Assert.Null(find("imageCtrl2").BackgroundImage);
                         Assert.Equal(new Size(20, 10), find("imageCtrl3").BackgroundImage.Size);
                         Assert.False(find("groupImage2").Visible);
+                        // A shorter list with no item of the selected caption selects its last item.
+                        ctrl.SelectedIndex = 1;
+                        ctrl.SetMultiImageItems(new List<MultiImageCtrl.MultiImageItem> { two });
+                        Assert.Equal("two", ctrl.SelectedImage);
+                        Assert.Equal(new Size(20, 10), find("imageCtrl1").BackgroundImage.Size);
+                        Assert.Null(find("imageCtrl3").BackgroundImage);
                         form.Close();
                     }
                 });

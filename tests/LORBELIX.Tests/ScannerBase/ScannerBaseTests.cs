@@ -104,6 +104,17 @@ namespace LORBELIX.Tests.ScannerBase
         }
 
         [Fact]
+        public void Scanner_VideoStopsAndStartsAgainAfterAStartThatThrew()
+        {
+            Scanner scanner = PluginManager.CreateScanner(ID, fx.NewDir("scanner"));
+            Assert.Throws<InvalidOperationException>(() => scanner.StartVideo());
+            var stop = new Thread(() => scanner.StopVideo()) { IsBackground = true };
+            stop.Start();
+            Assert.True(stop.Join(10000), "StopVideo still waits for the failed start");
+            Assert.Throws<InvalidOperationException>(() => scanner.StartVideo());
+        }
+
+        [Fact]
         public void ScanManager_GroupsScansUnderFreeIDs()
         {
             var group = new TestGroup(fx.NewDir("group"));

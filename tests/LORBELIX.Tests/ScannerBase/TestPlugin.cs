@@ -24,6 +24,7 @@ namespace LORBELIX.Tests.ScannerBase
         public override bool Scan(Scan scan) { return false; }
         public override List<string> GetCameraNames() { return new List<string> { "cam1", "cam2" }; }
         public override List<string> GetCameraExtensions() { return new List<string> { ".bmp", ".bmp" }; }
+        protected override bool DoStartVideo() { throw new InvalidOperationException("camera lost"); }
     }
 
     public class TestScan : Scan { public TestScan(string dir) : base(dir) { } }
