@@ -130,6 +130,11 @@ namespace LORBELIX.Tests.NetworkUtility
                     $"[interface][ip][set][address][{nic}][dhcp]" }, File.ReadAllLines(log));
                 Assert.Equal(nic, Get<ComboBox>("comboBoxInterface").Text);
                 Assert.Equal("Done", Get<ToolStripStatusLabel>("toolStripStatusLabel1").Text);
+
+                // with no adapter chosen, Apply runs nothing
+                Get<ComboBox>("comboBoxInterface").Items.Clear();
+                Call("buttonApply_Click", null, EventArgs.Empty);
+                Assert.Equal(3, File.ReadAllLines(log).Length);
             }
             finally
             {

@@ -246,14 +246,14 @@ namespace LORBELIX.Tests.Rotary
         }
 
         // Moons (see README: on Mono the plug-in polls the port for the DataReceived handler): answers the connect
-        // with a 049A line, RS with M while moving and then R, ID with the steps done.
-        static FakeDevice Moons(Func<int, int> stepsDone)
+        // with a 049A line, RS with M while moving and then R (unless it stalls), ID with the steps done.
+        static FakeDevice Moons(Func<int, int> stepsDone, bool stalls = false)
         {
             int fl = 0, polls = 0;
             return new FakeDevice('\r', c =>
                 c == "MV" ? ("MV=100049A\r", 0)
                 : c.StartsWith("FL") ? Set(ref fl, int.Parse(c.Substring(2)), ref polls)
-                : c == "RS" ? (++polls < 3 ? "RS=M\r" : "RS=R\r", 0)
+                : c == "RS" ? (++polls < 3 || stalls ? "RS=M\r" : "RS=R\r", 0)
                 : c == "ID" ? ("ID=" + stepsDone(fl) + "\r", 0) : (Reply)null);
         }
 
@@ -275,14 +275,34 @@ namespace LORBELIX.Tests.Rotary
                 Assert.Equal(4, motors);
                 Assert.True(PluginManagerRotary.GetCurrStep(1, out int start));
 
-                Assert.True(PluginManagerRotary.Rotate(1, 90));
+                // numbers go out with a decimal point whatever the culture
+                var culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                try { Assert.True(PluginManagerRotary.Rotate(1, 90)); }
+                finally { Thread.CurrentThread.CurrentCulture = culture; }
                 Assert.True(moons.Received("FL-450000"));
+                Assert.True(moons.Received("CI0.2"));
                 Assert.Equal(3, moons.Commands.Count(c => c == "RS"));
                 Assert.True(PluginManagerRotary.GetCurrStep(1, out int step));
                 Assert.Equal((start + 450000) % 1800000, step);
 
                 PluginManagerRotary.Stop();
                 Assert.True(Wait(() => moons.Received("STD")));
+            }
+            // a stage that never gets ready: the move gives up after the timeout setting (seconds)
+            using (FakeDevice moons = Moons(fl => fl, stalls: true))
+            {
+                Select(Messages.RotaryDriver_Moons, moons, "PluginRotaryMoons");
+                var settings = PluginManagerRotary.GetPluginList().Single().settings;
+                object timeout = settings["Rotary_Moons_Timeout"];
+                settings["Rotary_Moons_Timeout"] = 1;
+                try
+                {
+                    Task<bool> move = Task.Run(() => PluginManagerRotary.Move(1, 1000));
+                    Assert.True(move.Wait(10000), "the move never gave up");
+                    Assert.False(move.Result);
+                }
+                finally { settings["Rotary_Moons_Timeout"] = timeout; }
             }
         }
 

@@ -271,6 +271,9 @@ namespace LORBELIX.Tests.Scanbox
                     Assert.Equal("Carbon", find("modelValue").Text);
                     Assert.Equal(((Scanner)scanner).GetPatternNames(), form.Controls.Find("comboPattern", true).OfType<ComboBoxEdit>().Single(c => c.Visible).Properties.Items.Cast<string>());
                 }
+                // the hand-scan settings of a scanner the program does not know take a moved gain without a scanner to set
+                using (var hand = (Control)Activator.CreateInstance(uiAssembly.GetType("ScanboxUI.SBHHSettingCtrl"), "SBPlugin::0"))
+                    ((TrackBarControl)hand.Controls.Find("trackBarHandScanGain", true).Single()).Value = 250;
             }
         }
 
@@ -331,6 +334,10 @@ namespace LORBELIX.Tests.Scanbox
                     ((CheckEdit)find("manualNetworkCheckbox")).Checked = true;
                     find("ipEdit").Text = "7";
                     ((SimpleButton)find("applyNetworkButton")).PerformClick();
+                    Assert.Equal("127.0.0.7", (string)scanner.ipAddr);
+                    // Reset IP with the address field empty says so and leaves the address
+                    find("ipEdit").Text = "";
+                    ((SimpleButton)find("buttonResetIPAddress")).PerformClick();
                     Assert.Equal("127.0.0.7", (string)scanner.ipAddr);
                 }
                 finally { scanner.SetIPAddress("127.0.0.1"); }
