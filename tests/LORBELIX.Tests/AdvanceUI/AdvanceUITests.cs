@@ -205,6 +205,23 @@ namespace LORBELIX.Tests.AdvanceUI
                         Assert.Equal((double)(decimal)written, (double)s.Value, 1);
                     else
                         Assert.Equal(written, ((ComboBoxEdit)edit).SelectedItem);
+                    if (cameraID.StartsWith("Spinnaker"))
+                    {
+                        // The track bar counts microseconds; the camera, its spin edit and the scan exposure are in ms
+                        var shutter = (SpinEdit)edit;
+                        if (!fromCameraPanel) Assert.Equal((double)(decimal)written, scanner.GetScanExposure(), 1);
+                        var track = Find<TrackBarControl>(settings, "trackBarShutterTime");
+                        int micro = track.Value / 2;
+                        track.Value = micro;
+                        Assert.Equal(micro / 1000.0, (double)shutter.Value, 3);
+                        if (!fromCameraPanel) Assert.Equal(micro / 1000.0, scanner.GetScanExposure(), 3);
+                        // Cancel puts back the exposure the window was opened with
+                        Find<SimpleButton>(settings, "buttonCancel").PerformClick();
+                        Pump();
+                        button.PerformClick();
+                        Pump();
+                        Assert.Equal((double)(decimal)written, (double)shutter.Value, 1);
+                    }
                     settings.Dispose();
                 }
             }

@@ -258,6 +258,16 @@ namespace LORBELIX.Tests.FrameEditing
                 Assert.Equal("Play", t.Get<Button>("buttonPlay").Text);
                 Assert.True(t.Get<Button>("buttonLoadAll").Enabled);
             }
+            // Closing the window while playing ends the playback before the window goes
+            using (var t = new FrameTool(30))
+            {
+                t.Select(1);
+                t.Click("buttonPlay_Click");
+                Thread play = t.Get<Thread>("mPlayThread");
+                Assert.True(play.IsAlive);
+                t.Close();
+                Assert.False(play.IsAlive);
+            }
         }
 
         [Fact]
@@ -280,6 +290,28 @@ namespace LORBELIX.Tests.FrameEditing
 
                 t.Click("buttonSave_Click");
                 Assert.Equal("No frames to delete", t.Dialogs.Last());
+
+                // Saving with every frame marked deleted leaves an empty project
+                foreach (int n in new[] { 1, 3 })
+                {
+                    t.Select(n);
+                    t.Click("buttonMarkDeleted_Click");
+                }
+                t.Click("buttonSave_Click", DialogResult.OK);
+                Assert.Empty(t.Names);
+                Assert.False(Directory.Exists(t.FramePath(1)));
+                Assert.False(Directory.Exists(t.FramePath(3)));
+
+                // Save As into the folder that holds the project is refused, and the project is kept
+                string project = Path.Combine(t.Dir, "project");
+                Directory.CreateDirectory(Path.Combine(project, "frame_1"));
+                File.WriteAllBytes(Path.Combine(project, "frame_1", "ifs"), new byte[12]);
+                typeof(Main).GetMethod("loadProject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(t.Form, new object[] { project });
+                var saveAs = typeof(Main).GetMethod("saveAsProject", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null);
+                bool saved = (bool)saveAs.Invoke(t.Form, new object[] { t.Dir });
+                Assert.True(File.Exists(Path.Combine(project, "frame_1", "ifs")));
+                Assert.False(saved);
+                Assert.Equal("Save failed", t.Dialogs.Last());
             }
         }
 

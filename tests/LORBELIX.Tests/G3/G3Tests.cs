@@ -98,6 +98,16 @@ namespace LORBELIX.Tests.G3
             Assert.True(scan.Process(Scan.GenerateType.Generate, false, true));
             // 60 x 60 mm at mesh density 1 (twice the finest spacing of 0.1 mm): 300 x 300 points
             Assert.Contains("element vertex 90000", File.ReadAllText(scan.MeshFileFullName));
+            // An HDR scan of a single exposure step gives the sensor the scan exposure (in microseconds)
+            var settings = fx.Plugin.settings;
+            int steps = (int)settings["Scanning_HDR_ExposureStepSize_G3"];
+            settings["Scanning_HDR_ExposureStepSize_G3"] = 1;
+            bool scanned = scanner.ScanHDR(fx.NewScan());
+            settings["Scanning_HDR_ExposureStepSize_G3"] = steps;
+            Assert.True(scanned);
+            object setup = ((dynamic)scanner.GetType().GetField("Sensor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(scanner)).Setup;
+            var exposures = (List<double>)setup.GetType().GetField("exposureSteps", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(setup);
+            Assert.Equal(scanner.GetScanExposure() * 1000, Assert.Single(exposures), 6);
             Assert.True(scanner.Disconnect());
             Assert.False(scanner.IsConnected());
         }
