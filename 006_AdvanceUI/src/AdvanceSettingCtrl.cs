@@ -329,8 +329,8 @@ namespace AdvanceUI
 
         private bool verifyExposure(ref double exp)
         {
-            double min, max, minEps;
-            advanceScanner.GetExposureInfo(out min, out minEps, out max);
+            double min, max, current;
+            advanceScanner.GetExposureInfo(out min, out current, out max);
 
             // A 0..0 range means the scanner reported no limits, and the value is dropped without
             // being applied.

@@ -301,10 +301,9 @@ namespace AdvanceEngine
 
                 BaslerHelper.SetGamma(camera, 1.0);
 
-                double temp2, max2, min2;
-                BaslerHelper.GetBrightness(camera, out temp2, out max2, out min2);
-                // temp2 holds the first value returned by GetBrightness just above, its minimum.
-                BaslerHelper.SetBrightness(camera, temp2);
+                double minBrightness, currentBrightness, maxBrightness;
+                BaslerHelper.GetBrightness(camera, out minBrightness, out currentBrightness, out maxBrightness);
+                BaslerHelper.SetBrightness(camera, minBrightness);
 
                 BaslerHelper.SetGain(camera, 0.0);
             }
@@ -1033,13 +1032,13 @@ namespace AdvanceEngine
 
                 int width = 0;
                 int maxWidth = 0;
-                int incWidth = 0;
+                int minWidth = 0;
                 int height = 0;
                 int maxHeight = 0;
-                int minheightInc = 0;
+                int minHeight = 0;
 
-                BaslerHelper.GetWidth(camera, out incWidth, out width, out maxWidth);
-                BaslerHelper.GetHeight(camera, out minheightInc, out height, out maxHeight);
+                BaslerHelper.GetWidth(camera, out minWidth, out width, out maxWidth);
+                BaslerHelper.GetHeight(camera, out minHeight, out height, out maxHeight);
 
                 return new Size(width, height);
 

@@ -275,19 +275,19 @@ namespace AdvanceEngine
             try
             {
                 // Set resolution to the maximum
-                int temp, height, maxValue;
+                int min, current, maxValue;
                 // Only maxValue is used from each query. The width and height are set to the
                 // sensor maximum.
-                SpinnakerHelper.GetWidth(nodeMap, out temp, out height, out maxValue);
+                SpinnakerHelper.GetWidth(nodeMap, out min, out current, out maxValue);
                 SpinnakerHelper.SetWidth(nodeMap, maxValue);
-                SpinnakerHelper.GetHeight(nodeMap, out temp, out height, out maxValue);
+                SpinnakerHelper.GetHeight(nodeMap, out min, out current, out maxValue);
                 SpinnakerHelper.SetHeight(nodeMap, maxValue);
 
                 SpinnakerHelper.SetGamma(nodeMap, 1.0d);
 
-                double current, min, max;
-                SpinnakerHelper.GetBrightness(nodeMap, out current, out max, out min);
-                SpinnakerHelper.SetBrightness(nodeMap, current);
+                double minBrightness, currentBrightness, maxBrightness;
+                SpinnakerHelper.GetBrightness(nodeMap, out minBrightness, out currentBrightness, out maxBrightness);
+                SpinnakerHelper.SetBrightness(nodeMap, minBrightness);
 
                 SpinnakerHelper.SetGain(nodeMap, 0.0d);
 
@@ -971,13 +971,12 @@ namespace AdvanceEngine
                 if (camera == null || !IsConnected())
                     return Size.Empty;
 
-                int temp = 0, maxWidth = 0, width = 0;
-                int temp2 = 0, heightMax = 0, height = 0;
-                SpinnakerHelper.GetWidth(nodeMap, out width, out temp, out maxWidth);
-                SpinnakerHelper.GetHeight(nodeMap, out temp2, out height, out heightMax);
-                // The size is built from the height query's first output and the height query's
-                // second output.
-                return new Size(temp, height);
+                int width = 0, maxWidth = 0, minWidth = 0;
+                int minHeight = 0, heightMax = 0, height = 0;
+                SpinnakerHelper.GetWidth(nodeMap, out minWidth, out width, out maxWidth);
+                SpinnakerHelper.GetHeight(nodeMap, out minHeight, out height, out heightMax);
+                // The size is built from the current width and height.
+                return new Size(width, height);
             }
         }
 
