@@ -50,7 +50,7 @@ namespace AdvanceEngine
                     // The register is written while a color Format7 pixel format is active, and
                     // the camera is stopped while it is written.
                     SetColorF7Mode(camera.camera);
-                    camera.camera.WriteRegister(0x80c, registerValue);
+                    camera.camera.WriteRegister(REGISTER_WHITE_BALANCE, registerValue);
                     camera.UpdateWhiteBalance(ref registerValue);
                 }
             }
@@ -62,74 +62,74 @@ namespace AdvanceEngine
             // value".
             if ((camera != null) && camera.IsColor())
             {
-                uint num;
+                uint whiteBalance;
                 using (new CameraState(camera))
                 {
                     camera.StopVideo();
                     SetColorF7Mode(camera.camera);
-                    num = camera.camera.ReadRegister(0x80c);
+                    whiteBalance = camera.camera.ReadRegister(REGISTER_WHITE_BALANCE);
                 }
-                return num;
+                return whiteBalance;
             }
             return 0;
         }
 
         internal static uint GetWhiteBalance(CameraPTGrey camera, out uint red, out uint blue)
         {
-            uint num = 0;
-            red = blue = num;
-            if ((num = GetWhiteBalance(camera)) == 0)
+            uint whiteBalance = 0;
+            red = blue = whiteBalance;
+            if ((whiteBalance = GetWhiteBalance(camera)) == 0)
             {
                 return 0;
             }
             // This unpacks the fields in the same layout that SetWhiteBalance packs them.
-            red = num & 0xfff;
-            blue = (num >> 12) & 0xfff;
-            return num;
+            red = whiteBalance & 0xfff;
+            blue = (whiteBalance >> 12) & 0xfff;
+            return whiteBalance;
         }
 
         internal static void AutoCalculateWhiteBalance(CameraPTGrey camera)
         {
             using (new CameraState(camera))
             {
-                uint num;
+                uint whiteBalance;
                 camera.StopVideo();
                 SetColorF7Mode(camera.camera);
                 // Video is running here so that the auto adjustment has frames to work from.
                 camera.StartVideo();
                 try
                 {
-                    num = camera.camera.ReadRegister(0x80c);
+                    whiteBalance = camera.camera.ReadRegister(REGISTER_WHITE_BALANCE);
                     // If the red and blue fields are both zero, 0x1ff in each is used as the
                     // starting value, and the upper control bits are kept.
-                    if ((num & 0xffffff) == 0)
+                    if ((whiteBalance & 0xffffff) == 0)
                     {
-                        num = 0x1ff1ff | (num & 0xff000000);
+                        whiteBalance = 0x1ff1ff | (whiteBalance & 0xff000000);
                     }
                     // Bit 0x4000000 is polled below and must clear before the wait ends. Bit
                     // 0x2000000 is set at the same time.
-                    num |= 0x6000000;
-                    camera.camera.WriteRegister(0x80c, num);
+                    whiteBalance |= 0x6000000;
+                    camera.camera.WriteRegister(REGISTER_WHITE_BALANCE, whiteBalance);
                     Stopwatch stopwatch = new Stopwatch();
                     stopwatch.Start();
-                    int num2 = AdvanceEngine.Properties.Settings.Default.Cameras_PointGrey_WhiteBalanceResetTime;
+                    int resetTime = AdvanceEngine.Properties.Settings.Default.Cameras_PointGrey_WhiteBalanceResetTime;
                     // The loop polls every 500 ms until the bit clears or the configured time runs
                     // out. In both cases the current value is read back and used.
-                    while (stopwatch.Elapsed.TotalMilliseconds < num2)
+                    while (stopwatch.Elapsed.TotalMilliseconds < resetTime)
                     {
-                        num = camera.camera.ReadRegister(0x80c);
-                        if ((num & 0x4000000) == 0)
+                        whiteBalance = camera.camera.ReadRegister(REGISTER_WHITE_BALANCE);
+                        if ((whiteBalance & 0x4000000) == 0)
                         {
                             break;
                         }
                         Thread.Sleep(500);
                     }
                     stopwatch.Stop();
-                    num = camera.camera.ReadRegister(0x80c);
+                    whiteBalance = camera.camera.ReadRegister(REGISTER_WHITE_BALANCE);
                     // Bit 0x4000000 is cleared so the values just found stay fixed.
-                    num &= 0xfbffffff;
-                    camera.camera.WriteRegister(0x80c, num);
-                    camera.UpdateWhiteBalance(ref num);
+                    whiteBalance &= 0xfbffffff;
+                    camera.camera.WriteRegister(REGISTER_WHITE_BALANCE, whiteBalance);
+                    camera.UpdateWhiteBalance(ref whiteBalance);
                 }
                 catch (Exception)
                 {
@@ -177,10 +177,10 @@ namespace AdvanceEngine
             {
                 return false;
             }
-            uint num = 0;
+            uint flashOffset = 0;
             try
             {
-                num = cam.ReadRegister(0x1244);
+                flashOffset = cam.ReadRegister(REGISTER_DATA_FLASH_OFFSET);
             }
             catch
             {
@@ -189,7 +189,7 @@ namespace AdvanceEngine
             // The offset register holds a quad-word offset, so it is multiplied by 4 and added to
             // 0xf0000000 to get the byte address of the flash block. For example, an offset of
             // 0x100 gives 0xf0000400.
-            uint address = (uint)(0xf0000000 + (num * 4));
+            uint address = (uint)(0xf0000000 + (flashOffset * 4));
             uint[] registerValue = new uint[2];
             try
             {
@@ -250,14 +250,14 @@ namespace AdvanceEngine
                 // period in milliseconds. For example, 60 Hz gives about 16.67.
                 return ((float)(1000.0 / AdvanceEngine.Properties.Settings.Default.Projectors_RefreshRate));
             }
-            double num;
-            double num2;
-            double num3;
-            if (!GetExposureInfo(camera, out num, out num2, out num3))
+            double min;
+            double max;
+            double current;
+            if (!GetExposureInfo(camera, out min, out max, out current))
             {
                 return ((float)(1000.0 / AdvanceEngine.Properties.Settings.Default.Projectors_RefreshRate));
             }
-            return (float)num;
+            return (float)min;
         }
 
         internal static float GetMaxExposureTime(ManagedCamera camera)
@@ -266,16 +266,16 @@ namespace AdvanceEngine
             {
                 return Common.Properties.Settings.Default.Cameras_General_MaxExposureTime;
             }
-            double num;
-            double num2;
-            double num3;
-            if (!GetExposureInfo(camera, out num, out num2, out num3))
+            double min;
+            double max;
+            double current;
+            if (!GetExposureInfo(camera, out min, out max, out current))
             {
                 return Common.Properties.Settings.Default.Cameras_General_MaxExposureTime;
             }
             // The maximum is capped by the general exposure limit setting.
-            Common.Utility.Clamp<double>(num, ref num2, (double)Common.Properties.Settings.Default.Cameras_General_MaxExposureTime);
-            return (float)num2;
+            Common.Utility.Clamp<double>(min, ref max, (double)Common.Properties.Settings.Default.Cameras_General_MaxExposureTime);
+            return (float)max;
         }
 
         internal static bool GetExposureInfo(ManagedCamera camera, out double a_Min, out double a_Max, out double a_CurrentValue)
@@ -363,9 +363,9 @@ namespace AdvanceEngine
             {
                 try
                 {
-                    uint num = cam.ReadRegister(0x1240);
+                    uint flashControl = cam.ReadRegister(REGISTER_DATA_FLASH);
                     // The top bit of the data flash control register means the flash is available.
-                    return ((num & 0x80000000) != 0);
+                    return ((flashControl & 0x80000000) != 0);
                 }
                 catch
                 {
@@ -387,10 +387,10 @@ namespace AdvanceEngine
             {
                 return 0;
             }
-            uint num = 0;
+            uint flashControl = 0;
             try
             {
-                num = cam.ReadRegister(0x1240);
+                flashControl = cam.ReadRegister(REGISTER_DATA_FLASH);
             }
             catch (FC2Exception exception)
             {
@@ -399,7 +399,7 @@ namespace AdvanceEngine
             }
             // Bits 12 to 23 hold log2 of the page size in bytes. A field value of 9 gives 512
             // bytes.
-            double registerValue = Convert.ToDouble((num & 0xfff000) >> 12);
+            double registerValue = Convert.ToDouble((flashControl & 0xfff000) >> 12);
             return (uint)Math.Pow(2.0, registerValue);
         }
 
@@ -409,10 +409,10 @@ namespace AdvanceEngine
             {
                 return 0;
             }
-            uint num = 0;
+            uint flashControl = 0;
             try
             {
-                num = cam.ReadRegister(0x1240);
+                flashControl = cam.ReadRegister(REGISTER_DATA_FLASH);
             }
             catch (FC2Exception exception)
             {
@@ -420,7 +420,7 @@ namespace AdvanceEngine
                 return 0;
             }
             // Bits 0 to 11 hold log2 of the page count.
-            double registerValue = Convert.ToDouble(num & 0xfff);
+            double registerValue = Convert.ToDouble(flashControl & 0xfff);
             return (uint)Math.Pow(2.0, registerValue);
         }
 
@@ -430,18 +430,17 @@ namespace AdvanceEngine
             {
                 return false;
             }
-            uint num = 0;
+            uint flashOffset = 0;
             try
             {
-                num = cam.ReadRegister(0x1244);
+                flashOffset = cam.ReadRegister(REGISTER_DATA_FLASH_OFFSET);
             }
             catch (FC2Exception exception)
             {
                 Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterReadError, new object[] { exception.Message });
                 return false;
             }
-            uint num2 = 0xf0000000 + (num * 4);
-            uint address = num2;
+            uint address = 0xf0000000 + (flashOffset * 4);
             uint dataPageSize = GetDataPageSize(cam);
             uint dataNumPages = GetDataNumPages(cam);
             // Each page is filled with all-ones words. The writes go one page at a time from the
@@ -474,20 +473,20 @@ namespace AdvanceEngine
             {
                 return false;
             }
-            uint num = 0;
+            uint flashOffset = 0;
             try
             {
-                num = cam.ReadRegister(0x1244);
+                flashOffset = cam.ReadRegister(REGISTER_DATA_FLASH_OFFSET);
             }
             catch (FC2Exception exception)
             {
                 return Report.Error(Common.Resources.Errors.Cameras_PTGrey_RegisterReadError + exception.Message, new object[0]);
             }
-            uint num2 = (uint)(0xf0000000 + (num * 4));
+            uint address = (uint)(0xf0000000 + (flashOffset * 4));
             uint[] registerValue = new uint[2];
             try
             {
-                cam.ReadRegisterBlock(0xffff, num2, registerValue);
+                cam.ReadRegisterBlock(0xffff, address, registerValue);
             }
             catch
             {
@@ -505,13 +504,13 @@ namespace AdvanceEngine
             }
             // The length is rounded up to whole 32-bit words. For example, 10 bytes gives 3 words,
             // and only the first 10 bytes are copied out below.
-            int num4 = (int)((size + 3) / 4);
-            uint[] buffer = new uint[num4];
+            int wordCount = (int)((size + 3) / 4);
+            uint[] buffer = new uint[wordCount];
             try
             {
                 // The payload starts 8 bytes after the header, past the FLASH_ID word and the
                 // length word.
-                cam.ReadRegisterBlock(0xffff, (uint)(num2 + 8), buffer);
+                cam.ReadRegisterBlock(0xffff, (uint)(address + 8), buffer);
             }
             catch (Exception exception2)
             {
@@ -531,10 +530,10 @@ namespace AdvanceEngine
             {
                 return false;
             }
-            uint num = 0;
+            uint flashOffset = 0;
             try
             {
-                num = cam.ReadRegister(0x1244);
+                flashOffset = cam.ReadRegister(REGISTER_DATA_FLASH_OFFSET);
             }
             catch (FC2Exception exception)
             {
@@ -542,17 +541,17 @@ namespace AdvanceEngine
             }
             // The 8-byte header is added before the capacity check. A 100-byte stream needs 108
             // bytes, which is 27 words.
-            uint num2 = (uint)(ms.Length + 8);
-            if (num2 > GetDataFlashSize(cam))
+            uint byteCount = (uint)(ms.Length + 8);
+            if (byteCount > GetDataFlashSize(cam))
             {
                 return Report.Error(Common.Resources.Errors.Cameras_PTGrey_InsufficientMemory, new object[0]);
             }
-            uint num3 = (num2 + 3) / 4;
-            uint address = (uint)(0xf0000000 + (num * 4));
+            uint wordCount = (byteCount + 3) / 4;
+            uint address = (uint)(0xf0000000 + (flashOffset * 4));
             // GetBuffer can return more bytes than Length, so only ms.Length bytes are copied,
             // starting after the two header words.
             byte[] buffer = ms.GetBuffer();
-            uint[] registerValue = new uint[num3];
+            uint[] registerValue = new uint[wordCount];
             registerValue[0] = FLASH_ID;
             registerValue[1] = Convert.ToUInt32(ms.Length);
             Buffer.BlockCopy(buffer, 0, registerValue, 8, (int)ms.Length);
@@ -566,9 +565,9 @@ namespace AdvanceEngine
             }
             // This step comes after the block write succeeds, and sets bit 0x2000000 in the data
             // flash control register.
-            uint num4 = cam.ReadRegister(0x1240);
-            num4 |= 0x2000000;
-            cam.WriteRegister(0x1240, num4);
+            uint flashControl = cam.ReadRegister(REGISTER_DATA_FLASH);
+            flashControl |= 0x2000000;
+            cam.WriteRegister(REGISTER_DATA_FLASH, flashControl);
             return true;
         }
 
