@@ -83,31 +83,31 @@ namespace SBSDKNet
 			checked
 			{
 				SBMatrix sBMatrix = new SBMatrix(rows, cols);
-				int num = 0;
-				int num2 = rows;
-				int num3;
-				double num4;
-				while (num < num2)
+				int row = 0;
+				int rowCount = rows;
+				int col;
+				double sum;
+				while (row < rowCount)
 				{
-					num3 = 0;
-					int num5 = cols;
-					while (num3 < num5)
+					col = 0;
+					int colCount = cols;
+					while (col < colCount)
 					{
-						num4 = 0.0;
-						int num6 = 0;
-						int num7 = cols;
-						while (num6 < num7)
+						sum = 0.0;
+						int k = 0;
+						int kCount = cols;
+						while (k < kCount)
 						{
-							num4 = m_val[num, num6] * matrix.m_val[num6, num3] + num4;
-							num6++;
-							num7 = cols;
+							sum = m_val[row, k] * matrix.m_val[k, col] + sum;
+							k++;
+							kCount = cols;
 						}
-						sBMatrix.m_val[num, num3] = num4;
-						num3++;
-						num5 = cols;
+						sBMatrix.m_val[row, col] = sum;
+						col++;
+						colCount = cols;
 					}
-					num++;
-					num2 = rows;
+					row++;
+					rowCount = rows;
 				}
 				return sBMatrix;
 			}
@@ -122,20 +122,20 @@ namespace SBSDKNet
 			checked
 			{
 				SBMatrix sBMatrix = new SBMatrix(rows, cols);
-				int num = 0;
-				int num2 = rows;
-				while (num < num2)
+				int row = 0;
+				int rowCount = rows;
+				while (row < rowCount)
 				{
-					int num3 = 0;
-					int num4 = cols;
-					while (num3 < num4)
+					int col = 0;
+					int colCount = cols;
+					while (col < colCount)
 					{
-						sBMatrix.m_val[num, num3] = m_val[num, num3] + matrix.m_val[num, num3];
-						num3++;
-						num4 = cols;
+						sBMatrix.m_val[row, col] = m_val[row, col] + matrix.m_val[row, col];
+						col++;
+						colCount = cols;
 					}
-					num++;
-					num2 = rows;
+					row++;
+					rowCount = rows;
 				}
 				return sBMatrix;
 			}
@@ -149,20 +149,20 @@ namespace SBSDKNet
 			checked
 			{
 				SBMatrix sBMatrix = new SBMatrix(rows, cols);
-				int num = 0;
-				int num2 = rows;
-				while (num < num2)
+				int row = 0;
+				int rowCount = rows;
+				while (row < rowCount)
 				{
-					int num3 = 0;
-					int num4 = cols;
-					while (num3 < num4)
+					int col = 0;
+					int colCount = cols;
+					while (col < colCount)
 					{
-						sBMatrix.m_val[num, num3] = m_val[num, num3] - matrix.m_val[num, num3];
-						num3++;
-						num4 = cols;
+						sBMatrix.m_val[row, col] = m_val[row, col] - matrix.m_val[row, col];
+						col++;
+						colCount = cols;
 					}
-					num++;
-					num2 = rows;
+					row++;
+					rowCount = rows;
 				}
 				return sBMatrix;
 			}
@@ -176,24 +176,24 @@ namespace SBSDKNet
 		{
 			putZero();
 			int i = 0;
-			int num;
+			int shorter;
 			checked
 			{
-				int num2;
+				int diagonalLength;
 				do
 				{
-					int num3 = rows;
-					int num4 = cols;
-					if (num3 < num4)
+					int rowCount = rows;
+					int colCount = cols;
+					if (rowCount < colCount)
 					{
-						num = num3;
+						shorter = rowCount;
 					}
 					else
 					{
-						num = num4;
+						shorter = colCount;
 					}
-					num2 = num;
-					if (i >= num2)
+					diagonalLength = shorter;
+					if (i >= diagonalLength)
 					{
 						break;
 					}
@@ -208,21 +208,21 @@ namespace SBSDKNet
 		{
 			checked
 			{
-				int num = 0;
-				int num2 = rows;
-				int num3;
-				while (num < num2)
+				int row = 0;
+				int rowCount = rows;
+				int col;
+				while (row < rowCount)
 				{
-					num3 = 0;
-					int num4 = cols;
-					while (num3 < num4)
+					col = 0;
+					int colCount = cols;
+					while (col < colCount)
 					{
-						m_val[num, num3] = 0.0;
-						num3++;
-						num4 = cols;
+						m_val[row, col] = 0.0;
+						col++;
+						colCount = cols;
 					}
-					num++;
-					num2 = rows;
+					row++;
+					rowCount = rows;
 				}
 			}
 		}
@@ -236,20 +236,20 @@ namespace SBSDKNet
 		{
 			checked
 			{
-				int num = 0;
-				int num2 = rows;
-				while (num < num2)
+				int row = 0;
+				int rowCount = rows;
+				while (row < rowCount)
 				{
-					int num3 = 0;
-					int num4 = cols;
-					while (num3 < num4)
+					int col = 0;
+					int colCount = cols;
+					while (col < colCount)
 					{
-						m_val[num, num3] = matrix.m_val[num3, num];
-						num3++;
-						num4 = cols;
+						m_val[row, col] = matrix.m_val[col, row];
+						col++;
+						colCount = cols;
 					}
-					num++;
-					num2 = rows;
+					row++;
+					rowCount = rows;
 				}
 			}
 		}
@@ -514,13 +514,12 @@ namespace SBSDKNet
 				// The byte count is bytes per pixel, bpp rounded up to whole bytes, times height times
 				// width. For example, 24 bpp at 640x480 gives 3*480*640 = 921600, and 12 bpp gives 2
 				// bytes per pixel. The product is unchecked, so a huge image wraps instead of throwing.
-				int num = unchecked(((bpp + 7) / 8 * height) * width);
-				// num - 1 + 1 is just num, so the array is exactly the computed size.
-				array = new byte[num - 1 + 1];
+				int byteCount = unchecked(((bpp + 7) / 8 * height) * width);
+				array = new byte[byteCount];
 				sBImage.data = array;
 				sBImage.bpp = bpp;
 				sBImage.camID = camID;
-				sBImage.size = num;
+				sBImage.size = byteCount;
 				// Throws if the source data is longer than the computed size. A shorter source
 				// leaves the tail zero.
 				data.CopyTo(array, 0);
