@@ -23,7 +23,7 @@ namespace LORBELIX
             Func<int, float> getPlaneBoxSizeFunc )
         {
             instance.Show();
-            instance.m_selectedEdntityID = selectedEntityID;
+            instance.m_selectedEntityID = selectedEntityID;
             instance.m_editPlaneMoveAction = editPlaneMoveAction;
             instance.m_editPlaneEntityBoxSizeAction = editPlaneEntityBoxSizeAction;
             instance.m_getPlaneBoxSizeFunc = getPlaneBoxSizeFunc;
@@ -45,7 +45,7 @@ namespace LORBELIX
 
         private Func<int, float> m_getPlaneBoxSizeFunc;
 
-        private int m_selectedEdntityID = -1;
+        private int m_selectedEntityID = -1;
 
         #endregion
 
@@ -72,14 +72,14 @@ namespace LORBELIX
         {
             this.Text = "Edit Point: ";
             // With id -1 nothing is selected and the box size is left as it was.
-            if ( m_selectedEdntityID == -1 ) return;
-            this.Text += this.m_selectedEdntityID.ToString();
+            if ( m_selectedEntityID == -1 ) return;
+            this.Text += this.m_selectedEntityID.ToString();
             foreach ( PlaneMarshal m in 
                 Project.renderEntity.GetAllMarshalsByType( Common.D3DCoordinate.RenderEntityType.RET_PLANE ) )
             {
-                if ( m.id == this.m_selectedEdntityID )
+                if ( m.id == this.m_selectedEntityID )
                 {
-                    float boxSize = this.m_getPlaneBoxSizeFunc.Invoke( this.m_selectedEdntityID );
+                    float boxSize = this.m_getPlaneBoxSizeFunc.Invoke( this.m_selectedEntityID );
                     // The size getter returns -1 when no size is available, and the box-size
                     // control is then left unchanged.
                     if( boxSize == -1 ) break;
@@ -99,7 +99,7 @@ namespace LORBELIX
         private void spinEditBoxSize_EditValueChanged( object sender, EventArgs e )
         {
             float value = Convert.ToSingle( this.spinEditBoxSize.Value );
-            this.m_editPlaneEntityBoxSizeAction.Invoke( this.m_selectedEdntityID, value );
+            this.m_editPlaneEntityBoxSizeAction.Invoke( this.m_selectedEntityID, value );
         }
 
         /// <summary>
@@ -111,11 +111,11 @@ namespace LORBELIX
             float value = Convert.ToSingle( this.spinEditMovePlane.Value );
             if ( e.IsSpinUp )
             {
-                this.m_editPlaneMoveAction.Invoke( this.m_selectedEdntityID, value );
+                this.m_editPlaneMoveAction.Invoke( this.m_selectedEntityID, value );
             }
             else
             {
-                this.m_editPlaneMoveAction.Invoke( this.m_selectedEdntityID, -value );
+                this.m_editPlaneMoveAction.Invoke( this.m_selectedEntityID, -value );
             }
 
             // Marking the spin as handled keeps the control from changing its own value, so the

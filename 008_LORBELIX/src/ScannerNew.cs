@@ -26,7 +26,7 @@ namespace LORBELIX
         private string _scannerID = null;
         private bool _ignoreEvents = false;
         private bool _isNew = false;
-        private bool _importAdcanceScanner = false;
+        private bool _importAdvanceScanner = false;
         private string _cameraType = null;
         private bool _addFailed = false;
 
@@ -77,7 +77,7 @@ namespace LORBELIX
         public ScannerNew(bool importAdvanceScanner, string cameraType)
             : this()
         {
-            _importAdcanceScanner = importAdvanceScanner;
+            _importAdvanceScanner = importAdvanceScanner;
             _cameraType = cameraType;
         }
 
@@ -106,7 +106,7 @@ namespace LORBELIX
 
                     List<Plugin> plugins = null;
 
-                    if (_importAdcanceScanner)
+                    if (_importAdvanceScanner)
                     {
                         plugins = new List<Plugin>();
                         plugins.Add(PluginManagerBase<Plugin>.GetPlugin(ADVANCE_PLUGIN_ID));
@@ -195,7 +195,7 @@ namespace LORBELIX
                     }
 
                     // Add the New scanner item to end of the scanners list for advance scanner.
-                    if (!_importAdcanceScanner)
+                    if (!_importAdvanceScanner)
                     {
                         for (int pId = 0; pId < plugins.Count; pId++)
                         {
@@ -343,7 +343,7 @@ namespace LORBELIX
         {
             // Import mode reads the scanner description from the camera and closes the stream once
             // the import returns.
-            if (_importAdcanceScanner)
+            if (_importAdvanceScanner)
             {
                 var advancePlugin = PluginManagerBase<Plugin>.GetPlugin(ADVANCE_PLUGIN_ID);
                 var scannerInfoXmlSteam = advancePlugin.ExtractScannerInfoFromCamera(_scannerID, _cameraType);
@@ -429,7 +429,7 @@ namespace LORBELIX
             bool foundScanners = UpdateUI();
 
             // In import mode a single candidate is confirmed without user input.
-            if (foundScanners && _importAdcanceScanner == true && pluginScannerList.Items.Count == 1)
+            if (foundScanners && _importAdvanceScanner == true && pluginScannerList.Items.Count == 1)
             {
                 okButton.PerformClick();
             }

@@ -17,7 +17,7 @@ namespace Common
         /// First discovered ID, reused while its plugin still reports it connected. rotaryIDSet
         /// always takes precedence over it.
         /// </summary>
-        static private string rotaryIDCashed = null;
+        static private string rotaryIDCached = null;
 
         //
         // METHODS
@@ -52,8 +52,8 @@ namespace Common
                     return rotaryIDSet;
                 // Recheck the cached ID so a disconnected rotary is dropped and discovery runs
                 // again.
-                if (IsConnected(rotaryIDCashed))
-                    return rotaryIDCashed;
+                if (IsConnected(rotaryIDCached))
+                    return rotaryIDCached;
 
                 List<string> ids = rotaryIDs;
                 // With no rotaries this returns null, and every overload without an ID passes that
@@ -63,8 +63,8 @@ namespace Common
 
                 // Caches the first ID in plugin order. Later reads reuse it while it stays
                 // connected.
-                rotaryIDCashed = ids[0];
-                return rotaryIDCashed;
+                rotaryIDCached = ids[0];
+                return rotaryIDCached;
             }
         }
 

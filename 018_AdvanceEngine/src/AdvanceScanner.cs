@@ -504,13 +504,13 @@ namespace AdvanceEngine
 			{
 				proj.setPattern(Common.Resources.Messages.UI_Black, true);
 
-				var pheaseImages = ScanImages.GetLensPatterns();
+				var phaseImages = ScanImages.GetLensPatterns();
 
 				var scanPath = Common.Paths.TempPath();
 				Common.Files.DeleteDirectory(scanPath);
 				Common.Files.CreateDirectory(scanPath);
 
-				var scanWorker = CaptureWorkerFactory.CreateCaptureWorker(this, pheaseImages, new Camera[] { camera1 });
+				var scanWorker = CaptureWorkerFactory.CreateCaptureWorker(this, phaseImages, new Camera[] { camera1 });
 				if (!scanWorker.EnterScanMode())
 					return false;
 
@@ -520,7 +520,7 @@ namespace AdvanceEngine
 					scanWorker.Scan();
 
 					var camImages = camera1.GetImages();
-					if (camImages.Count != pheaseImages.Length)
+					if (camImages.Count != phaseImages.Length)
 						return Common.Report.Error(Common.Resources.Errors.CalibrationInconsistentNumberOfImages);
 
 					success = true;

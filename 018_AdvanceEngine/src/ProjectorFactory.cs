@@ -111,9 +111,9 @@ namespace AdvanceEngine {
                 ids.Add(s.DeviceName);
             }
 
-            List<ProjectorTiggerFinder.ProjectorID> lpti;
-            if (ProjectorTiggerFinder.GetProjectorTriggers(out lpti)) {
-                foreach (ProjectorTiggerFinder.ProjectorID pti in lpti) {
+            List<ProjectorTriggerFinder.ProjectorID> lpti;
+            if (ProjectorTriggerFinder.GetProjectorTriggers(out lpti)) {
+                foreach (ProjectorTriggerFinder.ProjectorID pti in lpti) {
                     ids.Add(PT_PREFIX + pti.id);
                 }
             }
@@ -169,9 +169,9 @@ namespace AdvanceEngine {
                     if (spl.Length == 2) {
                         string id = spl[1];
                         // create projector id based on custom usb projector id
-                        List<ProjectorTiggerFinder.ProjectorID> lpti;
-                        if (ProjectorTiggerFinder.GetProjectorTriggers(out lpti)) {
-                            foreach (ProjectorTiggerFinder.ProjectorID pti in lpti) {
+                        List<ProjectorTriggerFinder.ProjectorID> lpti;
+                        if (ProjectorTriggerFinder.GetProjectorTriggers(out lpti)) {
+                            foreach (ProjectorTriggerFinder.ProjectorID pti in lpti) {
                                 // The trigger must still be found on USB at creation time;
                                 // otherwise proj stays null and nothing is cached.
                                 if (pti.id == id) {

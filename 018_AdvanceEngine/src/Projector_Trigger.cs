@@ -21,7 +21,7 @@ namespace AdvanceEngine {
 	/// first non-empty result is kept for the rest of the process; an empty result is retried on
 	/// the next call.
 	/// </summary>
-	static class ProjectorTiggerFinder {
+	static class ProjectorTriggerFinder {
 		public struct ProjectorID {
 			public string id;
 			public string comPort;

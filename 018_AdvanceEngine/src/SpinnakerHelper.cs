@@ -445,14 +445,14 @@ namespace AdvanceEngine
             min = current = max = 0.0;
             try
             {
-                IFloat brigthness = nodeMap.GetNode<IFloat>("BlackLevel");
-                if (brigthness == null || !brigthness.IsReadable)
+                IFloat brightness = nodeMap.GetNode<IFloat>("BlackLevel");
+                if (brightness == null || !brightness.IsReadable)
                 {
                     return false;
                 }
-                min = brigthness.Min;
-                current = brigthness.Value;
-                max = brigthness.Max;
+                min = brightness.Min;
+                current = brightness.Value;
+                max = brightness.Max;
             }
             catch (Exception ex)
             {
@@ -479,18 +479,18 @@ namespace AdvanceEngine
                     brightnessEnabled.Value = true;
                 }
 
-                IFloat brigthness = nodeMap.GetNode<IFloat>("BlackLevel");
-                if (brigthness == null || !brigthness.IsWritable)
+                IFloat brightness = nodeMap.GetNode<IFloat>("BlackLevel");
+                if (brightness == null || !brightness.IsWritable)
                 {
                     return false;
                 }
 
-                if (value <= brigthness.Min)
-                    brigthness.Value = brigthness.Min;
-                else if (value >= brigthness.Max)
-                    brigthness.Value = brigthness.Max;
+                if (value <= brightness.Min)
+                    brightness.Value = brightness.Min;
+                else if (value >= brightness.Max)
+                    brightness.Value = brightness.Max;
                 else
-                    brigthness.Value = value;
+                    brightness.Value = value;
 
                 return true;
             }
