@@ -11,8 +11,8 @@ using Common.Resources;
 namespace LORBELIX {
     public class PresetCtrl : IProjectState {
         private ToolTipEnforcer tipEnforcer;
-        private bool tempIgnore;
-        private int generateType;
+        private bool savedIgnoreCutPlanes;
+        private int savedGenerateType;
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraEditors.GroupControl groupControlPresetAlignment;
@@ -156,8 +156,8 @@ namespace LORBELIX {
         }
 
         private void overrideScanSettings() {
-            tempIgnore = Properties.Settings.Default.Processing_IgnoreCutPlanes;
-            generateType = Properties.Settings.Default.Scanning_Generation_Type;
+            savedIgnoreCutPlanes = Properties.Settings.Default.Processing_IgnoreCutPlanes;
+            savedGenerateType = Properties.Settings.Default.Scanning_Generation_Type;
             // The preset scan must see raw data, so cut planes and the rotary transform are
             // ignored and the scanner's own generation is forced.
             Properties.Settings.Default.Processing_IgnoreCutPlanes = true;
@@ -166,8 +166,8 @@ namespace LORBELIX {
         }
 
         private void restoreScanSettings() {
-            Properties.Settings.Default.Processing_IgnoreCutPlanes = tempIgnore;
-            Properties.Settings.Default.Scanning_Generation_Type = generateType;
+            Properties.Settings.Default.Processing_IgnoreCutPlanes = savedIgnoreCutPlanes;
+            Properties.Settings.Default.Scanning_Generation_Type = savedGenerateType;
             // Always reset to false rather than to a saved value, since this class never saves the
             // earlier value.
             Properties.Settings.Default._IgnoreRotaryTransform = false;

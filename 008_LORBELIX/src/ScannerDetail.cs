@@ -25,29 +25,29 @@ namespace LORBELIX
         /// </summary>
         internal void ShowRotaryImages(Scanner scanner)
         {
-            var rfilestrlist = scanner.rotaryImagesNamesFullPath;
-            var rPointFilestrlist = scanner.rotaryPointsNamesFullPath;
+            var rotaryImageFiles = scanner.rotaryImagesNamesFullPath;
+            var rotaryPointFiles = scanner.rotaryPointsNamesFullPath;
             var calibFile = scanner.rotaryCalibFullPath;
             bool calibFilefound = File.Exists(calibFile);
 
             // Nothing is shown when either list is missing, empty, or the two outer counts differ.
-            if (rfilestrlist == null || rPointFilestrlist == null)
+            if (rotaryImageFiles == null || rotaryPointFiles == null)
             {
                 return;
             }
 
-            int inum = rfilestrlist.Count;
-            if (inum == 0 || inum != rPointFilestrlist.Count)
+            int cameraCount = rotaryImageFiles.Count;
+            if (cameraCount == 0 || cameraCount != rotaryPointFiles.Count)
             {
                 return;
             }
 
             // The first inner list sets how many items are added, one per index.
-            int num = rfilestrlist[0].Count; // images count
-            for (int itr = 0; itr < num; itr++)
+            int imageCount = rotaryImageFiles[0].Count; // images count
+            for (int itr = 0; itr < imageCount; itr++)
             {
-                var files = FileCollection.sliceByIndex(rfilestrlist, itr);
-                var pFiles = FileCollection.sliceByIndex(rPointFilestrlist, itr);
+                var files = FileCollection.sliceByIndex(rotaryImageFiles, itr);
+                var pFiles = FileCollection.sliceByIndex(rotaryPointFiles, itr);
                 if (FileCollection.IsEmpty(files))
                 {
                     continue;
@@ -57,7 +57,7 @@ namespace LORBELIX
                 int loopCount = 0;
                 // At most the first two entries are checked, and never more than the outer list
                 // count.
-                while (loopCount < 2 && loopCount < inum)
+                while (loopCount < 2 && loopCount < cameraCount)
                 {
                     bool validFileExists = !(string.IsNullOrWhiteSpace(files[loopCount]) || string.IsNullOrWhiteSpace(pFiles[loopCount]));
                     available &= validFileExists && calibFilefound;

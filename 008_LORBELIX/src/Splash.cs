@@ -8,11 +8,11 @@ namespace LORBELIX
 {
     /// <summary>
     /// Splash screen drawn as a layered window so the image's per-pixel alpha shows through. One
-    /// shared instance lives in s.
+    /// shared instance lives in the field instance.
     /// </summary>
     public class Splash : System.Windows.Forms.Form
     {
-        private static Splash s = null;
+        private static Splash instance = null;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -22,31 +22,31 @@ namespace LORBELIX
         /// </summary>
         public static void show()
         {
-            if (s == null)
+            if (instance == null)
             {
-                s = new Splash();
+                instance = new Splash();
             }
 
-            s.Show();
-            s.Refresh();
+            instance.Show();
+            instance.Refresh();
         }
 
         public static void close()
         {
-            if (s == null)
+            if (instance == null)
             {
                 return;
             }
 
-            s.Close();
-            // Does nothing when no splash is up. Clearing s makes a later show() build a new form,
+            instance.Close();
+            // Does nothing when no splash is up. Clearing instance makes a later show() build a new form,
             // because a closed form cannot be shown again.
-            s = null;
+            instance = null;
         }
 
         public static bool isShowing()
         {
-            return s != null;
+            return instance != null;
         }
 
         public Splash()

@@ -36,11 +36,11 @@ namespace PluggableScannerBase
             // CLOSE ALL WORKERS
             lock (manager.syncRoot)
             {
-                foreach (var entry in manager.workerDictionary2)
+                foreach (var entry in manager.workers)
                 {
                     entry.Value.worker.ShutDown();
                 }
-                manager.workerDictionary2.Clear();
+                manager.workers.Clear();
             }
         }
 
@@ -131,7 +131,7 @@ namespace PluggableScannerBase
             return scannerID + "::" + cameraID;
         }
 
-        private readonly System.Collections.Generic.SortedList<String, WorkerInfo> workerDictionary2 = new System.Collections.Generic.SortedList<String, WorkerInfo>();
+        private readonly System.Collections.Generic.SortedList<String, WorkerInfo> workers = new System.Collections.Generic.SortedList<String, WorkerInfo>();
         private readonly object syncRoot = new object();
         private int currentVideo;
         private System.Windows.Forms.Timer liveVideoTimer;
@@ -151,15 +151,15 @@ namespace PluggableScannerBase
             lock (syncRoot)
             {
                 // ADD LISTENER OR CREATE NEW WORKER
-                if (!manager.workerDictionary2.ContainsKey(key))
+                if (!manager.workers.ContainsKey(key))
                 {
-                    manager.workerDictionary2.Add(key, new WorkerInfo(scannerID, cameraID, listener));
+                    manager.workers.Add(key, new WorkerInfo(scannerID, cameraID, listener));
                 }
 
                 // remove first just in case, because re-registering same listener will
                 // stack the same callback multiple times
-                manager.workerDictionary2[key].ImageReceived -= listener;
-                manager.workerDictionary2[key].ImageReceived += listener;
+                manager.workers[key].ImageReceived -= listener;
+                manager.workers[key].ImageReceived += listener;
 
                 // CREATE A LIVE VIDEO TIMER
                 // NOTE: THIS TIMER SHOULD ONLY EXIST IF THERE EXISTS ACTIVE LISTENERS.
@@ -186,7 +186,7 @@ namespace PluggableScannerBase
             // the ID is non-blank.
             lock (syncRoot)
             {
-                if (workerDictionary2.TryGetValue(key, out info))
+                if (workers.TryGetValue(key, out info))
                 {
                     info.ImageReceived -= listener;
 
@@ -194,12 +194,12 @@ namespace PluggableScannerBase
                     if (info.numListeners == 0)
                     {
                         info.worker.ShutDown();
-                        workerDictionary2.Remove(key);
+                        workers.Remove(key);
                     }
                 }
 
                 // STOP LIVE VIDEO TIMER
-                if (workerDictionary2.Count == 0 && liveVideoTimer != null)
+                if (workers.Count == 0 && liveVideoTimer != null)
                 {
                     liveVideoTimer.Stop();
                     liveVideoTimer = null;
@@ -220,9 +220,9 @@ namespace PluggableScannerBase
             lock (syncRoot)
             {
                 // ITERATE FROM WHERE WE LAST LEFT OFF SO CAMERAS GET POLLED EVENLY.
-                for (int i = currentVideo; i < workerDictionary2.Count; i++)
+                for (int i = currentVideo; i < workers.Count; i++)
                 {
-                    var info = workerDictionary2.Values[i];
+                    var info = workers.Values[i];
                     Scanner scanner = ScannerManager.GetScannerByID(info.scannerID);
                     if (scanner == null) continue;
                     if (scanner.IsVideoRunning(info.cameraID))

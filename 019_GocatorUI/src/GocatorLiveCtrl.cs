@@ -79,12 +79,12 @@ namespace GocatorUI
 
       private void UpdateSettingsUI()
       {
-         bool disableScannerSettings = PluggableScannerBase.Properties.Settings.Default.Scanning_HDR_Enabled;
-         gocatorSettingCtrl.Visible = !disableScannerSettings;
-         gocatorHDRSettingCtrl.Visible = disableScannerSettings;
+         bool isHDR = PluggableScannerBase.Properties.Settings.Default.Scanning_HDR_Enabled;
+         gocatorSettingCtrl.Visible = !isHDR;
+         gocatorHDRSettingCtrl.Visible = isHDR;
          // The panel fits the visible settings control plus the advanced control, e.g. 200 + 60
          // gives 260.
-         panelScannerSettings.Height = (disableScannerSettings ? gocatorHDRSettingHeight : gocatorSettingHeight)
+         panelScannerSettings.Height = (isHDR ? gocatorHDRSettingHeight : gocatorSettingHeight)
             + gocatorAdvancedCtrl.Height;
       }
 
