@@ -111,7 +111,7 @@ namespace LORBELIX
         {
             if (nextType == typeof(ScanSetupCtrl))
             {
-                Properties.Settings.Default._ScanTreeAllowFlags = 0;
+                Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
                 return true;
             }
 
@@ -121,7 +121,7 @@ namespace LORBELIX
             {
                 return false;
             }
-            Properties.Settings.Default._ScanTreeAllowFlags = 0;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
 
             // Frame sequences are unloaded and deselected on leaving, so they are not left loaded
             // in other states. ScanSetupCtrl returns earlier and keeps them.

@@ -80,7 +80,7 @@ namespace LORBELIX
         #region IProjectState
         internal override void OnEnterState(Type previousType)
         {
-            Properties.Settings.Default._ScanTreeAllowFlags = 66;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)(Project.SelectionFlags.LoadedOnly | Project.SelectionFlags.MeshOnly);
             Properties.Settings.Default._ScanTreeAllowMultiSelect = false;
             // These settings are written before the reload below so that the reloaded group picks
             // them up.
@@ -105,7 +105,7 @@ namespace LORBELIX
             if (!UI.CheckGroupsModified(Project.getLoadedGroups()))
                 return false;        // user wants to stay
 
-            Properties.Settings.Default._ScanTreeAllowFlags = 0;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
             Properties.Settings.Default._ScanTreeAllowMultiSelect = true;
             Properties.Settings.Default._Project_LoadHEMesh = false;
             // This mirrors OnEnterState: the scan tree settings go back to their other values

@@ -725,7 +725,7 @@ namespace LORBELIX {
 
 		internal override void OnEnterState(Type previousType) {
 			LORBELIX.Properties.Settings.Default._ScanTreeAllowMultiSelect = true;
-			LORBELIX.Properties.Settings.Default._ScanTreeAllowFlags = 0;
+			LORBELIX.Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
 
 			updateUI();
 			UI.ShowFirstLiveView();

@@ -33,7 +33,7 @@ namespace LORBELIX {
         #region IProjectState Members
         internal override void OnEnterState(Type previousType) {
             Properties.Settings.Default._ScanTreeAllowMultiSelect = true;
-            Properties.Settings.Default._ScanTreeAllowFlags = 2;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.LoadedOnly;
 
             // Every loaded group that is not in the loaded single-selection list is unloaded. This
             // leaves at most the selected group(s) in memory while the panel is open. Example:
@@ -78,7 +78,7 @@ namespace LORBELIX {
             if (!UI.CheckGroupsModified(Project.getLoadedGroups())) {
                 return false;
             }
-            Properties.Settings.Default._ScanTreeAllowFlags = 0;
+            Properties.Settings.Default._ScanTreeAllowFlags = (int)Project.SelectionFlags.None;
             Properties.Settings.Default._ScanTreeAllowMultiSelect = true;
             // Removing a new delegate instance works because delegates compare equal by target and
             // method.
