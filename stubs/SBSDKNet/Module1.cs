@@ -36,11 +36,11 @@ namespace SBSDKNet
 
 		private static readonly Device dev = new Device();
 
-		private static Conn C(SBSDK.SB* sb) => (Conn)GCHandle.FromIntPtr(sb->state).Target;
+		private static Conn ConnOf(SBSDK.SB* sb) => (Conn)GCHandle.FromIntPtr(sb->state).Target;
 
-		private static bool On(SBSDK.SB* sb) => C(sb).connected;
+		private static bool Connected(SBSDK.SB* sb) => ConnOf(sb).connected;
 
-		private static bool Connect(SBSDK.SB* sb, bool found) => C(sb).connected = found;
+		private static bool Connect(SBSDK.SB* sb, bool found) => ConnOf(sb).connected = found;
 
 		public static void* @new(ulong size) => (void*)Marshal.AllocHGlobal((IntPtr)(long)size);
 
@@ -77,34 +77,34 @@ namespace SBSDKNet
 
 		public static bool disconnect(SBSDK.SB* sb) => !Connect(sb, false);
 
-		public static bool isConnected(SBSDK.SB* sb) => On(sb);
+		public static bool isConnected(SBSDK.SB* sb) => Connected(sb);
 
-		public static int getStatus(SBSDK.SB* sb) => (int)(On(sb) ? SBDeviceStatus.OK : SBDeviceStatus.DISCONNECTED);
+		public static int getStatus(SBSDK.SB* sb) => (int)(Connected(sb) ? SBDeviceStatus.OK : SBDeviceStatus.DISCONNECTED);
 
 		public static int reInit(SBSDK.SB* sb) => getStatus(sb);
 
 		public static bool getSerial(SBSDK.SB* sb, ref int serial)
 		{
-			if (On(sb))
+			if (Connected(sb))
 				serial = dev.serial;
-			return On(sb);
+			return Connected(sb);
 		}
 
 		public static bool getIPAddress(SBSDK.SB* sb, ref string ip)
 		{
-			if (On(sb))
+			if (Connected(sb))
 				ip = dev.ip;
-			return On(sb);
+			return Connected(sb);
 		}
 
 		/// <summary>The device takes a new address of IPv4 form and keeps it.</summary>
-		public static bool setIPAddress(SBSDK.SB* sb, string ip) => On(sb) && System.Net.IPAddress.TryParse(ip ?? "", out var a) && a.GetAddressBytes().Length == 4 && Set(ref dev.ip, ip);
+		public static bool setIPAddress(SBSDK.SB* sb, string ip) => Connected(sb) && System.Net.IPAddress.TryParse(ip ?? "", out var a) && a.GetAddressBytes().Length == 4 && Set(ref dev.ip, ip);
 
 		public static bool getFirmwareVersion(SBSDK.SB* sb, ref string version)
 		{
-			if (On(sb))
+			if (Connected(sb))
 				version = dev.firmware;
-			return On(sb);
+			return Connected(sb);
 		}
 
 		public static int getScannerModel(SBSDK.SB* sb) => (int)((dev.type & SBScannerType.TRIGGERBOX) != 0 ? SBScannerModel.SB_SCANNER_TESTBOX_2 : SBScannerModel.Carbon);
@@ -115,52 +115,52 @@ namespace SBSDKNet
 
 		public static int getHHTextureFormat(SBSDK.SB* sb) => (int)SBPixelFormat.PIXELFORMAT_MONO8;
 
-		public static bool setCameraExposure(SBSDK.SB* sb, double v) => On(sb) && Set(ref dev.exposure, Math.Max(dev.minExposure, Math.Min(dev.maxExposure, v)));
+		public static bool setCameraExposure(SBSDK.SB* sb, double v) => Connected(sb) && Set(ref dev.exposure, Math.Max(dev.minExposure, Math.Min(dev.maxExposure, v)));
 
 		public static bool getCameraExposure(SBSDK.SB* sb, ref double min, ref double max, ref double cur)
 		{
 			min = dev.minExposure;
 			max = dev.maxExposure;
 			cur = dev.exposure;
-			return On(sb);
+			return Connected(sb);
 		}
 
-		public static bool autoExposure(SBSDK.SB* sb, int xMin, int yMin, int xMax, int yMax, double minExposure, double maxExposure, int numSteps, bool autoProjectorBrightness) => On(sb);
+		public static bool autoExposure(SBSDK.SB* sb, int xMin, int yMin, int xMax, int yMax, double minExposure, double maxExposure, int numSteps, bool autoProjectorBrightness) => Connected(sb);
 
-		public static bool autoExposureCompactC(SBSDK.SB* sb) => On(sb);
+		public static bool autoExposureCompactC(SBSDK.SB* sb) => Connected(sb);
 
-		public static bool setCameraGain(SBSDK.SB* sb, double v) => On(sb) && Set(ref dev.gain, v);
+		public static bool setCameraGain(SBSDK.SB* sb, double v) => Connected(sb) && Set(ref dev.gain, v);
 
-		public static bool setWhiteBalance(SBSDK.SB* sb, double r, double g, double b) => On(sb) && Set(ref dev.red, r) && Set(ref dev.green, g) && Set(ref dev.blue, b);
+		public static bool setWhiteBalance(SBSDK.SB* sb, double r, double g, double b) => Connected(sb) && Set(ref dev.red, r) && Set(ref dev.green, g) && Set(ref dev.blue, b);
 
 		public static bool getWhiteBalance(SBSDK.SB* sb, ref double r, ref double g, ref double b)
 		{
 			r = dev.red;
 			g = dev.green;
 			b = dev.blue;
-			return On(sb);
+			return Connected(sb);
 		}
 
-		public static bool autoWhiteBalance(SBSDK.SB* sb) => On(sb);
+		public static bool autoWhiteBalance(SBSDK.SB* sb) => Connected(sb);
 
 		public static bool getCameraResolution(SBSDK.SB* sb, ref int w, ref int h)
 		{
 			w = dev.camWidth;
 			h = dev.camHeight;
-			return On(sb);
+			return Connected(sb);
 		}
 
-		public static bool setProjectorDelay(SBSDK.SB* sb, int v) => On(sb) && Set(ref dev.delay, v);
+		public static bool setProjectorDelay(SBSDK.SB* sb, int v) => Connected(sb) && Set(ref dev.delay, v);
 
-		public static bool getProjectorDelay(SBSDK.SB* sb, ref int v) => On(sb) && Set(ref v, dev.delay);
+		public static bool getProjectorDelay(SBSDK.SB* sb, ref int v) => Connected(sb) && Set(ref v, dev.delay);
 
-		public static bool setProjectorBrightness(SBSDK.SB* sb, double v) => On(sb) && Set(ref dev.brightness, v);
+		public static bool setProjectorBrightness(SBSDK.SB* sb, double v) => Connected(sb) && Set(ref dev.brightness, v);
 
-		public static bool setProjectorPattern(SBSDK.SB* sb, int v) => On(sb) && Set(ref dev.pattern, v);
+		public static bool setProjectorPattern(SBSDK.SB* sb, int v) => Connected(sb) && Set(ref dev.pattern, v);
 
-		public static bool getProjectorPattern(SBSDK.SB* sb, ref int v) => On(sb) && Set(ref v, dev.pattern);
+		public static bool getProjectorPattern(SBSDK.SB* sb, ref int v) => Connected(sb) && Set(ref v, dev.pattern);
 
-		public static bool setProjectorColor(SBSDK.SB* sb, int v) => On(sb) && Set(ref dev.projectorColor, v);
+		public static bool setProjectorColor(SBSDK.SB* sb, int v) => Connected(sb) && Set(ref dev.projectorColor, v);
 
 		public static bool getIsProjectorMultichannel(SBSDK.SB* sb) => dev.multichannel;
 
@@ -169,38 +169,38 @@ namespace SBSDKNet
 			int[] sizes = { 1024, 768, 1280, 720, 1280, 800, 1920, 1080 };
 			for (int i = 0; i < sizes.Length; i += 2)
 				list.Add(new SBResolution { width = sizes[i], height = sizes[i + 1] });
-			return On(sb);
+			return Connected(sb);
 		}
 
 		public static bool getProjectorResolution(SBSDK.SB* sb, ref int w, ref int h)
 		{
 			w = dev.projWidth;
 			h = dev.projHeight;
-			return On(sb);
+			return Connected(sb);
 		}
 
-		public static bool setProjectorResolution(SBSDK.SB* sb, int w, int h) => On(sb) && Set(ref dev.projWidth, w) && Set(ref dev.projHeight, h);
+		public static bool setProjectorResolution(SBSDK.SB* sb, int w, int h) => Connected(sb) && Set(ref dev.projWidth, w) && Set(ref dev.projHeight, h);
 
 		public static bool getNumScanPatterns(SBSDK.SB* sb, ref int color, ref int binary, ref int phase)
 		{
 			color = dev.numColor;
 			binary = dev.numBinary;
 			phase = dev.numPhase;
-			return On(sb);
+			return Connected(sb);
 		}
 
-		public static bool enableScannerEvent(SBSDK.SB* sb, SBSDK.SBScannerEventTypes e, bool enable) => On(sb) && (enable ? dev.events.Add(e) | true : dev.events.Remove(e) | true);
+		public static bool enableScannerEvent(SBSDK.SB* sb, SBSDK.SBScannerEventTypes e, bool enable) => Connected(sb) && (enable ? dev.events.Add(e) | true : dev.events.Remove(e) | true);
 
 		public static bool registerCallback(SBSDK.SB* sb, IntPtr fn)
 		{
-			C(sb).callback = fn;
+			ConnOf(sb).callback = fn;
 			return true;
 		}
 
 		/// <summary>Captures blank images, <paramref name="perCamera"/> for each of the two cameras, and hands them to the callback.</summary>
 		private static bool Capture(SBSDK.SB* sb, int perCamera, int bpp, ref string err)
 		{
-			if (!On(sb))
+			if (!Connected(sb))
 			{
 				err = "Not connected";
 				return false;
@@ -214,8 +214,8 @@ namespace SBSDKNet
 			SBSDK.SBCallbackMessage msg = new SBSDK.SBCallbackMessage { type = (int)SBMessageTypes.RESULT_READY_IMAGE, numImages = n, images = images };
 			try
 			{
-				if (C(sb).callback != IntPtr.Zero)
-					((delegate* unmanaged[Cdecl]<SBSDK.SBCallbackMessage*, void>)C(sb).callback)(&msg);
+				if (ConnOf(sb).callback != IntPtr.Zero)
+					((delegate* unmanaged[Cdecl]<SBSDK.SBCallbackMessage*, void>)ConnOf(sb).callback)(&msg);
 			}
 			finally
 			{
@@ -233,21 +233,21 @@ namespace SBSDKNet
 
 		public static bool readCalibration(SBSDK.SB* sb, byte* p, int size)
 		{
-			if (!On(sb) || size > dev.calibration.Length)
+			if (!Connected(sb) || size > dev.calibration.Length)
 				return false;
 			Marshal.Copy(dev.calibration, 0, (IntPtr)p, size);
 			return true;
 		}
 
-		public static bool writeCalibration(SBSDK.SB* sb, byte[] data, int size) => On(sb) && (dev.calibration = Take(data, size)) != null;
+		public static bool writeCalibration(SBSDK.SB* sb, byte[] data, int size) => Connected(sb) && (dev.calibration = Take(data, size)) != null;
 
-		public static bool refreshLocalCalibration(SBSDK.SB* sb) => On(sb);
+		public static bool refreshLocalCalibration(SBSDK.SB* sb) => Connected(sb);
 
-		public static bool uploadFile(SBSDK.SB* sb, string name, int size, byte[] data) => On(sb) && (dev.files[name] = Take(data, size)) != null;
+		public static bool uploadFile(SBSDK.SB* sb, string name, int size, byte[] data) => Connected(sb) && (dev.files[name] = Take(data, size)) != null;
 
 		public static bool downloadFile(SBSDK.SB* sb, string name, int size, byte[] data)
 		{
-			if (!On(sb) || !dev.files.TryGetValue(name, out byte[] file))
+			if (!Connected(sb) || !dev.files.TryGetValue(name, out byte[] file))
 				return false;
 			Array.Copy(file, data, Math.Min(size, file.Length));
 			return true;
@@ -257,32 +257,32 @@ namespace SBSDKNet
 		{
 			foreach (var f in dev.files)
 				list.Add(new SBFileInfo { name = f.Key, size = f.Value.Length });
-			return On(sb);
+			return Connected(sb);
 		}
 
-		public static bool pauseScanStream(SBSDK.SB* sb) => On(sb);
+		public static bool pauseScanStream(SBSDK.SB* sb) => Connected(sb);
 
-		public static bool resumeScanStream(SBSDK.SB* sb) => On(sb);
+		public static bool resumeScanStream(SBSDK.SB* sb) => Connected(sb);
 
-		public static bool stopScanStream(SBSDK.SB* sb) => On(sb);
+		public static bool stopScanStream(SBSDK.SB* sb) => Connected(sb);
 
 		public static bool isSupportScanStream(SBSDK.SB* sb) => false;
 
-		public static bool setScanStreamFPS(SBSDK.SB* sb, int v) => On(sb) && Set(ref dev.fps, v);
+		public static bool setScanStreamFPS(SBSDK.SB* sb, int v) => Connected(sb) && Set(ref dev.fps, v);
 
-		public static bool setZFilter(SBSDK.SB* sb, double zNear, double zFar) => On(sb) && Set(ref dev.zNear, zNear) && Set(ref dev.zFar, zFar);
+		public static bool setZFilter(SBSDK.SB* sb, double zNear, double zFar) => Connected(sb) && Set(ref dev.zNear, zNear) && Set(ref dev.zFar, zFar);
 
-		public static bool setScaleFactor(SBSDK.SB* sb, double x, double y, double z) => On(sb) && Set(ref dev.scaleX, x) && Set(ref dev.scaleY, y) && Set(ref dev.scaleZ, z);
+		public static bool setScaleFactor(SBSDK.SB* sb, double x, double y, double z) => Connected(sb) && Set(ref dev.scaleX, x) && Set(ref dev.scaleY, y) && Set(ref dev.scaleZ, z);
 
 		public static bool getHandheldFeatureAvailable(SBSDK.SB* sb) => dev.handheldAvailable;
 
 		public static bool getHandheldFeatureEnable(SBSDK.SB* sb) => dev.handheldEnable;
 
-		public static bool setHandheldFeatureEnable(SBSDK.SB* sb, bool v) => On(sb) && dev.handheldAvailable && Set(ref dev.handheldEnable, v);
+		public static bool setHandheldFeatureEnable(SBSDK.SB* sb, bool v) => Connected(sb) && dev.handheldAvailable && Set(ref dev.handheldEnable, v);
 
-		public static bool setHandheldFullTextureMode(SBSDK.SB* sb, bool v) => On(sb) && Set(ref dev.fullTexture, v);
+		public static bool setHandheldFullTextureMode(SBSDK.SB* sb, bool v) => Connected(sb) && Set(ref dev.fullTexture, v);
 
-		public static bool enableFlickerReduction(SBSDK.SB* sb, bool v) => On(sb) && Set(ref dev.flicker, v);
+		public static bool enableFlickerReduction(SBSDK.SB* sb, bool v) => Connected(sb) && Set(ref dev.flicker, v);
 
 		// A mesh from the device is blank: it has no vertices, normals, faces or colours.
 		public static bool addMesh(SBSDK.SBMesh* m)
