@@ -103,7 +103,7 @@ namespace LORBELIX.Tests.LORBELIXScreens
                 Assert.Equal(0, centre("X"), 2);
                 Find(mode, "textBoxTX").Text = "0.125";
                 ((Button)Find(mode, "button24")).PerformClick();
-                Assert.Equal(0.125, double.Parse(fx.Q("GetTransformation('" + groups[0] + "')[3]")), 6);
+                Assert.Equal(0.125, double.Parse(fx.Query("GetTransformation('" + groups[0] + "')[3]")), 6);
             });
         }
 
@@ -115,7 +115,7 @@ namespace LORBELIX.Tests.LORBELIXScreens
             {
                 string markers = System.IO.Path.Combine(fx.Root, "holefill-markers.txt");
                 System.IO.File.WriteAllText(markers, "1 2 3\n4 5 6\n");
-                string m = fx.Q("Import(" + fx.Lua(markers) + ", true)");
+                string m = fx.Query("Import(" + fx.Lua(markers) + ", true)");
                 Mode(tab, "HoleFillCtrl", true);
                 Assert.True(fx.Run("LoadGroup('" + m + "')"));
                 EngineHandler.CallProjectUpdate();

@@ -88,24 +88,24 @@ namespace LORBELIX.Tests.LORBELIXScreens
             }
         }
 
-        static Tuple<string, object[]> S(string type, params object[] args) { return Tuple.Create(type, args); }
+        static Tuple<string, object[]> ScreenSpec(string type, params object[] args) { return Tuple.Create(type, args); }
 
         [Fact]
         public void MainWindowAndItsWorkPanelsOpenLaidOut()
         {
-            OpenAll(S("FS3DMainW"), S("MainCtrl"), S("ProjectTab"), S("ScannerTab"), S("SettingsTab"), S("AutomationTab"),
-                S("GettingStartedTab"), S("HardwareCtrl"), S("ProjectCtrl"), S("D3DControl"), S("ScanSetupCtrl"), S("PostProcessCtrl"),
-                S("ScanAnalysisCtrl"), S("HoleFillCtrl"), S("TransformCtrl"), S("FrameSequenceCtrl"), S("PresetCtrl"),
-                S("ReprojectTextureCtrlN"), S("RotaryCtrl"), S("ScanButtonCtrl"), S("ScanSelectionCombo"), S("TextureSizeCtrl"),
-                S("GroupedSettings"));
+            OpenAll(ScreenSpec("FS3DMainW"), ScreenSpec("MainCtrl"), ScreenSpec("ProjectTab"), ScreenSpec("ScannerTab"), ScreenSpec("SettingsTab"), ScreenSpec("AutomationTab"),
+                ScreenSpec("GettingStartedTab"), ScreenSpec("HardwareCtrl"), ScreenSpec("ProjectCtrl"), ScreenSpec("D3DControl"), ScreenSpec("ScanSetupCtrl"), ScreenSpec("PostProcessCtrl"),
+                ScreenSpec("ScanAnalysisCtrl"), ScreenSpec("HoleFillCtrl"), ScreenSpec("TransformCtrl"), ScreenSpec("FrameSequenceCtrl"), ScreenSpec("PresetCtrl"),
+                ScreenSpec("ReprojectTextureCtrlN"), ScreenSpec("RotaryCtrl"), ScreenSpec("ScanButtonCtrl"), ScreenSpec("ScanSelectionCombo"), ScreenSpec("TextureSizeCtrl"),
+                ScreenSpec("GroupedSettings"));
         }
 
         [Fact]
         public void DialogsReachedFromTheMainWindowOpenLaidOut()
         {
-            OpenAll(S("LicenseForm", false), S("Details"), S("Splash"), S("AutomationForm"), S("ProjectNew"), S("ProjectOpen"),
-                S("ScannerNew"), S("ScannerDetail"), S("ScanDetail"), S("FinalizeForm", false, false, false), S("GlobalScaleForm"),
-                S("RotaryCalibrationForm"), S("RotarySettings"), S("HandheldCutplaneForm", new float[] { 0, 0, 1 }, 0f));
+            OpenAll(ScreenSpec("LicenseForm", false), ScreenSpec("Details"), ScreenSpec("Splash"), ScreenSpec("AutomationForm"), ScreenSpec("ProjectNew"), ScreenSpec("ProjectOpen"),
+                ScreenSpec("ScannerNew"), ScreenSpec("ScannerDetail"), ScreenSpec("ScanDetail"), ScreenSpec("FinalizeForm", false, false, false), ScreenSpec("GlobalScaleForm"),
+                ScreenSpec("RotaryCalibrationForm"), ScreenSpec("RotarySettings"), ScreenSpec("HandheldCutplaneForm", new float[] { 0, 0, 1 }, 0f));
         }
 
         static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o); }
