@@ -156,7 +156,7 @@ namespace DevExpress.XtraEditors
         public new BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; base.BorderStyle = BorderMap.ToWinForms(value); } }
         public new SplitFixedPanel FixedPanel
         {
-            get { return (SplitFixedPanel)(int)base.FixedPanel; }
+            get { return (SplitFixedPanel)base.FixedPanel; }
             set { base.FixedPanel = value == SplitFixedPanel.Panel1 ? System.Windows.Forms.FixedPanel.Panel1 : value == SplitFixedPanel.Panel2 ? System.Windows.Forms.FixedPanel.Panel2 : System.Windows.Forms.FixedPanel.None; }
         }
         public Rectangle SplitterBounds { get { return SplitterRectangle; } }
