@@ -239,7 +239,7 @@ namespace LORBELIX
 
         
         /// <summary>
-        /// Registers all core methods in Engine.cs as script methods.
+        /// Registers all core methods of the Engine class as script methods.
         /// </summary>
         private static void RegisterScripts()
         {
