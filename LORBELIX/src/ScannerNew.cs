@@ -28,7 +28,6 @@ namespace LORBELIX
         private bool _isNew = false;
         private bool _importAdvanceScanner = false;
         private string _cameraType = null;
-        private bool _addFailed = false;
 
         internal ScannerNew()
         {
@@ -352,12 +351,8 @@ namespace LORBELIX
             }
             else
             {
-                AddScanner(_scannerID);
-                if (_addFailed)
-                {
-                    _addFailed = false;
+                if (!AddScanner(_scannerID))
                     return;
-                }
             }
             
             // DialogResult is set before Close so ScannerNew_FormClosing lets the form close.
@@ -370,12 +365,16 @@ namespace LORBELIX
             EngineHandler.CallNewScanner();
         }
         
-        private void AddScanner(string scannerID)
+        /// <summary>
+        /// Returns false when the engine fails to add the scanner, so the dialog stays open.
+        /// </summary>
+        private bool AddScanner(string scannerID)
         {
             if (scannerID == null)
             {
+                // Nothing is added; the dialog still closes.
                 Report.Error(Common.Resources.Errors.Calibration_NoScannerSelected);
-                return;
+                return true;
             }
 
             // Disables and repaints the form so it cannot be clicked while the engine adds the
@@ -387,9 +386,8 @@ namespace LORBELIX
             {
                 if (!Engine.AddScanner(scannerID))
                 {
-                    _addFailed = true;
                     Enabled = true;
-                    return;
+                    return false;
                 }
 
                 // A newly created scanner is not connected. Instead, the calibration state is
@@ -403,13 +401,14 @@ namespace LORBELIX
                 {
                     Engine.ScannerConnect();
                 }
+                return true;
             }
             catch (Exception e)
             {
                 Common.ApplicationTracker.Log(e.StackTrace);
                 Report.Error(Common.Resources.Errors.Exception, e.Message);
-                _addFailed = true;
                 Enabled = true;
+                return false;
             }
         }
 
