@@ -108,7 +108,6 @@ namespace CommonUI
                 if (index >= items.Count)
                     index = -1;
 
-                bool found = true;
                 foreach (MultiImageItem item in items)
                 {
                     AddMultiImageItem(item);
@@ -117,7 +116,6 @@ namespace CommonUI
                     if (selectedItem != null && item.m_Text.Equals(selectedItem.m_Text))
                     {
                         index = imageListControl.Items.Count - 1;
-                        found = false;
                     }
                 }
 
@@ -127,10 +125,8 @@ namespace CommonUI
                 else
                     this.SelectLast();
 
-                // found is true only when no new item matched the earlier caption. Events are
-                // suppressed, so the pictures are refreshed here in either case.
-                if (found || index >= 0)
-                    UpdateUI();
+                // Events are suppressed, so the pictures are refreshed here.
+                UpdateUI();
             }
             finally
             {
