@@ -632,6 +632,16 @@ namespace Common
         }
 
         /// <summary>
+        /// Orders two runs of digits by the numbers they spell, whatever their length.
+        /// </summary>
+        public static int CompareDigitRuns(String digitsA, String digitsB)
+        {
+            digitsA = digitsA.TrimStart('0');
+            digitsB = digitsB.TrimStart('0');
+            return digitsA.Length != digitsB.Length ? digitsA.Length.CompareTo(digitsB.Length) : String.CompareOrdinal(digitsA, digitsB);
+        }
+
+        /// <summary>
         /// Natural sort of file names: after a shared prefix, numeric runs are compared as numbers,
         /// so "Scan2" sorts before "Scan10".
         /// </summary>
@@ -689,9 +699,7 @@ namespace Common
                 if (idxA > 0 && idxB > 0)
                 {
                     // Numbers are compared by their digits, so numbers of any length are ordered.
-                    String numA = a.Substring(0, idxA).TrimStart('0');
-                    String numB = b.Substring(0, idxB).TrimStart('0');
-                    int order = numA.Length != numB.Length ? numA.Length.CompareTo(numB.Length) : String.CompareOrdinal(numA, numB);
+                    int order = CompareDigitRuns(a.Substring(0, idxA), b.Substring(0, idxB));
 
                     // Made it?
                     if (order > 0)

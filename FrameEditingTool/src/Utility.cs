@@ -54,9 +54,7 @@ namespace FrameEditingTool
                 }
 
                 if(len1 > 0 && len2 > 0) {
-                    string n1 = fileName1.Substring(0, len1).TrimStart('0');
-                    string n2 = fileName2.Substring(0, len2).TrimStart('0');
-                    int order = n1.Length != n2.Length ? n1.Length.CompareTo(n2.Length) : String.CompareOrdinal(n1, n2);
+                    int order = Common.Utility.CompareDigitRuns(fileName1.Substring(0, len1), fileName2.Substring(0, len2));
 
                     if(order > 0)
                         return 1;
