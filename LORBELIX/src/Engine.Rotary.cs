@@ -447,10 +447,10 @@ namespace LORBELIX
     {
       using (new Tracker())
       {
-        // Everything is unloaded so the meshes can be rebuilt from their files on disk. The list
-        // is read afterward, so it holds whatever is selected or loaded once the unload is done.
-        UnloadAll();
+        // The selected or loaded groups are read first, then everything is unloaded so the
+        // meshes can be rebuilt from their files on disk.
         List<string> newMeshes = Project.getSelectedOrLoadedGroups();
+        UnloadAll();
         foreach (var gId in newMeshes)
         {
           var group = Project.getGroup(gId);

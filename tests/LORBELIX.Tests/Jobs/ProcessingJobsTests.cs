@@ -159,6 +159,10 @@ namespace LORBELIX.Tests.Jobs
             Assert.Equal("false", fx.Query("ClipGroup('" + g[1] + "', -1, 1, -1, 1, -1, 1)"));
             Assert.True(fx.Query("AutoHoleFill('" + g[0] + "', 100)") == "true", fx.Last);
             Assert.True(fx.Query("IsGroupLoaded('" + g[0] + "')") == "true", fx.Last);
+            // the cleanup remeshes and reloads the groups that were loaded, selected or not
+            fx.Run("LoadAll() DeselectAll()");
+            Assert.True(fx.Query("MeshClean()") == "true", fx.Last);
+            Assert.True(fx.Query("IsGroupLoaded('" + g[1] + "')") == "true", fx.Last);
         }
 
         [Fact]
