@@ -74,12 +74,26 @@ namespace FrameEditingTool
             this.meshToolStripMenuItem.Text = "Mesh";
             this.meshToolStripMenuItem.Click += new System.EventHandler(this.meshToolStripMenuItem_Click);
             // 
+            // wireFrameToolStripMenuItem
+            // 
+            this.wireFrameToolStripMenuItem.Name = "wireFrameToolStripMenuItem";
+            this.wireFrameToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.wireFrameToolStripMenuItem.Text = "Wireframe";
+            this.wireFrameToolStripMenuItem.Click += new System.EventHandler(this.wireFrameToolStripMenuItem_Click);
+            // 
             // pointCloudToolStripMenuItem
             // 
             this.pointCloudToolStripMenuItem.Name = "pointCloudToolStripMenuItem";
             this.pointCloudToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.pointCloudToolStripMenuItem.Text = "Point Cloud";
             this.pointCloudToolStripMenuItem.Click += new System.EventHandler(this.pointCloudToolStripMenuItem_Click);
+            // 
+            // textureToolStripMenuItem
+            // 
+            this.textureToolStripMenuItem.Name = "textureToolStripMenuItem";
+            this.textureToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
+            this.textureToolStripMenuItem.Text = "Texture";
+            this.textureToolStripMenuItem.Click += new System.EventHandler(this.textureToolStripMenuItem_Click);
             // 
             // D3DControl
             // 

@@ -584,5 +584,19 @@ namespace FrameEditingTool
             updateRenderModeButtons();
             updateRenderMode();
         }
+
+        private void wireFrameToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.Render_Mode = (int)RenderMode.RENDER_WIREFRAME;
+            updateRenderModeButtons();
+            updateRenderMode();
+        }
+
+        private void textureToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.Render_Mode = (int)RenderMode.RENDER_TEXTURED;
+            updateRenderModeButtons();
+            updateRenderMode();
+        }
     }
 }
