@@ -511,12 +511,11 @@ namespace FrameEditingTool
 
         /// <summary>
         /// Order matters here. The timer is stopped so no more invalidations are queued. The thread
-        /// is then told to stop and joined, so it has finished with the handle before the base
-        /// class releases it.
+        /// is then told to stop and joined, so it has finished with the handle before the
+        /// controller is removed and the base class releases the handle.
         /// </summary>
         protected override void OnHandleDestroyed(System.EventArgs e)
         {
-            D3D_RemController(HandleID);
             D3DRenderTimer.Stop();
 
             if (D3DTimer != null) {
@@ -524,6 +523,7 @@ namespace FrameEditingTool
                 D3DTimer.Join();
             }
 
+            D3D_RemController(HandleID);
             base.OnHandleDestroyed(e);
         }
 
