@@ -121,8 +121,8 @@ namespace AdvanceEngine
             images.AddRange(phaseVertical);
             if (!verticalOnly)
             {
-                Image[] binaryHorizontal = getBinaryPatterns(size, numBinaryImages, binaryHigh, phaseLow, phaseHigh, false);
                 Image[] phaseHorizontal = getPhasePatterns(size, numBinaryImages, numPhaseImages, binaryHigh, phaseLow, phaseHigh, false, false);
+                Image[] binaryHorizontal = getBinaryPatterns(size, numBinaryImages, binaryHigh, phaseLow, phaseHigh, false);
                 images.AddRange(binaryHorizontal);
                 images.AddRange(phaseHorizontal);
             }
