@@ -939,8 +939,9 @@ namespace Common
                 Parallel.For(0, width, x =>
                   {
                       byte val = bmpAccessor.GetPixel(x, y);
-                      // Log curve maps 0 to 0 and 255 to 255. Example: 127 gives about 189.
-                      byte resultVal = (byte)(Math.Log10(val / 255.0 * 9 + 1) * 255);
+                      // The value is scaled so the maximum becomes 255, then the log curve maps 0
+                      // to 0 and 255 to 255. Example: 127 of 255 gives about 189.
+                      byte resultVal = (byte)(Math.Log10(val * mult / 255.0 * 9 + 1) * 255);
 
                       bmpResultAccessor.SetPixel(x, y, resultVal);
                   });
