@@ -121,8 +121,8 @@ namespace Common
         public event EventHandler finishedRun = null;
 
         /// <summary>
-        /// Polls every 250 ms. finishedRun fires before the abort override, so handlers see the
-        /// result before any abort sets it to false.
+        /// Polls every 250 ms. finishedRun fires after an abort has set the result to false, so
+        /// handlers see the aborted result.
         /// </summary>
         protected static void doThread()
         {
@@ -137,13 +137,13 @@ namespace Common
                     EngineHandler.CallJobStarted();
                     currentRunningJob.jobResult = currentRunningJob.process();
                     EngineHandler.CallJobEnded();
-                    if (currentRunningJob.finishedRun != null)
-                    {
-                        currentRunningJob.finishedRun(currentRunningJob, new EventArgs());
-                    }
                     if (UIHook.abort)
                     {
                         currentRunningJob.jobResult = false;
+                    }
+                    if (currentRunningJob.finishedRun != null)
+                    {
+                        currentRunningJob.finishedRun(currentRunningJob, new EventArgs());
                     }
                     UIHook.abort = false;
                     // Clearing the job last is what frees asynchronousRun callers waiting to start

@@ -48,6 +48,8 @@ namespace LORBELIX.Tests.Common
                 sawAbort = UIHook.abort;
                 return true;
             });
+            bool? resultWhenFinished = null;
+            job.finishedRun += (s, e) => resultWhenFinished = job.result;
             job.MakeBackground();
             job.asynchronousRun();
             Assert.True(started.Wait(10000));
@@ -55,6 +57,7 @@ namespace LORBELIX.Tests.Common
             WaitUntil(() => JobBase.currentRunningJob != job);
             Assert.True(sawAbort);
             Assert.False(job.result);
+            Assert.False(resultWhenFinished); // finishedRun handlers see the aborted result
             Assert.False(UIHook.abort); // reset for the next job
         }
     }
