@@ -68,7 +68,9 @@ namespace GocatorUI
 
       private void OnScannerSettingChanged(string scannerId)
       {
-         if (scannerId != scannerID)
+         // While the user's change waits for the timer, the panel is not reloaded, so the
+         // device's old exposure does not replace it.
+         if (scannerId != scannerID || updateTimer.Enabled)
             return;
 
          UpdateUI();

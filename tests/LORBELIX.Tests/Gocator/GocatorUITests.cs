@@ -45,6 +45,20 @@ namespace LORBELIX.Tests.Gocator
                     Assert.Equal("18447", Find(calibration, "serialValue").Text);
                     Assert.Equal(2, live.Controls.Find("GocatorCameraPanel", true).Length);
                     Assert.Contains(global::Common.Resources.Messages.UI_Focus, ((DevExpress.XtraEditors.ComboBoxEdit)live.Controls.Find("comboPattern", true).First()).Properties.Items.Cast<object>().Select(i => i.ToString()));
+
+                    // An exposure the user moves to is sent after the delay, though a setting event comes first
+                    var bar = (DevExpress.XtraEditors.TrackBarControl)live.Controls.Find("exposureTrackBar", true).First();
+                    int track = (bar.Properties.Minimum + bar.Properties.Maximum) / 2;
+                    bar.Value = track;
+                    typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bar, new object[] { new KeyEventArgs(Keys.Right) });
+                    scanner.SetMarkerExposure();
+                    double min, current = 0, max, wanted = (double)track * track / 1e6;
+                    for (wait.Restart(); wait.ElapsedMilliseconds < 5000 && Math.Abs(current - wanted) > wanted / 100; Thread.Sleep(10))
+                    {
+                        Application.DoEvents();
+                        scanner.GetExposureInfo(out min, out current, out max);
+                    }
+                    Assert.True(Math.Abs(current - wanted) <= wanted / 100, current + " ms, not " + wanted);
                     scanner.Disconnect();
                     for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(10); }
                     form.Close();
