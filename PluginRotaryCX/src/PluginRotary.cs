@@ -64,10 +64,6 @@ namespace PluginRotaryCX
             if (!rotaries.ContainsKey(ID))
             {
                 RotaryCX r = new RotaryCX();
-                // With the reset setting on, the stored position is cleared before each new
-                // connection. The next read of currentSteps then rebuilds it as zeros.
-                if(Properties.Settings.Default.Rotary_CX_Reset_RotarySteps)
-                    Properties.Settings.Default._Rotary_CX_CurrentSteps = null;
 
                 string portString = PluginUtils.parseDeviceID(ID);
                 if (String.IsNullOrWhiteSpace(portString))
@@ -76,6 +72,11 @@ namespace PluginRotaryCX
                 // A device is added to the cache only after ConnectCOM succeeds.
                 if (!r.ConnectCOM(portString))
                     return null;
+
+                // With the reset setting on, the stored position is cleared on each new
+                // connection. The next read of currentSteps then rebuilds it as zeros.
+                if(Properties.Settings.Default.Rotary_CX_Reset_RotarySteps)
+                    Properties.Settings.Default._Rotary_CX_CurrentSteps = null;
                 
                 rotaries.Add(ID, r);
             }

@@ -111,6 +111,16 @@ namespace LORBELIX.Tests.Rotary
                 Assert.True(PluginManagerRotary.GetCurrAngle(1, out double angle));
                 Assert.Equal(-30, angle);
 
+                // With the reset setting on, probing a port that holds no turntable keeps the connected one's position
+                using (FakeDevice none = CX(answers: false))
+                {
+                    PluginManagerRotary.rotaryIDSet = "PluginRotaryCX::" + none.Port;
+                    Assert.False(PluginManagerRotary.IsConnected());
+                }
+                PluginManagerRotary.rotaryIDSet = "PluginRotaryCX::" + cx.Port;
+                Assert.True(PluginManagerRotary.GetCurrStep(1, out step));
+                Assert.Equal(-30, step);
+
                 PluginManagerRotary.Stop();
                 Assert.True(Wait(() => cx.Received("CT+SETSTOP();") && cx.Received("CT+GETFWV();")));
             }
