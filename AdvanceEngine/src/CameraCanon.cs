@@ -420,10 +420,12 @@ namespace AdvanceEngine
 		}
 
 		/// <summary>
-		/// The finalizer releases the session and handle if the owner never called Disconnect.
+		/// The finalizer releases the session and handle if the owner never called Disconnect. It
+		/// queues Disconnect to the UI thread instead of waiting for it, so a busy or stopped UI
+		/// thread cannot block the finalizer thread and with it the shutdown.
 		/// </summary>
 		~CameraCanon() {
-			Disconnect();
+			try { if (camera != IntPtr.Zero) EngineHandler.BeginInvoke(() => Disconnect()); } catch { }
 		}
 
 		internal override bool IsConnected()
