@@ -551,6 +551,10 @@ namespace FrameEditingTool
         /// </summary>
         private void NodeCheckBox_CheckStateChanged(object sender, TreePathEventArgs e)
         {
+            // Playback ends first, so the play thread no longer changes the tree and the
+            // controller while this loads or unloads.
+            stopPlay();
+
             if (!mEverStarted)
                 mEverStarted = true;
 
@@ -681,6 +685,9 @@ namespace FrameEditingTool
             // This avoids a feedback loop when the code itself sets selection or checks nodes.
             if (ignoreTreeEvent)
                 return;
+
+            // A selection the user changes ends playback first, as Step Back does.
+            stopPlay();
 
             // The whole tree is copied into Project's selection flags so that
             // Project.SelectionFlags.Selected matches what the user sees.

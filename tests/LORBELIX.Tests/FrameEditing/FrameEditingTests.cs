@@ -268,6 +268,16 @@ namespace LORBELIX.Tests.FrameEditing
                 t.Close();
                 Assert.False(play.IsAlive);
             }
+            // Ticking a frame's box while playing ends the playback before the frame is loaded or unloaded
+            using (var t = new FrameTool(30))
+            {
+                t.Select(1);
+                t.Click("buttonPlay_Click");
+                Thread play = t.Get<Thread>("mPlayThread");
+                t.Key(Keys.Space);
+                Assert.False(play.IsAlive);
+                Assert.Equal("Play", t.Get<Button>("buttonPlay").Text);
+            }
         }
 
         [Fact]
