@@ -68,8 +68,9 @@ namespace GocatorUI
 
         private void OnScannerSettingChanged(string scannerId)
         {
-            // Ignore changes of other scanners.
-            if (scannerId != scannerID) return;
+            // Ignore changes of other scanners, and keep a range the user changed that still
+            // waits for the timer.
+            if (scannerId != scannerID || updateTimer.Enabled) return;
 
             UpdateUI();
         }
