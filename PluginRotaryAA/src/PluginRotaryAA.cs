@@ -56,11 +56,6 @@ namespace PluginRotaryAA
             {
                 RotaryAA newRotary = new RotaryAA();
 
-                // When the reset setting is on, the saved position is cleared each time an
-                // uncached ID is looked up, before the connect is even attempted.
-                if (Properties.Settings.Default.Rotary_AA_Reset_RotarySteps)
-                    Properties.Settings.Default._Rotary_AA_CurrentSteps = null;
-
                 string comPortName = PluginUtils.parseDeviceID(ID);
                 
                 if (String.IsNullOrWhiteSpace(comPortName))
@@ -68,6 +63,11 @@ namespace PluginRotaryAA
 
                 if (!newRotary.ConnectCOM(comPortName))
                     return null;
+
+                // When the reset setting is on, the saved position is cleared each time an
+                // uncached ID connects.
+                if (Properties.Settings.Default.Rotary_AA_Reset_RotarySteps)
+                    Properties.Settings.Default._Rotary_AA_CurrentSteps = null;
 
                 rotaries.Add(ID, newRotary);
             }

@@ -210,6 +210,14 @@ namespace LORBELIX.Tests.Rotary
                     Assert.True(aa.Received(c), c);
                 Assert.True(PluginManagerRotary.GetCurrAngle(1, out double angle));
                 Assert.Equal(-6.75, angle);
+                using (FakeDevice none = new FakeDevice('\r', c => null))
+                {
+                    PluginManagerRotary.rotaryIDSet = "PluginRotaryAA::" + none.Port;
+                    Assert.False(PluginManagerRotary.IsConnected());
+                }
+                PluginManagerRotary.rotaryIDSet = "PluginRotaryAA::" + aa.Port;
+                Assert.True(PluginManagerRotary.GetCurrAngle(1, out angle));
+                Assert.Equal(-6.75, angle);
 
                 PluginManagerRotary.Stop();
                 Assert.True(Wait(() => aa.Received("@0H")));
